@@ -1,0 +1,27 @@
+using TALRAREL.Event;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Each method is meant for a UI Button OnClick and only dispatches one event with no payload.
+/// </summary>
+public class EventButtonHandler : MonoBehaviour
+{
+
+    public void OnClickAttendance()
+    {
+        GlobalEventSystem.Instance.Dispatch(eEventType.OnClickAttendance);
+    }
+    public void OnSelectChannelT1()
+    {
+        GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_SelectChannelT1);
+    }
+    public void TriggerEventMinus9()
+    {
+        GlobalEventSystem.Instance.Dispatch(eEventType.Game_Game_Select_Right_Bottom_Button_Disable_Off);
+    }
+    public void TriggerEventMinus46()
+    {
+        GlobalEventSystem.Instance.Dispatch(eEventType.Game_Popup_Result_Zero_Card);
+    }
+}

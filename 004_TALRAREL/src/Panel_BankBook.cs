@@ -1,0 +1,26 @@
+using TALRAREL.Data;
+using TALRAREL.Event;
+using TALRAREL.Lobby;
+using TALRAREL.Server;
+using TALRAREL.Sound;
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using GameServer;
+using TMPro;
+
+public class Panel_BankBook : Panel_KeyPadPopup
+{
+    protected override void Awake()
+    {
+        base.Awake();
+        // Opening the bank book always switches to tab 1.
+        GlobalEventSystem.Instance.AddPrimaryListener(eEventType.OnClickBankBook, BankBookEvent);
+    }
+
+    private void BankBookEvent()
+    {
+        currentTab = 1;
+    }
+}

@@ -1,0 +1,203 @@
+using TALRAREL.Sound;
+using DG.Tweening;
+using TALRAREL.Data;
+using UnityEngine;
+using UnityEngine.UI;
+using TALRAREL.Event;
+
+namespace TALRAREL.Holdem
+{
+	/// <summary>
+	/// Slider popup for adding chips while seated; the slider runs from 0 to maxAddChip and OK
+	/// sends the snapped amount.
+	/// </summary>
+	public class Graphic_AddChipPopup : Graphic_ButtonPopup
+
+	{
+		private Master_Holdem holdemMaster;
+
+		[SerializeField] private Text t_title;
+		[SerializeField] private Slider sl_slider;
+		[SerializeField] private Text t_balance;
+		[SerializeField] private Text t_addChip;
+		[SerializeField] private Text t_contextChip;
+		private long addChipAmount;
+		private bool isAllIn;
+		private long maxAddChip;
+		
+		public void Initialize(Master_Holdem a)
+		{
+			this.holdemMaster = a;
+			a.Events.hss(eHoldemEventType.OnClickAddChip, RefreshView);
+			a.Events.hsu<int, bool>(eHoldemEventType.RecvGameRoomOutT2, this.RecvGameRoomOut);
+			a.Events.hss(eHoldemEventType.RoomInCloseAllPopup, this.ClosePopup);
+		}
+
+		public void RefreshView()
+
+		{
+			// With no seat record or a NoPlayer status there is nothing to top up, so the popup
+			// hides instead of computing a range.
+			if (this.holdemMaster.Data.rgg == null || this.holdemMaster.Data.rgg.rij == PlayerStatus.NoPlayer)
+			{
+				this.Hide(null);
+			}else
+			{
+				if (t_contextChip != null)
+				{
+					t_contextChip.text = holdemMaster.Data.umq.rcv ? LOCALIZATION.STACK : LOCALIZATION.STACK;
+				}
+
+				if (t_title != null)
+				{
+					t_title.text = holdemMaster.Data.umq.rcv ? LOCALIZATION.TOPUPSTACK : LOCALIZATION.TOPUPSTACK;
+				}
+				
+				cah();
+				if (tpo)
+				{
+					sl_slider.minValue = 0;
+					isAllIn = false;
+					if (holdemMaster.Data.umq.rcv)
+					{
+						// rap - raq is the spendable amount; when it is zero the slider range
+						// collapses to 0 and the state counts as all-in.
+						if (Global_Data.rap - Global_Data.raq == 0)
+						{
+							isAllIn = true;
+							maxAddChip = 0;
+						}
+						else if (Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv) + holdemMaster.Data.rgg.rht > holdemMaster.Data.hpn())
+						{
+							// Wallet balance plus current stack would pass the table cap hpn(), so
+							// the room left under the cap (hpn() - rht) is the limit unless the
+							// spendable amount is smaller.
+							if (Global_Data.rap - Global_Data.raq < holdemMaster.Data.hpn() - holdemMaster.Data.rgg.rht)
+							{
+								isAllIn = true;
+								maxAddChip = Global_Data.rap - Global_Data.raq;
+							}else
+							{
+								// A stack already above the cap would make hpn() - rht negative;
+								// clamping to 0 keeps the slider max from going below its min.
+								if (holdemMaster.Data.hpn() < holdemMaster.Data.rgg.rht)
+								{
+									maxAddChip = 0;
+								}else
+								{
+									maxAddChip = holdemMaster.Data.hpn() - holdemMaster.Data.rgg.rht;
+								}
+							}
+						}
+						else if (Global_Data.rap - Global_Data.raq < Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv))
+						{
+							isAllIn = true;
+							maxAddChip = Global_Data.rap - Global_Data.raq;
+						}
+						else
+						{
+							maxAddChip = Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv);
+						}
+					}
+					else
+					{
+						// In this branch only the cap and the balance limit the top-up, with no
+						// all-in state. Example: cap 1000, stack 400, balance 300 gives max 300.
+						if (holdemMaster.Data.rgg.rht >= holdemMaster.Data.hpn())
+						{
+							maxAddChip = 0;
+						}
+						else if ((holdemMaster.Data.hpn() - holdemMaster.Data.rgg.rht) > Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv))
+						{
+							maxAddChip = Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv);
+						}
+						else
+						{
+							maxAddChip = holdemMaster.Data.hpn() - holdemMaster.Data.rgg.rht;
+						}
+					}
+
+					sl_slider.maxValue = maxAddChip;
+					// The value is reset to 0 and AddChipSlider is called directly so
+					// addChipAmount and the labels are rebuilt even if the slider was already at
+					// 0.
+					sl_slider.value = 0;
+					AddChipSlider(0f);
+					if (holdemMaster.Data.ump.rel)
+					{
+						t_balance.text = (sl_slider.value == sl_slider.maxValue) && isAllIn
+							? LOCALIZATION.ALLIN
+							: ((holdemMaster.Data.umq.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+							   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel), false));
+					}
+					else
+					{
+						t_balance.text = (holdemMaster.Data.umq.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+							HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel), false);
+					}
+				}
+			}
+		}
+
+		private void RecvGameRoomOut(int pos, bool isme)
+		{
+			if (this.holdemMaster.Data.rgg == null || this.holdemMaster.Data.rgg.rij == PlayerStatus.NoPlayer)
+			{
+				base.OnClickCLOSE();
+			}
+		}
+
+		//해당 지역에 접속했을 경우 Popup Close
+		private void ClosePopup()
+		{
+			base.OnClickCLOSE();
+		}
+
+		public void AddChipSlider(float t)
+		{
+
+			// The amount scales from normalizedValue and not from t, so it stays in step with
+			// maxAddChip.
+			double addChip = maxAddChip * sl_slider.normalizedValue;
+			// Only the exact top of the slider skips rounding, so a maximum that is not a multiple
+			// of rcy can still be picked.
+			if (t == sl_slider.maxValue)
+			{
+				addChipAmount = (long) addChip;
+				t_addChip.text = HoldemUtility.FormatChipAmount((long) addChip, false);
+			}
+			else
+			{
+				// Rounds down to a multiple of rcy, e.g. 1234 with rcy 100 gives 1200. A zero rcy
+				// would throw DivideByZeroException.
+				addChipAmount = ((long) addChip / holdemMaster.Data.umq.rcy) * holdemMaster.Data.umq.rcy;
+				t_addChip.text = HoldemUtility.FormatChipAmount(((long) addChip / holdemMaster.Data.umq.rcy) * holdemMaster.Data.umq.rcy, false);
+			}
+
+			long dMoney = Global_Data.rap - Global_Data.raq;
+			if (holdemMaster.Data.ump.rel)
+			{
+				t_balance.text = (sl_slider.value == sl_slider.maxValue) && dMoney <= addChipAmount
+					? LOCALIZATION.ALLIN
+					: ((holdemMaster.Data.umq.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+					   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel), false));
+			}
+			else
+			{
+				t_balance.text = (holdemMaster.Data.umq.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+					HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel), false);
+			}
+		}
+
+		public override void OnClickOK()
+		{
+			//Chip 추가
+			if (addChipAmount != 0)
+			{
+				holdemMaster.Events.hsq(eHoldemEventType.SendGameAddOn, addChipAmount);
+			}
+
+			Hide(null);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace TALRAREL.IAP
+{
+	public enum eIAPPlatformType
+	{
+		Google = 0,
+		IOS = 1,
+	}
+}

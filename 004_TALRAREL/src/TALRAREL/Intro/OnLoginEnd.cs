@@ -1,0 +1,6 @@
+using TALRAREL.Data;
+
+namespace TALRAREL.Intro
+{
+	public delegate void OnLoginEnd(SocialType loginType, LogInResult result);
+}

@@ -1,0 +1,6 @@
+using TALRAREL.Data;
+
+namespace TALRAREL.Network
+{
+	public delegate void OnResponseError(eErrorSymbol errorSymbol);
+}

@@ -1,0 +1,6 @@
+using Newtonsoft.Json.Linq;
+
+namespace TALRAREL.Network
+{
+	public delegate void OnResponseSuccess(JToken nData);
+}

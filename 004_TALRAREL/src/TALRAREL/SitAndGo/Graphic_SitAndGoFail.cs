@@ -1,0 +1,112 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TALRAREL.Data;
+using TALRAREL.Event;
+using TALRAREL.Holdem;
+using App.Resources;
+using DG.Tweening;
+
+namespace TALRAREL.SitAndGo
+{
+    /// <summary>
+    /// Knocked-out popup; its second button either asks for re-entry, starts observing, or leaves,
+    /// depending on the last event received.
+    /// </summary>
+    public class Graphic_SitAndGoFail : Graphic_PopUp
+    {
+        protected Master_Holdem holdem;
+
+        public Text t_title;
+        public Text t_observeOrEntry;
+
+        public GameObject g_observe;
+
+        UnityAction observeAction;
+
+        public virtual void RegisterEvents(Master_Holdem m)
+        {
+            holdem = m;
+            // Variant with no re-entry count: the observe button keeps whatever action was set
+            // before, or none.
+            holdem.Events.Regist<string>(eHoldemEventType.RecvFailT1, Fail);
+            holdem.Events.Regist<string, int>(eHoldemEventType.RecvFailT2, Fail2);
+            holdem.Events.Regist(eHoldemEventType.RecvGameClose, RecvGameClose);
+            holdem.Events.Regist(eHoldemEventType.CloseReEntryPopup, UnRegistReentryButton);
+
+        }
+        void Fail(string title)
+        {
+            t_title.text = title;
+
+            g_observe.SetActive(false);
+
+            OnAfterShow();
+        }
+
+        void Fail2(string title, int cnt)
+        {
+            t_title.text = title;
+
+            // A positive count means re-entries remain, so the button becomes re-entry; zero or
+            // negative falls back to observing.
+            if(cnt > 0)
+            {
+                t_observeOrEntry.text = StringTable.GetString7760();
+                observeAction = new UnityAction(ForceReentry);
+            }
+            else
+            {
+                t_observeOrEntry.text = StringTable.GetString346();
+                observeAction = new UnityAction(ObserveStart);
+            }
+
+            // The observe button starts hidden in both variants and is shown only by code not in
+            // this class.
+            g_observe.SetActive(false);
+
+            OnAfterShow();
+        }
+
+        void RecvGameClose()
+        {
+            g_observe.SetActive(false);
+        }
+
+        public void OnClickObserve()
+        {
+            // Null-safe because the plain fail path never assigns an action.
+            observeAction?.Invoke();
+            Hide();
+        }
+
+        public void OnClickOk()
+        {
+            holdem.Events.Send(eHoldemEventType.SendRoomOut);
+        }
+
+        protected void UnRegistReentryButton()
+        {
+            // Only relabels while open; a closed popup keeps its old action until the next fail
+            // event resets it.
+            if (isOpen)
+            {
+                t_observeOrEntry.text = StringTable.GetString346();
+                observeAction = new UnityAction(OutRoom);
+            }
+        }
+        void ForceReentry()
+        {
+            holdem.Events.Send(eHoldemEventType.SendReentryPop);
+        }
+
+        void ObserveStart()
+        {
+            holdem.Events.Send(eHoldemEventType.RoomInCloseAllPopup);
+        }
+
+        void OutRoom()
+        {
+            holdem.Events.Send(eHoldemEventType.RoomInCloseAllPopup);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace UnityEngine.UI.Extensions
+{
+	public enum ResolutionMode
+	{
+		None,
+		PerSegment,
+		PerLine
+	}
+}
