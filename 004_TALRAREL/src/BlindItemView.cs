@@ -36,12 +36,12 @@ public class BlindItemView : MonoBehaviour
 
     public void SetBlindInfo(TALRAREL.Data.BlindInfo blinds, int level)
     {
-        string text_Color = StringTable.GetString7754();
+        string text_Color = StringTable.CachedString7754();
         string rank_Color = StringTable.GetString124();
         // 레벨 값이 같을 시 색상 변경
         if (level == blinds.LEVEL)
         {
-            text_Color = StringTable.GetString7755();
+            text_Color = StringTable.CachedString7755();
             rank_Color = StringTable.GetString124();
         }
 

@@ -71,7 +71,7 @@ public class BlindListView : MonoBehaviour
             blinds[i].BigBlind = data.Levels[i].nBigBlind;
             blinds[i].SmallBlind = data.Levels[i].nSmallBlind;
             blinds[i].LEVEL = data.Levels[i].nLevel;
-            blinds[i].UpTime = new TimeSpan(0, 0, data.LevelUpSeconds).ToString(StringTable.GetString7615());
+            blinds[i].UpTime = new TimeSpan(0, 0, data.LevelUpSeconds).ToString(StringTable.CachedString7615());
         }
         foreach (Transform item in rect.content.transform)
         {

@@ -25,7 +25,7 @@ public class CardBoxItem : MonoBehaviour
         if (t_remain == null)
             return;
 
-        t_remain.text = ts.ToString(StringTable.GetString7618());
+        t_remain.text = ts.ToString(StringTable.CachedString7618());
     }
     public void OnClickChoice()
     {
@@ -112,7 +112,7 @@ public class CardBoxItem : MonoBehaviour
         if (t_remain == null)
             return;
 
-        t_remain.text = ts.ToString(StringTable.GetString7618());
+        t_remain.text = ts.ToString(StringTable.CachedString7618());
     }
     public void CancelChoice()
     {

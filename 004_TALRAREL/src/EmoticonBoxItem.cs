@@ -76,7 +76,7 @@ public class EmoticonBoxItem : MonoBehaviour
         if (t_remain == null)
             return;
 
-        t_remain.text = ts.ToString(StringTable.GetString7618());
+        t_remain.text = ts.ToString(StringTable.CachedString7618());
     }
 
     void RemainTimer(ref System.TimeSpan ts)
@@ -84,7 +84,7 @@ public class EmoticonBoxItem : MonoBehaviour
         if (t_remain == null)
             return;
 
-        t_remain.text = ts.ToString(StringTable.GetString7618());
+        t_remain.text = ts.ToString(StringTable.CachedString7618());
     }
 
     /// <summary>

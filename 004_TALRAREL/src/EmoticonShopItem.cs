@@ -45,7 +45,7 @@ public class EmoticonShopItem : GemShopItem
         // The reward text and day count are optional fields, so one prefab works with or without
         // them.
         if (t_rewardMoney != null)
-            t_rewardMoney.text = HoldemUtility.FormatChipAmount(data.rewardMoney, false) + StringTable.GetString7745();
+            t_rewardMoney.text = HoldemUtility.FormatChipAmount(data.rewardMoney, false) + StringTable.CachedString7745();
 
         if (useDay != null)
             useDay.text = data.useDay.ToString();

@@ -48,12 +48,12 @@ public class GameInfoPanel : MonoBehaviour
         level = info.level;
         t_title.text = info.tourName;
         // Times arrive in whole seconds, e.g. 125 becomes a TimeSpan of 2:05 before formatting.
-        t_flow.text = new TimeSpan(0, 0, info.flow).ToString(StringTable.GetString7618());
-        t_level.text = StringTable.GetString7763() + info.level.ToString();
-        t_remaintime.text = new TimeSpan(0, 0, info.remaintime).ToString(StringTable.GetString7618());
+        t_flow.text = new TimeSpan(0, 0, info.flow).ToString(StringTable.CachedString7618());
+        t_level.text = StringTable.CachedString7763() + info.level.ToString();
+        t_remaintime.text = new TimeSpan(0, 0, info.remaintime).ToString(StringTable.CachedString7618());
         // A rank of -1 means no rank yet and is shown as a placeholder string.
-        t_myrank.text = StringTable.GetString7764() + ((info.rank == -1) ? StringTable.GetString127() : info.rank.ToString()) + StringTable.GetString124();
-        t_remainUser.text = StringTable.GetString7765() + info.remainUserCount.ToString() + StringTable.GetString386() + info.entry.ToString() + StringTable.GetString124();
+        t_myrank.text = StringTable.CachedString7764() + ((info.rank == -1) ? StringTable.GetString127() : info.rank.ToString()) + StringTable.GetString124();
+        t_remainUser.text = StringTable.CachedString7765() + info.remainUserCount.ToString() + StringTable.GetString386() + info.entry.ToString() + StringTable.GetString124();
         t_currentBlind.text = HoldemUtility.FormatChipAmount(info.curblind, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(info.curbb, false);
         t_nextblind.text = HoldemUtility.FormatChipAmount(info.nextblind, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(info.nextbb, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(info.curant, false);
@@ -103,7 +103,7 @@ public class GameInfoPanel : MonoBehaviour
         float time = 0f;
         if (isMaxLevel)
         {
-            t_remaintime.text = StringTable.GetString7761();
+            t_remaintime.text = StringTable.CachedString7761();
             yield break;
         }
         while (true)
@@ -128,15 +128,15 @@ public class GameInfoPanel : MonoBehaviour
 
                 if (flowTime > 0)
                 {
-                    t_flow.text = new TimeSpan(0, 0, flowTime).ToString(StringTable.GetString7618());
+                    t_flow.text = new TimeSpan(0, 0, flowTime).ToString(StringTable.CachedString7618());
                 }
-                t_remaintime.text = new TimeSpan(0, 0, remainTime).ToString(StringTable.GetString7618());
+                t_remaintime.text = new TimeSpan(0, 0, remainTime).ToString(StringTable.CachedString7618());
 
                 // At level 0 the countdown keeps showing 0:00 and the loop continues instead of
                 // switching to the end label.
                 if(remainTime <= 0 && level > 0)
                 {
-                    t_remaintime.text = StringTable.GetString7762();
+                    t_remaintime.text = StringTable.CachedString7762();
                     yield break;
                 }
                 

@@ -1,5 +1,4 @@
 using System;
-using TALRAREL.Coin;
 using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Holdem;

@@ -1,5 +1,4 @@
 using App.Resources;
-using TALRAREL.Coin;
 using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Lobby;

@@ -237,7 +237,7 @@ public class HoldemUtility {
         return FormatPercentage(amount, total);
     }
 
-    public static void NoOpTaggedLogD(string tag, string message, bool force = false) {
+    public static void NoOpTaggedLogD(string tag, string message, bool checkUpdate = false) {
     }
 
     public static string GetBlindLevelLabel(int level) {

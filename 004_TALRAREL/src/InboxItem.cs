@@ -23,7 +23,7 @@ public class InboxItem : MonoBehaviour
         if (t_remainTime == null)
             return;
 
-        t_remainTime.text = ts.ToString(StringTable.GetString7618());
+        t_remainTime.text = ts.ToString(StringTable.CachedString7618());
     }
 
     /// <summary>
@@ -88,7 +88,7 @@ public class InboxItem : MonoBehaviour
         if (t_remainTime == null)
             return;
 
-        t_remainTime.text = ts.ToString(StringTable.GetString7618());
+        t_remainTime.text = ts.ToString(StringTable.CachedString7618());
     }
     public void ConfirmReceive()
     {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Events;
-using Hot.UI;
 using TALRAREL.Data;
 using TALRAREL.Network;
 using TMPro;

@@ -1,6 +1,5 @@
 using TALRAREL;
 using DG.Tweening;
-using Hot.UI;
 using System;
 using UniWebViewNamespace;
 using UnityEngine;

@@ -1,13 +1,11 @@
 using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Lobby;
-using TALRAREL.Server;
 using TALRAREL.Sound;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GameServer;
 using TMPro;
 
 public class Panel_BankBook : Panel_KeyPadPopup

@@ -1,5 +1,4 @@
 using System.Linq;
-using TALRAREL.Coin;
 using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Lobby;

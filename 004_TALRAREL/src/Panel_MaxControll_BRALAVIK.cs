@@ -3,7 +3,6 @@ using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Lobby;
 using TALRAREL.Network;
-using TALRAREL.User;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;

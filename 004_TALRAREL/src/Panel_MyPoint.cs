@@ -2,7 +2,6 @@ using App.Resources;
 using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Network;
-using TALRAREL.User;
 using Newtonsoft.Json.Linq;
 using TMPro;
 using UnityEngine;

@@ -1,10 +1,8 @@
 using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Lobby;
-using TALRAREL.MenuControl;
 using UnityEngine;
 using UnityEngine.UI;
-using TALRAREL.User;
 
 /// <summary>
 /// Profile popup that owns four tabs. Only one tab is active at a time, because every tab switch

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using TALRAREL.Data.Global_Data;
-using Data.Internal;
+using static TALRAREL.Data.Global_Data;
 using App.Resources;
 using UnityEngine;
-using UI;
 using System.Linq;
-using Scene;
 
 
 public class RankingList:MonoBehaviour

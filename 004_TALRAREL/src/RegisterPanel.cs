@@ -7,7 +7,6 @@ using App.Resources;
 using TALRAREL.Network;
 using TALRAREL.Event;
 using TALRAREL.Data;
-using TALRAREL.Resource;
 using TALRAREL.Sound;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Data.Internal;
-using TALRAREL.Data.Static_Data;
 using TALRAREL.Sound;
-using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Global_UtilManager;
+using static Global_UtilManager;
 using TALRAREL.Event;
 using App.Resources;
 
@@ -53,18 +53,18 @@ public class TournamentInfoView : MonoBehaviour{
     {
         // An oml of 0 shows a fixed string instead of a number, so 0 is treated as "no rank yet"
         // rather than rank zero.
-        t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.GetString7653() : StringTable.GetString7652() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.GetString7654() + tournamentInfo.omm.ToString() + StringTable.GetString7655() + masterHoldem.Data.umq.rdh.ToString() + StringTable.GetString7656();
-        t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.GetString7657() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
-        t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.GetString7658() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
+        t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7653() : StringTable.CachedString7652() + tournamentInfo.oml.ToString();
+        t_remainCounter.text = StringTable.CachedString7654() + tournamentInfo.omm.ToString() + StringTable.CachedString7655() + masterHoldem.Data.umq.rdh.ToString() + StringTable.CachedString7656();
+        t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7657() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
+        t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7658() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
         t_nextAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omt, false);
         // Stack size in big blinds, as float division by omp: 15000 chips over a 500 blind gives
         // 30. An omp of 0 does not throw; float division yields Infinity or NaN, and that text is
         // what appears.
-        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.GetString7659() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.GetString7660()) + StringTable.GetString7661();
-        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.GetString7662() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.GetString7663()) + StringTable.GetString7664();
-        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.GetString7665() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.GetString7666()) + StringTable.GetString7667();
+        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.CachedString7659() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.CachedString7660()) + StringTable.CachedString7661();
+        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.CachedString7662() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.CachedString7663()) + StringTable.CachedString7664();
+        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.CachedString7665() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.CachedString7666()) + StringTable.CachedString7667();
         t_totalBuyins.text = tournamentInfo.omx.ToString();
         t_totalRebuy.text = tournamentInfo.omy.ToString();
         t_totalAddOn.text = tournamentInfo.omz.ToString();
@@ -86,13 +86,13 @@ public class TournamentInfoView : MonoBehaviour{
                 // check stops writes to a destroyed Text.
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             null
@@ -108,7 +108,7 @@ public class TournamentInfoView : MonoBehaviour{
         // shows a fixed string.
         if (tournamentInfo.omi == 0)
         {
-            this.t_addRegisterTime.text = StringTable.GetString7668();
+            this.t_addRegisterTime.text = StringTable.CachedString7668();
             // The event is raised only if registration was open on the previous call. The first
             // message after this component is created, arriving with omi already 0, raises
             // nothing.
@@ -126,13 +126,13 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate(){
@@ -140,7 +140,7 @@ public class TournamentInfoView : MonoBehaviour{
                     // here rather than the close event above, and it does not reset
                     // isRegisterOpen.
                     if (t_addRegisterTime != null) {
-                        this.t_addRegisterTime.text = StringTable.GetString7636();
+                        this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
                     masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
                     // Reads the field when the callback runs, so it stops whichever register
@@ -170,7 +170,7 @@ public class TournamentInfoView : MonoBehaviour{
         {
             // The level label shows omk only in this branch; the other branch shows a fixed string
             // instead.
-            this.t_currentLevel.text = StringTable.GetString7669() + tournamentInfo.omk.ToString();
+            this.t_currentLevel.text = StringTable.CachedString7669() + tournamentInfo.omk.ToString();
             // 블라인드 타이머
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
@@ -178,13 +178,13 @@ public class TournamentInfoView : MonoBehaviour{
                     // same whichever one tpg invokes.
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate()
@@ -202,13 +202,13 @@ public class TournamentInfoView : MonoBehaviour{
                     // the blind countdown.
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate()
@@ -222,14 +222,14 @@ public class TournamentInfoView : MonoBehaviour{
         {
             // Here nextLevelTimer counts down omh, not omg. The blind-time label shows the omh
             // countdown, and the break label is held at a fixed string.
-            this.t_currentLevel.text = StringTable.GetString7670();
+            this.t_currentLevel.text = StringTable.CachedString7670();
 
             // 휴식 시간을 우선
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -241,7 +241,7 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -263,17 +263,17 @@ public class TournamentInfoView : MonoBehaviour{
     /// </summary>
     public void ApplyPostBlindState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
-        t_myRank.text = (tournamentInfo.oml == 0) ?        StringTable.GetString7672() : StringTable.GetString7671() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.GetString7673() + tournamentInfo.omm.ToString() + StringTable.GetString7674() + masterHoldem.Data.umq.rdh.ToString() + StringTable.GetString7675();
-        t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.GetString7676() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
-        t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.GetString7677() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
+        t_myRank.text = (tournamentInfo.oml == 0) ?        StringTable.CachedString7672() : StringTable.CachedString7671() + tournamentInfo.oml.ToString();
+        t_remainCounter.text = StringTable.CachedString7673() + tournamentInfo.omm.ToString() + StringTable.CachedString7674() + masterHoldem.Data.umq.rdh.ToString() + StringTable.CachedString7675();
+        t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7676() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
+        t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7677() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
         t_nextAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omt, false);
         // The ratio is divided by omp here as well. A zero omp gives Infinity or NaN text, not an
         // exception.
-        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.GetString7678() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.GetString7679()) + StringTable.GetString7680();
-        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.GetString7681() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.GetString7682()) + StringTable.GetString7683();
-        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.GetString7684() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.GetString7685()) + StringTable.GetString7686();
+        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.CachedString7678() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.CachedString7679()) + StringTable.CachedString7680();
+        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.CachedString7681() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.CachedString7682()) + StringTable.CachedString7683();
+        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.CachedString7684() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.CachedString7685()) + StringTable.CachedString7686();
         t_totalBuyins.text = tournamentInfo.omx.ToString();
         t_totalRebuy.text = tournamentInfo.omy.ToString();
         t_totalAddOn.text = tournamentInfo.omz.ToString();
@@ -288,13 +288,13 @@ public class TournamentInfoView : MonoBehaviour{
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             null
@@ -308,7 +308,7 @@ public class TournamentInfoView : MonoBehaviour{
         }
         if (tournamentInfo.omi == 0)
         {
-            this.t_addRegisterTime.text = StringTable.GetString7687();
+            this.t_addRegisterTime.text = StringTable.CachedString7687();
             if (this.isRegisterOpen)
             {
                 this.isRegisterOpen = false;
@@ -323,18 +323,18 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate(){
                     if (t_addRegisterTime != null) {
-                        this.t_addRegisterTime.text = StringTable.GetString7636();
+                        this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
                     masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
                     tpg.StopCoroutine(this.registerTimer);
@@ -356,19 +356,19 @@ public class TournamentInfoView : MonoBehaviour{
 
         if (tournamentInfo.omj == 0)
         {
-            this.t_currentLevel.text = StringTable.GetString7688() + tournamentInfo.omk.ToString();
+            this.t_currentLevel.text = StringTable.CachedString7688() + tournamentInfo.omk.ToString();
             // 블라인드 타이머
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate()
@@ -382,13 +382,13 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate()
@@ -400,14 +400,14 @@ public class TournamentInfoView : MonoBehaviour{
         }
         else
         {
-            this.t_currentLevel.text = StringTable.GetString7689();
+            this.t_currentLevel.text = StringTable.CachedString7689();
 
             // 휴식 시간을 우선
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -417,7 +417,7 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -440,16 +440,16 @@ public class TournamentInfoView : MonoBehaviour{
     /// </summary>
     public void ApplyReEntryPopupState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
-        t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.GetString345() : StringTable.GetString7690() + tournamentInfo.oml.ToString();
+        t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.GetString345() : StringTable.CachedString7690() + tournamentInfo.oml.ToString();
         // The same separator key, 386, is reused for the player count and both blind pairs below.
-        t_remainCounter.text = StringTable.GetString7691() + tournamentInfo.omm.ToString() + StringTable.GetString386() + masterHoldem.Data.umq.rdh.ToString() + StringTable.GetString124();
+        t_remainCounter.text = StringTable.CachedString7691() + tournamentInfo.omm.ToString() + StringTable.GetString386() + masterHoldem.Data.umq.rdh.ToString() + StringTable.GetString124();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
         t_nextAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omt, false);
-        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.GetString266() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.GetString269()) + StringTable.GetString7623();
-        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.GetString266() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.GetString269()) + StringTable.GetString7623();
-        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.GetString266() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.GetString269()) + StringTable.GetString7623();
+        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.GetString266() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.GetString269()) + StringTable.CachedString7623();
+        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.GetString266() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.GetString269()) + StringTable.CachedString7623();
+        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.GetString266() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.GetString269()) + StringTable.CachedString7623();
         t_totalBuyins.text = tournamentInfo.omx.ToString();
         t_totalRebuy.text = tournamentInfo.omy.ToString();
         t_totalAddOn.text = tournamentInfo.omz.ToString();
@@ -464,13 +464,13 @@ public class TournamentInfoView : MonoBehaviour{
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             null
@@ -486,7 +486,7 @@ public class TournamentInfoView : MonoBehaviour{
         {
             // Shows 7636, the same text the countdown writes when it runs out, so both ways of
             // closing look the same.
-            this.t_addRegisterTime.text = StringTable.GetString7636();
+            this.t_addRegisterTime.text = StringTable.CachedString7636();
             if (this.isRegisterOpen)
             {
                 this.isRegisterOpen = false;
@@ -502,18 +502,18 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate(){
                     if (t_addRegisterTime != null) {
-                        this.t_addRegisterTime.text = StringTable.GetString7636();
+                        this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
                     masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
                     tpg.StopCoroutine(this.registerTimer);
@@ -535,19 +535,19 @@ public class TournamentInfoView : MonoBehaviour{
 
         if (tournamentInfo.omj == 0)
         {
-            this.t_currentLevel.text = StringTable.GetString7692() + tournamentInfo.omk.ToString();
+            this.t_currentLevel.text = StringTable.CachedString7692() + tournamentInfo.omk.ToString();
             // 블라인드 타이머
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate()
@@ -561,13 +561,13 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate()
@@ -579,14 +579,14 @@ public class TournamentInfoView : MonoBehaviour{
         }
         else
         {
-            this.t_currentLevel.text = StringTable.GetString7693();
+            this.t_currentLevel.text = StringTable.CachedString7693();
 
             // 휴식 시간을 우선
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -596,7 +596,7 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -617,15 +617,15 @@ public class TournamentInfoView : MonoBehaviour{
     /// </summary>
     public void ApplyJoinState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
-        t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.GetString7695() : StringTable.GetString7694() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.GetString7696() + tournamentInfo.omm.ToString() + StringTable.GetString7697() + masterHoldem.Data.umq.rdh.ToString() + StringTable.GetString7698();
-        t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.GetString7699() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
-        t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.GetString7700() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
+        t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7695() : StringTable.CachedString7694() + tournamentInfo.oml.ToString();
+        t_remainCounter.text = StringTable.CachedString7696() + tournamentInfo.omm.ToString() + StringTable.CachedString7697() + masterHoldem.Data.umq.rdh.ToString() + StringTable.CachedString7698();
+        t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7699() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
+        t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7700() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
         t_nextAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omt, false);
-        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.GetString7701() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.GetString7702()) + StringTable.GetString7703();
-        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.GetString7704() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.GetString7705()) + StringTable.GetString7706();
-        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.GetString7707() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.GetString7708()) + StringTable.GetString7709();
+        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.CachedString7701() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.CachedString7702()) + StringTable.CachedString7703();
+        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.CachedString7704() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.CachedString7705()) + StringTable.CachedString7706();
+        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.CachedString7707() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.CachedString7708()) + StringTable.CachedString7709();
         t_totalBuyins.text = tournamentInfo.omx.ToString();
         t_totalRebuy.text = tournamentInfo.omy.ToString();
         t_totalAddOn.text = tournamentInfo.omz.ToString();
@@ -640,13 +640,13 @@ public class TournamentInfoView : MonoBehaviour{
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             null
@@ -660,7 +660,7 @@ public class TournamentInfoView : MonoBehaviour{
         }
         if (tournamentInfo.omi == 0)
         {
-            this.t_addRegisterTime.text = StringTable.GetString7710();
+            this.t_addRegisterTime.text = StringTable.CachedString7710();
             if (this.isRegisterOpen)
             {
                 this.isRegisterOpen = false;
@@ -675,18 +675,18 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate(){
                     if (t_addRegisterTime != null) {
-                        this.t_addRegisterTime.text = StringTable.GetString7636();
+                        this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
                     masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
                     tpg.StopCoroutine(this.registerTimer);
@@ -708,19 +708,19 @@ public class TournamentInfoView : MonoBehaviour{
 
         if (tournamentInfo.omj == 0)
         {
-            this.t_currentLevel.text = StringTable.GetString7711() + tournamentInfo.omk.ToString();
+            this.t_currentLevel.text = StringTable.CachedString7711() + tournamentInfo.omk.ToString();
             // 블라인드 타이머
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate()
@@ -734,13 +734,13 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate()
@@ -752,14 +752,14 @@ public class TournamentInfoView : MonoBehaviour{
         }
         else
         {
-            this.t_currentLevel.text = StringTable.GetString7712();
+            this.t_currentLevel.text = StringTable.CachedString7712();
 
             // 휴식 시간을 우선
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -769,7 +769,7 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -791,15 +791,15 @@ public class TournamentInfoView : MonoBehaviour{
     /// </summary>
     public void ApplyDefaultState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
-        t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.GetString7714() : StringTable.GetString7713() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.GetString7715() + tournamentInfo.omm.ToString() + StringTable.GetString7716() + masterHoldem.Data.umq.rdh.ToString() + StringTable.GetString7717();
-        t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.GetString7718() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
-        t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.GetString7719() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
+        t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7714() : StringTable.CachedString7713() + tournamentInfo.oml.ToString();
+        t_remainCounter.text = StringTable.CachedString7715() + tournamentInfo.omm.ToString() + StringTable.CachedString7716() + masterHoldem.Data.umq.rdh.ToString() + StringTable.CachedString7717();
+        t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7718() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
+        t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7719() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
         t_nextAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omt, false);
-        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.GetString7720() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.GetString7721()) + StringTable.GetString7722();
-        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.GetString7723() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.GetString7724()) + StringTable.GetString7725();
-        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.GetString7726() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.GetString7727()) + StringTable.GetString7728();
+        t_minChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omu, false) + StringTable.CachedString7720() + ((float)tournamentInfo.omu / (float)tournamentInfo.omp).ToString(StringTable.CachedString7721()) + StringTable.CachedString7722();
+        t_averageChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omw, false) + StringTable.CachedString7723() + ((float)tournamentInfo.omw / (float)tournamentInfo.omp).ToString(StringTable.CachedString7724()) + StringTable.CachedString7725();
+        t_maxChip.text = HoldemUtility.FormatChipAmount(tournamentInfo.omv, false) + StringTable.CachedString7726() + ((float)tournamentInfo.omv / (float)tournamentInfo.omp).ToString(StringTable.CachedString7727()) + StringTable.CachedString7728();
         t_totalBuyins.text = tournamentInfo.omx.ToString();
         t_totalRebuy.text = tournamentInfo.omy.ToString();
         t_totalAddOn.text = tournamentInfo.omz.ToString();
@@ -814,13 +814,13 @@ public class TournamentInfoView : MonoBehaviour{
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
-                    this.t_flowTime.text = timeSpan.ToString(StringTable.GetString7618());
+                    this.t_flowTime.text = timeSpan.ToString(StringTable.CachedString7618());
                 }
             },
             null
@@ -834,7 +834,7 @@ public class TournamentInfoView : MonoBehaviour{
         }
         if (tournamentInfo.omi == 0)
         {
-            this.t_addRegisterTime.text = StringTable.GetString7729();
+            this.t_addRegisterTime.text = StringTable.CachedString7729();
             if (this.isRegisterOpen)
             {
                 this.isRegisterOpen = false;
@@ -850,18 +850,18 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
-                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_addRegisterTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate(){
                     if (t_addRegisterTime != null) {
-                        this.t_addRegisterTime.text = StringTable.GetString7636();
+                        this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
                     masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
                     tpg.StopCoroutine(this.registerTimer);
@@ -885,20 +885,20 @@ public class TournamentInfoView : MonoBehaviour{
         // countdown in nextLevelTimer.
         if (tournamentInfo.omj == 0)
         {
-            this.t_currentLevel.text = StringTable.GetString7730() + tournamentInfo.omk.ToString();
+            this.t_currentLevel.text = StringTable.CachedString7730() + tournamentInfo.omk.ToString();
 
             // 블라인드 타이머
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                 },
                 delegate()
@@ -912,13 +912,13 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
-                        this.t_remainNextBreakTime.text = StringTable.GetString7622() + timeSpan.ToString(StringTable.GetString7618()) + StringTable.GetString7623();
+                        this.t_remainNextBreakTime.text = StringTable.CachedString7622() + timeSpan.ToString(StringTable.CachedString7618()) + StringTable.CachedString7623();
                     }
                 },
 				delegate(){
@@ -929,14 +929,14 @@ public class TournamentInfoView : MonoBehaviour{
         }
         else
         {
-            this.t_currentLevel.text = StringTable.GetString7731();
+            this.t_currentLevel.text = StringTable.CachedString7731();
 
             // 휴식 시간을 우선
             this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {
@@ -946,7 +946,7 @@ public class TournamentInfoView : MonoBehaviour{
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
-                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.GetString7618());
+                        this.t_remainNextBlindTime.text = timeSpan.ToString(StringTable.CachedString7618());
                     }
                     if (t_remainNextBreakTime != null)
                     {

@@ -6,11 +6,6 @@ namespace TALRAREL
 {
     namespace Data
     {
-        public enum BlockEnum
-        {
-            DOUBLE_CLICK = 1,
-            EMOTICON_BAN = 2,
-        }
         /// <summary>
         /// Attribute that attaches a display string to an enum member; read back by EnumHelper.
         /// </summary>

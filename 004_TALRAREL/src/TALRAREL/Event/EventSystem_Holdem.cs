@@ -128,7 +128,7 @@ namespace TALRAREL.Event
         /// <typeparam name="T">이벤트 인자의 타입</typeparam>
         /// <param name="eventType">이벤트 타입</param>
         /// <param name="func">인자가 1개인 함수</param>
-        public void AddListener2<T>(eHoldemEventType eventType, EventFunc<T> func)
+        public void AddListener<T>(eHoldemEventType eventType, EventFunc<T> func)
         {
             if (primaryListeners == null)
                 primaryListeners = new Dictionary<int, DelegateList>();
@@ -156,7 +156,7 @@ namespace TALRAREL.Event
         /// <typeparam name="T2">이벤트 인자의 타입</typeparam>
         /// <param name="eventType">이벤트 타입</param>
         /// <param name="func">인자가 있는 함수</param>
-        public void AddListener3<T1, T2>(eHoldemEventType eventType, EventFunc<T1, T2> func)
+        public void AddListener<T1, T2>(eHoldemEventType eventType, EventFunc<T1, T2> func)
         {
             if (primaryListeners == null)
                 primaryListeners = new Dictionary<int, DelegateList>();

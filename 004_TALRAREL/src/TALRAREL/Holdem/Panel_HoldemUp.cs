@@ -1,8 +1,6 @@
 using TALRAREL.Data;
 using TALRAREL.Event;
-using TALRAREL.Example.PokerLib;
 using TALRAREL.Network;
-using TALRAREL.Yeild;
 using TALRAREL.Sound;
 using Newtonsoft.Json.Linq;
 using System.Collections;

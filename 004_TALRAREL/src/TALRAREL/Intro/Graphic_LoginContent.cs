@@ -17,9 +17,9 @@ namespace TALRAREL.Intro
     public class Graphic_LoginContent : MonoBehaviour
     {
         [SerializeField] private TMP_InputField id;
-        [HideInInspector] public TMP_InputField IdInput { get { return id; } set { id = value; } }
+        public TMP_InputField IdInput { get { return id; } set { id = value; } }
         [SerializeField] private TMP_InputField pw;
-        [HideInInspector] public TMP_InputField PwInput { get { return pw; } set { pw = value; } }
+        public TMP_InputField PwInput { get { return pw; } set { pw = value; } }
         [SerializeReference] private GameObject g_SNSLockImage;
         [SerializeReference] private Toggle maintainIDToggle;
         [SerializeField]

@@ -1,5 +1,4 @@
 using TALRAREL.Event;
-using TALRAREL.Util;
 using DG.Tweening;
 using Newtonsoft.Json.Linq;
 using UnityEngine;

@@ -4,11 +4,7 @@ using Newtonsoft.Json.Linq;
 
 using TALRAREL.Network;
 using TALRAREL.Data;
-using TALRAREL.Utillity;
-using TALRAREL.PlayMode.Cardgames;
 using DG.Tweening;
-using TALRAREL.PlayMode.TG;
-using TALRAREL.PlayMode.Billiards;
 using TALRAREL.Event;
 using App.Resources;
 namespace TALRAREL.Lobby

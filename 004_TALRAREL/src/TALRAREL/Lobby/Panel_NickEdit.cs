@@ -5,9 +5,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using TALRAREL.MyControl;
 using TALRAREL.Network;
-using TALRAREL.Manager;
 using TALRAREL.Data;
 using TALRAREL.Event;
 using App.Resources;

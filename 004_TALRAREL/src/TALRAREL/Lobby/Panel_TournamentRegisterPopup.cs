@@ -54,7 +54,7 @@ namespace TALRAREL.Lobby
                 {
                         tourRoomInfo = roomInfo;
 
-                        t_subTitle.text = StringTable.GetString7755() + roomInfo.Title + StringTable.GetString8697();
+                        t_subTitle.text = StringTable.CachedString7755() + roomInfo.Title + StringTable.GetString8697();
                         t_haschip.text = roomInfo.paid == 1 ? StringTable.GetString306() : StringTable.GetString306();
                         t_myMoney.text = roomInfo.paid == 1 ? HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.money, false) : HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.gold, false);
                         // BuyIn is a string and is parsed here. A value that does not parse

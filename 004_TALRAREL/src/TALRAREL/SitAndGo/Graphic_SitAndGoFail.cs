@@ -51,7 +51,7 @@ namespace TALRAREL.SitAndGo
             // negative falls back to observing.
             if(cnt > 0)
             {
-                t_observeOrEntry.text = StringTable.GetString7760();
+                t_observeOrEntry.text = StringTable.CachedString7760();
                 observeAction = new UnityAction(ForceReentry);
             }
             else

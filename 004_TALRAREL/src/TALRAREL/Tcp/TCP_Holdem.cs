@@ -996,7 +996,7 @@ namespace TALRAREL.Tcp
 			    }
 		    }
 
-		    string text = StringTable.GetString8022() + ((num3 > 0L) ? (num3 + StringTable.GetString8023()) : StringTable.GetString127()) + ((num2 > 0L) ? (num2 + StringTable.GetString8024()) : StringTable.GetString127()) + ((num > 0L) ? (num + StringTable.GetString8025()) : StringTable.GetString127()) + StringTable.GetString7623();
+		    string text = StringTable.GetString8022() + ((num3 > 0L) ? (num3 + StringTable.GetString8023()) : StringTable.GetString127()) + ((num2 > 0L) ? (num2 + StringTable.GetString8024()) : StringTable.GetString127()) + ((num > 0L) ? (num + StringTable.GetString8025()) : StringTable.GetString127()) + StringTable.CachedString7623();
 		    // The countdown text is used only when Mode > 0; otherwise the force-close toast is
 		    // raised.
 		    if (packet.Mode > 0)

@@ -8,7 +8,7 @@ using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Lobby;
 using TALRAREL.Network;
-using GameProtocol;
+using static GameProtocol;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Events;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.Events;
-using ServerData;
 using App.Resources;
 using TALRAREL.Data;
 using TALRAREL.Event;

@@ -1,0 +1,248 @@
+// Stand-in for the Unity engine (not the real engine): builds a registered scene, playing the part of the scene file.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    internal static class SceneBuilder
+    {
+        sealed class SceneDef
+        {
+            public string name;
+            public int index;
+            public Type[] roots;
+            public IDictionary<string, int> arraySizes;
+        }
+
+        static Filler current = new Filler(new Dictionary<string, int>());
+        static readonly Dictionary<string, SceneDef> scenes = new Dictionary<string, SceneDef>();
+        static Scene active;
+        static string pendingName;
+        static AsyncOperation pendingOp;
+
+        internal static Scene ActiveScene { get { return active; } }
+
+        internal static void Register(string name, Type[] roots, IDictionary<string, int> arraySizes)
+        {
+            SceneDef d = new SceneDef { name = name, roots = roots ?? new Type[0], arraySizes = arraySizes ?? new Dictionary<string, int>() };
+            SceneDef old;
+            d.index = scenes.TryGetValue(name, out old) ? old.index : scenes.Count;
+            scenes[name] = d;
+        }
+
+        internal static bool Request(string name, AsyncOperation op)
+        {
+            if (name == null || !scenes.ContainsKey(name))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+                return false;
+            }
+            pendingName = name;
+            pendingOp = op;
+            return true;
+        }
+
+        internal static void Clear()
+        {
+            scenes.Clear();
+            current = new Filler(new Dictionary<string, int>());
+            active = new Scene();
+            pendingName = null;
+            pendingOp = null;
+        }
+
+        /// <summary>Start of a frame: a requested load happens (an async one once allowSceneActivation is true).</summary>
+        internal static void ProcessPending()
+        {
+            if (pendingName == null) return;
+            AsyncOperation op = pendingOp;
+            if (op != null)
+            {
+                op.SetProgress(0.9f);
+                if (!op.allowSceneActivation) return;
+            }
+            string name = pendingName;
+            pendingName = null;
+            pendingOp = null;
+            Build(scenes[name]);
+            if (op != null) op.SetDone();
+        }
+
+        static void Build(SceneDef def)
+        {
+            foreach (GameObject go in new List<GameObject>(Engine.LiveObjects()))
+                if (!go.destroyed && ReferenceEquals(go.transform.parentTransform, null) && !go.keepOnLoad)
+                    Engine.DestroyNow(go, true);
+            Engine.Purge();
+            active = new Scene { sceneName = def.name, index = def.index };
+
+            Filler filler = new Filler(def.arraySizes);
+            current = filler;
+            List<KeyValuePair<Component, GameObject>> roots = new List<KeyValuePair<Component, GameObject>>();
+            foreach (Type t in def.roots)
+            {
+                if (t == null || t.IsAbstract || !typeof(Component).IsAssignableFrom(t))
+                {
+                    Debug.LogError("Scene '" + def.name + "': cannot create root " + t);
+                    continue;
+                }
+                GameObject go = new GameObject(t.Name);
+                go.blank = true;
+                Component c;
+                try { c = go.AddComponentQuiet(t); }
+                catch (Exception e)
+                {
+                    Debug.LogException(e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+                    continue;
+                }
+                filler.cache[t] = c;
+                roots.Add(new KeyValuePair<Component, GameObject>(c, go));
+            }
+            foreach (KeyValuePair<Component, GameObject> r in roots) filler.Fill(r.Key, r.Value, 0);
+            foreach (KeyValuePair<Component, GameObject> r in roots) Engine.ActivateHierarchy(r.Value);
+        }
+
+        internal static bool CanAddToBlank(Type t)
+        {
+            return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && !Cloner.IsCoreType(t);
+        }
+
+        /// <summary>Adds the component a blank object is asked for, fills it as the scene builder does, then Awake/OnEnable.</summary>
+        internal static Component AddToBlank(GameObject go, Type t)
+        {
+            Component c = go.AddComponentQuiet(t);
+            if (t.Assembly != Engine.StandInAssembly) current.Fill(c, go, 1);
+            if (c is Behaviour b) Engine.Wake(b);
+            return c;
+        }
+
+        /// <summary>Gives unset serialized references blank objects.</summary>
+        sealed class Filler
+        {
+            public readonly Dictionary<Type, Component> cache = new Dictionary<Type, Component>();
+            readonly IDictionary<string, int> sizes;
+
+            public Filler(IDictionary<string, int> sizes) { this.sizes = sizes; }
+
+            static bool IsGameType(Type t) { return t.Assembly != Engine.StandInAssembly; }
+
+            static bool IsEngineObject(Type t) { return typeof(Object).IsAssignableFrom(t); }
+
+            static bool IsPlainSerializable(Type t)
+            {
+                return t.IsClass && !t.IsAbstract && IsGameType(t) && !IsEngineObject(t) && t.IsDefined(typeof(SerializableAttribute), false)
+                    && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+            }
+
+            /// <summary>The fields of a game object (component or plain serializable class) that the scene would set.</summary>
+            public void Fill(object target, GameObject root, int depth)
+            {
+                if (depth > 64) return;
+                Type type = target.GetType();
+                HashSet<Type> taken = new HashSet<Type>(); // a second field of the same game type on one object gets its own
+                foreach (FieldInfo f in Cloner.Fields(type))
+                {
+                    if (!IsGameType(f.DeclaringType) || !Cloner.IsSerialized(f)) continue;
+                    Type ft = f.FieldType;
+                    object cur = f.GetValue(target);
+                    int n;
+                    bool sized = sizes.TryGetValue(type.Name + "." + f.Name, out n) || sizes.TryGetValue(f.DeclaringType.Name + "." + f.Name, out n);
+                    if (ft.IsArray && ft.GetArrayRank() == 1)
+                    {
+                        Array a = cur as Array;
+                        if (a == null || (sized && a.Length == 0))
+                            f.SetValue(target, MakeArray(ft.GetElementType(), sized ? n : 0, f.Name, root, depth));
+                    }
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        IList l = cur as IList;
+                        if (l == null) { l = (IList)Activator.CreateInstance(ft); f.SetValue(target, l); }
+                        if (sized && l.Count == 0)
+                            foreach (object e in MakeArray(ft.GetGenericArguments()[0], n, f.Name, root, depth)) l.Add(e);
+                    }
+                    else if (cur == null)
+                    {
+                        if (ft == typeof(string)) f.SetValue(target, "");
+                        else if (IsEngineObject(ft))
+                        {
+                            Object blank = Blank(ft, f.Name, root, depth, taken.Add(ft));
+                            if (!ReferenceEquals(blank, null)) f.SetValue(target, blank);
+                        }
+                        else if (IsPlainSerializable(ft))
+                        {
+                            object inst = Activator.CreateInstance(ft, true);
+                            f.SetValue(target, inst);
+                            Fill(inst, root, depth + 1);
+                        }
+                    }
+                }
+            }
+
+            Array MakeArray(Type et, int n, string fieldName, GameObject root, int depth)
+            {
+                Array a = Array.CreateInstance(et, n);
+                for (int i = 0; i < n; i++)
+                {
+                    object e = null;
+                    if (IsEngineObject(et)) e = Blank(et, fieldName + "[" + i + "]", root, depth, false);
+                    else if (et == typeof(string)) e = "";
+                    else if (IsPlainSerializable(et)) { e = Activator.CreateInstance(et, true); Fill(e, root, depth + 1); }
+                    if (e != null) a.SetValue(e, i);
+                }
+                return a;
+            }
+
+            /// <summary>
+            /// A blank object of the declared type, active, under the root that asked. The game's own component types
+            /// are made once per scene (shared: two components naming the same panel get the same one), except that a
+            /// second field of the same type on one object gets its own; engine types (GameObject, Transform, UI
+            /// controls, art) are made per field so that each field has its own object. Abstract types get nothing.
+            /// </summary>
+            Object Blank(Type t, string fieldName, GameObject root, int depth, bool shared)
+            {
+                if (t == typeof(Transform) || t == typeof(RectTransform)) return Child(fieldName, root).transform;
+                if (t.IsAbstract || t.IsInterface || Cloner.IsCoreType(t) || t.ContainsGenericParameters) return null;
+                try
+                {
+                    if (t == typeof(GameObject)) return Child(fieldName, root);
+                    if (typeof(Component).IsAssignableFrom(t))
+                    {
+                        bool game = IsGameType(t);
+                        Component c;
+                        if (game && shared && cache.TryGetValue(t, out c)) return c;
+                        GameObject go = Child(game && shared ? t.Name : fieldName, root);
+                        c = go.AddComponentQuiet(t);
+                        if (game)
+                        {
+                            if (shared) cache[t] = c;
+                            Fill(c, root, depth + 1);
+                        }
+                        return c;
+                    }
+                    Object asset;
+                    try { asset = (Object)Activator.CreateInstance(t, true); }
+                    catch (MissingMethodException) { asset = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); }
+                    asset.name = fieldName;
+                    return asset;
+                }
+                catch (Exception e)
+                {
+                    Debug.LogWarning("Scene: no blank " + t.Name + " for " + fieldName + ": " + e.Message);
+                    return null;
+                }
+            }
+
+            static GameObject Child(string name, GameObject root)
+            {
+                GameObject go = new GameObject(name);
+                go.blank = true;
+                go.transform.parentTransform = root.transform;
+                root.transform.children.Add(go.transform);
+                return go;
+            }
+        }
+    }
+}
