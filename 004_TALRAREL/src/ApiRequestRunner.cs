@@ -15,10 +15,10 @@ public class ApiRequestRunner:MonoBehaviour
     {
         // The server and path are looked up on each call, so a changed API server entry applies to
         // the next request.
-        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).GetPath(StringTable.GetIntPairPath()))
-            .AddFormParam(StringTable.GetFirstKey(), firstValueP)
-            .AddFormParam(StringTable.GetSecondKey(), secondValueP)
-            .Complete();
+        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetIntPairPath()))
+            .AddIntField(StringTable.GetFirstKey(), firstValueP)
+            .AddIntField(StringTable.GetSecondKey(), secondValueP)
+            .AsPost();
 
         // Yielding the send keeps this coroutine alive until the reply has been handed to
         // onSuccessP.
@@ -27,9 +27,9 @@ public class ApiRequestRunner:MonoBehaviour
 
     public static IEnumerator FetchWithInt(int valueP, OnResponseSuccess onSuccessP)
     {
-        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).GetPath(StringTable.GetIntPath()))
-            .AddFormParam(StringTable.GetFirstKey(), valueP)
-            .Complete();
+        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetIntPath()))
+            .AddIntField(StringTable.GetFirstKey(), valueP)
+            .AsPost();
 
         yield return NetworkClient.Send(request, onSuccessP);
     }

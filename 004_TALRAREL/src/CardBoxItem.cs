@@ -66,7 +66,7 @@ public class CardBoxItem : MonoBehaviour
         {
             // The parsed date's full tick count becomes the countdown length, so the value counts
             // from year one, not from now.
-            _timer = Global_UtilManager.Instance.TimerCountdown(false, new System.TimeSpan(System.Convert.ToDateTime(data.RemainTime).Ticks), Remaintime, RemainTimer, null);
+            _timer = Global_UtilManager.Instance.StartTimerCoroutine(false, new System.TimeSpan(System.Convert.ToDateTime(data.RemainTime).Ticks), Remaintime, RemainTimer, null);
         }
         else
         {

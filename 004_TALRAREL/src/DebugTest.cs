@@ -114,9 +114,9 @@ public class DebugTest : MonoBehaviour
         }
 
         Global_Data.SavedIndex = Serverdropdown != null ? Serverdropdown.value : 0; // Serverdropdown(서버 선택 Dropdown) 값이 null이 아니면 Serverdropdown.value를 대입하고 null이면 0대입.)
-        Global_Data.ServerInfo.memberID = dropdownText;
+        Global_Data.ServerInfo.Tag = dropdownText;
         Global_Data.LastLoginToken = token;
-        Global_Data.SelectSnsType = SocialType.Company;
+        Global_Data.LoginSocialType = SocialType.Company;
         NetworkClient.RunRoutine(NetworkRoutines.CheckApiRoutine());
 
         // Switches to a small window after the API routine starts.

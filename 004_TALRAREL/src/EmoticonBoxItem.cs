@@ -59,7 +59,7 @@ public class EmoticonBoxItem : MonoBehaviour
         {
             // Only the time of day from the parsed value is used, so the countdown is always
             // shorter than 24 hours: "…10:30:05" counts down 10h 30m 05s.
-            _timer = Global_UtilManager.Instance.TimerCountdown(false, new System.TimeSpan(0, Convert.ToDateTime(data.RemainTime).Hour, Convert.ToDateTime(data.RemainTime).Minute, Convert.ToDateTime(data.RemainTime).Second), Remaintime, RemainTimer, OnEnd);
+            _timer = Global_UtilManager.Instance.StartTimerCoroutine(false, new System.TimeSpan(0, Convert.ToDateTime(data.RemainTime).Hour, Convert.ToDateTime(data.RemainTime).Minute, Convert.ToDateTime(data.RemainTime).Second), Remaintime, RemainTimer, OnEnd);
         }
         else
         {

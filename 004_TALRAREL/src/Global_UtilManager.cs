@@ -134,7 +134,7 @@ public class Global_UtilManager : MonoBehaviour
 
     private void NotifyTournamentSuccessResult(JToken token)
     {
-        TourRoomListData[] RoomList = NetworkClient.frz<TourRoomListData[]>(token);
+        TourRoomListData[] RoomList = Global_Data.Function.ToObjectOrDefault<TourRoomListData[]>(token);
         if(RoomList == null || RoomList.Length==0)
         {
             return;
@@ -172,7 +172,7 @@ public class Global_UtilManager : MonoBehaviour
     /// </summary>
     private void OnTournamentRoomInfo(JToken JActionParam)
     {
-        TournamentRoomInfo[] tournamentRoomData = NetworkClient.frz<TournamentRoomInfo[]>(JActionParam);
+        TournamentRoomInfo[] tournamentRoomData = Global_Data.Function.ToObjectOrDefault<TournamentRoomInfo[]>(JActionParam);
         if(tournamentRoomData == null) return;
         if(tournamentRoomData.Length != 1) return;
         if(tournamentList.ContainsKey(tournamentRoomData[0].Idx)) return;
@@ -239,7 +239,7 @@ public class Global_UtilManager : MonoBehaviour
 
     private void OnTournamentRegisterResult(JToken result)
     {
-        TournamentRoomInfo[] tournamentRoomData = NetworkClient.frz<TournamentRoomInfo[]>(result);
+        TournamentRoomInfo[] tournamentRoomData = Global_Data.Function.ToObjectOrDefault<TournamentRoomInfo[]>(result);
         if(tournamentRoomData == null) return;
         // Any count other than one room is treated as a failed start: a popup, then a list
         // refresh.
@@ -289,7 +289,7 @@ public class Global_UtilManager : MonoBehaviour
                     GlobalEventSystem.Instance.Dispatch<string>(eEventType.UpdateTournamentSuccessFailT1, roomInfo.Idx);
                     // long.Parse throws on a BuyIn that is not an integer string, before the join
                     // event is dispatched.
-                    RoomConfig roomConfig = new RoomConfig() { rec = GameType.Tornament, req = roomInfo.Title, red = roomInfo.Port, BuyIn = long.Parse(roomInfo.BuyIn) };
+                    RoomConfig roomConfig = new RoomConfig() { Kind = GameType.Tornament, req = roomInfo.Title, red = roomInfo.Port, BuyIn = long.Parse(roomInfo.BuyIn) };
                     GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, roomConfig);
                 }
                 isJoined = true;

@@ -39,14 +39,47 @@ public class Graphic_BlockParent : MonoBehaviour
         GlobalEventSystem.Instance.RemoveListener2<BlockEnum>(eEventType.DestroyBlockT1, OnCloseBlockPopup);
     }
 
+    /// <summary>
+    /// Shows one copy of blockPopup per request, if this parent handles that block (an empty
+    /// blockEnum mask handles every block).
+    /// </summary>
     void OnOpenBlockPopup(BlockEnum blockEnum)
     {
-        
+        if (!Handles(blockEnum) || blockPopup == null)
+            return;
+
+        GameObject block = Instantiate(blockPopup, transform);
+        block.SetActive(true);
+
+        if (!blockPopupList.ContainsKey(blockEnum))
+            blockPopupList.Add(blockEnum, new List<GameObject>());
+        blockPopupList[blockEnum].Add(block);
     }
     
+    /// <summary>
+    /// Removes every shown block that shares a flag with blockEnum; closing a block that is not
+    /// shown does nothing.
+    /// </summary>
     void OnCloseBlockPopup(BlockEnum blockEnum)
     {
-        
+        List<BlockEnum> keys = new List<BlockEnum>(blockPopupList.Keys);
+        foreach (BlockEnum key in keys)
+        {
+            if ((key & blockEnum) == 0)
+                continue;
+
+            foreach (GameObject block in blockPopupList[key])
+            {
+                if (block != null)
+                    Destroy(block);
+            }
+            blockPopupList.Remove(key);
+        }
+    }
+
+    bool Handles(BlockEnum block)
+    {
+        return blockEnum == 0 || (blockEnum & block) != 0;
     }
 
     Dictionary<BlockEnum, List<GameObject>> blockPopupList = new Dictionary<BlockEnum, List<GameObject>>();

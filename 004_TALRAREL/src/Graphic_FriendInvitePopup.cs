@@ -70,7 +70,7 @@ public class Graphic_FriendInvitePopup : Panel_Animation
 
         // The search result can still be the local user, so the invite path checks the index a
         // second time.
-        if (tmpFindUserIndex == Global_Data.ServerInfo.UserIndex)
+        if (tmpFindUserIndex == Global_Data.ServerInfo.UserIdx)
         {
             GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.UNABLE_REQUEST_MY_NICK, null, null, null));
             EmptyEditor();
@@ -91,7 +91,7 @@ public class Graphic_FriendInvitePopup : Panel_Animation
 
         // The invite carries the room config with RoomNo and Nick replaced by the sender's index
         // and nickname; Result holds the target's user index.
-        request.Room = master.Data.roomConfig;
+        request.Room = master.Data.TableRules;
         request.Room.RoomNo = master.Data.in_myProfile.UserIndex;
         request.Room.Nick = master.Data.in_myProfile.Nick;
         request.Result = tmpFindUserIndex;
@@ -115,7 +115,7 @@ public class Graphic_FriendInvitePopup : Panel_Animation
     /// </summary>
     private void OnResponseApi_InviteFind(JToken token)
     {
-        InviteFindResult result = NetworkClient.GetData<InviteFindResult>(token);
+        InviteFindResult result = Global_Data.Function.ToObjectOrDefault<InviteFindResult>(token);
 
         t_resultTargerNickname.text = result.Nick;
         tmpFindUserIndex = result.UserIdx;

@@ -42,7 +42,7 @@ public class Graphic_GameChart : Panel_Animation
     /// </summary>
     private void OnResponseApi_GameInfo(JToken token)
     {
-        var result = NetworkClient.GetData<ProfileData[]>(token);
+        var result = Global_Data.Function.ToObjectOrDefault<ProfileData[]>(token);
 
         if (result == null)
             return;

@@ -87,7 +87,7 @@ public class Graphic_Insurance : Panel_Animation
     {
         _MM = mm;
 
-        mm.Events.AddHandler<InsuranceNotice>(eHoldemEventType.RecvInsurance, Handle_RecvInsurance);
+        mm.Events.AddListener<InsuranceNotice>(eHoldemEventType.RecvInsurance, Handle_RecvInsurance);
     }
 
     protected override void ResetState()
@@ -122,7 +122,7 @@ public class Graphic_Insurance : Panel_Animation
         t_me_userName.text = Global_Data.ServerInfo.memberName;
         t_me_winPer.text = string.Format("{0:F2}", data.InsuranceMyWinPer) + "%";
         // Find returns null if the opponent is not seated, and GetDisplayName would then throw.
-        t_underdog_userName.text = _MM.Data.seatingMembers.ToList().Find(x => x.UserIdx == data.InsuranceOpponentClientNum).GetDisplayName();
+        t_underdog_userName.text = _MM.Data.Seats.ToList().Find(x => x.UserIdx == data.InsuranceOpponentClientNum).GetDisplayName();
         t_underdog_winPer.text = string.Format("{0:F2}", data.InsuranceOpponentWinPer) + "%";
 
         for (int i = 0; i < i_my_cards.Length; i++)
@@ -422,7 +422,7 @@ public class Graphic_Insurance : Panel_Animation
             _ieHideTimer = null;
         }
 
-        _MM.Events.SendHandler(eHoldemEventType.SendInsurance, sendData);
+        _MM.Events.Dispatch(eHoldemEventType.SendInsurance, sendData);
 
         Hide();
     }
@@ -444,7 +444,7 @@ public class Graphic_Insurance : Panel_Animation
             _ieHideTimer = null;
         }
         
-        _MM.Events.SendHandler(eHoldemEventType.SendInsurance, sendData);
+        _MM.Events.Dispatch(eHoldemEventType.SendInsurance, sendData);
 
         Hide();
     }

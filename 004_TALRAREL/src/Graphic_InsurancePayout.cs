@@ -20,8 +20,8 @@ public class Graphic_InsurancePayout : Panel_Animation
     {
         _MM = mm;
 
-        mm.Events.AddHandler<InsurancePayoutNotice>(eHoldemEventType.RecvInsurancePayout, Handle_InsurancePayout);
-        mm.Events.AddHandler(eHoldemEventType.RecvShowdown_EndCardOpen, Handle_EndCardOpen);
+        mm.Events.AddListener<InsurancePayoutNotice>(eHoldemEventType.RecvInsurancePayout, Handle_InsurancePayout);
+        mm.Events.AddListener(eHoldemEventType.RecvShowdown_EndCardOpen, Handle_EndCardOpen);
     }
 
     protected override void ResetState()

@@ -24,9 +24,9 @@ public class Graphic_InsuranceWaiting : Panel_Animation
     {
         _MM = mm;
 
-        mm.Events.AddHandler<InsuranceNotice>(eHoldemEventType.RecvInsurance, Handle_RecvInsuranceMember);
-        mm.Events.AddHandler<InsuranceResult>(eHoldemEventType.RecvInsuranceResult, Handle_InsuranceResult);
-        mm.Events.AddHandler(eHoldemEventType.RecvShowdown, Handle_RecvShowdown);
+        mm.Events.AddListener<InsuranceNotice>(eHoldemEventType.RecvInsurance, Handle_RecvInsuranceMember);
+        mm.Events.AddListener<InsuranceResult>(eHoldemEventType.RecvInsuranceResult, Handle_InsuranceResult);
+        mm.Events.AddListener(eHoldemEventType.RecvShowdown, Handle_RecvShowdown);
     }
 
     protected override void ResetState()
@@ -44,7 +44,7 @@ public class Graphic_InsuranceWaiting : Panel_Animation
         
         // Find returns null if the deciding member is not seated, and GetDisplayName would then
         // throw.
-        t_playername.text = _MM.Data.seatingMembers.ToList().Find(x => x.UserIdx == data.memberIndex).GetDisplayName();
+        t_playername.text = _MM.Data.Seats.ToList().Find(x => x.UserIdx == data.memberIndex).GetDisplayName();
 
         t_currentStatus.text = StringTable.GetString281();
 

@@ -46,7 +46,7 @@ public class Graphic_ReentryLobbyPopup : Graphic_ButtonPopup
             i.sprite = info.paid == 1 ? Global_Sprite.GetIconSprite(IconType.money) : Global_Sprite.GetIconSprite(IconType.gold);
         }
 
-        t_myMoney.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetMoney(info.paid == 1), false);
+        t_myMoney.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(info.paid == 1), false);
 
         // Re-entries left is the allowed count minus the ones used, and it can go to zero or
         // below.
@@ -127,6 +127,6 @@ public class Graphic_ReentryLobbyPopup : Graphic_ButtonPopup
 
     protected override void ShowSound()
     {
-        Global_Sound.instance.PlaySFX(LOBBY_Sound.BuyInPopupShow, false);
+        Global_Sound.instance.PlaySfx(LOBBY_Sound.BuyInPopupShow, false);
     }
 }

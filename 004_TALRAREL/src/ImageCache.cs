@@ -54,7 +54,7 @@ public class ImageCache
         }
         else
         {
-            UnityWebRequest www = new RequestBuilder(Global_Data.FindServerByType(ServerType.DOWNLOAD).hlq(StringTable.mln() + fileUrl)).fqn().fqo();
+            UnityWebRequest www = new RequestBuilder(Global_Data.FindServerByType(ServerType.DOWNLOAD).BuildPath(StringTable.mln() + fileUrl)).AsGet().BuildRequest();
             www.certificateHandler = new bo();
             using (www)
             {
@@ -92,7 +92,7 @@ public class ImageCache
         }
         else
         {
-            using (UnityWebRequest www = new RequestBuilder(Global_Data.FindServerByType(ServerType.DOWNLOAD).hlq(StringTable.mln() + fileUrl)).fqn().fqo())
+            using (UnityWebRequest www = new RequestBuilder(Global_Data.FindServerByType(ServerType.DOWNLOAD).BuildPath(StringTable.mln() + fileUrl)).AsGet().BuildRequest())
             {
                 www.downloadHandler = new DownloadHandlerTexture();
                 yield return www.SendWebRequest();
@@ -122,7 +122,7 @@ public class ImageCache
         }
         else
         {
-            using (UnityWebRequest www = new RequestBuilder(Global_Data.FindServerByType(ServerType.DOWNLOAD).hlq(StringTable.mln() + fileUrl)).fqn().fqo())
+            using (UnityWebRequest www = new RequestBuilder(Global_Data.FindServerByType(ServerType.DOWNLOAD).BuildPath(StringTable.mln() + fileUrl)).AsGet().BuildRequest())
             {
                 www.downloadHandler = new DownloadHandlerTexture();
                 yield return www.SendWebRequest();

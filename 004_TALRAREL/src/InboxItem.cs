@@ -75,7 +75,7 @@ public class InboxItem : MonoBehaviour
         if (data.UseTime.Contains(StringTable.GetString343()))
         {
             // Like the card box row, the countdown length is the parsed date's full tick count.
-            _timer = Global_UtilManager.Instance.TimerCountdown(false,  new System.TimeSpan(System.Convert.ToDateTime(data.UseTime).Ticks), RemainTimer, Timetimer, null);
+            _timer = Global_UtilManager.Instance.StartTimerCoroutine(false,  new System.TimeSpan(System.Convert.ToDateTime(data.UseTime).Ticks), RemainTimer, Timetimer, null);
         }
         else
         {

@@ -76,7 +76,7 @@ public class LobbyMenu : MonoBehaviour
     /// </summary>
     void missionAlarmCallback(JToken token)
     {
-        var data = NetworkClient.GetDataFromToken<MissionAlarmData[]>(token);
+        var data = Global_Data.Function.ToObjectOrDefault<MissionAlarmData[]>(token);
         if (null == this)
             return;
         if (null != missionNew)

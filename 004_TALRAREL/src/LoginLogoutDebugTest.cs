@@ -45,7 +45,7 @@ public class LoginLogoutDebugTest : TCP_Lobby
     {
         yield return new WaitForSeconds(UnityEngine.Random.Range(0.5f, 1f));
 
-        Global_Data.SelectSnsType = SocialType.Company;
+        Global_Data.LoginSocialType = SocialType.Company;
     }
     protected override void SendLogin()
     {

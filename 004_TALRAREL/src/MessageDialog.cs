@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
-public class MessageDialog : MonoBehaviour
+public partial class MessageDialog : MonoBehaviour
 {
     [SerializeReference] private Text titleText;
     [SerializeReference] private Text infoText;

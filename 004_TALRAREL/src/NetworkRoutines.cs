@@ -16,7 +16,7 @@ public class NetworkRoutines{
 	/// </summary>
 	public static IEnumerator SendTokenLookupRoutine(string token, OnResponseSuccess cb = null, OnResponseError cbError = null){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mka()))
-			.fqk(StringTable.mkb(), token).fqm();
+			.AddStringField(StringTable.mkb(), token).AsPost();
 			
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -24,7 +24,7 @@ public class NetworkRoutines{
 	
 	public static IEnumerator ExchangeTokenRoutine(string memberID, OnResponseSuccess cb = null, OnResponseError cbError = null){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkc()))
-			.fqk(StringTable.lpj(), memberID).fqm();
+			.AddStringField(StringTable.lpj(), memberID).AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -32,8 +32,8 @@ public class NetworkRoutines{
 	
 	public static IEnumerator SendIdAndTokenRoutine(string memberID, int chipCount, OnResponseSuccess cb = null, OnResponseError cbError = null){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkd()))
-			.fqj(StringTable.mke(), chipCount)
-			.fqk(StringTable.mkf(), memberID).fqm();
+			.AddIntField(StringTable.mke(), chipCount)
+			.AddStringField(StringTable.mkf(), memberID).AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -41,7 +41,7 @@ public class NetworkRoutines{
 	
 	public static IEnumerator SendTokenRoutine(string memberID, OnResponseSuccess cb = null, OnResponseError cbError = null){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkg()))
-			.fqk(StringTable.mkh(), memberID).fqm();
+			.AddStringField(StringTable.mkh(), memberID).AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -49,7 +49,7 @@ public class NetworkRoutines{
 	
 	public static IEnumerator SendTokenFieldRoutine(string token, OnResponseSuccess cb = null, OnResponseError cbError = null){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mki()))
-			.fqk(StringTable.mfl(), token).fqm();
+			.AddStringField(StringTable.mfl(), token).AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -60,7 +60,7 @@ public class NetworkRoutines{
 	/// </summary>
 	public static IEnumerator SendTokenOnlyRoutine(string memberID, OnResponseSuccess cb = null, OnResponseError cbError = null){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mld()))
-			.fqk(StringTable.mkh(), memberID).fqm();
+			.AddStringField(StringTable.mkh(), memberID).AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -71,10 +71,10 @@ public class NetworkRoutines{
 	/// </summary>
 	public static IEnumerator SendConsentRoutine(string memberID, int age, bool push, bool latePush, OnResponseSuccess cb = null){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mle()))
-			.fqk(StringTable.mkf(), memberID)
-			.fqj(StringTable.mke(), age)
-			.fqj(StringTable.miz(), push ? 1 : 0)
-			.fqj(StringTable.mja(), latePush ? 1 : 0).fqm();
+			.AddStringField(StringTable.mkf(), memberID)
+			.AddIntField(StringTable.mke(), age)
+			.AddIntField(StringTable.miz(), push ? 1 : 0)
+			.AddIntField(StringTable.mja(), latePush ? 1 : 0).AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, null);
 	}
@@ -82,7 +82,7 @@ public class NetworkRoutines{
 	
 	public static IEnumerator SendIdRoutine(int cnt, OnResponseSuccess cb = null, OnResponseError cbError = null){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mlf()))
-			.fqj(StringTable.mfn(), cnt).fqm();
+			.AddIntField(StringTable.mfn(), cnt).AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -92,13 +92,13 @@ public class NetworkRoutines{
 		OnResponseSuccess cb = null, OnResponseError cbError = null){
 		// The social value is sent under the same key as chipCount and age in the other routines.
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mks()))
-			.fqk(StringTable.mkf(), id)
-			.fqk(StringTable.mkt(), pw)
-			.fqj(StringTable.mke(), social)
-			.fqk(StringTable.mku(), tel)
-			.fqj(StringTable.miz(), push ? 1 : 0)
-			.fqj(StringTable.mja(), latePush ? 1 : 0)
-			.fqm();
+			.AddStringField(StringTable.mkf(), id)
+			.AddStringField(StringTable.mkt(), pw)
+			.AddIntField(StringTable.mke(), social)
+			.AddStringField(StringTable.mku(), tel)
+			.AddIntField(StringTable.miz(), push ? 1 : 0)
+			.AddIntField(StringTable.mja(), latePush ? 1 : 0)
+			.AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -109,21 +109,21 @@ public class NetworkRoutines{
 		string address, int age, OnResponseSuccess cb = null, OnResponseError cbError = null){
 		// The referrer goes under the same key as the token in SendTokenFieldRoutine.
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkv()))
-			.fqk(StringTable.mkf(), id)
-			.fqk(StringTable.mkt(), pw)
-			.fqj(StringTable.mke(), social)
-			.fqk(StringTable.mku(), tel)
-			.fqk(StringTable.mkw(), nickname)
-			.fqk(StringTable.mkx(), country)
-			.fqk(StringTable.mky(), language)
-			.fqk(StringTable.mfl(), referrer)
-			.fqj(StringTable.miz(), push ? 1 : 0)
-			.fqj(StringTable.mja(), latePush ? 1 : 0)
-			.fqk(StringTable.mkz(), gender)
-			.fqk(StringTable.mla(), city)
-			.fqk(StringTable.mlb(), address)
-			.fqj(StringTable.mlc(), age)
-			.fqm();
+			.AddStringField(StringTable.mkf(), id)
+			.AddStringField(StringTable.mkt(), pw)
+			.AddIntField(StringTable.mke(), social)
+			.AddStringField(StringTable.mku(), tel)
+			.AddStringField(StringTable.mkw(), nickname)
+			.AddStringField(StringTable.mkx(), country)
+			.AddStringField(StringTable.mky(), language)
+			.AddStringField(StringTable.mfl(), referrer)
+			.AddIntField(StringTable.miz(), push ? 1 : 0)
+			.AddIntField(StringTable.mja(), latePush ? 1 : 0)
+			.AddStringField(StringTable.mkz(), gender)
+			.AddStringField(StringTable.mla(), city)
+			.AddStringField(StringTable.mlb(), address)
+			.AddIntField(StringTable.mlc(), age)
+			.AsPost();
 		
 		yield return NetworkClient.frw(cReq, cb, cbError);
 	}
@@ -131,7 +131,7 @@ public class NetworkRoutines{
 	
 	public static IEnumerator PingRoutine(){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkp()))
-			.fqm();
+			.AsPost();
 
 		// Pings pass no error handler. Only successful responses update the token.
 		yield return NetworkClient.frw(cReq, HandlePingResponse, null);
@@ -140,7 +140,7 @@ public class NetworkRoutines{
 	
 	public static IEnumerator MaintenanceRoutine(){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mko()))
-			.fqm();
+			.AsPost();
 
 		yield return NetworkClient.frw(cReq, HandleMaintenanceResponse, null);
 	}
@@ -148,7 +148,7 @@ public class NetworkRoutines{
 	
 	public static IEnumerator LobbyLoginRoutine(){
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkq()))
-			.fqk(StringTable.mkr(), Global_Data.rbe).fqm();
+			.AddStringField(StringTable.mkr(), Global_Data.rbe).AsPost();
 
 		// The lobby login reply is not read. IgnoreResponse only fills the success slot.
 		yield return NetworkClient.frw(cReq, IgnoreResponse, null);
@@ -168,7 +168,7 @@ public class NetworkRoutines{
 	/// Starts the verification request with the stored rck value as the member field.
 	/// </summary>
 	public static void RequestVerification(){
-		NetworkClient.frv(SendTokenOnlyRoutine(Global_Data.ServerInfo.rck, HandleVerificationResult, HandleRequestError));
+		NetworkClient.frv(SendTokenOnlyRoutine(Global_Data.ServerInfo.Tag, HandleVerificationResult, HandleRequestError));
 	}
 	
 	public static IEnumerator InitializeRoutine(Action onComplete){
@@ -188,8 +188,8 @@ public class NetworkRoutines{
 		}
 
 		RequestBuilder request = new RequestBuilder(domain + StringTable.mkm())
-			.fqk(StringTable.mkn(), Application.version)
-			.fqm();
+			.AddStringField(StringTable.mkn(), Application.version)
+			.AsPost();
 
 		yield return NetworkClient.frw(request, ApplyServerList, null);
 		
@@ -207,12 +207,12 @@ public class NetworkRoutines{
 			GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1,
 				new DialogOptions(PopupMessages.mzr, null, null, null));
 			
-			Master_Login.Instance.loginContent.erb(false);
+			Master_Login.Instance.loginContent.SetLoadingVisible(false);
 			yield break;
 		}
 		
 		RequestBuilder request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkj()))
-			.fqm();
+			.AsPost();
 
 		yield return NetworkClient.frw(request, HandleVersionCheck, null);
 	}
@@ -222,7 +222,7 @@ public class NetworkRoutines{
 	/// table as InitializeRoutine cleared it.
 	/// </summary>
 	private static void ApplyServerList(JToken arg){
-		ServerData[] mms = NetworkClient.frz<ServerData[]>(arg);
+		ServerData[] mms = Global_Data.Function.ToObjectOrDefault<ServerData[]>(arg);
 		if(mms == null) return;
 		for (int i = 0; i < mms.Length; i++){
 			// Each entry has its own try block, so one bad entry is logged and skipped without
@@ -302,9 +302,9 @@ public class NetworkRoutines{
 	/// deserialise just switches the login content off.
 	/// </summary>
 	private static void HandleVersionCheck(JToken arg){
-		VersionData vd = NetworkClient.frz<VersionData>(arg);
+		VersionData vd = Global_Data.Function.ToObjectOrDefault<VersionData>(arg);
 		if(vd == null){
-			Master_Login.Instance.loginContent.erb(false);
+			Master_Login.Instance.loginContent.SetLoadingVisible(false);
 			return;
 		}
 		
@@ -322,7 +322,7 @@ public class NetworkRoutines{
 			GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1,
 				new DialogOptions(StringTable.mjv(), null, null, null));
 			
-			Master_Login.Instance.loginContent.erb(false);
+			Master_Login.Instance.loginContent.SetLoadingVisible(false);
 			
 			RequestVerification();
 			return;
@@ -332,7 +332,7 @@ public class NetworkRoutines{
 			GlobalEventSystem.Instance.Dispatch(eEventType.TwoButtonT1,
 				new DialogOptions(StringTable.mjw(), null, null, null));
 			
-			Master_Login.Instance.loginContent.erb(false);
+			Master_Login.Instance.loginContent.SetLoadingVisible(false);
 			return;
 		}
 		else if (localVersion < maxVersion)
@@ -340,7 +340,7 @@ public class NetworkRoutines{
 			GlobalEventSystem.Instance.Dispatch(eEventType.TwoButtonT1,
 				new DialogOptions(StringTable.mjw(), null, null, null));
 			
-			Master_Login.Instance.loginContent.erb(false);
+			Master_Login.Instance.loginContent.SetLoadingVisible(false);
 			return;
 		}
 
@@ -356,7 +356,7 @@ public class NetworkRoutines{
 	}
 	
 	private static void HandlePingResponse(JToken arg){
-		PingData mm = NetworkClient.frz<PingData>(arg);
+		PingData mm = Global_Data.Function.ToObjectOrDefault<PingData>(arg);
 		if(mm == null) return;
 		
 		// The token from each ping replaces the stored one.
@@ -368,7 +368,7 @@ public class NetworkRoutines{
 	}
 	
 	private static void HandleMaintenanceResponse(JToken arg){
-		MaintenanceData mm = NetworkClient.frz<MaintenanceData>(arg);
+		MaintenanceData mm = Global_Data.Function.ToObjectOrDefault<MaintenanceData>(arg);
 		if(mm == null) return;
 		
 		GlobalEventSystem.Instance.Dispatch(eEventType.MaintenanceT1, mm.msg);

@@ -34,7 +34,7 @@ public class NoticeBannerList : MonoBehaviour
 
     void OnSuccessGetDailyNoticeInfo(JToken token)
     {
-        var noticeInfo = NetworkClient.GetData<NoticeData[]>(token);
+        var noticeInfo = Global_Data.Function.ToObjectOrDefault<NoticeData[]>(token);
         // All items are hidden first, so stale notices from a longer earlier list stay hidden.
         TALRAREL.Data.Global_Data.Function.DeactivateComponents<NoticeBannerItem>(_dayNoticeList);
         int length = noticeInfo.Length;

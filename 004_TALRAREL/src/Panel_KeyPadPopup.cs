@@ -66,7 +66,7 @@ public class Panel_KeyPadPopup : Panel_Animation {
 
     // Side Effect 동기화를 위해 공통기능 함수로 제작
     protected void UpdateData(JToken token) {
-        SafeInfo = NetworkClient.DeserializeObject<SafeData>(token);
+        SafeInfo = Global_Data.Function.ToObjectOrDefault<SafeData>(token);
 
         // 화면 갱신
         RefreshAmount();
@@ -265,7 +265,7 @@ public class Panel_KeyPadPopup : Panel_Animation {
     }
 
     public void ShowSafeLogs(JToken _token) {
-        SafeLogData[] Node = NetworkClient.DeserializeObject<SafeLogData[]>(_token);
+        SafeLogData[] Node = Global_Data.Function.ToObjectOrDefault<SafeLogData[]>(_token);
 
         // useless pool
         for (int i = 0; i < Node.Length; ++i) {

@@ -114,7 +114,7 @@ public class Panel_LoginNickEdit : MonoBehaviour {
         }
     }
     private void OnResponseUpdateNickCompleted(JToken _token) {
-        NickUpdateData param = NetworkClient.DeserializeObject<NickUpdateData>(_token);
+        NickUpdateData param = Global_Data.Function.ToObjectOrDefault<NickUpdateData>(_token);
 
         // A null result leaves the panel open and skips the callback.
         if (param == null) {

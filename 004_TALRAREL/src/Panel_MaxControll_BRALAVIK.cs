@@ -99,7 +99,7 @@ public class Panel_MaxControll_BRALAVIK : Panel_MaxControl
     /// </summary>
     private void OnLimitLossRes(JToken rjo)
     {
-        var limitData = NetworkClient.Deserialize<LimitLossData>(rjo);
+        var limitData = Global_Data.Function.ToObjectOrDefault<LimitLossData>(rjo);
         t_ViewLimitPurchase.text = HoldemUtility.FormatChipAmount(limitData.LimitPurchase, false);
 
         {

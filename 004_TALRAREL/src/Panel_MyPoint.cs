@@ -52,7 +52,7 @@ public class Panel_MyPoint : Panel_Animation
     }
     private void OnResMyPointRakebackGet(JToken rjo)
     {
-        var data = NetworkClient.Deserialize<MyPoint>(rjo);
+        var data = Global_Data.Function.ToObjectOrDefault<MyPoint>(rjo);
 
         rakeback_coin = data.coin;
         rakeback_gold = data.gold;
@@ -94,7 +94,7 @@ public class Panel_MyPoint : Panel_Animation
             myShopPoint.SetActive(false);
             return;
         }
-        var data = NetworkClient.Deserialize<MyShopPoint>(rjo);
+        var data = Global_Data.Function.ToObjectOrDefault<MyShopPoint>(rjo);
         if (data == null)
         {
             return;

@@ -104,17 +104,17 @@ public class RegisterPanel : MonoBehaviour
 
 		if (!IsLengthBetween(length, 2, 10))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString730(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString730(), null, null, null));
 			return;
 		}
 		if (Global_Data.MatchesRegexPattern(nickInput.text))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString731(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString731(), null, null, null));
 			return;
 		}
 		if (Global_Data.MatchesPattern(nickInput.text))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString732(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString732(), null, null, null));
 			return;
 		}
 
@@ -125,7 +125,7 @@ public class RegisterPanel : MonoBehaviour
 				// Disabled after a successful check. CheckNickEdit enables it again once the text
 				// differs from the last value it saw.
 				nickCheckBtn.interactable = false;
-				GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString710(), null, null, null));
+				GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString710(), null, null, null));
 			},
 			(eErrorSymbol js) =>
 			{
@@ -135,7 +135,7 @@ public class RegisterPanel : MonoBehaviour
 				// error message.
 				if (js == eErrorSymbol.DUPLICATENICK)
 				{
-					GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString785(), null, null, null));
+					GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString785(), null, null, null));
 					return;
 				}
 				NetworkClient.ShowWebErrorMsg(js);
@@ -151,17 +151,17 @@ public class RegisterPanel : MonoBehaviour
 
 		if (!IsLengthBetween(length, 6, 15))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString753(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString753(), null, null, null));
 			return;
 		}
 		if (Global_Data.MatchesRegexPattern(accountInput.text))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString754(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString754(), null, null, null));
 			return;
 		}
 		if (Global_Data.ContainsHangul(accountInput.text))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString755(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString755(), null, null, null));
 			return;
 		}
 		NetworkClient.SendPost(NetworkRoutines.SendIdAndTokenRoutine(accountInput.text, 4,
@@ -169,7 +169,7 @@ public class RegisterPanel : MonoBehaviour
 			{
 				isId = true;
 				idCheckBtn.interactable = false;
-				GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString708(), null, null, null));
+				GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString708(), null, null, null));
 			},
 			(eErrorSymbol js) =>
 			{
@@ -190,12 +190,12 @@ public class RegisterPanel : MonoBehaviour
 		PhoneNum = StringTable.GetString127();
 		if (!isId)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString733(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString733(), null, null, null));
 			return;
 		}
 		if (!isNick)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString734(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString734(), null, null, null));
 			return;
 		}
 		if (!PasswordCheck())
@@ -225,7 +225,7 @@ public class RegisterPanel : MonoBehaviour
 
 		if (length != 11)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(PopupMessages.InvalidPhoneNumber, null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.InvalidPhoneNumber, null, null, null));
 			return false;
 		}
 
@@ -240,7 +240,7 @@ public class RegisterPanel : MonoBehaviour
 		}
 		else
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(PopupMessages.InvalidPhoneNumber, null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.InvalidPhoneNumber, null, null, null));
 			return false;
 		}
 
@@ -250,12 +250,12 @@ public class RegisterPanel : MonoBehaviour
 	{
 		if (referralInput.text.Length < 1)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString675(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString675(), null, null, null));
 			return false;
 		}
 		if (referralInput.text == StringTable.GetString676())
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString677(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString677(), null, null, null));
 			return false;
 		}
 		// Failures in this chain are only logged, so the user gets no popup.
@@ -293,7 +293,7 @@ public class RegisterPanel : MonoBehaviour
 	{
 		if (token == null)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString677(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString677(), null, null, null));
 			return;
 		}
 		JObject json = JObject.Parse(token.ToString());
@@ -313,22 +313,22 @@ public class RegisterPanel : MonoBehaviour
 		// Both passwords must be 6 to 15 characters inclusive before they are compared.
 		if (!IsLengthBetween(lengthPW, 6, 15))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString688(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString688(), null, null, null));
 			return false;
 		}
 		if (!IsLengthBetween(lengthPWC, 6, 15))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString689(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString689(), null, null, null));
 			return false;
 		}
 		if (pwInput.text != pwcInput.text)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(PopupMessages.PasswordMismatch, null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.PasswordMismatch, null, null, null));
 			return false;
 		}
 		if (Global_Data.MatchesRegexPattern(pwInput.text))
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString690(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString690(), null, null, null));
 			return false;
 		}
 		return true;
@@ -337,7 +337,7 @@ public class RegisterPanel : MonoBehaviour
 	{
 		if (bankNameInput.text.Length < 1)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString684(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString684(), null, null, null));
 			return false;
 		}
 		// The field text itself is rewritten, so the submitted holder name is the replaced text.
@@ -348,7 +348,7 @@ public class RegisterPanel : MonoBehaviour
 	{
 		if (bankNumberInput.text.Length < 1)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString704(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString704(), null, null, null));
 			return false;
 		}
 		return true;
@@ -357,7 +357,7 @@ public class RegisterPanel : MonoBehaviour
 	{
 		if (recommender_nickInput.text.Length < 1)
 		{
-			GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString711(), null, null, null));
+			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetString711(), null, null, null));
 			return false;
 		}
 		return true;
@@ -383,10 +383,10 @@ public class RegisterPanel : MonoBehaviour
 			{
 				if (js == eErrorSymbol.ALREADYUSERID)
 				{
-					GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(PopupMessages.AlreadyUsedId, null, null, null));
+					GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.AlreadyUsedId, null, null, null));
 					return;
 				}
-				GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(PopupMessages.RegisterFailed, null, null, null));
+				GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.RegisterFailed, null, null, null));
 			}));
 	}
 	/// <summary>
@@ -482,7 +482,7 @@ public class RegisterPanel : MonoBehaviour
 	{
 		// Confirming the popup closes the panel. Open clears every field the next time it is
 		// shown.
-		GlobalEventSystem.Instance.Publish(eEventType.OneButtonT1, new DialogOptions(PopupMessages.RegisterSuccess, new UnityAction(OnClickClose), null, null));
+		GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.RegisterSuccess, new UnityAction(OnClickClose), null, null));
 	}
 	void NextInput()
 	{

@@ -185,7 +185,7 @@ public class RequestBuilder
         // Before ServerInfo is set, POSTs go out without the session fields.
         if ( TALRAREL.Data.Global_Data.ServerInfo != null )
         {
-            m_wwwForm.AddField(StringTable.GetString8194(), TALRAREL.Data.Global_Data.ServerInfo.uid);
+            m_wwwForm.AddField(StringTable.GetString8194(), TALRAREL.Data.Global_Data.ServerInfo.Tag);
             m_wwwForm.AddField(StringTable.GetString8195(), TALRAREL.Data.Global_Data.Key);
         }
     }

@@ -8,7 +8,7 @@ public class SceneLoader2:MonoBehaviour
 {
     public static SceneLoader2 Instance;
     AsyncOperation asyncLoadScene;
-    string strNextScene = SceneLoader.GetSceneName(SCENE.LOBBY_HOLDEM);
+    string strNextScene = SceneLoader.GetSceneKey(SCENE.LOBBY_HOLDEM);
 
     private void Awake()
     {

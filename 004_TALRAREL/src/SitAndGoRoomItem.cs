@@ -48,7 +48,7 @@ public class SitAndGoRoomItem : GameRoomItem
             return;
 
         RoomConfig parm = new RoomConfig();
-        parm.gameType = gameType2;
+        parm.Kind = gameType2;
         parm.gameTitle = t_title.text;
         parm.BuyIn = roomData2.BuyIn;
         // IsPaid is always true for a sit-and-go join, whatever the buy-in.

@@ -12,10 +12,10 @@ public class TextRequestRunner
 {
     public static IEnumerator FetchWithCallback(string textP, bool flagP, OnResponseSuccess onSuccessP, UnityAction onCompleteP=null)
     {
-        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).GetPath(StringTable.GetCallbackPath()))
-            .AddFormParam(StringTable.GetSecondKey(), flagP?1:0)
-            .AddFormParam(StringTable.GetFirstKey(), textP)
-            .Complete();
+        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetCallbackPath()))
+            .AddIntField(StringTable.GetSecondKey(), flagP?1:0)
+            .AddStringField(StringTable.GetFirstKey(), textP)
+            .AsPost();
 
         yield return NetworkClient.Send(request, onSuccessP);
         // Runs only after Send has finished and the reply has gone to onSuccessP; if the coroutine
@@ -25,30 +25,30 @@ public class TextRequestRunner
 
     public static IEnumerator FetchTextFlag(string textP, bool flagP, OnResponseSuccess onSuccessP)
     {
-        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).GetPath(StringTable.GetTextFlagPath()))
-            .AddFormParam(StringTable.GetSecondKey(), flagP?1:0)
-            .AddFormParam(StringTable.GetFirstKey(), textP)
-            .Complete();
+        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetTextFlagPath()))
+            .AddIntField(StringTable.GetSecondKey(), flagP?1:0)
+            .AddStringField(StringTable.GetFirstKey(), textP)
+            .AsPost();
 
         yield return NetworkClient.Send(request, onSuccessP);
     }
 
     public static IEnumerator FetchFlagText(string textP, bool flagP, OnResponseSuccess onSuccessP)
     {
-        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).GetPath(StringTable.GetFlagTextPath()))
-            .AddFormParam(StringTable.GetSecondKey(), flagP?1:0)
-            .AddFormParam(StringTable.GetFirstKey(), textP)
-            .Complete();
+        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetFlagTextPath()))
+            .AddIntField(StringTable.GetSecondKey(), flagP?1:0)
+            .AddStringField(StringTable.GetFirstKey(), textP)
+            .AsPost();
 
         yield return NetworkClient.Send(request, onSuccessP);
     }
 
     public static IEnumerator FetchWithError(string textP, bool flagP, OnResponseSuccess onSuccessP,OnResponseError onErrorp)
     {
-        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).GetPath(StringTable.GetErrorPath()))
-            .AddFormParam(StringTable.GetSecondKey(), flagP?1:0)
-            .AddFormParam(StringTable.GetFirstKey(), textP)
-            .Complete();
+        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetErrorPath()))
+            .AddIntField(StringTable.GetSecondKey(), flagP?1:0)
+            .AddStringField(StringTable.GetFirstKey(), textP)
+            .AsPost();
 
         // The only helper here that passes an error handler on to Send.
         yield return NetworkClient.Send(request, onSuccessP, onErrorp);
@@ -56,10 +56,10 @@ public class TextRequestRunner
 
     public static IEnumerator FetchStringFlag(string textP, bool flagP, OnResponseSuccess onSuccessP)
     {
-        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).GetPath(StringTable.GetStringFlagPath()))
-            .AddFormParam(StringTable.GetSecondKey(), flagP?1:0)
-            .AddFormParam(StringTable.GetFirstKey(), textP)
-            .Complete();
+        var request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetStringFlagPath()))
+            .AddIntField(StringTable.GetSecondKey(), flagP?1:0)
+            .AddStringField(StringTable.GetFirstKey(), textP)
+            .AsPost();
 
         yield return NetworkClient.Send(request, onSuccessP);
     }

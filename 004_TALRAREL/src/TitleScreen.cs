@@ -16,7 +16,7 @@ public class TitleScreen : MonoBehaviour
     }
     public void OnClickGameStart() { GlobalEventSystem.Instance.Dispatch(eEventType.OnClickGameStart); }
     public void OnGameStartRequested() { GlobalEventSystem.Instance.Dispatch(eEventType.OnClickGameStart); }
-    public void OnClickSupport() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).hlq(StringTable.lqc())); }
+    public void OnClickSupport() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).BuildPath(StringTable.lqc())); }
     /// <summary>
     /// Each page combines the WEB flag with a different server flag, so the lookup key differs per
     /// page.

@@ -54,7 +54,7 @@ public class TournamentInfoView : MonoBehaviour{
         // An oml of 0 shows a fixed string instead of a number, so 0 is treated as "no rank yet"
         // rather than rank zero.
         t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7653() : StringTable.CachedString7652() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.CachedString7654() + tournamentInfo.omm.ToString() + StringTable.CachedString7655() + masterHoldem.Data.umq.rdh.ToString() + StringTable.CachedString7656();
+        t_remainCounter.text = StringTable.CachedString7654() + tournamentInfo.omm.ToString() + StringTable.CachedString7655() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.CachedString7656();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7657() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7658() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -74,13 +74,13 @@ public class TournamentInfoView : MonoBehaviour{
         {
             // Stops the previous elapsed-time coroutine before starting a new one. Without this,
             // each message would add another coroutine writing to the same label.
-            Global_UtilManager.tpg.StopCoroutine(this.flowTimer);
+            Global_UtilManager.Instance.StopCoroutine(this.flowTimer);
             this.flowTimer = null;
         }
         // The elapsed timer is the only one started with true as the first argument, and the only
         // one without a completion callback. TimeSpan(0, 0, s) takes whole seconds: 3725 becomes
         // 1:02:05.
-        flowTimer = tpg.byc(true, new TimeSpan(0, 0, tournamentInfo.omf),
+        flowTimer = Instance.StartTimerCoroutine(true, new TimeSpan(0, 0, tournamentInfo.omf),
             delegate (ref TimeSpan timeSpan) {
                 // The coroutine belongs to tpg and can outlive this view. Unity's overloaded null
                 // check stops writes to a destroyed Text.
@@ -101,7 +101,7 @@ public class TournamentInfoView : MonoBehaviour{
         // 추가등록 타이머
         if (registerTimer != null)
         {
-            tpg.StopCoroutine(this.registerTimer);
+            Instance.StopCoroutine(this.registerTimer);
             this.registerTimer = null;
         }
         // An omi of 0 means no late-registration time is left. No timer is started, and the label
@@ -115,14 +115,14 @@ public class TournamentInfoView : MonoBehaviour{
             if (this.isRegisterOpen)
             {
                 this.isRegisterOpen = false;
-                masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.RecvGameStart);
+                masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.RecvGameStart);
             }
         } else
         {
             // The flag is set before the timer starts. A later message with omi == 0 then closes
             // registration and raises the event, even if this countdown is still running.
             this.isRegisterOpen = true;
-            registerTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omi),
+            registerTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omi),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
@@ -142,10 +142,10 @@ public class TournamentInfoView : MonoBehaviour{
                     if (t_addRegisterTime != null) {
                         this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
-                    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
+                    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
                     // Reads the field when the callback runs, so it stops whichever register
                     // coroutine is stored at that moment.
-                    tpg.StopCoroutine(this.registerTimer);
+                    Instance.StopCoroutine(this.registerTimer);
                 }
             );
         }
@@ -153,14 +153,14 @@ public class TournamentInfoView : MonoBehaviour{
         // 다음 레벨 타이머
         if(nextLevelTimer != null)
         {
-            tpg.StopCoroutine(this.nextLevelTimer);
+            Instance.StopCoroutine(this.nextLevelTimer);
             this.nextLevelTimer = null;
         }
         // Both level-related timers are cleared before either branch below runs. In the omj != 0
         // branch, breakTimer is not restarted and stays null.
         if (breakTimer != null)
         {
-            tpg.StopCoroutine(this.breakTimer);
+            Instance.StopCoroutine(this.breakTimer);
             this.breakTimer = null;
         }
 
@@ -172,7 +172,7 @@ public class TournamentInfoView : MonoBehaviour{
             // instead.
             this.t_currentLevel.text = StringTable.CachedString7669() + tournamentInfo.omk.ToString();
             // 블라인드 타이머
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     // Both tick delegates passed to byc do the same thing, so the label reads the
                     // same whichever one tpg invokes.
@@ -191,12 +191,12 @@ public class TournamentInfoView : MonoBehaviour{
                 {
 				    // Expiry only raises SendGameTourInfo. The labels are refreshed when the
 				    // resulting message calls an Apply* method again.
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
             // 휴식 타이머
-            this.breakTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.breakTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     // The break countdown is wrapped in fixed prefix and suffix strings, unlike
                     // the blind countdown.
@@ -213,8 +213,8 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.breakTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.breakTimer);
                 }
             );
         }
@@ -225,7 +225,7 @@ public class TournamentInfoView : MonoBehaviour{
             this.t_currentLevel.text = StringTable.CachedString7670();
 
             // 휴식 시간을 우선
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -250,8 +250,8 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
         }
@@ -264,7 +264,7 @@ public class TournamentInfoView : MonoBehaviour{
     public void ApplyPostBlindState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
         t_myRank.text = (tournamentInfo.oml == 0) ?        StringTable.CachedString7672() : StringTable.CachedString7671() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.CachedString7673() + tournamentInfo.omm.ToString() + StringTable.CachedString7674() + masterHoldem.Data.umq.rdh.ToString() + StringTable.CachedString7675();
+        t_remainCounter.text = StringTable.CachedString7673() + tournamentInfo.omm.ToString() + StringTable.CachedString7674() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.CachedString7675();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7676() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7677() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -281,10 +281,10 @@ public class TournamentInfoView : MonoBehaviour{
         // 경과 타이머
         if (this.flowTimer != null)
         {
-            Global_UtilManager.tpg.StopCoroutine(this.flowTimer);
+            Global_UtilManager.Instance.StopCoroutine(this.flowTimer);
             this.flowTimer = null;
         }
-        flowTimer = tpg.byc(true, new TimeSpan(0, 0, tournamentInfo.omf),
+        flowTimer = Instance.StartTimerCoroutine(true, new TimeSpan(0, 0, tournamentInfo.omf),
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
@@ -303,7 +303,7 @@ public class TournamentInfoView : MonoBehaviour{
         // 추가등록 타이머
         if (registerTimer != null)
         {
-            tpg.StopCoroutine(this.registerTimer);
+            Instance.StopCoroutine(this.registerTimer);
             this.registerTimer = null;
         }
         if (tournamentInfo.omi == 0)
@@ -313,13 +313,13 @@ public class TournamentInfoView : MonoBehaviour{
             {
                 this.isRegisterOpen = false;
                 // Raised only on the open-to-closed change tracked by isRegisterOpen.
-                masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.RecvPostBlindT1);
+                masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.RecvPostBlindT1);
             }
         }
         else
         {
             this.isRegisterOpen = true;
-            registerTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omi),
+            registerTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omi),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
@@ -336,8 +336,8 @@ public class TournamentInfoView : MonoBehaviour{
                     if (t_addRegisterTime != null) {
                         this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
-                    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
-                    tpg.StopCoroutine(this.registerTimer);
+                    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
+                    Instance.StopCoroutine(this.registerTimer);
                 }
             );
         }
@@ -345,12 +345,12 @@ public class TournamentInfoView : MonoBehaviour{
         // 다음 레벨 타이머
         if(nextLevelTimer != null)
         {
-            tpg.StopCoroutine(this.nextLevelTimer);
+            Instance.StopCoroutine(this.nextLevelTimer);
             this.nextLevelTimer = null;
         }
         if (breakTimer != null)
         {
-            tpg.StopCoroutine(this.breakTimer);
+            Instance.StopCoroutine(this.breakTimer);
             this.breakTimer = null;
         }
 
@@ -358,7 +358,7 @@ public class TournamentInfoView : MonoBehaviour{
         {
             this.t_currentLevel.text = StringTable.CachedString7688() + tournamentInfo.omk.ToString();
             // 블라인드 타이머
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -373,12 +373,12 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
             // 휴식 타이머
-            this.breakTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.breakTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
@@ -393,8 +393,8 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.breakTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.breakTimer);
                 }
             );
         }
@@ -403,7 +403,7 @@ public class TournamentInfoView : MonoBehaviour{
             this.t_currentLevel.text = StringTable.CachedString7689();
 
             // 휴식 시간을 우선
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -426,8 +426,8 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
         }
@@ -442,7 +442,7 @@ public class TournamentInfoView : MonoBehaviour{
     {
         t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.GetString345() : StringTable.CachedString7690() + tournamentInfo.oml.ToString();
         // The same separator key, 386, is reused for the player count and both blind pairs below.
-        t_remainCounter.text = StringTable.CachedString7691() + tournamentInfo.omm.ToString() + StringTable.GetString386() + masterHoldem.Data.umq.rdh.ToString() + StringTable.GetString124();
+        t_remainCounter.text = StringTable.CachedString7691() + tournamentInfo.omm.ToString() + StringTable.GetString386() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.GetString124();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -457,10 +457,10 @@ public class TournamentInfoView : MonoBehaviour{
         // 경과 타이머
         if (this.flowTimer != null)
         {
-            Global_UtilManager.tpg.StopCoroutine(this.flowTimer);
+            Global_UtilManager.Instance.StopCoroutine(this.flowTimer);
             this.flowTimer = null;
         }
-        flowTimer = tpg.byc(true, new TimeSpan(0, 0, tournamentInfo.omf),
+        flowTimer = Instance.StartTimerCoroutine(true, new TimeSpan(0, 0, tournamentInfo.omf),
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
@@ -479,7 +479,7 @@ public class TournamentInfoView : MonoBehaviour{
         // 추가등록 타이머
         if (registerTimer != null)
         {
-            tpg.StopCoroutine(this.registerTimer);
+            Instance.StopCoroutine(this.registerTimer);
             this.registerTimer = null;
         }
         if (tournamentInfo.omi == 0)
@@ -492,13 +492,13 @@ public class TournamentInfoView : MonoBehaviour{
                 this.isRegisterOpen = false;
 				// Here the close event and the expiry event are both CloseReEntryPopup, so a popup
 				// may get this event from either path.
-				masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
+				masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
             }
         }
         else
         {
             this.isRegisterOpen = true;
-            registerTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omi),
+            registerTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omi),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
@@ -515,8 +515,8 @@ public class TournamentInfoView : MonoBehaviour{
                     if (t_addRegisterTime != null) {
                         this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
-                    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
-                    tpg.StopCoroutine(this.registerTimer);
+                    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
+                    Instance.StopCoroutine(this.registerTimer);
                 }
             );
         }
@@ -524,12 +524,12 @@ public class TournamentInfoView : MonoBehaviour{
         // 다음 레벨 타이머
         if(nextLevelTimer != null)
         {
-            tpg.StopCoroutine(this.nextLevelTimer);
+            Instance.StopCoroutine(this.nextLevelTimer);
             this.nextLevelTimer = null;
         }
         if (breakTimer != null)
         {
-            tpg.StopCoroutine(this.breakTimer);
+            Instance.StopCoroutine(this.breakTimer);
             this.breakTimer = null;
         }
 
@@ -537,7 +537,7 @@ public class TournamentInfoView : MonoBehaviour{
         {
             this.t_currentLevel.text = StringTable.CachedString7692() + tournamentInfo.omk.ToString();
             // 블라인드 타이머
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -552,12 +552,12 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
             // 휴식 타이머
-            this.breakTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.breakTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
@@ -572,8 +572,8 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.breakTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.breakTimer);
                 }
             );
         }
@@ -582,7 +582,7 @@ public class TournamentInfoView : MonoBehaviour{
             this.t_currentLevel.text = StringTable.CachedString7693();
 
             // 휴식 시간을 우선
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -605,8 +605,8 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
         }
@@ -618,7 +618,7 @@ public class TournamentInfoView : MonoBehaviour{
     public void ApplyJoinState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
         t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7695() : StringTable.CachedString7694() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.CachedString7696() + tournamentInfo.omm.ToString() + StringTable.CachedString7697() + masterHoldem.Data.umq.rdh.ToString() + StringTable.CachedString7698();
+        t_remainCounter.text = StringTable.CachedString7696() + tournamentInfo.omm.ToString() + StringTable.CachedString7697() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.CachedString7698();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7699() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7700() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -633,10 +633,10 @@ public class TournamentInfoView : MonoBehaviour{
         // 경과 타이머
         if (this.flowTimer != null)
         {
-            Global_UtilManager.tpg.StopCoroutine(this.flowTimer);
+            Global_UtilManager.Instance.StopCoroutine(this.flowTimer);
             this.flowTimer = null;
         }
-        flowTimer = tpg.byc(true, new TimeSpan(0, 0, tournamentInfo.omf),
+        flowTimer = Instance.StartTimerCoroutine(true, new TimeSpan(0, 0, tournamentInfo.omf),
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
@@ -655,7 +655,7 @@ public class TournamentInfoView : MonoBehaviour{
         // 추가등록 타이머
         if (registerTimer != null)
         {
-            tpg.StopCoroutine(this.registerTimer);
+            Instance.StopCoroutine(this.registerTimer);
             this.registerTimer = null;
         }
         if (tournamentInfo.omi == 0)
@@ -665,13 +665,13 @@ public class TournamentInfoView : MonoBehaviour{
             {
                 this.isRegisterOpen = false;
                 // Raised only if the previous message left registration open.
-                masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.OnClickJoinT1);
+                masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.OnClickJoinT1);
             }
         }
         else
         {
             this.isRegisterOpen = true;
-            registerTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omi),
+            registerTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omi),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
@@ -688,8 +688,8 @@ public class TournamentInfoView : MonoBehaviour{
                     if (t_addRegisterTime != null) {
                         this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
-                    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
-                    tpg.StopCoroutine(this.registerTimer);
+                    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
+                    Instance.StopCoroutine(this.registerTimer);
                 }
             );
         }
@@ -697,12 +697,12 @@ public class TournamentInfoView : MonoBehaviour{
         // 다음 레벨 타이머
         if(nextLevelTimer != null)
         {
-            tpg.StopCoroutine(this.nextLevelTimer);
+            Instance.StopCoroutine(this.nextLevelTimer);
             this.nextLevelTimer = null;
         }
         if (breakTimer != null)
         {
-            tpg.StopCoroutine(this.breakTimer);
+            Instance.StopCoroutine(this.breakTimer);
             this.breakTimer = null;
         }
 
@@ -710,7 +710,7 @@ public class TournamentInfoView : MonoBehaviour{
         {
             this.t_currentLevel.text = StringTable.CachedString7711() + tournamentInfo.omk.ToString();
             // 블라인드 타이머
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -725,12 +725,12 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
             // 휴식 타이머
-            this.breakTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.breakTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
@@ -745,8 +745,8 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.breakTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.breakTimer);
                 }
             );
         }
@@ -755,7 +755,7 @@ public class TournamentInfoView : MonoBehaviour{
             this.t_currentLevel.text = StringTable.CachedString7712();
 
             // 휴식 시간을 우선
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -778,8 +778,8 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
         }
@@ -792,7 +792,7 @@ public class TournamentInfoView : MonoBehaviour{
     public void ApplyDefaultState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
         t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7714() : StringTable.CachedString7713() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.CachedString7715() + tournamentInfo.omm.ToString() + StringTable.CachedString7716() + masterHoldem.Data.umq.rdh.ToString() + StringTable.CachedString7717();
+        t_remainCounter.text = StringTable.CachedString7715() + tournamentInfo.omm.ToString() + StringTable.CachedString7716() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.CachedString7717();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7718() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7719() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -807,10 +807,10 @@ public class TournamentInfoView : MonoBehaviour{
         // 경과 타이머
         if (this.flowTimer != null)
         {
-            Global_UtilManager.tpg.StopCoroutine(this.flowTimer);
+            Global_UtilManager.Instance.StopCoroutine(this.flowTimer);
             this.flowTimer = null;
         }
-        flowTimer = tpg.byc(true, new TimeSpan(0, 0, tournamentInfo.omf),
+        flowTimer = Instance.StartTimerCoroutine(true, new TimeSpan(0, 0, tournamentInfo.omf),
             delegate (ref TimeSpan timeSpan) {
                 if (t_flowTime != null)
                 {
@@ -829,7 +829,7 @@ public class TournamentInfoView : MonoBehaviour{
         // 추가등록 타이머
         if (registerTimer != null)
         {
-            tpg.StopCoroutine(this.registerTimer);
+            Instance.StopCoroutine(this.registerTimer);
             this.registerTimer = null;
         }
         if (tournamentInfo.omi == 0)
@@ -840,13 +840,13 @@ public class TournamentInfoView : MonoBehaviour{
                 this.isRegisterOpen = false;
                 // Shares the event with ApplyGameStartState, so a listener cannot tell which
                 // method raised it.
-                masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.RecvGameStart);
+                masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.RecvGameStart);
             }
         }
         else
         {
             this.isRegisterOpen = true;
-            registerTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omi),
+            registerTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omi),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_addRegisterTime != null)
                     {
@@ -863,8 +863,8 @@ public class TournamentInfoView : MonoBehaviour{
                     if (t_addRegisterTime != null) {
                         this.t_addRegisterTime.text = StringTable.CachedString7636();
                     }
-                    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
-                    tpg.StopCoroutine(this.registerTimer);
+                    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.CloseReEntryPopup);
+                    Instance.StopCoroutine(this.registerTimer);
                 }
             );
         }
@@ -872,12 +872,12 @@ public class TournamentInfoView : MonoBehaviour{
         // 다음 레벨 타이머
         if(nextLevelTimer != null)
         {
-            tpg.StopCoroutine(this.nextLevelTimer);
+            Instance.StopCoroutine(this.nextLevelTimer);
             this.nextLevelTimer = null;
         }
         if (breakTimer != null)
         {
-            tpg.StopCoroutine(this.breakTimer);
+            Instance.StopCoroutine(this.breakTimer);
             this.breakTimer = null;
         }
 
@@ -888,7 +888,7 @@ public class TournamentInfoView : MonoBehaviour{
             this.t_currentLevel.text = StringTable.CachedString7730() + tournamentInfo.omk.ToString();
 
             // 블라인드 타이머
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omg),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omg),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -903,12 +903,12 @@ public class TournamentInfoView : MonoBehaviour{
                 },
                 delegate()
                 {
-				    masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-                    tpg.StopCoroutine(this.nextLevelTimer);
+				    masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+                    Instance.StopCoroutine(this.nextLevelTimer);
                 }
             );
             // 휴식 타이머
-            this.breakTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.breakTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBreakTime != null)
                     {
@@ -922,8 +922,8 @@ public class TournamentInfoView : MonoBehaviour{
                     }
                 },
 				delegate(){
-					masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-					tpg.StopCoroutine(this.breakTimer);
+					masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+					Instance.StopCoroutine(this.breakTimer);
 				}
             );
         }
@@ -932,7 +932,7 @@ public class TournamentInfoView : MonoBehaviour{
             this.t_currentLevel.text = StringTable.CachedString7731();
 
             // 휴식 시간을 우선
-            this.nextLevelTimer = tpg.byc(false, new TimeSpan(0, 0, tournamentInfo.omh),
+            this.nextLevelTimer = Instance.StartTimerCoroutine(false, new TimeSpan(0, 0, tournamentInfo.omh),
                 delegate (ref TimeSpan timeSpan) {
                     if (t_remainNextBlindTime != null)
                     {
@@ -954,8 +954,8 @@ public class TournamentInfoView : MonoBehaviour{
                     }
                 },
 				delegate(){
-					masterHoldem.Events.hsp(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
-					tpg.StopCoroutine(this.nextLevelTimer);
+					masterHoldem.Events.Dispatch(TALRAREL.Event.eHoldemEventType.SendGameTourInfo);
+					Instance.StopCoroutine(this.nextLevelTimer);
 				}
             );
         }

@@ -29,7 +29,7 @@ public class TournamentRankList : MonoBehaviour
                 string color = AdjustString.MARK_NONE;
                 string marked = AdjustString.MARK_CLOSE;
 
-                if (info.jsonRankInfo[i].UserIdx == Global_Data.ServerInfo.userIdx)
+                if (info.jsonRankInfo[i].UserIdx == Global_Data.ServerInfo.UserIdx)
                 {
                     color = AdjustString.MARK_YELLOW;
                     // The closing mark is the same in both branches, so only the color changes.
@@ -60,7 +60,7 @@ public class TournamentRankList : MonoBehaviour
                 string color = AdjustString.BLUE_STRING;
                 string marked = AdjustString.MARK_CLOSE;
 
-                if (info.jsonRankInfo[i].UserIdx == Global_Data.ServerInfo.userIdx)
+                if (info.jsonRankInfo[i].UserIdx == Global_Data.ServerInfo.UserIdx)
                 {
                     color = AdjustString.GRAY_STRING;
                     marked = AdjustString.MARK_CLOSE;

@@ -81,7 +81,7 @@ public class TournamentRoomView : MonoBehaviour
 
             // Counts down to StartTime. When it ends it asks for updated info and closes the
             // panel.
-            leftTimeCoroutine = Global.Instance.StartGameDurationTimer(false, new TimeSpan(DateTime.Parse(info.StartTime).Ticks - DateTime.UtcNow.Ticks), (ref System.TimeSpan ts) =>
+            leftTimeCoroutine = Global.Instance.StartTimerCoroutine(false, new TimeSpan(DateTime.Parse(info.StartTime).Ticks - DateTime.UtcNow.Ticks), (ref System.TimeSpan ts) =>
             {
                 if (t_remainTime != null)
                     t_remainTime.text = (ts.Days > 0 ? ts.Days.ToString() + StringTable.GetDaySuffix() : StringTable.GetString127()) + ts.ToString(StringTable.GetTimeFormat());
@@ -112,7 +112,7 @@ public class TournamentRoomView : MonoBehaviour
 
             // addsign is in seconds, at 10,000,000 ticks each. For example, addsign 1800 sets the
             // late-registration end at 30 minutes after start.
-            leftTimeCoroutine2 = Global.Instance.StartGameDurationTimer(false, new TimeSpan((DateTime.Parse(info.StartTime).Ticks) + (10000000L * info.addsign) - DateTime.UtcNow.Ticks), (ref System.TimeSpan ts) =>
+            leftTimeCoroutine2 = Global.Instance.StartTimerCoroutine(false, new TimeSpan((DateTime.Parse(info.StartTime).Ticks) + (10000000L * info.addsign) - DateTime.UtcNow.Ticks), (ref System.TimeSpan ts) =>
             {
                 if (t_targetTime != null)
                 {
@@ -137,7 +137,7 @@ public class TournamentRoomView : MonoBehaviour
 
             // Passing true makes this count the time elapsed since start, while the
             // late-registration countdown above runs alongside it.
-            leftTimeCoroutine = Global.Instance.StartGameDurationTimer(true, new TimeSpan(DateTime.UtcNow.Ticks - DateTime.Parse(info.StartTime).Ticks), (ref System.TimeSpan ts) =>
+            leftTimeCoroutine = Global.Instance.StartTimerCoroutine(true, new TimeSpan(DateTime.UtcNow.Ticks - DateTime.Parse(info.StartTime).Ticks), (ref System.TimeSpan ts) =>
             {
                 if (t_remainTime != null)
                     t_remainTime.text = ts.ToString(StringTable.GetTimeFormat());
@@ -160,7 +160,7 @@ public class TournamentRoomView : MonoBehaviour
             // left there.
             t_targetTime.text = StringTable.GetString127();
 
-            leftTimeCoroutine = Global.Instance.StartGameDurationTimer(true, new TimeSpan(DateTime.UtcNow.Ticks - DateTime.Parse(info.StartTime).Ticks), (ref System.TimeSpan ts) =>
+            leftTimeCoroutine = Global.Instance.StartTimerCoroutine(true, new TimeSpan(DateTime.UtcNow.Ticks - DateTime.Parse(info.StartTime).Ticks), (ref System.TimeSpan ts) =>
             {
                 if (t_remainTime != null)
                     t_remainTime.text = (ts.Days > 0 ? ts.Days.ToString() + StringTable.GetDaySuffix() : StringTable.GetString127()) + ts.ToString(StringTable.GetTimeFormat());

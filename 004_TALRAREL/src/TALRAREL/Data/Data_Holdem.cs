@@ -570,7 +570,7 @@ namespace TALRAREL.Data
             for (int i = 0; i < n_playerinfo.Length; i++)
             {
                 Seats[i] = new PlayerSeat(n_playerinfo[i]);
-                if (Seats[i].UserIdx == Global_Data.ServerInfo.rcj)
+                if (Seats[i].UserIdx == Global_Data.ServerInfo.UserIdx)
                 {
                     MySeat = Seats[i];
                 }
@@ -587,7 +587,7 @@ namespace TALRAREL.Data
                 Seats = new PlayerSeat[TableRules.IsClosed ? 6 : 9];
             }
             Seats[n] = new PlayerSeat(playerInfo);
-            if (Seats[n].UserIdx == Global_Data.ServerInfo.rcj)
+            if (Seats[n].UserIdx == Global_Data.ServerInfo.UserIdx)
             {
                 MySeat = Seats[n];
             }
@@ -661,7 +661,7 @@ namespace TALRAREL.Data
                 int youAbsPos = 0;
                 for (int n_pos = 0; n_pos < TableRules.GetWaitCode(); n_pos++)
                 {
-                    if (Seats[n_pos] != null && Seats[n_pos].UserIdx == Global_Data.ServerInfo.rcj)
+                    if (Seats[n_pos] != null && Seats[n_pos].UserIdx == Global_Data.ServerInfo.UserIdx)
                     {
                         youAbsPos = n_pos;
                         if (mySeatIndex != n_pos)

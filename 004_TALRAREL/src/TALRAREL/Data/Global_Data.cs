@@ -219,13 +219,81 @@ namespace TALRAREL.Data
 
 		public static QA_ProcessInfo ProcessInfo { get; set; }
 
-		public static List<ServerEndpoint> ServerList { get; set; }
+		public static List<ServerEndpoint> ServerList { get; set; } = new List<ServerEndpoint>();
+
+		// Network state read and written by NetworkRoutines, RequestBuilder, ServerEndpoint and the lobby.
+		// qza/qzb are the host parts that the list host and the rewritten server domains are built from;
+		// qzc..qze keep the ports of the three named list entries.
+		public static string qza;
+		public static string qzb;
+		public static int qzc;
+		public static int qzd;
+		public static int qze;
+		/// <summary>
+		/// GameKinds whose API paths carry no GameKind segment (ServerEndpoint.UsesSharedRoute).
+		/// </summary>
+		public static int SharedRouteKind1;
+		public static int SharedRouteKind2;
+		public static int SharedRouteKind3;
+		/// <summary>
+		/// Session key sent with every POST and handed to the table process.
+		/// </summary>
+		public static string Key;
+		/// <summary>
+		/// Text fetched before login; sent by ExchangeTokenRoutine and compared with its reply.
+		/// </summary>
+		public static string rae;
+		/// <summary>
+		/// Token of the last ping reply.
+		/// </summary>
+		public static string rak;
+		/// <summary>
+		/// Value sent by LobbyLoginRoutine.
+		/// </summary>
+		public static string rbe;
+		/// <summary>
+		/// UTKN of the lobby token reply.
+		/// </summary>
+		public static string qzu;
+		/// <summary>
+		/// Set when the user block check answers 1.
+		/// </summary>
+		public static bool rai;
+		/// <summary>
+		/// Server clock of the last RequestFactory.GetServerTime reply, and the daily and weekly mission
+		/// resets that follow it.
+		/// </summary>
+		public static DateTime serverCurTime;
+		public static DateTime dailyEnd;
+		public static DateTime weeklyEnd;
+		/// <summary>
+		/// Set from the table's barcode reply (HistoryRequests.AsyncBarcodeInfo).
+		/// </summary>
+		public static bool HasBarcodeFlag;
+		/// <summary>
+		/// Page opened by the lobby's customer-service button.
+		/// </summary>
+		public static string customerUrl;
+		/// <summary>
+		/// While set, sit-and-go join clicks do nothing.
+		/// </summary>
+		public static bool domain_check;
+		/// <summary>
+		/// Lobby mode: 0 hides the lobby's cancel button; 3 keeps a due tournament from joining and
+		/// shows a popup instead.
+		/// </summary>
+		public static int rcd;
+		/// <summary>
+		/// PlayerPrefs keys of the login screen's keep-ID toggle and of the kept ID.
+		/// </summary>
+		public static string qyw { get { return StringTable.GetKeepIdTogglePrefsKey(); } }
+		public static string qyx { get { return StringTable.GetKeptIdPrefsKey(); } }
 
 		public static PlayerSnapshot ServerInfo { get; set; }
 
-		public static List<BaseJackpotData> JackpotList { get; set; }
+		public static List<BaseJackpotData> JackpotList { get; set; } = new List<BaseJackpotData>();
 
-		public static List<BaseJackpotData> JackpotHistory { get; set; }
+		public static List<BaseJackpotData> JackpotHistory { get; set; } = new List<BaseJackpotData>();
 
 		public static string LastLoginToken { get; set; }
 
@@ -273,7 +341,7 @@ namespace TALRAREL.Data
 				if (soundEffectsOn == value) return;
 				soundEffectsOn = value;
 				PlayerPrefs.SetInt(StringTable.myi(), value ? 1 : 0);
-				TALRAREL.Sound.Global_Sound.instance.foy(soundEffectsOn);
+				TALRAREL.Sound.Global_Sound.instance.SetEffectsMuted(soundEffectsOn);
 				ServerMessages.UpdateSettingMessage message = new ServerMessages.UpdateSettingMessage { SettingIndex = 0, SettingEnabled = soundEffectsOn };
 				ConnectionManager.OnServerMessage(message);
 				ConnectionManager.HandleMessage(message);
@@ -288,7 +356,7 @@ namespace TALRAREL.Data
 				if (backgroundMusicOn == value) return;
 				backgroundMusicOn = value;
 				PlayerPrefs.SetInt(StringTable.myj(), value ? 1 : 0);
-				TALRAREL.Sound.Global_Sound.instance.fox(backgroundMusicOn);
+				TALRAREL.Sound.Global_Sound.instance.SetBgmMuted(backgroundMusicOn);
 				ServerMessages.UpdateSettingMessage message = new ServerMessages.UpdateSettingMessage { SettingIndex = 1, SettingEnabled = backgroundMusicOn };
 				ConnectionManager.OnServerMessage(message);
 				ConnectionManager.HandleMessage(message);
@@ -486,8 +554,8 @@ namespace TALRAREL.Data
 
 			// The sound system gets the loaded states here because the fields were set without
 			// their setters.
-			TALRAREL.Sound.Global_Sound.instance.fox(backgroundMusicOn);
-			TALRAREL.Sound.Global_Sound.instance.foy(soundEffectsOn);
+			TALRAREL.Sound.Global_Sound.instance.SetBgmMuted(backgroundMusicOn);
+			TALRAREL.Sound.Global_Sound.instance.SetEffectsMuted(soundEffectsOn);
 			TALRAREL.Sound.Global_Sound.instance.foz(voiceOn);
 		}
 
@@ -1717,15 +1785,15 @@ namespace TALRAREL.Data
 			public static long GetCallAmount(Data_Holdem holdemInfo)
 			{
 				long maxcost = 0;
-				if (holdemInfo.CurrentTurn.rjc == null)
+				if (holdemInfo.CurrentTurn.AllowedActions == null)
 				{
 					return maxcost;
 				}
-				if (holdemInfo.CurrentTurn.rjc[1] == 1)
+				if (holdemInfo.CurrentTurn.AllowedActions[1] == 1)
 				{
 					maxcost = holdemInfo.RoomSettings.rcy + holdemInfo.MySeat.rhx;
 				}
-				else maxcost = holdemInfo.CurrentTurn.rjd[2] * 2L + holdemInfo.MySeat.rhx;
+				else maxcost = holdemInfo.CurrentTurn.AllowedAmounts[2] * 2L + holdemInfo.MySeat.rhx;
 
 				if (holdemInfo.ShowdownCount == 2 && !holdemInfo.IsActive && holdemInfo.MySeat.rip)
 				{
@@ -1738,8 +1806,8 @@ namespace TALRAREL.Data
 			{
 				if (info_ == null) return 0;
 				if (info_.CurrentTurn == null) return 0;
-				if (info_.CurrentTurn.rjd == null) return 0;
-				return (info_.CurrentTurn.rjd[3] - info_.CurrentTurn.rjd[2]);
+				if (info_.CurrentTurn.AllowedAmounts == null) return 0;
+				return (info_.CurrentTurn.AllowedAmounts[3] - info_.CurrentTurn.AllowedAmounts[2]);
 			}
 
 			public static string ReplaceTaggedText(string value, string item)

@@ -126,32 +126,32 @@ namespace TALRAREL.Holdem
         {
             master = HoldemManager;
 
-            HoldemManager.Events.hss(eHoldemEventType.RecvGameInit, RecvGameInit);
-            HoldemManager.Events.hss(eHoldemEventType.RecvGameSpectate, RecvGameSpectate);
-            HoldemManager.Events.hss(eHoldemEventType.RecvGameStart, RecvGameStart);
-            HoldemManager.Events.hss(eHoldemEventType.RecvRoomMove, RecvRoomOut);
-            HoldemManager.Events.hsu<int, bool>(eHoldemEventType.RecvGameRoomOutT2, RecvGameRoomOut);
-            HoldemManager.Events.hss(eHoldemEventType.RecvBetting, OnTurnEvent);
-            HoldemManager.Events.hst<bool>(eHoldemEventType.ActiveShowCardBtnT1, OnActiveShowCardBtn);
-            HoldemManager.Events.hss(eHoldemEventType.RecvPreflop, OnEventPreflop);
-            HoldemManager.Events.hss(eHoldemEventType.RecvFlop, OnEventAfterflop);
-            HoldemManager.Events.hst<int>(eHoldemEventType.RecvSeatOnT1, OnEventSeatOut);
-            HoldemManager.Events.hss(eHoldemEventType.RecvBettingResult, OnEventBettingResult);
-            HoldemManager.Events.hss(eHoldemEventType.RecvBettingPlay, ResetActionPanels);
-            HoldemManager.Events.hss(eHoldemEventType.RecvAntePlay, ResetActionPanels);
-            HoldemManager.Events.hst<int>(eHoldemEventType.RecvFinishT1, OnEventFinish);
-            HoldemManager.Events.hst<int>(eHoldemEventType.RecvGameAwayT1, RecvGameAway);
-            HoldemManager.Events.hst<int>(eHoldemEventType.RecvCardOpenT1, OnEventCardOpen);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvGameInit, RecvGameInit);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvGameSpectate, RecvGameSpectate);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvGameStart, RecvGameStart);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvRoomMove, RecvRoomOut);
+            HoldemManager.Events.AddListener<int, bool>(eHoldemEventType.RecvGameRoomOutT2, RecvGameRoomOut);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvBetting, OnTurnEvent);
+            HoldemManager.Events.AddListener<bool>(eHoldemEventType.ActiveShowCardBtnT1, OnActiveShowCardBtn);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvPreflop, OnEventPreflop);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvFlop, OnEventAfterflop);
+            HoldemManager.Events.AddListener<int>(eHoldemEventType.RecvSeatOnT1, OnEventSeatOut);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvBettingResult, OnEventBettingResult);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvBettingPlay, ResetActionPanels);
+            HoldemManager.Events.AddListener(eHoldemEventType.RecvAntePlay, ResetActionPanels);
+            HoldemManager.Events.AddListener<int>(eHoldemEventType.RecvFinishT1, OnEventFinish);
+            HoldemManager.Events.AddListener<int>(eHoldemEventType.RecvGameAwayT1, RecvGameAway);
+            HoldemManager.Events.AddListener<int>(eHoldemEventType.RecvCardOpenT1, OnEventCardOpen);
             // Both handlers run on a unit change. The second only checks for null data.
-            HoldemManager.Events.hss(eHoldemEventType.OnUpdateMoneyUnitChange, EventOnUpdateMoneyUnit_GridSlider);
-            HoldemManager.Events.hss(eHoldemEventType.OnUpdateMoneyUnitChange, EventOnUpdateMoneyUnit);
-            HoldemManager.Events.hss(eHoldemEventType.SendLeftSeat, 복귀예약시);
+            HoldemManager.Events.AddListener(eHoldemEventType.OnUpdateMoneyUnitChange, EventOnUpdateMoneyUnit_GridSlider);
+            HoldemManager.Events.AddListener(eHoldemEventType.OnUpdateMoneyUnitChange, EventOnUpdateMoneyUnit);
+            HoldemManager.Events.AddListener(eHoldemEventType.SendLeftSeat, 복귀예약시);
             // Cancelling a seat-leave request rebuilds the turn controls through the normal turn
             // handler.
-            HoldemManager.Events.hss(eHoldemEventType.SendLeftSeatCancel, OnTurnEvent);
-            HoldemManager.Events.hss(eHoldemEventType.OnUpdateSliderSettingChange, EventOnUpdateSliderSetting);
-            HoldemManager.Events.hst<bool>(eHoldemEventType.OnUpdateConfirmBtnT1, EventOnUpdateConfirmBtn);
-            HoldemManager.Events.hst<long>(eHoldemEventType.OnUpdateBetMoneyT1, EventOnUpdateBetMoney);
+            HoldemManager.Events.AddListener(eHoldemEventType.SendLeftSeatCancel, OnTurnEvent);
+            HoldemManager.Events.AddListener(eHoldemEventType.OnUpdateSliderSettingChange, EventOnUpdateSliderSetting);
+            HoldemManager.Events.AddListener<bool>(eHoldemEventType.OnUpdateConfirmBtnT1, EventOnUpdateConfirmBtn);
+            HoldemManager.Events.AddListener<long>(eHoldemEventType.OnUpdateBetMoneyT1, EventOnUpdateBetMoney);
             
             this.graphic_calculator.evt(HoldemManager);
 
@@ -231,7 +231,7 @@ namespace TALRAREL.Holdem
 
             isShowCard = false;
 
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
                 g_returnGame.SetActive(false);
             }
@@ -240,22 +240,22 @@ namespace TALRAREL.Holdem
         //! 관전으로 입장했을 때 복귀 버튼 및 카드 표시 갱신
         private void RecvGameSpectate()
         {
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
                 return;
             }
 
             // Spectating with rgg.rik set shows the return button. isCanShow follows rfp being 2.
-            if (master.Data.rgg.rik)    g_returnGame.SetActive(true);
+            if (master.Data.MySeat.rik)    g_returnGame.SetActive(true);
 
-            if (master.Data.rfp == 2) isCanShow = true;
+            if (master.Data.ShowdownCount == 2) isCanShow = true;
             else                      isCanShow = false;
 
             WaitingBigBlind();
 
             foreach (var VARIABLE in this.graphic_ShowCard)
             {
-                VARIABLE.SetCardSprites(master.Data.rgg.rim);
+                VARIABLE.SetCardSprites(master.Data.MySeat.rim);
             }
         }
 
@@ -291,21 +291,21 @@ namespace TALRAREL.Holdem
 
         private void OnEventBettingResult()
         {
-            if (master.Data.rgk == null)
+            if (master.Data.CurrentTurn == null)
             {
                 CancelTurnToggles();
                 ResetActionPanels();
                 return;
             }
 
-            if (master.Data.rgk.rjd == null)
+            if (master.Data.CurrentTurn.AllowedAmounts == null)
             {
                 CancelTurnToggles();
                 ResetActionPanels();
                 return;
             }
 
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
                 CancelTurnToggles();
                 ResetActionPanels();
@@ -314,7 +314,7 @@ namespace TALRAREL.Holdem
 
             // When rgd is the local player, any pre-selection is dropped, because the turn itself
             // shows the live buttons.
-            if (master.Data.rgd == master.Data.rgg)
+            if (master.Data.ActingSeat == master.Data.MySeat)
             {
                 CancelTurnToggles();
                 ResetActionPanels();
@@ -324,7 +324,7 @@ namespace TALRAREL.Holdem
             // rgd.rhw differing from rgk.rjd[2] clears the third toggle of the bet group. A
             // pre-selection in the no-bet group is then moved onto the first two toggles of the
             // bet group.
-            if (master.Data.rgd.rhw > 0 && master.Data.rgk.rjd[2] != master.Data.rgd.rhw)
+            if (master.Data.ActingSeat.rhw > 0 && master.Data.CurrentTurn.AllowedAmounts[2] != master.Data.ActingSeat.rhw)
             {
                 ToggleAutoCheck();
                 
@@ -338,50 +338,50 @@ namespace TALRAREL.Holdem
         //! 다른 사람 턴이 되어 베팅이 있을 때
         private void OnTurnEvent()
         {
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
                 return;
             }
 
             // Only seated players with Play status get controls. When rgg.rik is set, the panels
             // are cleared instead.
-            if (master.Data.rgg.rij != PlayerStatus.Play)
+            if (master.Data.MySeat.Status != PlayerStatus.Play)
             {
                 return;
             }
 
-            if (master.Data.rgg.rik)
+            if (master.Data.MySeat.rik)
             {
                 CancelTurnToggles();
                 ResetActionPanels();
                 return;
             }
 
-            if (master.Data.rgk == null)
+            if (master.Data.CurrentTurn == null)
             {
                 return;
             }
 
-            if (master.Data.rgk.rjb == 1)
+            if (master.Data.CurrentTurn.rjb == 1)
             {
                 AspectRatioController.bub();
             }
             
-            long 콜할머니 = master.Data.rgk.rjd[2];
-            long 나의머니 = master.Data.rgg.rht;
+            long 콜할머니 = master.Data.CurrentTurn.AllowedAmounts[2];
+            long 나의머니 = master.Data.MySeat.rht;
 
-            master.Data.hqr(master.Data.rgg.ria);
+            master.Data.hqr(master.Data.MySeat.ria);
 
 
             // A toggle pre-selected during another player's turn is carried out as soon as rgk.rjb
             // is 1. Raise only opens the panel; the other choices send immediately.
-            if (master.Data.rgk.rjb == 1 && IsBettingToggleOn())
+            if (master.Data.CurrentTurn.rjb == 1 && IsBettingToggleOn())
             {
                 switch (DetectBettingToggle())
                 {
                     case BetType.Fold:
                         ResetActionPanels();
-                        master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+                        master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                                      {
                                                                                          rjq = (int)BetType.Fold,
                                                                                          rjr = 0
@@ -389,7 +389,7 @@ namespace TALRAREL.Holdem
                         break;
                     case BetType.Check:
                         ResetActionPanels();
-                        master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+                        master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                                      {
                                                                                          rjq = (int)BetType.Check,
                                                                                          rjr = 0
@@ -397,7 +397,7 @@ namespace TALRAREL.Holdem
                         break;
                     case BetType.Call:
                         ResetActionPanels();
-                        master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+                        master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                                      {
                                                                                          rjq = (int)BetType.Call,
                                                                                          rjr = 콜할머니
@@ -405,7 +405,7 @@ namespace TALRAREL.Holdem
                         break;
                     case BetType.AllIn:
                         ResetActionPanels();
-                        master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+                        master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                                      {
                                                                                          rjq = (int)BetType.AllIn,
                                                                                          rjr = 나의머니
@@ -423,18 +423,18 @@ namespace TALRAREL.Holdem
 
             foreach (var VARIABLE in t_call)
             {
-                if (master.Data.rgk.rjb == 1)
+                if (master.Data.CurrentTurn.rjb == 1)
                 {
-                    VARIABLE.text = StringTable.lqq() + (master.Data.rgk.rjd[2] == 0 ? StringTable.GetString127() : HoldemUtility.FormatAmountByModeD(master.Data.rgk.rjd[2], master.Data.umq.rcy, false));
+                    VARIABLE.text = StringTable.lqq() + (master.Data.CurrentTurn.AllowedAmounts[2] == 0 ? StringTable.GetString127() : HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.rcy, false));
                 }
                 else
                 {
                     // If rgk.rjf exceeds the stack, the stack itself is shown. Otherwise the
                     // amount is rgk.rjf minus rgg.rhx. A result of 0 or less shows the lqr label
                     // instead of an amount.
-                    long 콜돈 = master.Data.rgk.rjf > 나의머니 ? 나의머니 : master.Data.rgk.rjf - master.Data.rgg.rhx;
+                    long 콜돈 = master.Data.CurrentTurn.rjf > 나의머니 ? 나의머니 : master.Data.CurrentTurn.rjf - master.Data.MySeat.rhx;
 
-                    if(콜돈 > 0)    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(콜돈, master.Data.umq.rcy, false);
+                    if(콜돈 > 0)    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(콜돈, master.Data.RoomSettings.rcy, false);
                     else            VARIABLE.text = StringTable.lqr();
 
                 }
@@ -444,27 +444,27 @@ namespace TALRAREL.Holdem
             {
                 // The shown all-in amount is capped at the player's rgg.rht. When rgk.rjd[3] is 0,
                 // rgk.rjd[2] is shown instead.
-                VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.rgk.rjd[3] > 나의머니 ? 나의머니 : master.Data.rgk.rjd[3], master.Data.umq.rcy, false);
+                VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[3] > 나의머니 ? 나의머니 : master.Data.CurrentTurn.AllowedAmounts[3], master.Data.RoomSettings.rcy, false);
 
-                if (master.Data.rgk.rjd[3] == 0) VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.rgk.rjd[2], master.Data.umq.rcy, false);
+                if (master.Data.CurrentTurn.AllowedAmounts[3] == 0) VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.rcy, false);
             }
             
             OffAllButtonObject();
             ResetActionPanels();
             
-            if (master.Data.rgk.rjb == 1)
+            if (master.Data.CurrentTurn.rjb == 1)
             {
-                if (master.Data.rgk.rjc[0] > 0)
+                if (master.Data.CurrentTurn.AllowedActions[0] > 0)
                 {
                     OnButtonObject(g_fold);
                 }
 
-                if (master.Data.rgk.rjc[1] > 0)
+                if (master.Data.CurrentTurn.AllowedActions[1] > 0)
                 {
                     OnButtonObject(g_check);
                 }
 
-                if (master.Data.rgk.rjc[2] > 0)
+                if (master.Data.CurrentTurn.AllowedActions[2] > 0)
                 {
                     OnButtonObject(g_call);
                 }
@@ -474,16 +474,16 @@ namespace TALRAREL.Holdem
                 OnButtonObject(g_check_fold);
             }
             
-            if (master.Data.rgk.rjc[3] == 2)
+            if (master.Data.CurrentTurn.AllowedActions[3] == 2)
             {
                 OnButtonObject(g_allin);
             }
 
             // rgk.rjc[3] equal to 1 opens the raise panel directly and skips the no-bet turn
             // panel. A value of 2 only adds the all-in buttons above.
-            if (master.Data.rgk.rjb == 1)
+            if (master.Data.CurrentTurn.rjb == 1)
             {
-                if (master.Data.rgk.rjc[3] == 1)
+                if (master.Data.CurrentTurn.AllowedActions[3] == 1)
                 {
                     OnClickRaise();
                     return;
@@ -493,9 +493,9 @@ namespace TALRAREL.Holdem
                     st_myTurnPanel.g_NoBet.SetActive(true);
                 }
             }
-            else if (master.Data.rgk.rjb == 0 && master.Data.rgk.rje == true)
+            else if (master.Data.CurrentTurn.rjb == 0 && master.Data.CurrentTurn.rje == true)
             {
-                if (master.Data.rgk.rjc[1] == 1)
+                if (master.Data.CurrentTurn.AllowedActions[1] == 1)
                 {
                     st_notMyTurnPanel.g_NoBet.SetActive(true);
                     st_notMyTurnPanel.g_YesBet.SetActive(false);
@@ -510,12 +510,12 @@ namespace TALRAREL.Holdem
         
         private void EventOnUpdateMoneyUnit()
         {
-            if (master.Data.rgk == null)
+            if (master.Data.CurrentTurn == null)
             {
                 return;
             }
 
-            if (master.Data.rgk.rjd == null)
+            if (master.Data.CurrentTurn.AllowedAmounts == null)
             {
                 return;
             }
@@ -530,12 +530,12 @@ namespace TALRAREL.Holdem
         //! 팟 옵션 변경
         private void EventOnUpdateSliderSetting()
         {
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
                 return;
             }
 
-            if (master.Data.rgk == null || master.Data.rgk.rjd == null)
+            if (master.Data.CurrentTurn == null || master.Data.CurrentTurn.AllowedAmounts == null)
             {
                 return;
             }
@@ -548,7 +548,7 @@ namespace TALRAREL.Holdem
                 preflopSliderTextes[i].text = presetIndex == AllInPreset ? StringTable.lqu() : StringTable.lqt() + presetIndex.ToString();
                 preflopSliderBetTextes[i].text =
                     HoldemUtility.FormatAmountByModeD(presetIndex == AllInPreset ?
-                    master.Data.rgk.rjd[3] - master.Data.rgk.rjd[2] : master.Data.umq.rcy * presetIndex, master.Data.umq.rcy, false);
+                    master.Data.CurrentTurn.AllowedAmounts[3] - master.Data.CurrentTurn.AllowedAmounts[2] : master.Data.RoomSettings.rcy * presetIndex, master.Data.RoomSettings.rcy, false);
 
 
                 // Listeners are cleared first because this runs on every panel reset and unit
@@ -567,7 +567,7 @@ namespace TALRAREL.Holdem
                     // A multiple preset is clickable only if umq.rcy times the multiple fits
                     // within rgk.rjd[3] minus rgk.rjd[2]. The all-in preset is never disabled
                     // here.
-                    preflopSliderBtns[i].interactable = master.Data.rgk.rjd[3] - master.Data.rgk.rjd[2] >= master.Data.umq.rcy * presetIndex;
+                    preflopSliderBtns[i].interactable = master.Data.CurrentTurn.AllowedAmounts[3] - master.Data.CurrentTurn.AllowedAmounts[2] >= master.Data.RoomSettings.rcy * presetIndex;
                     preflopSliderBtns[i].onClick.AddListener(() =>
                                                              {
                                                                  ApplyPresetBet(presetIndex);
@@ -652,11 +652,11 @@ namespace TALRAREL.Holdem
                     case AfterPreflopRaiseSlider.ThirdFour: nValue = CalculatePostflopBet(4); break;
                 }
 
-                afterflopSliderBetTextes[i].text = HoldemUtility.FormatAmountByModeD(nValue, master.Data.umq.rcy, false);
+                afterflopSliderBetTextes[i].text = HoldemUtility.FormatAmountByModeD(nValue, master.Data.RoomSettings.rcy, false);
                 
                 // A preset is clickable only when its amount lies between rgg.rhx and rgg.rht
                 // inclusive.
-                if (nValue < master.Data.rgg.rhx || nValue > master.Data.rgg.rht)
+                if (nValue < master.Data.MySeat.rhx || nValue > master.Data.MySeat.rht)
                 {
                     afterflopSliderBtns[i].interactable = false;
                 }
@@ -682,7 +682,7 @@ namespace TALRAREL.Holdem
                 {
                     if (VARIABLE.IsToggleOn())
                     {
-                        master.Events.hsq<int>(eHoldemEventType.SendCardOpenT1, (int)VARIABLE.openType);
+                        master.Events.Dispatch<int>(eHoldemEventType.SendCardOpenT1, (int)VARIABLE.openType);
                     }
                 }
             }
@@ -696,25 +696,25 @@ namespace TALRAREL.Holdem
                 return;
             }
 
-            if (master.Data.rgg != null && master.Data.rgg.rik)
+            if (master.Data.MySeat != null && master.Data.MySeat.rik)
             {
                 CancelTurnToggles();
                 ResetActionPanels();
 
                 // The return button is offered while rgg.rik is set, unless the status is already
                 // LeftSeat.
-                if (master.Data.rgg.rij != PlayerStatus.LeftSeat)
+                if (master.Data.MySeat.Status != PlayerStatus.LeftSeat)
                 {
                     g_returnGame.SetActive(true);
                 }
             }
-            else if (master.Data.rgg != null && !master.Data.rgg.rik)
+            else if (master.Data.MySeat != null && !master.Data.MySeat.rik)
             {
                 g_returnGame.SetActive(false);
 
                 // When a player comes back during their own turn, the turn controls are rebuilt at
                 // once.
-                if (master.Data.rgd != null && master.Data.rgd == master.Data.rgg)
+                if (master.Data.ActingSeat != null && master.Data.ActingSeat == master.Data.MySeat)
                 {
                     OnTurnEvent();
                 }
@@ -790,7 +790,7 @@ namespace TALRAREL.Holdem
                 return;
             }
 
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
                 g_waiting.SetActive(false);
                 tg_bigblind.isOn = true;
@@ -805,7 +805,7 @@ namespace TALRAREL.Holdem
             }
             else
             {
-                g_waiting.SetActive(master.Data.rgg.rij == PlayerStatus.WaitPostBlind || master.Data.rgg.rij == PlayerStatus.WaitBigBlind);
+                g_waiting.SetActive(master.Data.MySeat.Status == PlayerStatus.WaitPostBlind || master.Data.MySeat.Status == PlayerStatus.WaitBigBlind);
             }
 
             // Whenever the waiting options are hidden, the toggles return to their defaults: big
@@ -821,12 +821,12 @@ namespace TALRAREL.Holdem
         {
             isCanShow = true;
             
-            if(master.Data.rgg == null)
+            if(master.Data.MySeat == null)
                 return;
             
             foreach (var VARIABLE in this.graphic_ShowCard)
             {
-                VARIABLE.SetCardSprites(master.Data.rgg.rim);
+                VARIABLE.SetCardSprites(master.Data.MySeat.rim);
             }
         }
 
@@ -838,48 +838,48 @@ namespace TALRAREL.Holdem
         //! 돈 단위가 변경되었을 때 콜 슬라이더 데이터 업데이트
         private void EventOnUpdateMoneyUnit_GridSlider()
         {
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
                 return;
             }
 
-            if (master.Data.rgk == null)
+            if (master.Data.CurrentTurn == null)
             {
                 return;
             }
 
-            if (master.Data.rgk.rjd == null)
+            if (master.Data.CurrentTurn.AllowedAmounts == null)
             {
                 return;
             }
             
-            var Mybet = master.Data.rgg.rht;
+            var Mybet = master.Data.MySeat.rht;
             
             foreach (var VARIABLE in t_call)
             {
-                if(master.Data.rgk.rjb == 1)
-                    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(master.Data.rgk.rjd[2], master.Data.umq.rcy, false);
+                if(master.Data.CurrentTurn.rjb == 1)
+                    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.rcy, false);
                 else
                 {
-                    long 콜돈 = master.Data.rgk.rjf > Mybet ? Mybet : master.Data.rgk.rjf - master.Data.rgg.rhx;
+                    long 콜돈 = master.Data.CurrentTurn.rjf > Mybet ? Mybet : master.Data.CurrentTurn.rjf - master.Data.MySeat.rhx;
 
-                    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(콜돈, master.Data.umq.rcy, false);
+                    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(콜돈, master.Data.RoomSettings.rcy, false);
                 }
             }
 
             foreach (var VARIABLE in t_allIn)
             {
-                VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.rgk.rjd[3] > Mybet ? Mybet : master.Data.rgk.rjd[3], master.Data.umq.rcy, false);
-                if (master.Data.rgk.rjd[3] == 0) VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.rgk.rjd[2], master.Data.umq.rcy, false);
+                VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[3] > Mybet ? Mybet : master.Data.CurrentTurn.AllowedAmounts[3], master.Data.RoomSettings.rcy, false);
+                if (master.Data.CurrentTurn.AllowedAmounts[3] == 0) VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.rcy, false);
             }
 
-            t_SliderBet.text = HoldemUtility.FormatAmountByModeD(lastBet, master.Data.umq.rcy, false);
+            t_SliderBet.text = HoldemUtility.FormatAmountByModeD(lastBet, master.Data.RoomSettings.rcy, false);
             t_SliderPer.text = Math.Round((sl_bet.normalizedValue * 100f)).ToString() +  StringTable.GetString270();
 
             EventOnUpdateSliderSetting();
             RefreshAfterflopSliderBtn();
 
-            t_betMoney.text = HoldemUtility.FormatAmountByModeD(lastBet, master.Data.umq.rcy, false);
+            t_betMoney.text = HoldemUtility.FormatAmountByModeD(lastBet, master.Data.RoomSettings.rcy, false);
 
             if (inputField == null)
             {
@@ -890,9 +890,9 @@ namespace TALRAREL.Holdem
             // switching to BB, multiplied by it otherwise. If the text does not parse, lastBet is
             // used instead.
             if (long.TryParse(inputField.text, out var num))
-                OnChangeInputField(TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? (num / master.Data.umq.rcy).ToString() : (num * master.Data.umq.rcy).ToString());
+                OnChangeInputField(TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? (num / master.Data.RoomSettings.rcy).ToString() : (num * master.Data.RoomSettings.rcy).ToString());
             else
-                OnChangeInputField(TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? (lastBet / master.Data.umq.rcy).ToString() : lastBet.ToString());
+                OnChangeInputField(TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? (lastBet / master.Data.RoomSettings.rcy).ToString() : lastBet.ToString());
         }
         #endregion
         
@@ -920,15 +920,15 @@ namespace TALRAREL.Holdem
             // 100+300=400, two thirds 100+600=700, pot 100+900=1000, half 100+450=550, three
             // quarters 100+675=775.
             if (_per == 0)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm / 3;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot / 3;
             else if (_per == 1)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm * 2 / 3;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot * 2 / 3;
             else if (_per == 2)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot;
             else if (_per == 3)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm / 2;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot / 2;
             else if (_per == 4)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm * 3 / 4;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot * 3 / 4;
 
             // This runs with isChangeSlider already set, so OnChangeBetSlider leaves lastBet as
             // the margin computed here.
@@ -949,17 +949,17 @@ namespace TALRAREL.Holdem
             long stackMoney = max_bet_money;
 
             if (_per == -1)
-                margin = stackMoney == 0 ? master.Data.rgk.rjd[2] : stackMoney;
+                margin = stackMoney == 0 ? master.Data.CurrentTurn.AllowedAmounts[2] : stackMoney;
             else if (_per == 0)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm / 3;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot / 3;
             else if (_per == 1)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm * 2 / 3;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot * 2 / 3;
             else if (_per == 2)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot;
             else if (_per == 3)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm / 2;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot / 2;
             else if (_per == 4)
-                margin = master.Data.rgk.rjd[2] * 2 + master.Data.rfm * 3 / 4;
+                margin = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.TotalPot * 3 / 4;
 
             // A zero max_bet_money, for example before the raise panel has ever opened, disables
             // the cap entirely.
@@ -975,12 +975,12 @@ namespace TALRAREL.Holdem
             // stackMoney is max_bet_money less rgk.rjd[2], and potMoney is rfm plus rgk.rjd[2].
             // With rfm 200 and rgk.rjd[2] 100, potMoney is 300, so case 2 gives 300*2*3/4 = 450
             // and case 5 gives 200.
-            long stackMoney = max_bet_money - master.Data.rgk.rjd[2];
-            long potMoney = master.Data.rfm + master.Data.rgk.rjd[2];
+            long stackMoney = max_bet_money - master.Data.CurrentTurn.AllowedAmounts[2];
+            long potMoney = master.Data.TotalPot + master.Data.CurrentTurn.AllowedAmounts[2];
 
             if (_per == 0)
             {
-                lastBetValue = stackMoney == 0 ? master.Data.rgk.rjd[2] : stackMoney;
+                lastBetValue = stackMoney == 0 ? master.Data.CurrentTurn.AllowedAmounts[2] : stackMoney;
             }
             else if (_per == 1)
             {
@@ -1016,9 +1016,9 @@ namespace TALRAREL.Holdem
 
             // The pot (rfm plus rgk.rjd[2]) times the fraction is truncated to long, then added on
             // top of rgg.rhx and rgk.rjd[2]. The slider then clamps the total into its range.
-            long betMoney = (long)((master.Data.rfm + master.Data.rgk.rjd[2]) * normalized);
+            long betMoney = (long)((master.Data.TotalPot + master.Data.CurrentTurn.AllowedAmounts[2]) * normalized);
 
-            sl_bet.value = master.Data.rgg.rhx + master.Data.rgk.rjd[2] + betMoney;
+            sl_bet.value = master.Data.MySeat.rhx + master.Data.CurrentTurn.AllowedAmounts[2] + betMoney;
 
             // Read back after clamping, so lastBet never leaves the slider range here.
             this.lastBet = (long)sl_bet.value;
@@ -1029,10 +1029,10 @@ namespace TALRAREL.Holdem
         //! 족보 오픈
         private void OnEventCardOpen(int _pos)
         {
-            if (master.Data.rgg != null )
+            if (master.Data.MySeat != null )
             {
                 // Hides the reveal choice only when the opened seat is the local player.
-                if (master.Data.rge[_pos] == master.Data.rgg )
+                if (master.Data.Seats[_pos] == master.Data.MySeat )
                 {
                     HideShowCard();
                 }
@@ -1041,12 +1041,12 @@ namespace TALRAREL.Holdem
 
         private void OnActiveShowCardBtn(bool isShow)
         {
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
                 return;
             }
 
-            if (master.Data.rgg.rik == true)
+            if (master.Data.MySeat.rik == true)
             {
                 showCardGroup.gameObject.SetActive(false);
                 return;
@@ -1056,7 +1056,7 @@ namespace TALRAREL.Holdem
             {
                 // With isShow true, the reveal choice opens only for a folded player. With isShow
                 // false, it opens for every status except the waiting and empty ones listed.
-                if (master.Data.rgg.rij == PlayerStatus.Fold)
+                if (master.Data.MySeat.Status == PlayerStatus.Fold)
                 {
                     // The group opens with all toggles cleared only when it was hidden, so an open
                     // choice is not reset.
@@ -1069,11 +1069,11 @@ namespace TALRAREL.Holdem
             }
             else
             {
-                if (master.Data.rgg.rij != PlayerStatus.Booking &&
-                    master.Data.rgg.rij != PlayerStatus.Waiting &&
-                    master.Data.rgg.rij != PlayerStatus.WaitBigBlind &&
-                    master.Data.rgg.rij != PlayerStatus.WaitPostBlind &&
-                    master.Data.rgg.rij != PlayerStatus.NoPlayer)
+                if (master.Data.MySeat.Status != PlayerStatus.Booking &&
+                    master.Data.MySeat.Status != PlayerStatus.Waiting &&
+                    master.Data.MySeat.Status != PlayerStatus.WaitBigBlind &&
+                    master.Data.MySeat.Status != PlayerStatus.WaitPostBlind &&
+                    master.Data.MySeat.Status != PlayerStatus.NoPlayer)
                 {
                     if (showCardGroup.gameObject.activeSelf == false)
                     {
@@ -1126,7 +1126,7 @@ namespace TALRAREL.Holdem
                     switch (value)
                     {
                         case 0 :
-                            if (master.Data.rgk.rjc[1] == 1)
+                            if (master.Data.CurrentTurn.AllowedActions[1] == 1)
                             {
                                 value = (int)BetType.Check;
                             }
@@ -1160,7 +1160,7 @@ namespace TALRAREL.Holdem
                     switch (value)
                     {
                         case 0 :
-                            if (master.Data.rgk.rjc[1] == 1)
+                            if (master.Data.CurrentTurn.AllowedActions[1] == 1)
                             {
                                 value = (int)BetType.Check;
                             }
@@ -1258,7 +1258,7 @@ namespace TALRAREL.Holdem
             }
             graphic_calculator.gameObject.SetActive(false);
             
-            if (master.Data.rgk.rjc[1] == 1)
+            if (master.Data.CurrentTurn.AllowedActions[1] == 1)
             {
                 t_confirmText.text = StringTable.lqv();
             }
@@ -1269,29 +1269,29 @@ namespace TALRAREL.Holdem
 
             // The upper bound is rgk.rjd[3] minus rgk.rjd[2]. The preflop all-in preset label uses
             // the same difference.
-            max_bet_money = master.Data.rgk.rjd[3] - master.Data.rgk.rjd[2];
+            max_bet_money = master.Data.CurrentTurn.AllowedAmounts[3] - master.Data.CurrentTurn.AllowedAmounts[2];
 
-            if (master.Data.rgk.rjc[1] == 1)
+            if (master.Data.CurrentTurn.AllowedActions[1] == 1)
             {
                 // When rgk.rjc[1] is 1, the minimum is one umq.rcy above rgg.rhx. Otherwise it is
                 // twice rgk.rjd[2] plus rgg.rhx.
-                min_bet_money = master.Data.umq.rcy + master.Data.rgg.rhx;
+                min_bet_money = master.Data.RoomSettings.rcy + master.Data.MySeat.rhx;
             }
             else
             {
-                min_bet_money = master.Data.rgk.rjd[2] * 2 + master.Data.rgg.rhx;
+                min_bet_money = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.MySeat.rhx;
             }
 
             // Adds umq.rcz to the minimum only while isCanShow is set, rfq is false and rgg.rip is
             // true.
-            if (isCanShow == true && !master.Data.rfq && master.Data.rgg.rip == true)
+            if (isCanShow == true && !master.Data.IsActive && master.Data.MySeat.rip == true)
             {
-                min_bet_money += master.Data.umq.rcz;
+                min_bet_money += master.Data.RoomSettings.rcz;
             }
 
             // rfq selects which preset row is shown: preflop multiples while false, postflop
             // fractions while true. Only the postflop row's amounts are recomputed here.
-            if (!master.Data.rfq)
+            if (!master.Data.IsActive)
             {
                 g_raise_preflopBtn.SetActive(true);
                 g_raise_postflopBtn.SetActive(false);
@@ -1313,12 +1313,12 @@ namespace TALRAREL.Holdem
             // Every opening of the raise panel starts the slider at the minimum bet.
             sl_bet.value = sl_bet.minValue;
 
-            t_betMoney.text = HoldemUtility.FormatAmountByModeD(min_bet_money, master.Data.umq.rcy, false);
+            t_betMoney.text = HoldemUtility.FormatAmountByModeD(min_bet_money, master.Data.RoomSettings.rcy, false);
 
             if (inputField != null)
             {
                 isChangeInputField = true;
-                inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(min_bet_money, master.Data.umq.rcy, false));
+                inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(min_bet_money, master.Data.RoomSettings.rcy, false));
             }
         }
 
@@ -1328,7 +1328,7 @@ namespace TALRAREL.Holdem
         {
             CancelTurnToggles();
             ResetActionPanels();
-            master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                          {
                                                                              rjq = (int)BetType.Fold,
                                                                              rjr = 0
@@ -1340,10 +1340,10 @@ namespace TALRAREL.Holdem
         {
             CancelTurnToggles();
             ResetActionPanels();
-            master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                          {
                                                                              rjq = (int)BetType.Call,
-                                                                             rjr = master.Data.rgk.rjd[2]
+                                                                             rjr = master.Data.CurrentTurn.AllowedAmounts[2]
                                                                          });
         }
 
@@ -1352,7 +1352,7 @@ namespace TALRAREL.Holdem
         {
             CancelTurnToggles();
             ResetActionPanels();
-            master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                          {
                                                                              rjq = (int)BetType.Check,
                                                                              rjr = 0
@@ -1372,10 +1372,10 @@ namespace TALRAREL.Holdem
         {
             CancelTurnToggles();
             ResetActionPanels();
-            master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                          {
                                                                              rjq = (int)BetType.AllIn,
-                                                                             rjr = master.Data.rgk.rjd[3]
+                                                                             rjr = master.Data.CurrentTurn.AllowedAmounts[3]
                                                                          });
         }
 
@@ -1393,7 +1393,7 @@ namespace TALRAREL.Holdem
                 return;
             }
             
-            master.Events.hsq<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
                                                                          {
                                                                              rjq = (int)BetType.Raise,
                                                                              rjr = lastBet
@@ -1408,7 +1408,7 @@ namespace TALRAREL.Holdem
             { 
                 // Both waiting toggles send the same event: 1 for waiting on the big blind, 0 for
                 // quick join. Turning a toggle off sends nothing.
-                master.Events.hsq<int>(eHoldemEventType.OnClickBigBlindWaitT1, 1);
+                master.Events.Dispatch<int>(eHoldemEventType.OnClickBigBlindWaitT1, 1);
             }
         }
         
@@ -1417,7 +1417,7 @@ namespace TALRAREL.Holdem
         {
             if (isOn)
             {
-                master.Events.hsq<int>(eHoldemEventType.OnClickBigBlindWaitT1, 0);
+                master.Events.Dispatch<int>(eHoldemEventType.OnClickBigBlindWaitT1, 0);
             }
         }
 
@@ -1432,7 +1432,7 @@ namespace TALRAREL.Holdem
             {
                 if (!VARIABLE.IsToggleOn())  continue;
                 
-                master.Events.hsq<int>(eHoldemEventType.SendCardOpenT1, (int)VARIABLE.openType);
+                master.Events.Dispatch<int>(eHoldemEventType.SendCardOpenT1, (int)VARIABLE.openType);
                 // Holds the last reveal type sent.
                 자동오픈 = (int)VARIABLE.openType;
             }
@@ -1442,7 +1442,7 @@ namespace TALRAREL.Holdem
         //! 게임 복귀 버튼 누를 때
         public void OnClickReturnGame()
         {
-            master.Events.hsp(eHoldemEventType.SendGameAway);
+            master.Events.Dispatch(eHoldemEventType.SendGameAway);
         }
 
         //! 베팅 금액 슬라이더 값이 변경시
@@ -1459,11 +1459,11 @@ namespace TALRAREL.Holdem
 
                 // Rounds the displayed amount down to hundreds, so 1234 shows as 1200. The input
                 // field below shows the unrounded value.
-                t_betMoney.text = HoldemUtility.FormatAmountByModeD((long)t / 100 * 100, master.Data.umq.rcy, false);
+                t_betMoney.text = HoldemUtility.FormatAmountByModeD((long)t / 100 * 100, master.Data.RoomSettings.rcy, false);
 
                 if (inputField != null)
                 {
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((long)t, master.Data.umq.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.rcy, false));
                 }
 
                 LayoutRebuilder.ForceRebuildLayoutImmediate(i_ballon);
@@ -1475,33 +1475,33 @@ namespace TALRAREL.Holdem
             // unrounded. Values in between are rounded down to a multiple of umq.rcy.
             if ((int)t == sl_bet.maxValue || (int)t == sl_bet.minValue)
             {
-                t_betMoney.text = HoldemUtility.FormatAmountByModeD((long)t, master.Data.umq.rcy, false);
+                t_betMoney.text = HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.rcy, false);
 
                 if (inputField != null)
                 {
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((long)t, master.Data.umq.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.rcy, false));
                 }
 
                 lastBet = t == sl_bet.maxValue ? max_bet_money : min_bet_money;
             }
             else
             {
-                t_betMoney.text = HoldemUtility.FormatAmountByModeD((int)t / master.Data.umq.rcy * master.Data.umq.rcy, master.Data.umq.rcy, false);
+                t_betMoney.text = HoldemUtility.FormatAmountByModeD((int)t / master.Data.RoomSettings.rcy * master.Data.RoomSettings.rcy, master.Data.RoomSettings.rcy, false);
                     
                 if (inputField != null)
                 {
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((int)t / master.Data.umq.rcy * master.Data.umq.rcy, master.Data.umq.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((int)t / master.Data.RoomSettings.rcy * master.Data.RoomSettings.rcy, master.Data.RoomSettings.rcy, false));
                 }
                 
                 // Integer division floors to a whole multiple of umq.rcy: with umq.rcy 100, a
                 // slider value of 1250 becomes 1200. umq.rcy must be nonzero here, or the long
                 // division throws.
-                lastBet = (int)t / master.Data.umq.rcy * master.Data.umq.rcy;
+                lastBet = (int)t / master.Data.RoomSettings.rcy * master.Data.RoomSettings.rcy;
             }
             
             // Display is rounded down to hundreds, while lastBet keeps the unit-rounded value that
             // is actually sent.
-            t_SliderBet.text = HoldemUtility.FormatAmountByModeD(lastBet / 100 * 100, master.Data.umq.rcy, false);
+            t_SliderBet.text = HoldemUtility.FormatAmountByModeD(lastBet / 100 * 100, master.Data.RoomSettings.rcy, false);
             t_SliderPer.text = Math.Round((sl_bet.normalizedValue * 100f)).ToString() +  StringTable.GetString270();
 
             
@@ -1562,7 +1562,7 @@ namespace TALRAREL.Holdem
                 if (s.Substring(s.Length - 1).Equals(StringTable.GetString916()))
                 {
                     inputField.SetTextWithoutNotify(s + StringTable.GetString155());
-                    master.Events.hsq<bool>(eHoldemEventType.OnUpdateConfirmBtnT1, false);
+                    master.Events.Dispatch<bool>(eHoldemEventType.OnUpdateConfirmBtnT1, false);
                     return;
                 }
 
@@ -1570,14 +1570,14 @@ namespace TALRAREL.Holdem
                 // umq.rcy 100 that gives 1230.
                 num = (float)Math.Floor(num * 10f) / 10f;
                 
-                long _num = (long)(num * (TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? master.Data.umq.rcy : 1));
+                long _num = (long)(num * (TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? master.Data.RoomSettings.rcy : 1));
                 
                 // Above the maximum, the text and lastBet are both clamped to max_bet_money. Below
                 // the minimum, only the confirm button is disabled. In range, the text is
                 // reformatted but lastBet is not changed here.
                 if (_num > max_bet_money)
                 {
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(max_bet_money, master.Data.umq.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(max_bet_money, master.Data.RoomSettings.rcy, false));
                     EventOnUpdateConfirmBtn(true);
 
                     lastBet = max_bet_money;
@@ -1585,18 +1585,18 @@ namespace TALRAREL.Holdem
                 else if (_num < min_bet_money)
                 {
                     EventOnUpdateConfirmBtn(false);
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.umq.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.RoomSettings.rcy, false));
                 }
                 else
                 {
                     EventOnUpdateConfirmBtn(true);
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.umq.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.RoomSettings.rcy, false));
                 }
 
                 return;
             }
             
-            master.Events.hsq<bool>(eHoldemEventType.OnUpdateConfirmBtnT1, false);
+            master.Events.Dispatch<bool>(eHoldemEventType.OnUpdateConfirmBtnT1, false);
             return;
         }
 
@@ -1612,7 +1612,7 @@ namespace TALRAREL.Holdem
             if(sl_bet.value >= sl_bet.maxValue)
                 return;
             
-            sl_bet.value += master.Data.umq.rcy;
+            sl_bet.value += master.Data.RoomSettings.rcy;
         }
 
         //! 베팅 금액 슬라이더 감소
@@ -1621,7 +1621,7 @@ namespace TALRAREL.Holdem
             if(sl_bet.value <= sl_bet.minValue)
                 return;
             
-            sl_bet.value -= master.Data.umq.rcy;
+            sl_bet.value -= master.Data.RoomSettings.rcy;
         }
 
         //! 베팅 금액 슬라이더 최대값 지정
@@ -1630,9 +1630,9 @@ namespace TALRAREL.Holdem
             // Assigning more than maxValue is clamped by the slider, so it lands at maxValue.
             // lastBet, however, keeps max_bet_money plus rgk.rjd[2], which is what OnClickConfirm
             // compares against.
-            sl_bet.value = sl_bet.maxValue + master.Data.rgk.rjd[2];
+            sl_bet.value = sl_bet.maxValue + master.Data.CurrentTurn.AllowedAmounts[2];
             
-            lastBet = max_bet_money + master.Data.rgk.rjd[2];
+            lastBet = max_bet_money + master.Data.CurrentTurn.AllowedAmounts[2];
         }
 
         //! 베팅 금액 슬라이더 버튼 비율 설정
@@ -1640,10 +1640,10 @@ namespace TALRAREL.Holdem
         {
             // Slider value is the smaller of rgk.rjd[3] and umq.rcy times the multiple, plus
             // rgk.rjd[2]. The slider clamps this into its range.
-            sl_bet.value = (master.Data.rgk.rjd[3] < master.Data.umq.rcy * _multiple_bb ? master.Data.rgk.rjd[3] : master.Data.umq.rcy * _multiple_bb) + master.Data.rgk.rjd[2];
+            sl_bet.value = (master.Data.CurrentTurn.AllowedAmounts[3] < master.Data.RoomSettings.rcy * _multiple_bb ? master.Data.CurrentTurn.AllowedAmounts[3] : master.Data.RoomSettings.rcy * _multiple_bb) + master.Data.CurrentTurn.AllowedAmounts[2];
             // When rgk.rjd[3] is the smaller term, lastBet adds rgk.rjd[2] twice, so it differs
             // from the slider value. When the multiple is smaller, it matches the slider value.
-            lastBet = (master.Data.rgk.rjd[3] < master.Data.umq.rcy * _multiple_bb ? master.Data.rgk.rjd[3] + master.Data.rgk.rjd[2] : master.Data.umq.rcy * _multiple_bb) + master.Data.rgk.rjd[2];
+            lastBet = (master.Data.CurrentTurn.AllowedAmounts[3] < master.Data.RoomSettings.rcy * _multiple_bb ? master.Data.CurrentTurn.AllowedAmounts[3] + master.Data.CurrentTurn.AllowedAmounts[2] : master.Data.RoomSettings.rcy * _multiple_bb) + master.Data.CurrentTurn.AllowedAmounts[2];
         }
 
         //! 계산기 버튼 클릭
@@ -1662,7 +1662,7 @@ namespace TALRAREL.Holdem
 
             if (ano_Check)
             {
-                if (!master.Data.rfq)
+                if (!master.Data.IsActive)
                 {
                     this.g_raise_preflopBtn.SetActive(true);
                     this.g_raise_postflopBtn.SetActive(false);
@@ -1696,7 +1696,7 @@ namespace TALRAREL.Holdem
 
             if (ano_Check)
             {
-                if (!master.Data.rfq)
+                if (!master.Data.IsActive)
                 {
                     this.g_raise_preflopBtn.SetActive(true);
                     this.g_raise_postflopBtn.SetActive(false);

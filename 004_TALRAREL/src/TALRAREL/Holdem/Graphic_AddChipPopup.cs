@@ -28,9 +28,9 @@ namespace TALRAREL.Holdem
 		public void Initialize(Master_Holdem a)
 		{
 			this.holdemMaster = a;
-			a.Events.hss(eHoldemEventType.OnClickAddChip, RefreshView);
-			a.Events.hsu<int, bool>(eHoldemEventType.RecvGameRoomOutT2, this.RecvGameRoomOut);
-			a.Events.hss(eHoldemEventType.RoomInCloseAllPopup, this.ClosePopup);
+			a.Events.AddListener(eHoldemEventType.OnClickAddChip, RefreshView);
+			a.Events.AddListener<int, bool>(eHoldemEventType.RecvGameRoomOutT2, this.RecvGameRoomOut);
+			a.Events.AddListener(eHoldemEventType.RoomInCloseAllPopup, this.ClosePopup);
 		}
 
 		public void RefreshView()
@@ -38,19 +38,19 @@ namespace TALRAREL.Holdem
 		{
 			// With no seat record or a NoPlayer status there is nothing to top up, so the popup
 			// hides instead of computing a range.
-			if (this.holdemMaster.Data.rgg == null || this.holdemMaster.Data.rgg.rij == PlayerStatus.NoPlayer)
+			if (this.holdemMaster.Data.MySeat == null || this.holdemMaster.Data.MySeat.Status == PlayerStatus.NoPlayer)
 			{
 				this.Hide(null);
 			}else
 			{
 				if (t_contextChip != null)
 				{
-					t_contextChip.text = holdemMaster.Data.umq.rcv ? LOCALIZATION.STACK : LOCALIZATION.STACK;
+					t_contextChip.text = holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.STACK : LOCALIZATION.STACK;
 				}
 
 				if (t_title != null)
 				{
-					t_title.text = holdemMaster.Data.umq.rcv ? LOCALIZATION.TOPUPSTACK : LOCALIZATION.TOPUPSTACK;
+					t_title.text = holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.TOPUPSTACK : LOCALIZATION.TOPUPSTACK;
 				}
 				
 				cah();
@@ -58,62 +58,62 @@ namespace TALRAREL.Holdem
 				{
 					sl_slider.minValue = 0;
 					isAllIn = false;
-					if (holdemMaster.Data.umq.rcv)
+					if (holdemMaster.Data.RoomSettings.rcv)
 					{
 						// rap - raq is the spendable amount; when it is zero the slider range
 						// collapses to 0 and the state counts as all-in.
-						if (Global_Data.rap - Global_Data.raq == 0)
+						if (Global_Data.Amount1 - Global_Data.Amount2 == 0)
 						{
 							isAllIn = true;
 							maxAddChip = 0;
 						}
-						else if (Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv) + holdemMaster.Data.rgg.rht > holdemMaster.Data.hpn())
+						else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) + holdemMaster.Data.MySeat.rht > holdemMaster.Data.GetMaxBet())
 						{
 							// Wallet balance plus current stack would pass the table cap hpn(), so
 							// the room left under the cap (hpn() - rht) is the limit unless the
 							// spendable amount is smaller.
-							if (Global_Data.rap - Global_Data.raq < holdemMaster.Data.hpn() - holdemMaster.Data.rgg.rht)
+							if (Global_Data.Amount1 - Global_Data.Amount2 < holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.rht)
 							{
 								isAllIn = true;
-								maxAddChip = Global_Data.rap - Global_Data.raq;
+								maxAddChip = Global_Data.Amount1 - Global_Data.Amount2;
 							}else
 							{
 								// A stack already above the cap would make hpn() - rht negative;
 								// clamping to 0 keeps the slider max from going below its min.
-								if (holdemMaster.Data.hpn() < holdemMaster.Data.rgg.rht)
+								if (holdemMaster.Data.GetMaxBet() < holdemMaster.Data.MySeat.rht)
 								{
 									maxAddChip = 0;
 								}else
 								{
-									maxAddChip = holdemMaster.Data.hpn() - holdemMaster.Data.rgg.rht;
+									maxAddChip = holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.rht;
 								}
 							}
 						}
-						else if (Global_Data.rap - Global_Data.raq < Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv))
+						else if (Global_Data.Amount1 - Global_Data.Amount2 < Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv))
 						{
 							isAllIn = true;
-							maxAddChip = Global_Data.rap - Global_Data.raq;
+							maxAddChip = Global_Data.Amount1 - Global_Data.Amount2;
 						}
 						else
 						{
-							maxAddChip = Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv);
+							maxAddChip = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
 						}
 					}
 					else
 					{
 						// In this branch only the cap and the balance limit the top-up, with no
 						// all-in state. Example: cap 1000, stack 400, balance 300 gives max 300.
-						if (holdemMaster.Data.rgg.rht >= holdemMaster.Data.hpn())
+						if (holdemMaster.Data.MySeat.rht >= holdemMaster.Data.GetMaxBet())
 						{
 							maxAddChip = 0;
 						}
-						else if ((holdemMaster.Data.hpn() - holdemMaster.Data.rgg.rht) > Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv))
+						else if ((holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.rht) > Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv))
 						{
-							maxAddChip = Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv);
+							maxAddChip = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
 						}
 						else
 						{
-							maxAddChip = holdemMaster.Data.hpn() - holdemMaster.Data.rgg.rht;
+							maxAddChip = holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.rht;
 						}
 					}
 
@@ -123,17 +123,17 @@ namespace TALRAREL.Holdem
 					// 0.
 					sl_slider.value = 0;
 					AddChipSlider(0f);
-					if (holdemMaster.Data.ump.rel)
+					if (holdemMaster.Data.TableRules.rel)
 					{
 						t_balance.text = (sl_slider.value == sl_slider.maxValue) && isAllIn
 							? LOCALIZATION.ALLIN
-							: ((holdemMaster.Data.umq.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
-							   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel), false));
+							: ((holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+							   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel), false));
 					}
 					else
 					{
-						t_balance.text = (holdemMaster.Data.umq.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
-							HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel), false);
+						t_balance.text = (holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+							HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel), false);
 					}
 				}
 			}
@@ -141,7 +141,7 @@ namespace TALRAREL.Holdem
 
 		private void RecvGameRoomOut(int pos, bool isme)
 		{
-			if (this.holdemMaster.Data.rgg == null || this.holdemMaster.Data.rgg.rij == PlayerStatus.NoPlayer)
+			if (this.holdemMaster.Data.MySeat == null || this.holdemMaster.Data.MySeat.Status == PlayerStatus.NoPlayer)
 			{
 				base.OnClickCLOSE();
 			}
@@ -170,22 +170,22 @@ namespace TALRAREL.Holdem
 			{
 				// Rounds down to a multiple of rcy, e.g. 1234 with rcy 100 gives 1200. A zero rcy
 				// would throw DivideByZeroException.
-				addChipAmount = ((long) addChip / holdemMaster.Data.umq.rcy) * holdemMaster.Data.umq.rcy;
-				t_addChip.text = HoldemUtility.FormatChipAmount(((long) addChip / holdemMaster.Data.umq.rcy) * holdemMaster.Data.umq.rcy, false);
+				addChipAmount = ((long) addChip / holdemMaster.Data.RoomSettings.rcy) * holdemMaster.Data.RoomSettings.rcy;
+				t_addChip.text = HoldemUtility.FormatChipAmount(((long) addChip / holdemMaster.Data.RoomSettings.rcy) * holdemMaster.Data.RoomSettings.rcy, false);
 			}
 
-			long dMoney = Global_Data.rap - Global_Data.raq;
-			if (holdemMaster.Data.ump.rel)
+			long dMoney = Global_Data.Amount1 - Global_Data.Amount2;
+			if (holdemMaster.Data.TableRules.rel)
 			{
 				t_balance.text = (sl_slider.value == sl_slider.maxValue) && dMoney <= addChipAmount
 					? LOCALIZATION.ALLIN
-					: ((holdemMaster.Data.umq.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
-					   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel), false));
+					: ((holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+					   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel), false));
 			}
 			else
 			{
-				t_balance.text = (holdemMaster.Data.umq.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
-					HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel), false);
+				t_balance.text = (holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+					HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel), false);
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace TALRAREL.Holdem
 			//Chip 추가
 			if (addChipAmount != 0)
 			{
-				holdemMaster.Events.hsq(eHoldemEventType.SendGameAddOn, addChipAmount);
+				holdemMaster.Events.Dispatch(eHoldemEventType.SendGameAddOn, addChipAmount);
 			}
 
 			Hide(null);

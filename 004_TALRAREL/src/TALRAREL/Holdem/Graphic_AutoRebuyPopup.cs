@@ -17,7 +17,7 @@ namespace TALRAREL.Holdem
 		public override void Initialize(Master_Holdem a)
 		{
 			this.holdemMaster = a;
-			a.Events.hss(eHoldemEventType.OnClickAutoRebuySetting, OnAutoRebuySetting);
+			a.Events.AddListener(eHoldemEventType.OnClickAutoRebuySetting, OnAutoRebuySetting);
 		}
 
 		void OnAutoRebuySetting()
@@ -30,7 +30,7 @@ namespace TALRAREL.Holdem
 
 		public override void OnClickOK()
 		{
-			holdemMaster.Events.hsq(eHoldemEventType.SendGameAutoRebuyT1,
+			holdemMaster.Events.Dispatch(eHoldemEventType.SendGameAutoRebuyT1,
 				new StatusCode(tg_autoRebuy.isOn ? (byte) 1 : (byte) 0, (int) sl_auto.value));
 			Hide(null);
 		}

@@ -50,17 +50,17 @@ namespace TALRAREL.Holdem
 		public virtual void Initialize(Master_Holdem a)
 		{
 			this.holdemMaster = a;
-			a.Events.hsu<int, int>(eHoldemEventType.RecvBookingReadyT2, this.HandleBookingReady);
-			a.Events.hsu<int, bool>(eHoldemEventType.RecvGameRoomOutT2, this.RecvGameRoomOut);
-			a.Events.hst<bool>(eHoldemEventType.RecvGameRebuyT1, OnRecvGameRebuy);
-			a.Events.hss(eHoldemEventType.RecvGameInit, this.RecvGameInit);
-			a.Events.hss(eHoldemEventType.RecvTodayMoney, this.OnRecvTodayMoney);
+			a.Events.AddListener<int, int>(eHoldemEventType.RecvBookingReadyT2, this.HandleBookingReady);
+			a.Events.AddListener<int, bool>(eHoldemEventType.RecvGameRoomOutT2, this.RecvGameRoomOut);
+			a.Events.AddListener<bool>(eHoldemEventType.RecvGameRebuyT1, OnRecvGameRebuy);
+			a.Events.AddListener(eHoldemEventType.RecvGameInit, this.RecvGameInit);
+			a.Events.AddListener(eHoldemEventType.RecvTodayMoney, this.OnRecvTodayMoney);
 		}
 
 		public void RandomizeBuyIn()
 		{
 			float percentage = UnityEngine.Random.Range(0, 100);
-			sl_buyin.value = (long) Mathf.Lerp(holdemMaster.Data.hpm(), holdemMaster.Data.hpn(), Mathf.Clamp01(percentage / 100));
+			sl_buyin.value = (long) Mathf.Lerp(holdemMaster.Data.GetMinBet(), holdemMaster.Data.GetMaxBet(), Mathf.Clamp01(percentage / 100));
 		}
 
 		protected void RefreshAll()
@@ -76,7 +76,7 @@ namespace TALRAREL.Holdem
 		protected void HandleBookingReady(int a, int b)
 		{
 			// Bookings for other users carry a different id and are ignored.
-			if (b != Global_Data.ServerInfo.rcj)
+			if (b != Global_Data.ServerInfo.UserIdx)
 			{
 				return;
 			}
@@ -84,37 +84,37 @@ namespace TALRAREL.Holdem
 			SetCallbacks(SendSeatOnConfirm, SendSeatOnCancel);
 			// The balance is below the table minimum: the popup shows a notice and closes, and the
 			// close sends a cancel seat-on with seat -1.
-			if (Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv) < holdemMaster.Data.hpm())//OwnMoney < MinBuyIn
+			if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) < holdemMaster.Data.GetMinBet())//OwnMoney < MinBuyIn
 			{
-				if (holdemMaster.Data.umq.rcv)
+				if (holdemMaster.Data.RoomSettings.rcv)
 				{
-					holdemMaster.Events.hsq(eHoldemEventType.OneButtonT1,
+					holdemMaster.Events.Dispatch(eHoldemEventType.OneButtonT1,
 						new DialogOptions(PopupMessages.BRINGIN_NOT_ENOUGH_CHIP, () =>
 						{
 							GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop);
 						}));
 				}else
 				{
-					holdemMaster.Events.hsq(eHoldemEventType.OneButtonT1,
+					holdemMaster.Events.Dispatch(eHoldemEventType.OneButtonT1,
 						new DialogOptions(PopupMessages.NEW_BUYIN_NOT_ENOUGH_CHIP, null));
 				}
 				
 				this.OnClickCLOSE();
 			}
-			else if(Global_Data.raq >= Global_Data.rap 
-				|| Global_Data.rap - Global_Data.raq < holdemMaster.Data.hpm())
+			else if(Global_Data.Amount2 >= Global_Data.Amount1 
+				|| Global_Data.Amount1 - Global_Data.Amount2 < holdemMaster.Data.GetMinBet())
 			{
-				holdemMaster.Events.hsq(eHoldemEventType.OneButtonT1,
+				holdemMaster.Events.Dispatch(eHoldemEventType.OneButtonT1,
 					new DialogOptions(PopupMessages.RECHECK_POINT, null));
 				this.OnClickCLOSE();
 			}else
 			{
 				//금액 최신화
-				holdemMaster.Events.hsp(eHoldemEventType.SendTodayMoney);
+				holdemMaster.Events.Dispatch(eHoldemEventType.SendTodayMoney);
 				cag();
 				// selectBuyinValue is still the previous value here; OnClickOK builds a new record
 				// and reuses only SeatNo from this one.
-				seatOnRequest = new BetRecord(Global_Data.ServerInfo.rcj, a, selectBuyinValue, 0, 10);
+				seatOnRequest = new BetRecord(Global_Data.ServerInfo.UserIdx, a, selectBuyinValue, 0, 10);
 				isSubmitted = false;
 				RefreshBuyInRange();
 				RefreshTexts();
@@ -132,30 +132,30 @@ namespace TALRAREL.Holdem
 				isAllIn = false;
 				isAtMax = true;
 
-				if (holdemMaster.Data.umq.rdc)
+				if (holdemMaster.Data.RoomSettings.rdc)
 				{
 					// When rdc is set, the slider maximum is the lower of the table cap and rcn or
 					// rco (which one depends on rel).
-					long temp = holdemMaster.Data.hpn();
-					if ((holdemMaster.Data.ump.rel ? Global_Data.ServerInfo.rcn : Global_Data.ServerInfo.rco) >= temp)
+					long temp = holdemMaster.Data.GetMaxBet();
+					if ((holdemMaster.Data.TableRules.rel ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold) >= temp)
 					{
 						SetSliderMax(temp);
 					}else
 					{
-						SetSliderMax(holdemMaster.Data.ump.rel ? Global_Data.ServerInfo.rcn : Global_Data.ServerInfo.rco);
+						SetSliderMax(holdemMaster.Data.TableRules.rel ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold);
 					}
 				}else
 				{
-					SetSliderMax(holdemMaster.Data.hpn());
+					SetSliderMax(holdemMaster.Data.GetMaxBet());
 				}
 				
-				sl_buyin.minValue = holdemMaster.Data.hpm();
-				if (holdemMaster.Data.umq.rcv)
+				sl_buyin.minValue = holdemMaster.Data.GetMinBet();
+				if (holdemMaster.Data.RoomSettings.rcv)
 				{
-					var dMoney = Global_Data.rap - Global_Data.raq;
+					var dMoney = Global_Data.Amount1 - Global_Data.Amount2;
 					// With a balance above the slider range, maxBuyIn is the cap unless the
 					// spendable gap is smaller, in which case the gap becomes an all-in maximum.
-					if (Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv) > sliderMax)
+					if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) > sliderMax)
 					{
 						if (dMoney < sliderMax)
 						{
@@ -163,28 +163,28 @@ namespace TALRAREL.Holdem
 							maxBuyIn = dMoney;
 						}else
 						{
-							maxBuyIn = holdemMaster.Data.hpn();
+							maxBuyIn = holdemMaster.Data.GetMaxBet();
 						}
 					}
-					else if (dMoney < Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv))
+					else if (dMoney < Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv))
 					{
 						isAllIn = true;
 						maxBuyIn = dMoney;
 					}
 					else
 					{
-						maxBuyIn = Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv);
+						maxBuyIn = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
 					}
 				}
 				else
 				{
-					if (Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv) > sliderMax)
+					if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) > sliderMax)
 					{
-						maxBuyIn = holdemMaster.Data.hpn();
+						maxBuyIn = holdemMaster.Data.GetMaxBet();
 					}
 					else
 					{
-						maxBuyIn = Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv);
+						maxBuyIn = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
 					}
 				}
 
@@ -231,26 +231,26 @@ namespace TALRAREL.Holdem
 
 				if (b)
 				{
-					if (holdemMaster.Data.ump.rel)
+					if (holdemMaster.Data.TableRules.rel)
 					{
 						// At or above the spendable gap the value snaps to that gap, or to the
 						// balance when the balance is smaller than the value.
-						if (c >= Global_Data.rap - Global_Data.raq)
+						if (c >= Global_Data.Amount1 - Global_Data.Amount2)
 						{
-							if (Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel) >= c)
+							if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) >= c)
 							{
-								c = Global_Data.rap - Global_Data.raq;
+								c = Global_Data.Amount1 - Global_Data.Amount2;
 							}
 							else
 							{
-								c = Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel);
+								c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel);
 							}
 						}
 						else
 						{
 							if (c <= sl_buyin.minValue)
 							{
-								if (Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel) < sl_buyin.minValue)
+								if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) < sl_buyin.minValue)
 								{
 									// A balance below the minimum yields 0, which OnClickOK then
 									// refuses to send.
@@ -260,10 +260,10 @@ namespace TALRAREL.Holdem
 								{
 									c = sl_buyin.minValue;
 								}
-							}else if (Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel) <= c 
-							      && Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel) <= sliderMax)
+							}else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) <= c 
+							      && Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) <= sliderMax)
 							{
-								c = Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel);
+								c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel);
 							}else if (c >= sliderMax)
 							{
 								c = sliderMax;
@@ -272,7 +272,7 @@ namespace TALRAREL.Holdem
 								// Mid-range values are rounded down to a multiple of reg, and then
 								// raised to minValue if rounding took them below it. A zero reg
 								// makes c NaN.
-								c -= c % holdemMaster.Data.ump.reg;
+								c -= c % holdemMaster.Data.TableRules.reg;
 								if (c < sl_buyin.minValue)
 								{
 									c = sl_buyin.minValue;
@@ -283,7 +283,7 @@ namespace TALRAREL.Holdem
 					{
 						if (c <= sl_buyin.minValue)
 						{
-							if (Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel) < sl_buyin.minValue)
+							if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) < sl_buyin.minValue)
 							{
 								c = 0;
 							}
@@ -291,16 +291,16 @@ namespace TALRAREL.Holdem
 							{
 								c = sl_buyin.minValue;
 							}
-						}else if (Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel) <= c 
-						          && Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel) <= sliderMax)
+						}else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) <= c 
+						          && Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) <= sliderMax)
 						{
-							c = Global_Data.ServerInfo.hlr(holdemMaster.Data.ump.rel);
+							c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel);
 						}else if (c >= sliderMax)
 						{
 							c = sliderMax;
 						}else
 						{
-							c -= c % holdemMaster.Data.ump.reg;
+							c -= c % holdemMaster.Data.TableRules.reg;
 							if (c < sl_buyin.minValue)
 							{
 								c = sl_buyin.minValue;
@@ -337,39 +337,39 @@ namespace TALRAREL.Holdem
 			t_buyInMoney.text = HoldemUtility.FormatChipAmount(a, false);
 			// ALLIN is shown only when the all-in state holds and the choice equals the full
 			// spendable gap exactly.
-			t_balance.text = isAllIn && (selectBuyinValue == Global_Data.rap - Global_Data.raq) ? LOCALIZATION.ALLIN
-				: ((holdemMaster.Data.umq.rcv ? LOCALIZATION.NEWBUYINBALANCE : LOCALIZATION.NEWBUYINBALANCE) +
-				   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv), false));
+			t_balance.text = isAllIn && (selectBuyinValue == Global_Data.Amount1 - Global_Data.Amount2) ? LOCALIZATION.ALLIN
+				: ((holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.NEWBUYINBALANCE : LOCALIZATION.NEWBUYINBALANCE) +
+				   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv), false));
 		}
 
 		private void RefreshTexts()
 		{
 			if (t_roomBlind != null)
 			{
-				t_roomBlind.text = LOCALIZATION.BLIND_INNER + HoldemUtility.FormatChipAmount(holdemMaster.Data.umq.rcz, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(holdemMaster.Data.umq.rcy, false);
+				t_roomBlind.text = LOCALIZATION.BLIND_INNER + HoldemUtility.FormatChipAmount(holdemMaster.Data.RoomSettings.rcz, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(holdemMaster.Data.RoomSettings.rcy, false);
 			}
 
 			if (t_min != null)
 			{
-				t_min.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.hpm(), true);
+				t_min.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.GetMinBet(), true);
 				// When ren is set and rco is below the cap, the max label shows the lower wallet
 				// limit (rcn or rco, chosen by rel) in place of the cap.
-				if (holdemMaster.Data.ump.ren && Global_Data.ServerInfo.rco < holdemMaster.Data.hpn())
+				if (holdemMaster.Data.TableRules.ren && Global_Data.ServerInfo.Gold < holdemMaster.Data.GetMaxBet())
 				{
-					t_max.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.ump.rel ? Global_Data.ServerInfo.rcn : Global_Data.ServerInfo.rco, false);
+					t_max.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.TableRules.rel ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold, false);
 				}
 				else
 				{
-					t_max.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.hpn(), true);
+					t_max.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.GetMaxBet(), true);
 				}
 			}
 
 			ApplyBuyInValue(maxBuyIn);
-			t_stackText.text = ((int) holdemMaster.Data.umq.rdk) + StringTable.GetString270();
-			tg_autoRebuy.isOn = holdemMaster.Data.umq.rdj;
-			sl_auto.value = holdemMaster.Data.umq.rdk;
+			t_stackText.text = ((int) holdemMaster.Data.RoomSettings.rdk) + StringTable.GetString270();
+			tg_autoRebuy.isOn = holdemMaster.Data.RoomSettings.rdj;
+			sl_auto.value = holdemMaster.Data.RoomSettings.rdk;
 
-			if (holdemMaster.Data.umq.rdj == false)
+			if (holdemMaster.Data.RoomSettings.rdj == false)
 			{
 				rt_bg.sizeDelta = this.normalSize;
 			}
@@ -421,12 +421,12 @@ namespace TALRAREL.Holdem
 						if (holdemMaster.Data.rhb)
 						{
 							holdemMaster.Data.rhb = false;
-							if (holdemMaster.Data.rgg != null)
+							if (holdemMaster.Data.MySeat != null)
 							{
-								holdemMaster.Data.rgg.rir = false;
+								holdemMaster.Data.MySeat.rir = false;
 							}
 
-							holdemMaster.Events.hsp(eHoldemEventType.SendFinish);
+							holdemMaster.Events.Dispatch(eHoldemEventType.SendFinish);
 						}
 
 						CloseOnTimeout();
@@ -442,7 +442,7 @@ namespace TALRAREL.Holdem
 
 		private void RecvGameInit()
 		{
-			if (this.holdemMaster.Data.rgg == null || this.holdemMaster.Data.rgg.rij == PlayerStatus.NoPlayer)
+			if (this.holdemMaster.Data.MySeat == null || this.holdemMaster.Data.MySeat.Status == PlayerStatus.NoPlayer)
 			{
 				base.OnClickCLOSE();
 			}
@@ -450,7 +450,7 @@ namespace TALRAREL.Holdem
 
 		private void RecvGameRoomOut(int pos, bool isme)
 		{
-			if (this.holdemMaster.Data.rgg == null || this.holdemMaster.Data.rgg.rij == PlayerStatus.NoPlayer)
+			if (this.holdemMaster.Data.MySeat == null || this.holdemMaster.Data.MySeat.Status == PlayerStatus.NoPlayer)
 			{
 				base.OnClickCLOSE();
 			}
@@ -469,12 +469,12 @@ namespace TALRAREL.Holdem
 
 		private void SendSeatOnConfirm(BetRecord a)
 		{
-			holdemMaster.Events.hsq(eHoldemEventType.SendSeatOnT1, a);
+			holdemMaster.Events.Dispatch(eHoldemEventType.SendSeatOnT1, a);
 		}
 
 		private void SendSeatOnCancel(BetRecord a)
 		{
-			holdemMaster.Events.hsq(eHoldemEventType.SendSeatOnT1, a);
+			holdemMaster.Events.Dispatch(eHoldemEventType.SendSeatOnT1, a);
 		}
 
 		private void CloseOnTimeout()
@@ -523,7 +523,7 @@ namespace TALRAREL.Holdem
 			}
 			else
 			{
-				ApplyBuyInValue((long) ((long) i / holdemMaster.Data.umq.rcy) * holdemMaster.Data.umq.rcy, true);
+				ApplyBuyInValue((long) ((long) i / holdemMaster.Data.RoomSettings.rcy) * holdemMaster.Data.RoomSettings.rcy, true);
 				isAtMax = false;
 			}
 		}
@@ -539,7 +539,7 @@ namespace TALRAREL.Holdem
 			isSubmitted = true;
 
 			// Rounded down to rcy; a result of 0 means nothing is sent and the popup stays open.
-			if (selectBuyinValue / holdemMaster.Data.umq.rcy * holdemMaster.Data.umq.rcy > 0)
+			if (selectBuyinValue / holdemMaster.Data.RoomSettings.rcy * holdemMaster.Data.RoomSettings.rcy > 0)
 			{
 				long settedMoney;
 
@@ -551,27 +551,27 @@ namespace TALRAREL.Holdem
 				{
 					// A choice above the balance, or one made while still at max, is replaced by
 					// the full balance.
-					if (selectBuyinValue > Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv) || isAtMax)
+					if (selectBuyinValue > Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) || isAtMax)
 					{
-						settedMoney = Global_Data.ServerInfo.hlr(holdemMaster.Data.umq.rcv);
+						settedMoney = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
 					}else
 					{
 						settedMoney = selectBuyinValue;
 					}
 					
 				}
-				BetRecord temp = new BetRecord(Global_Data.ServerInfo.rcj, seatOnRequest.SeatNo, settedMoney,
+				BetRecord temp = new BetRecord(Global_Data.ServerInfo.UserIdx, seatOnRequest.SeatNo, settedMoney,
 					Convert.ToByte(tg_autoRebuy.isOn), (int) sl_auto.value);
 				// The auto-rebuy choice is stored locally, with a stack of 0 when it is off, so
 				// the next RefreshTexts restores it.
-				holdemMaster.Data.umq.rdj = tg_autoRebuy.isOn;
+				holdemMaster.Data.RoomSettings.rdj = tg_autoRebuy.isOn;
 				if (tg_autoRebuy.isOn)
 				{
-					holdemMaster.Data.umq.rdk = (int) sl_auto.value;
+					holdemMaster.Data.RoomSettings.rdk = (int) sl_auto.value;
 				}
 				else
 				{
-					holdemMaster.Data.umq.rdk = 0;
+					holdemMaster.Data.RoomSettings.rdk = 0;
 				}
 
 				if (okCallback != null)
@@ -582,11 +582,11 @@ namespace TALRAREL.Holdem
 				if (holdemMaster.Data.rhb)
 				{
 					holdemMaster.Data.rhb = false;
-					holdemMaster.Data.rgg.rir = false;
-					holdemMaster.Events.hsp(eHoldemEventType.SendFinish);
+					holdemMaster.Data.MySeat.rir = false;
+					holdemMaster.Events.Dispatch(eHoldemEventType.SendFinish);
 				}
 
-				holdemMaster.Events.hsp(eHoldemEventType.SendTodayMoney);
+				holdemMaster.Events.Dispatch(eHoldemEventType.SendTodayMoney);
 				
 				Hide(null);
 			}
@@ -597,7 +597,7 @@ namespace TALRAREL.Holdem
 			isSubmitted = true;
 			// A seat of -1 and a zero amount build the cancel record, which goes out through the
 			// same SendSeatOnT1 event as a confirm.
-			BetRecord temp = new BetRecord(Global_Data.ServerInfo.rcj, -1, 0, 0, 0);
+			BetRecord temp = new BetRecord(Global_Data.ServerInfo.UserIdx, -1, 0, 0, 0);
 			if (closeCallback != null)
 			{
 				closeCallback(temp);
@@ -606,8 +606,8 @@ namespace TALRAREL.Holdem
 			if (holdemMaster.Data.rhb)
 			{
 				holdemMaster.Data.rhb = false;
-				holdemMaster.Data.rgg.rir = false;
-				holdemMaster.Events.hsp(eHoldemEventType.SendFinish);
+				holdemMaster.Data.MySeat.rir = false;
+				holdemMaster.Events.Dispatch(eHoldemEventType.SendFinish);
 			}
 
 			base.OnClickCLOSE();

@@ -113,24 +113,24 @@ namespace TALRAREL.Holdem
 
         public virtual void RegisterEvents()
         {
-            masterHoldem.Events.Register(eHoldemEventType.OnUpdateCardType, CardTypeSystemEventFunc);
-            masterHoldem.Events.Register(eHoldemEventType.OnUpdateCardBack, CardBackSystemEventFunc);
-            masterHoldem.Events.Register(eHoldemEventType.RecvRoomIntoRoomMake, RecvRoomIntoRoomMake);
-            masterHoldem.Events.Register(eHoldemEventType.RecvGameInit, RecvGameInit);
-            masterHoldem.Events.Register(eHoldemEventType.RecvGameSpectate, RecvGameSpectate);
-            masterHoldem.Events.Register(eHoldemEventType.RecvFlop, RecvFlop);
-            masterHoldem.Events.Register(eHoldemEventType.RecvTurn, RecvTurn);
-            masterHoldem.Events.Register(eHoldemEventType.RecvRiver, RecvRiver);
-            masterHoldem.Events.Register(eHoldemEventType.RecvShowdown, RecvShowdown);
-            masterHoldem.Events.Register(eHoldemEventType.RecvShowdown_EndCardOpen, RecvShowdown_EndCardOpen);
-            masterHoldem.Events.Register<int>(eHoldemEventType.RecvFinishT1, RecvFinish);
-            masterHoldem.Events.Register(eHoldemEventType.SendFinish, init_Jokbo_True);
-            masterHoldem.Events.Register<DialogOptions>(eHoldemEventType.OneButtonT1, OneButtonT1);
-            masterHoldem.Events.Register<DialogOptions>(eHoldemEventType.TwoButtonT1, TwoButtonT1);
-            masterHoldem.Events.Register<DialogOptions>(eHoldemEventType.NoButtonT1, NoButtonT1);
-            masterHoldem.Events.Register(eHoldemEventType.LoadHistory, LoadHistory);
-            masterHoldem.Events.Register(eHoldemEventType.OnClickHistory, OnClickHistory);
-            masterHoldem.Events.Register<InsuranceResult>(eHoldemEventType.RecvInsuranceResult, RecvInsuranceResult);
+            masterHoldem.Events.AddListener(eHoldemEventType.OnUpdateCardType, CardTypeSystemEventFunc);
+            masterHoldem.Events.AddListener(eHoldemEventType.OnUpdateCardBack, CardBackSystemEventFunc);
+            masterHoldem.Events.AddListener(eHoldemEventType.RecvRoomIntoRoomMake, RecvRoomIntoRoomMake);
+            masterHoldem.Events.AddListener(eHoldemEventType.RecvGameInit, RecvGameInit);
+            masterHoldem.Events.AddListener(eHoldemEventType.RecvGameSpectate, RecvGameSpectate);
+            masterHoldem.Events.AddListener(eHoldemEventType.RecvFlop, RecvFlop);
+            masterHoldem.Events.AddListener(eHoldemEventType.RecvTurn, RecvTurn);
+            masterHoldem.Events.AddListener(eHoldemEventType.RecvRiver, RecvRiver);
+            masterHoldem.Events.AddListener(eHoldemEventType.RecvShowdown, RecvShowdown);
+            masterHoldem.Events.AddListener(eHoldemEventType.RecvShowdown_EndCardOpen, RecvShowdown_EndCardOpen);
+            masterHoldem.Events.AddListener<int>(eHoldemEventType.RecvFinishT1, RecvFinish);
+            masterHoldem.Events.AddListener(eHoldemEventType.SendFinish, init_Jokbo_True);
+            masterHoldem.Events.AddListener<DialogOptions>(eHoldemEventType.OneButtonT1, OneButtonT1);
+            masterHoldem.Events.AddListener<DialogOptions>(eHoldemEventType.TwoButtonT1, TwoButtonT1);
+            masterHoldem.Events.AddListener<DialogOptions>(eHoldemEventType.NoButtonT1, NoButtonT1);
+            masterHoldem.Events.AddListener(eHoldemEventType.LoadHistory, LoadHistory);
+            masterHoldem.Events.AddListener(eHoldemEventType.OnClickHistory, OnClickHistory);
+            masterHoldem.Events.AddListener<InsuranceResult>(eHoldemEventType.RecvInsuranceResult, RecvInsuranceResult);
 
             graphic_buyinPopup?.Initialize(masterHoldem);
             graphic_actionPanel?.Initialize(masterHoldem);
@@ -161,7 +161,7 @@ namespace TALRAREL.Holdem
             int idx = 0;
             foreach (Graphic_HoldemCard tCard in holdem_cards)
             {
-                tCard.UpdateImg(Sprite_Holdem.GetCardSpriteByIndex(masterHoldem.Data.communityCards[idx++]));
+                tCard.UpdateImg(Sprite_Holdem.GetCardSpriteByIndex(masterHoldem.Data.CommunityCards[idx++]));
             }
         }
 
@@ -170,7 +170,7 @@ namespace TALRAREL.Holdem
             int idx = 0;
             foreach (Graphic_HoldemCard tCard in holdem_cards)
             {
-                tCard.UpdateImg(Sprite_Holdem.GetCardSpriteByIndex(masterHoldem.Data.communityCards[idx++]));
+                tCard.UpdateImg(Sprite_Holdem.GetCardSpriteByIndex(masterHoldem.Data.CommunityCards[idx++]));
             }
         }
 
@@ -280,7 +280,7 @@ namespace TALRAREL.Holdem
 
             yield return Wait1;
 
-            masterHoldem.Events.Excute(eHoldemEventType.RecvFlop_EndCard);
+            masterHoldem.Events.Dispatch(eHoldemEventType.RecvFlop_EndCard);
         }
 
 
@@ -296,7 +296,7 @@ namespace TALRAREL.Holdem
 
             yield return Wait0_5;
 
-            masterHoldem.Events.Excute(eHoldemEventType.RecvTurn_EndCard);
+            masterHoldem.Events.Dispatch(eHoldemEventType.RecvTurn_EndCard);
         }
 
         private void RecvRiver()
@@ -310,7 +310,7 @@ namespace TALRAREL.Holdem
 
             yield return Wait1;
 
-            masterHoldem.Events.Excute(eHoldemEventType.RecvRiver_EndCard);
+            masterHoldem.Events.Dispatch(eHoldemEventType.RecvRiver_EndCard);
         }
 
 
@@ -330,7 +330,7 @@ namespace TALRAREL.Holdem
                 yield return Wait0_6;
             }
 
-            masterHoldem.Events.Excute(eHoldemEventType.RecvShowdown_EndUI);
+            masterHoldem.Events.Dispatch(eHoldemEventType.RecvShowdown_EndUI);
         }
 
         private void RecvShowdown_EndCardOpen()
@@ -350,7 +350,7 @@ namespace TALRAREL.Holdem
             switch (masterHoldem.Data.progressGame)
             {
                 case eProgressGame.River:
-                    masterHoldem.Events.Excute(eHoldemEventType.SendRecvShowdown);
+                    masterHoldem.Events.Dispatch(eHoldemEventType.SendRecvShowdown);
                     yield break;
                 case eProgressGame.Preflop:
                     lastCommunityPos = 0;
@@ -359,13 +359,13 @@ namespace TALRAREL.Holdem
                     lastCommunityPos = 3;
                     CommunityUpdate(lastCommunityPos, true);
                     yield return Wait1_2_2;
-                    masterHoldem.Events.Excute<int>(eHoldemEventType.RecvShowdown_ShowPercentT1, 2);
+                    masterHoldem.Events.Dispatch<int>(eHoldemEventType.RecvShowdown_ShowPercentT1, 2);
                     break;
                 case eProgressGame.Turn:
                     lastCommunityPos = 4;
                     CommunityUpdate(lastCommunityPos, true);
                     yield return Wait2;
-                    masterHoldem.Events.Excute<int>(eHoldemEventType.RecvShowdown_ShowPercentT1, 3);
+                    masterHoldem.Events.Dispatch<int>(eHoldemEventType.RecvShowdown_ShowPercentT1, 3);
                     break;
             }
 
@@ -380,7 +380,7 @@ namespace TALRAREL.Holdem
                     if (lastCommunityPos == 2)
                     {
                         yield return Wait1_1;
-                        masterHoldem.Events.Excute<int>(eHoldemEventType.RecvShowdown_ShowPercentT1, 1);
+                        masterHoldem.Events.Dispatch<int>(eHoldemEventType.RecvShowdown_ShowPercentT1, 1);
                     }
                     yield return Wait0_1;
                     if (lastCommunityPos >= 2)
@@ -395,7 +395,7 @@ namespace TALRAREL.Holdem
                 yield return Wait2_5;
             }
 
-            masterHoldem.Events.Excute(eHoldemEventType.SendRecvShowdown);
+            masterHoldem.Events.Dispatch(eHoldemEventType.SendRecvShowdown);
         }
 
 
@@ -496,7 +496,7 @@ namespace TALRAREL.Holdem
                 yield return Wait2_5;
             }
 
-            masterHoldem.Events.Excute(eHoldemEventType.RecvFinish_EndUIT1, myset);
+            masterHoldem.Events.Dispatch(eHoldemEventType.RecvFinish_EndUIT1, myset);
 
         }
 
@@ -578,11 +578,11 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void HoldemGetHistory(JToken message)
         {
-            HistoryInfo[] history = NetworkClient.Parser<HistoryInfo[]>(message);
+            HistoryInfo[] history = Global_Data.Function.ToObjectOrDefault<HistoryInfo[]>(message);
 
             if (history.Length == 0 && buttonClick)
             {
-                masterHoldem.Events.Excute(eHoldemEventType.OneButtonT1, new DialogOptions(PopupMessages.GAME_TXT_HOLDEM_NOHISTORY, null, null, null));
+                masterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1, new DialogOptions(PopupMessages.GAME_TXT_HOLDEM_NOHISTORY, null, null, null));
                 return;
             }
 
@@ -616,7 +616,7 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void HoldemGetHistoryDetail(JToken message)
         {
-            HistoryInfoDetail[] detail = NetworkClient.Parser<HistoryInfoDetail[]>(message);
+            HistoryInfoDetail[] detail = Global_Data.Function.ToObjectOrDefault<HistoryInfoDetail[]>(message);
             if (masterHoldem.Data.pTableInfo.Ante == 0L)
                 graphic_HoldemHistory.SetResult(detail);
             else
@@ -640,7 +640,7 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void CommunityUpdate(int posIdx, bool isActive)
         {
-            if (masterHoldem.Data.communityCards[posIdx] <= 0)
+            if (masterHoldem.Data.CommunityCards[posIdx] <= 0)
              { return; }
             if (holdem_cards.Count == 5)
             { return; }
@@ -659,7 +659,7 @@ namespace TALRAREL.Holdem
             }
 
             card.Setup(posIdx + 1);
-            card.UpdateImg(Sprite_Holdem.GetCardSpriteByIndex(masterHoldem.Data.communityCards[posIdx]));
+            card.UpdateImg(Sprite_Holdem.GetCardSpriteByIndex(masterHoldem.Data.CommunityCards[posIdx]));
             if (!holdem_cards.Contains(graphic_tableCards[posIdx]))
                 holdem_cards.Add(graphic_tableCards[posIdx]);
         }
@@ -716,9 +716,9 @@ namespace TALRAREL.Holdem
                     // or a padded array does not match anything.
                     if (Jokbo[i] != 0)
                     {
-                        for (int j = 0; j < masterHoldem.Data.communityCards.Length; j++)
+                        for (int j = 0; j < masterHoldem.Data.CommunityCards.Length; j++)
                         {
-                            if (masterHoldem.Data.communityCards[j] == Jokbo[i])
+                            if (masterHoldem.Data.CommunityCards[j] == Jokbo[i])
                             {
                                 holdem_cards[j].ActivateHighlightCorners();
                                 HighTmp.Add(j);

@@ -44,56 +44,56 @@ namespace TALRAREL.Holdem
         /// </summary>
         public void RegisterEvents()
         {
-            master.Events.hss(eHoldemEventType.OnUpdateCardType, OnUpdateCardType);
-            master.Events.hss(eHoldemEventType.OnUpdateCardBack, OnUpdateCardBack);
-            master.Events.hss(eHoldemEventType.RecvGameInit, RecvGameInit);
-            master.Events.hss(eHoldemEventType.RecvGameStart, RecvGameStart);
-            master.Events.hss(eHoldemEventType.RecvGameSpectate, RecvGameSpectate);
-            master.Events.hsu<int, int>(eHoldemEventType.RecvBookingReadyT2, RecvBookingReady);
-            master.Events.hst<int>(eHoldemEventType.RecvSeatOnT1, RecvSeatOn);
-            master.Events.hst<int>(eHoldemEventType.RecvSeatOffT1, RecvSeatOff);
-            master.Events.hst<int>(eHoldemEventType.RecvGameAwayT1, RecvGameAway);
-            master.Events.hst<int>(eHoldemEventType.RecvGameDisconnT1, RecvGameDisconn);
-            master.Events.hsu<int, bool>(eHoldemEventType.RecvGameRoomOutT2, RecvGameRoomOut);
-            master.Events.hst<bool>(eHoldemEventType.RecvGameRebuyT1, RecvGameRebuy);
-            master.Events.hss(eHoldemEventType.RecvGameRebuyResult, RecvGameRebuyResult);
-            master.Events.hss(eHoldemEventType.RecvUserInfo, RecvUserInfo);
-            master.Events.hss(eHoldemEventType.TurnPlayer, OnTurnPlayer);
-            master.Events.hst<bool>(eHoldemEventType.RecvGameDealerT1, RecvGameDealer);
+            master.Events.AddListener(eHoldemEventType.OnUpdateCardType, OnUpdateCardType);
+            master.Events.AddListener(eHoldemEventType.OnUpdateCardBack, OnUpdateCardBack);
+            master.Events.AddListener(eHoldemEventType.RecvGameInit, RecvGameInit);
+            master.Events.AddListener(eHoldemEventType.RecvGameStart, RecvGameStart);
+            master.Events.AddListener(eHoldemEventType.RecvGameSpectate, RecvGameSpectate);
+            master.Events.AddListener<int, int>(eHoldemEventType.RecvBookingReadyT2, RecvBookingReady);
+            master.Events.AddListener<int>(eHoldemEventType.RecvSeatOnT1, RecvSeatOn);
+            master.Events.AddListener<int>(eHoldemEventType.RecvSeatOffT1, RecvSeatOff);
+            master.Events.AddListener<int>(eHoldemEventType.RecvGameAwayT1, RecvGameAway);
+            master.Events.AddListener<int>(eHoldemEventType.RecvGameDisconnT1, RecvGameDisconn);
+            master.Events.AddListener<int, bool>(eHoldemEventType.RecvGameRoomOutT2, RecvGameRoomOut);
+            master.Events.AddListener<bool>(eHoldemEventType.RecvGameRebuyT1, RecvGameRebuy);
+            master.Events.AddListener(eHoldemEventType.RecvGameRebuyResult, RecvGameRebuyResult);
+            master.Events.AddListener(eHoldemEventType.RecvUserInfo, RecvUserInfo);
+            master.Events.AddListener(eHoldemEventType.TurnPlayer, OnTurnPlayer);
+            master.Events.AddListener<bool>(eHoldemEventType.RecvGameDealerT1, RecvGameDealer);
             // Post, big and small blind all share RecvBlind. The int is the blind kind that
             // BlindRoutine switches on (6, 7 or 8).
-            master.Events.hst<int>(eHoldemEventType.RecvPostBlindT1, RecvBlind);
-            master.Events.hst<int>(eHoldemEventType.RecvBigBlindT1, RecvBlind);
-            master.Events.hst<int>(eHoldemEventType.RecvSmallBlindT1, RecvBlind);
-            master.Events.hss(eHoldemEventType.RecvAnteBet, RecvAnteBet);
-            master.Events.hss(eHoldemEventType.RecvPreflop, RecvPreflop);
-            master.Events.hss(eHoldemEventType.RecvFlop_EndCard, RecvFlopEndCard);
-            master.Events.hss(eHoldemEventType.RecvTurn_EndCard, RecvTurnEndCard);
-            master.Events.hss(eHoldemEventType.RecvRiver_EndCard, RecvRiverEndCard);
-            master.Events.hss(eHoldemEventType.RecvBetting, RecvBetting);
-            master.Events.hss(eHoldemEventType.RecvBettingResult, RecvBettingResult);
-            master.Events.hss(eHoldemEventType.RecvBettingPlay, RecvBettingPlay);
-            master.Events.hss(eHoldemEventType.RecvAntePlay, RecvAntePlay);
-            master.Events.hss(eHoldemEventType.SendBettingPlay, OnSendBettingPlay);
-            master.Events.hss(eHoldemEventType.RecvGameAddOn, RecvGameAddOn);
-            master.Events.hst<bool>(eHoldemEventType.RecvAddOnSuccessT1, RecvAddOnSuccess);
+            master.Events.AddListener<int>(eHoldemEventType.RecvPostBlindT1, RecvBlind);
+            master.Events.AddListener<int>(eHoldemEventType.RecvBigBlindT1, RecvBlind);
+            master.Events.AddListener<int>(eHoldemEventType.RecvSmallBlindT1, RecvBlind);
+            master.Events.AddListener(eHoldemEventType.RecvAnteBet, RecvAnteBet);
+            master.Events.AddListener(eHoldemEventType.RecvPreflop, RecvPreflop);
+            master.Events.AddListener(eHoldemEventType.RecvFlop_EndCard, RecvFlopEndCard);
+            master.Events.AddListener(eHoldemEventType.RecvTurn_EndCard, RecvTurnEndCard);
+            master.Events.AddListener(eHoldemEventType.RecvRiver_EndCard, RecvRiverEndCard);
+            master.Events.AddListener(eHoldemEventType.RecvBetting, RecvBetting);
+            master.Events.AddListener(eHoldemEventType.RecvBettingResult, RecvBettingResult);
+            master.Events.AddListener(eHoldemEventType.RecvBettingPlay, RecvBettingPlay);
+            master.Events.AddListener(eHoldemEventType.RecvAntePlay, RecvAntePlay);
+            master.Events.AddListener(eHoldemEventType.SendBettingPlay, OnSendBettingPlay);
+            master.Events.AddListener(eHoldemEventType.RecvGameAddOn, RecvGameAddOn);
+            master.Events.AddListener<bool>(eHoldemEventType.RecvAddOnSuccessT1, RecvAddOnSuccess);
             // Re-entry and rebuy only need a money refresh, so they reuse the add-on handler.
-            master.Events.hss(eHoldemEventType.RecvReentry, RecvGameAddOn);
-            master.Events.hss(eHoldemEventType.RecvRebuy, RecvGameAddOn);
-            master.Events.hss(eHoldemEventType.RecvShowdown, RecvShowdown);
-            master.Events.hst<int>(eHoldemEventType.RecvShowdown_ShowPercentT1, RecvShowdownShowPercent);
-            master.Events.hss(eHoldemEventType.RecvShowdown_EndUI, RecvShowdownEndUI);
-            master.Events.hst<int>(eHoldemEventType.RecvFinishT1, RecvFinish);
-            master.Events.hst<int>(eHoldemEventType.RecvFinish_EndUIT1, RecvFinishEndUI);
-            master.Events.hst<int>(eHoldemEventType.RecvCardOpenT1, RecvCardOpen);
-            master.Events.hss(eHoldemEventType.RecvEmoticon, RecvEmoticon);
-            master.Events.hss(eHoldemEventType.TimerSoundPlayer, OnTimerSoundPlayer);
-            master.Events.hss(eHoldemEventType.OnUpdateMoneyUnitChange, OnUpdateMoneyUnitChange);
-            master.Events.hss(eHoldemEventType.OpenBatPooPop, OnOpenBatPooPop);
-            master.Events.hss(eHoldemEventType.HideDealerIcon, HideDealerIcon);
-            master.Events.hss(eHoldemEventType.UpdateActiveJoinButton, UpdateActiveJoinButton);
-            master.Events.hss(eHoldemEventType.UpdateTimer, UpdateTimer);
-            master.Events.hst<InsuranceResult>(eHoldemEventType.RecvInsuranceResult, RecvInsuranceResult);
+            master.Events.AddListener(eHoldemEventType.RecvReentry, RecvGameAddOn);
+            master.Events.AddListener(eHoldemEventType.RecvRebuy, RecvGameAddOn);
+            master.Events.AddListener(eHoldemEventType.RecvShowdown, RecvShowdown);
+            master.Events.AddListener<int>(eHoldemEventType.RecvShowdown_ShowPercentT1, RecvShowdownShowPercent);
+            master.Events.AddListener(eHoldemEventType.RecvShowdown_EndUI, RecvShowdownEndUI);
+            master.Events.AddListener<int>(eHoldemEventType.RecvFinishT1, RecvFinish);
+            master.Events.AddListener<int>(eHoldemEventType.RecvFinish_EndUIT1, RecvFinishEndUI);
+            master.Events.AddListener<int>(eHoldemEventType.RecvCardOpenT1, RecvCardOpen);
+            master.Events.AddListener(eHoldemEventType.RecvEmoticon, RecvEmoticon);
+            master.Events.AddListener(eHoldemEventType.TimerSoundPlayer, OnTimerSoundPlayer);
+            master.Events.AddListener(eHoldemEventType.OnUpdateMoneyUnitChange, OnUpdateMoneyUnitChange);
+            master.Events.AddListener(eHoldemEventType.OpenBatPooPop, OnOpenBatPooPop);
+            master.Events.AddListener(eHoldemEventType.HideDealerIcon, HideDealerIcon);
+            master.Events.AddListener(eHoldemEventType.UpdateActiveJoinButton, UpdateActiveJoinButton);
+            master.Events.AddListener(eHoldemEventType.UpdateTimer, UpdateTimer);
+            master.Events.AddListener<InsuranceResult>(eHoldemEventType.RecvInsuranceResult, RecvInsuranceResult);
         }
 
         public Graphic_HoldemUser[] GetUserGraphics()
@@ -114,7 +114,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].faq(master.Data.rge[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].faq(master.Data.Seats[a]);
             }
         }
 
@@ -122,7 +122,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].far(master.Data.rge[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].far(master.Data.Seats[a]);
             }
         }
 
@@ -130,7 +130,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].fas();
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].fas();
             }
         }
 
@@ -138,7 +138,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].faq(master.Data.rge[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].faq(master.Data.Seats[a]);
             }
         }
 
@@ -176,16 +176,16 @@ namespace TALRAREL.Holdem
             }
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].ezf(a, master, master.Data.rge[a], false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezf(a, master, master.Data.Seats[a], false);
             }
-            master.Events.hsp(eHoldemEventType.SendGameInit);
+            master.Events.Dispatch(eHoldemEventType.SendGameInit);
         }
 
         private void RecvGameStart()
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].ezh(master.Data.rge[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezh(master.Data.Seats[a]);
             }
         }
 
@@ -222,7 +222,7 @@ namespace TALRAREL.Holdem
             }
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].ezf(a, master, master.Data.rge[a], false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezf(a, master, master.Data.Seats[a], false);
             }
             RecvGameDealer(false);
         }
@@ -242,10 +242,10 @@ namespace TALRAREL.Holdem
             RefreshSeat(a);
             for (int c = 0; c < graphic_HoldemUsers.Length; c++)
             {
-                if (master.Data.rge[c].UserIdx == 0)
+                if (master.Data.Seats[c].UserIdx == 0)
                 {
-                    graphic_HoldemUsers[master.Data.rge[c].TablePosition].ezf(c, master, master.Data.rge[c], true);
-                    graphic_HoldemUsers[master.Data.rge[c].TablePosition].ezh(master.Data.rge[c]);
+                    graphic_HoldemUsers[master.Data.Seats[c].TablePosition].ezf(c, master, master.Data.Seats[c], true);
+                    graphic_HoldemUsers[master.Data.Seats[c].TablePosition].ezh(master.Data.Seats[c]);
                 }
             }
         }
@@ -298,9 +298,9 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                if (master.Data.rgh == null || master.Data.rge[a].Status == PlayerStatus.NoPlayer)
+                if (master.Data.rgh == null || master.Data.Seats[a].Status == PlayerStatus.NoPlayer)
                 {
-                    graphic_HoldemUsers[master.Data.rge[a].TablePosition].ezg(a, master.Data.rge[a], master.Data.rgg, master.Pool, master.Data.umq.rcz, App.Resources.StringTable.GetString127());
+                    graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezg(a, master.Data.Seats[a], master.Data.MySeat, master.Pool, master.Data.RoomSettings.rcz, App.Resources.StringTable.GetString127());
                 }
             }
         }
@@ -327,7 +327,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].ezx(master.Data.rge[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezx(master.Data.Seats[a]);
             }
         }
 
@@ -335,7 +335,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].ezx(master.Data.rge[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezx(master.Data.Seats[a]);
             }
         }
 
@@ -379,11 +379,11 @@ namespace TALRAREL.Holdem
 
         private void OnTurnPlayer()
         {
-            if (master.Data.rgd == null)
+            if (master.Data.ActingSeat == null)
             {
                 return;
             }
-            graphic_HoldemUsers[master.Data.rgd.TablePosition].ezp();
+            graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezp();
         }
 
         /// <summary>
@@ -405,36 +405,36 @@ namespace TALRAREL.Holdem
         {
             for (int b = 0; b < graphic_HoldemUsers.Length; b++)
             {
-                if (a == 6 && master.Data.rge[b].IsDealer)
+                if (a == 6 && master.Data.Seats[b].IsDealer)
                 {
-                    graphic_HoldemUsers[master.Data.rge[b].TablePosition].fae(master.Data.rge[b], a, master.Data.umq.rcz, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.rcz, master.Pool, false);
                     continue;
                 }
-                if (a == 7 && master.Data.rge[b].IsBigBlind)
+                if (a == 7 && master.Data.Seats[b].IsBigBlind)
                 {
-                    graphic_HoldemUsers[master.Data.rge[b].TablePosition].fae(master.Data.rge[b], a, master.Data.umq.rcz, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.rcz, master.Pool, false);
                     continue;
                 }
-                if (a == 8 && master.Data.rge[b].IsDealerButton)
+                if (a == 8 && master.Data.Seats[b].IsDealerButton)
                 {
-                    graphic_HoldemUsers[master.Data.rge[b].TablePosition].fae(master.Data.rge[b], a, master.Data.umq.rcz, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.rcz, master.Pool, false);
                     continue;
                 }
             }
             yield return waitChip;
             if (a == 6)
             {
-                master.Events.hsp(eHoldemEventType.SendPostBlind);
+                master.Events.Dispatch(eHoldemEventType.SendPostBlind);
                 yield break;
             }
             if (a == 7)
             {
-                master.Events.hsq(eHoldemEventType.SendBigBlindT1, 0);
+                master.Events.Dispatch(eHoldemEventType.SendBigBlindT1, 0);
                 yield break;
             }
             if (a == 8)
             {
-                master.Events.hsq(eHoldemEventType.SendSmallBlindT1, 1);
+                master.Events.Dispatch(eHoldemEventType.SendSmallBlindT1, 1);
             }
             yield break;
         }
@@ -454,10 +454,10 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].fae(master.Data.rge[a], 10, master.Data.umq.rcz, master.Pool, false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].fae(master.Data.Seats[a], 10, master.Data.RoomSettings.rcz, master.Pool, false);
             }
             yield return waitChip;
-            master.Events.hsp(eHoldemEventType.SendAnteBet);
+            master.Events.Dispatch(eHoldemEventType.SendAnteBet);
             yield break;
         }
 
@@ -477,14 +477,14 @@ namespace TALRAREL.Holdem
         {
             int start = master.Data.hoa(master.Data.rfk);
             int i = 0;
-            while (i < master.Data.ump.hlt())
+            while (i < master.Data.TableRules.hlt())
             {
                 int num = start + i;
-                if (num >= master.Data.ump.hlt())
+                if (num >= master.Data.TableRules.hlt())
                 {
-                    num -= master.Data.ump.hlt();
+                    num -= master.Data.TableRules.hlt();
                 }
-                if (this.graphic_HoldemUsers[master.Data.rge[num].TablePosition].fal(master.Data.rge[num], master.Data.rgg, 0, master.Pool, master.Data.hni()))
+                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].fal(master.Data.Seats[num], master.Data.MySeat, 0, master.Pool, master.Data.hni()))
                 {
                     master.LocalSound.fpi(LOBBY_Sound.CardDeal);
                     yield return waitShort;
@@ -492,14 +492,14 @@ namespace TALRAREL.Holdem
                 i++;
             }
             i = 0;
-            while (i < master.Data.ump.hlt())
+            while (i < master.Data.TableRules.hlt())
             {
                 int num = start + i;
-                if (num >= master.Data.ump.hlt())
+                if (num >= master.Data.TableRules.hlt())
                 {
-                    num -= master.Data.ump.hlt();
+                    num -= master.Data.TableRules.hlt();
                 }
-                if (this.graphic_HoldemUsers[master.Data.rge[num].TablePosition].fal(master.Data.rge[num], master.Data.rgg, 1, master.Pool, master.Data.hni()))
+                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].fal(master.Data.Seats[num], master.Data.MySeat, 1, master.Pool, master.Data.hni()))
                 {
                     master.LocalSound.fpi(LOBBY_Sound.CardDeal);
                     yield return waitShort;
@@ -507,12 +507,12 @@ namespace TALRAREL.Holdem
                 i++;
             }
             // A local player who is already folded or all-in gets fan once both rounds are dealt.
-            if (master.Data.rgg != null && (master.Data.rgg.Status == PlayerStatus.Fold || master.Data.rgg.Status == PlayerStatus.AllIn))
+            if (master.Data.MySeat != null && (master.Data.MySeat.Status == PlayerStatus.Fold || master.Data.MySeat.Status == PlayerStatus.AllIn))
             {
-                this.graphic_HoldemUsers[master.Data.rgg.TablePosition].fan();
+                this.graphic_HoldemUsers[master.Data.MySeat.TablePosition].fan();
                 yield return waitShort;
             }
-            master.Events.hsp(eHoldemEventType.SendPreflop);
+            master.Events.Dispatch(eHoldemEventType.SendPreflop);
             yield break;
         }
 
@@ -522,35 +522,35 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void RecvFlopEndCard()
         {
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
-                master.Events.hsp(eHoldemEventType.SendRecvFlop);
+                master.Events.Dispatch(eHoldemEventType.SendRecvFlop);
                 return;
             }
-            graphic_HoldemUsers[master.Data.rgg.TablePosition].ezy(master.Data.rgg, master.Data.hni());
-            master.Events.hsp(eHoldemEventType.SendRecvFlop);
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.hni());
+            master.Events.Dispatch(eHoldemEventType.SendRecvFlop);
         }
 
         private void RecvTurnEndCard()
         {
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
-                master.Events.hsp(eHoldemEventType.SendTurn);
+                master.Events.Dispatch(eHoldemEventType.SendTurn);
                 return;
             }
-            graphic_HoldemUsers[master.Data.rgg.TablePosition].ezy(master.Data.rgg, master.Data.hni());
-            master.Events.hsp(eHoldemEventType.SendTurn);
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.hni());
+            master.Events.Dispatch(eHoldemEventType.SendTurn);
         }
 
         private void RecvRiverEndCard()
         {
-            if (master.Data.rgg == null)
+            if (master.Data.MySeat == null)
             {
-                master.Events.hsp(eHoldemEventType.SendRiver);
+                master.Events.Dispatch(eHoldemEventType.SendRiver);
                 return;
             }
-            graphic_HoldemUsers[master.Data.rgg.TablePosition].ezy(master.Data.rgg, master.Data.hni());
-            master.Events.hsp(eHoldemEventType.SendRiver);
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.hni());
+            master.Events.Dispatch(eHoldemEventType.SendRiver);
         }
 
         /// <summary>
@@ -563,9 +563,9 @@ namespace TALRAREL.Holdem
             {
                 graphic_HoldemUser.ezl();
             }
-            if (!master.Data.rgd.HasActed && master.Data.rgm != null)
+            if (!master.Data.ActingSeat.HasActed && master.Data.rgm != null)
             {
-                graphic_HoldemUsers[master.Data.rgd.TablePosition].ezm(master.Data.rgm);
+                graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezm(master.Data.rgm);
             }
         }
 
@@ -585,17 +585,17 @@ namespace TALRAREL.Holdem
         /// </summary>
         private System.Collections.IEnumerator BettingResultRoutine()
         {
-            if (master.Data.rgd.ActionCode == 0)
+            if (master.Data.ActingSeat.ActionCode == 0)
             {
-                this.graphic_HoldemUsers[master.Data.rgd.TablePosition].fae(master.Data.rgd, master.Data.rgd.ActionCode, master.Data.umq.rcz, master.Pool, false);
-                this.graphic_HoldemUsers[master.Data.rgd.TablePosition].fah(master.Data.rha, 0.12f);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fae(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.rcz, master.Pool, false);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fah(master.Data.rha, 0.12f);
             }
             else
             {
-                this.graphic_HoldemUsers[master.Data.rgd.TablePosition].fae(master.Data.rgd, master.Data.rgd.ActionCode, master.Data.umq.rcz, master.Pool, false);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fae(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.rcz, master.Pool, false);
             }
             yield return waitChip;
-            master.Events.hsp(eHoldemEventType.SendBettingResult);
+            master.Events.Dispatch(eHoldemEventType.SendBettingResult);
             yield break;
         }
 
@@ -612,12 +612,12 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].faf(master.Data.rge[i], master.Data.umq.rcz, master.Pool, master.Data.rha);
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].fah(master.Data.rha, 0.25f);
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].ezj(master.Data.rge[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faf(master.Data.Seats[i], master.Data.RoomSettings.rcz, master.Pool, master.Data.rha);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fah(master.Data.rha, 0.25f);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezj(master.Data.Seats[i]);
             }
             yield return waitPayout;
-            master.Events.hsp(eHoldemEventType.RecvBettingPlay_ReturnChipSuccess);
+            master.Events.Dispatch(eHoldemEventType.RecvBettingPlay_ReturnChipSuccess);
             yield break;
         }
 
@@ -630,12 +630,12 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].faf(master.Data.rge[i], master.Data.umq.rcz, master.Pool, master.Data.rha);
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].fah(master.Data.rha, 0.25f);
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].ezj(master.Data.rge[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faf(master.Data.Seats[i], master.Data.RoomSettings.rcz, master.Pool, master.Data.rha);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fah(master.Data.rha, 0.25f);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezj(master.Data.Seats[i]);
             }
             yield return waitPayout;
-            master.Events.hsp(eHoldemEventType.RecvAntePlay_ReturnChipSuccess);
+            master.Events.Dispatch(eHoldemEventType.RecvAntePlay_ReturnChipSuccess);
             yield break;
         }
 
@@ -643,7 +643,7 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].fag(master.Data.rge[i], false);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fag(master.Data.Seats[i], false);
             }
         }
 
@@ -651,7 +651,7 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].fag(master.Data.rge[i], false);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fag(master.Data.Seats[i], false);
             }
         }
 
@@ -668,7 +668,7 @@ namespace TALRAREL.Holdem
             master.Data.rfr = a;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].fab(master.Data.rfs[i].wins, master.Data.rfs[i].ties);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fab(master.Data.rfs[i].wins, master.Data.rfs[i].ties);
             }
         }
 
@@ -686,7 +686,7 @@ namespace TALRAREL.Holdem
             bool flag = false;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                if (graphic_HoldemUsers[master.Data.rge[i].TablePosition].fao(master.Data.rge[i], master.Pool))
+                if (graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fao(master.Data.Seats[i], master.Pool))
                 {
                     flag = true;
                 }
@@ -696,7 +696,7 @@ namespace TALRAREL.Holdem
                 master.LocalSound.fpi(LOBBY_Sound.CardOpen);
             }
             yield return waitOneSecond;
-            master.Events.hsp(eHoldemEventType.RecvShowdown_EndCardOpen);
+            master.Events.Dispatch(eHoldemEventType.RecvShowdown_EndCardOpen);
             yield break;
         }
 
@@ -714,12 +714,12 @@ namespace TALRAREL.Holdem
             bool flag = false;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].fag(master.Data.rge[i], true);
-                if (graphic_HoldemUsers[master.Data.rge[i].TablePosition].fao(master.Data.rge[i], master.Pool))
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fag(master.Data.Seats[i], true);
+                if (graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fao(master.Data.Seats[i], master.Pool))
                 {
                     flag = true;
                 }
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].faa();
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faa();
             }
             if (master.Data.rfs != null)
             {
@@ -727,7 +727,7 @@ namespace TALRAREL.Holdem
             }
             for (int j = 0; j < graphic_HoldemUsers.Length; j++)
             {
-                graphic_HoldemUsers[master.Data.rge[j].TablePosition].ezy(master.Data.rge[j], master.Data.hnj(master.Data.rge[j].CardRank));
+                graphic_HoldemUsers[master.Data.Seats[j].TablePosition].ezy(master.Data.Seats[j], master.Data.hnj(master.Data.Seats[j].CardRank));
             }
             if (flag)
             {
@@ -774,7 +774,7 @@ namespace TALRAREL.Holdem
                         // The sound plays once per winner, even when BuildChipListThousands
                         // returns null.
                         master.LocalSound.fpi(LOBBY_Sound.ChipFinish);
-                        List<Graphic_HoldemChip> list3 = HoldemUtility.BuildChipListThousands(list[i].WinAmount, master.Data.umq.rcz, master.Pool, false);
+                        List<Graphic_HoldemChip> list3 = HoldemUtility.BuildChipListThousands(list[i].WinAmount, master.Data.RoomSettings.rcz, master.Pool, false);
                         if (list3 != null)
                         {
                             for (int j = 0; j < list3.Count; j++)
@@ -807,7 +807,7 @@ namespace TALRAREL.Holdem
                     yield return this.waitLong;
                     if (master.Data.rgz == -1 || a == master.Data.rgz)
                     {
-                        master.Events.hsp(eHoldemEventType.SendFinish);
+                        master.Events.Dispatch(eHoldemEventType.SendFinish);
                     }
                     else
                     {
@@ -819,7 +819,7 @@ namespace TALRAREL.Holdem
                                 break;
                             }
                         }
-                        master.Events.hsq(eHoldemEventType.RecvFinishT1, master.Data.rgx);
+                        master.Events.Dispatch(eHoldemEventType.RecvFinishT1, master.Data.rgx);
                     }
                     // On this path payoutRoutine is never reset to null. Only the branch with no
                     // pot clears it.
@@ -827,7 +827,7 @@ namespace TALRAREL.Holdem
                 }
             }
             // Reached when rgh is null or has no entry for pot a, so the finish still ends.
-            master.Events.hsp(eHoldemEventType.SendFinish);
+            master.Events.Dispatch(eHoldemEventType.SendFinish);
             payoutRoutine = null;
             yield break;
         }
@@ -844,38 +844,38 @@ namespace TALRAREL.Holdem
 
         private void RecvCardOpen(int a)
         {
-            graphic_HoldemUsers[master.Data.rge[a].TablePosition].fap(master.Data.rge[a]);
+            graphic_HoldemUsers[master.Data.Seats[a].TablePosition].fap(master.Data.Seats[a]);
         }
 
         private void RecvEmoticon()
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                if (master.Data.rge[i].Emoticon != null)
+                if (master.Data.Seats[i].Emoticon != null)
                 {
                     // If the emoticon target is not found, the effect aims at panel 0. The
                     // emoticon is then cleared so the next event does not play it again.
-                    PlayerSeat seat = master.Data.hnz(master.Data.rge[i].Emoticon.EmoticonTargetIndex, true);
-                    graphic_HoldemUsers[master.Data.rge[i].TablePosition].ezv(master.Data.rge[i].Emoticon, graphic_HoldemUsers[seat == null ? 0 : seat.TablePosition].fax());
-                    master.Data.rge[i].Emoticon = null;
+                    PlayerSeat seat = master.Data.FindSeat(master.Data.Seats[i].Emoticon.EmoticonTargetIndex, true);
+                    graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezv(master.Data.Seats[i].Emoticon, graphic_HoldemUsers[seat == null ? 0 : seat.TablePosition].fax());
+                    master.Data.Seats[i].Emoticon = null;
                 }
             }
         }
 
         private void UpdateTimer()
         {
-            if (master.Data.rgd == null)
+            if (master.Data.ActingSeat == null)
             {
                 return;
             }
-            graphic_HoldemUsers[master.Data.rgd.TablePosition].ezm(master.Data.rgm);
+            graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezm(master.Data.rgm);
         }
 
         private void OnTimerSoundPlayer()
         {
-            if (master.Data.rgd != null)
+            if (master.Data.ActingSeat != null)
             {
-                graphic_HoldemUsers[master.Data.rgd.TablePosition].ezq();
+                graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezq();
             }
         }
 
@@ -883,8 +883,8 @@ namespace TALRAREL.Holdem
         {
             if (a != -1)
             {
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].ezf(a, master, master.Data.rge[a], false);
-                graphic_HoldemUsers[master.Data.rge[a].TablePosition].ezh(master.Data.rge[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezf(a, master, master.Data.Seats[a], false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezh(master.Data.Seats[a]);
             }
         }
 
@@ -899,13 +899,13 @@ namespace TALRAREL.Holdem
             {
                 StopCoroutine(dealRoutine);
                 dealRoutine = null;
-                master.Events.hsp(eHoldemEventType.SendPreflop);
+                master.Events.Dispatch(eHoldemEventType.SendPreflop);
             }
             master.Data.rgw = false;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].ezf(i, master, master.Data.rge[i], true);
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].ezh(master.Data.rge[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezf(i, master, master.Data.Seats[i], true);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezh(master.Data.Seats[i]);
             }
             RecvGameDealer(false);
             if (master.Data.rgh != null)
@@ -922,7 +922,7 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].ezx(master.Data.rge[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezx(master.Data.Seats[i]);
             }
         }
 
@@ -930,7 +930,7 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.rge[i].TablePosition].UpdateUserMoney(master.Data.rge[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].UpdateUserMoney(master.Data.Seats[i]);
             }
         }
 
@@ -943,7 +943,7 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void RecvInsuranceResult(InsuranceResult a)
         {
-            graphic_HoldemUsers[master.Data.rge.ToList<PlayerSeat>().Find((PlayerSeat seat) => seat.UserIdx == a.nws).TablePosition].fav(a.nwt == 1);
+            graphic_HoldemUsers[master.Data.Seats.ToList<PlayerSeat>().Find((PlayerSeat seat) => seat.UserIdx == a.nws).TablePosition].fav(a.nwt == 1);
         }
 
         public void OnPlayerMessage(ka a)
@@ -982,7 +982,7 @@ namespace TALRAREL.Holdem
 
         private void OnDealerMoveComplete()
         {
-            master.Events.hsp(eHoldemEventType.SendGameDealer);
+            master.Events.Dispatch(eHoldemEventType.SendGameDealer);
         }
     }
 }

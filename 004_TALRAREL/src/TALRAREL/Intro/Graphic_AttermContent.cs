@@ -20,8 +20,8 @@ namespace TALRAREL.Intro
 
         public void SetSignUpMode(bool a) { m_isSNSOrCompany = a; }
 
-        public void OnClickTermPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).hlq(StringTable.lph())); }
-        public void OnClickPrivacyPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).hlq(StringTable.lpi())); }
+        public void OnClickTermPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).BuildPath(StringTable.lph())); }
+        public void OnClickPrivacyPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).BuildPath(StringTable.lpi())); }
 
         public void OnClickToggle(bool b)
         {
@@ -75,8 +75,8 @@ namespace TALRAREL.Intro
                 // The mode set by SetSignUpMode decides whether the account is created here or
                 // only consent is sent; both paths go on to the lobby login and close the panel on
                 // success.
-                if (m_isSNSOrCompany == true) { NetworkClient.frv(NetworkRoutines.SignUpRoutine(Global_Data.ServerInfo.rck, StringTable.GetString131(), (int)Global_Data.ral, StringTable.GetString127(), toggles[2].isOn, toggles[3].isOn, delegate (JToken token) { UnityEngine.Debug.LogError(StringTable.lpd()); GlobalEventSystem.Instance.Dispatch<object>(eEventType.Lobby_Login, Global_Data.FindServerByType(ServerType.Lobby)); GlobalEventSystem.Instance.Dispatch(eEventType.HideAttermPanel); }, delegate (eErrorSymbol e) { HoldemUtility.NoOpTaggedLogD(StringTable.lpe(), StringTable.lpf() + e.ToString(), true); GlobalEventSystem.Instance.Dispatch(eEventType.HideAttermPanel); })); }
-                else { NetworkClient.frv(NetworkRoutines.SendConsentRoutine(Global_Data.ServerInfo.rck, (int)Global_Data.ral, toggles[2].isOn, toggles[3].isOn, delegate (JToken token) { UnityEngine.Debug.LogError(StringTable.lpg()); GlobalEventSystem.Instance.Dispatch<object>(eEventType.Lobby_Login, Global_Data.FindServerByType(ServerType.Lobby)); GlobalEventSystem.Instance.Dispatch(eEventType.HideAttermPanel); })); }
+                if (m_isSNSOrCompany == true) { NetworkClient.frv(NetworkRoutines.SignUpRoutine(Global_Data.ServerInfo.Tag, StringTable.GetString131(), (int)Global_Data.LoginSocialType, StringTable.GetString127(), toggles[2].isOn, toggles[3].isOn, delegate (JToken token) { UnityEngine.Debug.LogError(StringTable.lpd()); GlobalEventSystem.Instance.Dispatch<object>(eEventType.Lobby_Login, Global_Data.FindServerByType(ServerType.Lobby)); GlobalEventSystem.Instance.Dispatch(eEventType.HideAttermPanel); }, delegate (eErrorSymbol e) { HoldemUtility.NoOpTaggedLogD(StringTable.lpe(), StringTable.lpf() + e.ToString(), true); GlobalEventSystem.Instance.Dispatch(eEventType.HideAttermPanel); })); }
+                else { NetworkClient.frv(NetworkRoutines.SendConsentRoutine(Global_Data.ServerInfo.Tag, (int)Global_Data.LoginSocialType, toggles[2].isOn, toggles[3].isOn, delegate (JToken token) { UnityEngine.Debug.LogError(StringTable.lpg()); GlobalEventSystem.Instance.Dispatch<object>(eEventType.Lobby_Login, Global_Data.FindServerByType(ServerType.Lobby)); GlobalEventSystem.Instance.Dispatch(eEventType.HideAttermPanel); })); }
             }
         }
         public void OnClickClose() { GlobalEventSystem.Instance.Dispatch(eEventType.TwoButtonT1, new DialogOptions(PopupMessages.ncv, delegate { HoldemUtility.RefreshAspectRatio(); }, null, null)); }

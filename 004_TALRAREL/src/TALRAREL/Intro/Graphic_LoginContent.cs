@@ -55,16 +55,16 @@ namespace TALRAREL.Intro
             gameObject.SetActive(true);
         }
 
-        public void OnClickFindPw() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).hlq(StringTable.lpk())); }
+        public void OnClickFindPw() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).BuildPath(StringTable.lpk())); }
         public void OnClickLogin()
         {
             // The keep-ID choice is saved on every login; the ID itself is saved only when the
             // toggle is on, so an old ID stays stored after turning it off.
             SetMaintainIdData(maintainIDToggle.isOn);
             if (maintainIDToggle.isOn == true) { SetIdToPlayerPrefs(id.text); }
-            Global_Data.ServerInfo.rck = id.text;
+            Global_Data.ServerInfo.Tag = id.text;
             Global_Data.LastLoginToken = pw.text;
-            Global_Data.ral = SocialType.Company;
+            Global_Data.LoginSocialType = SocialType.Company;
             GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_Login_Try);
         }
 
@@ -108,7 +108,7 @@ namespace TALRAREL.Intro
                 // A null token or a non-array reply is not treated as an error: login goes ahead.
                 if (token == null) { OnClickLogin(); return; }
 
-                JArray ja = NetworkClient.frz<JArray>(token);
+                JArray ja = Global_Data.Function.ToObjectOrDefault<JArray>(token);
 
                 if (ja == null)
                 {

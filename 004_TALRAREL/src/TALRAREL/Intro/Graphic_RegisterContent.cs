@@ -61,8 +61,8 @@ namespace TALRAREL.Intro
             gameObject.SetActive(true);
         }
 
-        public void OnClickTermPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).hlq(StringTable.lph())); }
-        public void OnClickPrivacyPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).hlq(StringTable.lpi())); }
+        public void OnClickTermPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).BuildPath(StringTable.lph())); }
+        public void OnClickPrivacyPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB).BuildPath(StringTable.lpi())); }
 
         public void OnClickToggle(bool b)
         {
@@ -192,9 +192,9 @@ namespace TALRAREL.Intro
         /// </summary>
         private void DoAfterCreateFunc()
         {
-            Global_Data.ServerInfo.rck = id.text;
+            Global_Data.ServerInfo.Tag = id.text;
             Global_Data.LastLoginToken = pw.text;
-            Global_Data.ral = SocialType.Company;
+            Global_Data.LoginSocialType = SocialType.Company;
             GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_Login_Try);
         }
     }

@@ -52,9 +52,9 @@ namespace TALRAREL.Intro
             if (Global_Data.ProcessInfo != null)
             {
                 Global_Data.SavedIndex = Global_Data.ProcessInfo._serverkind;
-                Global_Data.ServerInfo.rck = Global_Data.ProcessInfo._id;
+                Global_Data.ServerInfo.Tag = Global_Data.ProcessInfo._id;
                 Global_Data.LastLoginToken = StringTable.GetString131();
-                Global_Data.ral = SocialType.Company;
+                Global_Data.LoginSocialType = SocialType.Company;
                 OnEventLoginRoutine();
             }
         }
@@ -117,9 +117,9 @@ namespace TALRAREL.Intro
 
             // Success here means the ID is not yet registered: social logins go to the terms panel
             // to sign up, company logins get a dialog.
-            NetworkClient.frv(NetworkRoutines.SendIdAndTokenRoutine(Global_Data.ServerInfo.rck, (int)Global_Data.ral, delegate (JToken token)
+            NetworkClient.frv(NetworkRoutines.SendIdAndTokenRoutine(Global_Data.ServerInfo.Tag, (int)Global_Data.LoginSocialType, delegate (JToken token)
             {
-                if (Global_Data.ral != SocialType.Company) { GlobalEventSystem.Instance.Dispatch(eEventType.ShowAttermPanelT1, true); return; }
+                if (Global_Data.LoginSocialType != SocialType.Company) { GlobalEventSystem.Instance.Dispatch(eEventType.ShowAttermPanelT1, true); return; }
 
                 GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.ncu, null, null, null));
 
@@ -132,7 +132,7 @@ namespace TALRAREL.Intro
         /// </summary>
         private void OnEventLoginSuccess()
         {
-            if (string.IsNullOrEmpty(Global_Data.ServerInfo.rcr))
+            if (string.IsNullOrEmpty(Global_Data.ServerInfo.Nick))
                 GlobalEventSystem.Instance.Dispatch(eEventType.OnLoginNickEdit, new System.Action(DoAfterNickCheck));
 
             else { DoAfterNickCheck(); }

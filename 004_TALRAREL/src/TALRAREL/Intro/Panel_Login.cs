@@ -47,11 +47,11 @@ namespace TALRAREL.Intro
 			// index chooses the prefix with the same cut-off of 10 as the button labels.
 			if (index < 10)
 			{
-				Global_Data.ServerInfo.social_Id = StringTable.GetCompanyAccountPrefix() + index.ToString();
+				Global_Data.ServerInfo.Tag = StringTable.GetCompanyAccountPrefix() + index.ToString();
 			}
 			else if(index >= 10)
 			{
-				Global_Data.ServerInfo.social_Id = StringTable.GetTestAccountPrefix() + index.ToString();
+				Global_Data.ServerInfo.Tag = StringTable.GetTestAccountPrefix() + index.ToString();
 				;
 			}
 			Global_Data.LastLoginToken = StringTable.GetString131();

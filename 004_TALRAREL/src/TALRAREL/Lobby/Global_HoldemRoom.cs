@@ -145,7 +145,7 @@ namespace TALRAREL.Lobby
             processData._serverType = serverInfo.Server;
             processData._port = serverInfo.GameKind;
             processData._address = serverInfo.BaseUrl;
-            processData._userid = Global_Data.ServerInfo.Id;
+            processData._userid = Global_Data.ServerInfo.Tag;
             processData._password = Global_Data.LastLoginToken;
             processData._gameKey = Global_Data.Key;
             processData._ante = data.ante;
@@ -159,8 +159,8 @@ namespace TALRAREL.Lobby
             processData._type = m_GameType;
             processData.baseBadBeatJackpots = Global_Data.JackpotList.ToList();
             processData.baseRoyalFlushJackpots = Global_Data.JackpotHistory.ToList();
-            processData._todayLimitMoney = Global_Data.todayLimitMoney;
-            processData._todayLoseMoney = Global_Data.todayLoseMoney;
+            processData._todayLimitMoney = Global_Data.Amount1;
+            processData._todayLoseMoney = Global_Data.Amount2;
             switch (m_GameType)
             {
                 case GameType.Holdem:
@@ -212,7 +212,7 @@ namespace TALRAREL.Lobby
 
             ServerEndpoint serverInfo = null;
 
-            switch (evt.GameType)
+            switch (evt.Kind)
             {
                 case GameType.Holdem:
                     serverInfo = Global_Data.FindServerById(evt.ServerId);
@@ -227,7 +227,7 @@ namespace TALRAREL.Lobby
 
             if (null == serverInfo)
             {
-                UnityEngine.Debug.LogError(StringTable.GetString8443() + evt.GameType.ToString());
+                UnityEngine.Debug.LogError(StringTable.GetString8443() + evt.Kind.ToString());
                 return;
             }
 
@@ -237,7 +237,7 @@ namespace TALRAREL.Lobby
             processData._port = serverInfo.GameKind;
             processData._address = serverInfo.BaseUrl;
 
-            processData._userid = Global_Data.ServerInfo.Id;
+            processData._userid = Global_Data.ServerInfo.Tag;
             processData._password = Global_Data.LastLoginToken;
             processData._gameKey = Global_Data.Key;
             processData._ante = evt.Ante;
@@ -247,11 +247,11 @@ namespace TALRAREL.Lobby
             processData._isPaid = evt.IsPaid;
             processData._isSix = evt.IsClosed;
             processData._buyin = evt.BuyIn;
-            processData._type = evt.GameType;
+            processData._type = evt.Kind;
             processData._roomName = evt.RoomName;
             processData._channel = evt.Channel;
             processData._room = evt.RoomNo;
-            processData._userIdx = Global_Data.ServerInfo.Idx;
+            processData._userIdx = Global_Data.ServerInfo.UserIdx;
             processData._isRoomMake = evt.IsMake;
             processData._isFriend = evt.IsFriend;
             processData._friendRoomNum = evt.FriendRoomNumber;
@@ -259,8 +259,8 @@ namespace TALRAREL.Lobby
             processData.baseBadBeatJackpots = Global_Data.JackpotList.ToList();
             processData.baseRoyalFlushJackpots = Global_Data.JackpotHistory.ToList();
             processData._isJoinRandom = evt.IsVisible;
-            processData._todayLimitMoney = Global_Data.todayLimitMoney;
-            processData._todayLoseMoney = Global_Data.todayLoseMoney;
+            processData._todayLimitMoney = Global_Data.Amount1;
+            processData._todayLoseMoney = Global_Data.Amount2;
             processData._isCardColorType = Global_Data.CardBackColor;
             processData._isEffect = Global_Data.SoundEffectsOn;
             processData._isMusic = Global_Data.BackgroundMusicOn;
@@ -269,7 +269,7 @@ namespace TALRAREL.Lobby
             processData._isVibration = Global_Data.ShowHints;
             processData._isCardType = Global_Data.CardType;
             processData._isTableColor = Global_Data.TableColor;
-            switch (evt.GameType)
+            switch (evt.Kind)
             {
                 case GameType.Holdem:
                 case GameType.HoldemGold:
@@ -500,7 +500,7 @@ namespace TALRAREL.Lobby
             {
                 if (holdemRoomList[i].IsTableShown())
                 {
-                    holdemRoomList[i].Events.SendData(eHoldemEventType.OnClickMenu);
+                    holdemRoomList[i].Events.Dispatch(eHoldemEventType.OnClickMenu);
                     return;
                 }
             }
@@ -511,7 +511,7 @@ namespace TALRAREL.Lobby
             {
                 if (holdemRoomList[i].IsTableShown())
                 {
-                    holdemRoomList[i].Events.SendData(eHoldemEventType.OnClickRoomOut);
+                    holdemRoomList[i].Events.Dispatch(eHoldemEventType.OnClickRoomOut);
                     return;
                 }
             }
@@ -526,7 +526,7 @@ namespace TALRAREL.Lobby
             {
                 if (holdemRoomList[i].IsTableShown())
                 {
-                    holdemRoomList[i].Events.SendData(eHoldemEventType.OnUpdateMoneyUnitChange);
+                    holdemRoomList[i].Events.Dispatch(eHoldemEventType.OnUpdateMoneyUnitChange);
                     return;
                 }
             }
@@ -540,7 +540,7 @@ namespace TALRAREL.Lobby
             {
                 if (holdemRoomList[i].IsTableShown())
                 {
-                    holdemRoomList[i].Events.SendData(eHoldemEventType.OnUpdateSliderSettingChange);
+                    holdemRoomList[i].Events.Dispatch(eHoldemEventType.OnUpdateSliderSettingChange);
                     return;
                 }
             }
@@ -551,7 +551,7 @@ namespace TALRAREL.Lobby
             {
                 if (holdemRoomList[i].IsTableShown())
                 {
-                    holdemRoomList[i].Events.SendData(eHoldemEventType.OnUpdateEmoticonList);
+                    holdemRoomList[i].Events.Dispatch(eHoldemEventType.OnUpdateEmoticonList);
                     return;
                 }
             }

@@ -44,7 +44,7 @@ namespace TALRAREL.Lobby
 			{
 				// The timer coroutine runs on Global_UtilManager, so it has to be stopped there
 				// too. Stopping it on this component would leave the old countdown running.
-				Global_UtilManager.Inst.StopCoroutine(dailyMissionRemainTimecor);
+				Global_UtilManager.Instance.StopCoroutine(dailyMissionRemainTimecor);
 			}
 			dailyMissionRemainTimecor = null;
 			// This clears the rows and also sends the list request, so every refresh reloads the
@@ -65,7 +65,7 @@ namespace TALRAREL.Lobby
 		// 데이터 받아서 오브젝트 생성
 		void OnSuccessDailyMissionListResponse(Newtonsoft.Json.Linq.JToken _data)
 		{
-			MissionData[] missionData = NetworkClient.GetJsonData<MissionData[]>(_data);
+			MissionData[] missionData = Global_Data.Function.ToObjectOrDefault<MissionData[]>(_data);
 			if (missionData == null)
 			{
 				return;
@@ -139,7 +139,7 @@ namespace TALRAREL.Lobby
 			yield return RequestFactory.GetServerTime();
 			// The end time is measured against server time fetched just before, not the device
 			// clock.
-			dailyMissionRemainTimecor = Global_UtilManager.Inst.StartTimer(false, new TimeSpan(Global_Data.dailyEnd.Ticks - Global_Data.serverCurTime.Ticks), OnMissionRemainTime, OnMissionRemainTimeFinish, OnDailyTimerFinished);
+			dailyMissionRemainTimecor = Global_UtilManager.Instance.StartTimerCoroutine(false, new TimeSpan(Global_Data.dailyEnd.Ticks - Global_Data.serverCurTime.Ticks), OnMissionRemainTime, OnMissionRemainTimeFinish, OnDailyTimerFinished);
 		}
 		public void OnClickRecvAll()
 		{
@@ -181,7 +181,7 @@ namespace TALRAREL.Lobby
 		}
 		void OncompleteMissionReward(Newtonsoft.Json.Linq.JToken _data)
 		{
-			MissionRewardData[] missionRewardData = NetworkClient.GetJsonData<MissionRewardData[]>(_data);
+			MissionRewardData[] missionRewardData = Global_Data.Function.ToObjectOrDefault<MissionRewardData[]>(_data);
 			// There is no null check here, so a null parse result throws before the length test.
 			// Only the first reward entry is credited.
 			if (missionRewardData.Length == 0)

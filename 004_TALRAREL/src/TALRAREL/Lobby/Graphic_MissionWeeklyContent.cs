@@ -36,7 +36,7 @@ namespace TALRAREL.Lobby
 		{
 			if (weklyMissionRemainTimecor != null)
 			{
-				Global_UtilManager.Inst.StopCoroutine(weklyMissionRemainTimecor);
+				Global_UtilManager.Instance.StopCoroutine(weklyMissionRemainTimecor);
 			}
 			weklyMissionRemainTimecor = null;
 			DestroyWeeklyMissionList();
@@ -61,7 +61,7 @@ namespace TALRAREL.Lobby
 		// 데이터 받아서 오브젝트 생성
 		void OnSuccessWeeklyMissionListResponse(Newtonsoft.Json.Linq.JToken _data)
 		{
-			MissionData[] missionData = NetworkClient.GetJsonData<MissionData[]>(_data);
+			MissionData[] missionData = Global_Data.Function.ToObjectOrDefault<MissionData[]>(_data);
 			if (missionData == null)
 			{
 				return;
@@ -132,7 +132,7 @@ namespace TALRAREL.Lobby
 			yield return RequestFactory.GetServerTime();
 			// When the timer ends it only raises RefreshWeeklyMission. Unlike the daily panel, it
 			// shows no waiting overlay.
-			weklyMissionRemainTimecor = Global_UtilManager.Inst.StartTimer(false, new TimeSpan(Global_Data.weeklyEnd.Ticks - Global_Data.serverCurTime.Ticks), OnMissionRemainTime, OnMissionRemainTimeFinish, () => {
+			weklyMissionRemainTimecor = Global_UtilManager.Instance.StartTimerCoroutine(false, new TimeSpan(Global_Data.weeklyEnd.Ticks - Global_Data.serverCurTime.Ticks), OnMissionRemainTime, OnMissionRemainTimeFinish, () => {
 
 				GlobalEventSystem.Instance.Dispatch(eEventType.RefreshWeeklyMission);
 			});
@@ -176,7 +176,7 @@ namespace TALRAREL.Lobby
 		}
 		void OncompleteMissionReward(Newtonsoft.Json.Linq.JToken _data)
 		{
-			MissionRewardData[] missionRewardData = NetworkClient.GetJsonData<MissionRewardData[]>(_data);
+			MissionRewardData[] missionRewardData = Global_Data.Function.ToObjectOrDefault<MissionRewardData[]>(_data);
 			if (missionRewardData.Length == 0)
 			{
 				return;

@@ -41,7 +41,7 @@ namespace TALRAREL.Lobby
 			roomData = p_data;
 			// Stop the previous timer first, because this item can be reused for another room and
 			// two timers would write to the same labels.
-			if (timerCoroutine != null) Global_UtilManager.Inst.StopCoroutine(timerCoroutine);
+			if (timerCoroutine != null) Global_UtilManager.Instance.StopCoroutine(timerCoroutine);
 			timerCoroutine = null;
 
 			t_title.text = p_data.Title;
@@ -94,7 +94,7 @@ namespace TALRAREL.Lobby
 						t_remainTimeTitle.text = StringTable.AddRegisteringTitle();
 						// Counts down to StartTime plus addsign seconds. With addsign = 600 the
 						// late-registration window closes ten minutes after the start.
-						timerCoroutine = Global_UtilManager.Inst.a_StartTimer(
+						timerCoroutine = Global_UtilManager.Instance.StartTimerCoroutine(
 							false,
 							new TimeSpan(DateTime.Parse(p_data.StartTime).Ticks + (TimeSpan.TicksPerSecond * p_data.addsign) - DateTime.UtcNow.Ticks),
 							(ref TimeSpan leftTime) => {
@@ -115,7 +115,7 @@ namespace TALRAREL.Lobby
 						type = StatusType.Proceeding;
 						t_remainTimeTitle.text = StringTable.ProceedingTitle();
 						// Counts up from StartTime, so the label shows how long play has run.
-						timerCoroutine = Global_UtilManager.Inst.a_StartTimer(
+						timerCoroutine = Global_UtilManager.Instance.StartTimerCoroutine(
 							true,
 							new TimeSpan(DateTime.UtcNow.Ticks - DateTime.Parse(p_data.StartTime).Ticks),
 							(ref TimeSpan leftTime) => {
@@ -192,7 +192,7 @@ namespace TALRAREL.Lobby
 
 		void cWnStartRegisteringTimer(TourRoomListData p_data, TimeSpan tempLeftTime)
 		{
-			timerCoroutine = Global_UtilManager.Inst.a_StartTimer(
+			timerCoroutine = Global_UtilManager.Instance.StartTimerCoroutine(
 											false,
 											tempLeftTime,
 											(ref TimeSpan leftTime) => 

@@ -62,7 +62,7 @@ public class LobbyController : MonoBehaviour
 
     private void OnConnList(JToken args)
     {
-        ConnListData[] connList = NetworkClient.frz<ConnListData[]>(args);
+        ConnListData[] connList = Global_Data.Function.ToObjectOrDefault<ConnListData[]>(args);
 
         if (connList == null) { return; }
 
@@ -114,7 +114,7 @@ public class LobbyController : MonoBehaviour
     }
     private void OnTourRoomList(JToken args)
     {
-        TourRoomListData[] rooms = NetworkClient.frz<TourRoomListData[]>(args);
+        TourRoomListData[] rooms = Global_Data.Function.ToObjectOrDefault<TourRoomListData[]>(args);
 
         if (rooms == null || rooms.Length == 0) { return; }
 
@@ -124,14 +124,14 @@ public class LobbyController : MonoBehaviour
             // with whether the room is paid.
             if (rooms[i].isjoin > 0 && rooms[i].statusview == 0)
             {
-                Global_UtilManager.tpg.bxx(rooms[i].Idx, rooms[i].paid == 1 ? true : false);
+                Global_UtilManager.Instance.RegisterTournamentWait(rooms[i].Idx, rooms[i].paid == 1 ? true : false);
             }
         }
     }
 
     public void UserBlockCheck()
     {
-        NetworkClient.frv(NetworkRoutines.SendIdRoutine(Global_Data.ServerInfo.rcj,
+        NetworkClient.frv(NetworkRoutines.SendIdRoutine(Global_Data.ServerInfo.UserIdx,
             new OnResponseSuccess(OnUserBlockSuccess),
             new OnResponseError(OnUserBlockError)));
     }
@@ -160,7 +160,7 @@ public class LobbyController : MonoBehaviour
             g_cancle.SetActive(false);
         }
 
-        Global_Sound.instance.fpe(LOBBY_Sound.BGM);
+        Global_Sound.instance.PlayBgm(LOBBY_Sound.BGM);
         // Starts a 5 s repeating ping each time the lobby is shown. Nothing here cancels it, so
         // repeated calls add more repeats.
         InvokeRepeating("ReqLobbyPingCheck", 0f, 5f);
@@ -210,7 +210,7 @@ public class LobbyController : MonoBehaviour
     }
     private void OnReconnectConnList(JToken args)
     {
-        ConnListData[] connList = NetworkClient.frz<ConnListData[]>(args);
+        ConnListData[] connList = Global_Data.Function.ToObjectOrDefault<ConnListData[]>(args);
 
         if (connList == null) { return; }
 
@@ -290,7 +290,7 @@ public class LobbyController : MonoBehaviour
         GlobalEventSystem.Instance.AddPrimaryListener(eEventType.ShopRegisterSuccess, RequestLobbyRefresh);
         GlobalEventSystem.Instance.AddPrimaryListener(eEventType.ReconnectSuccess, OnReconnectSuccess);
 
-        Global_Sound.instance.fpe(LOBBY_Sound.BGM);
+        Global_Sound.instance.PlayBgm(LOBBY_Sound.BGM);
 
         GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutAll);
         GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateUserInfo);
@@ -362,7 +362,7 @@ public class LobbyController : MonoBehaviour
 
     public void RunUserBlockCheck()
     {
-        NetworkClient.frv(NetworkRoutines.SendIdRoutine(Global_Data.ServerInfo.rcj,
+        NetworkClient.frv(NetworkRoutines.SendIdRoutine(Global_Data.ServerInfo.UserIdx,
             new OnResponseSuccess(OnUserBlockSuccess),
             new OnResponseError(OnUserBlockError)));
     }
@@ -475,11 +475,11 @@ namespace TALRAREL.Lobby
 
         void CallbackAvatarUpdate(JToken a)
         {
-            AvataUpdateData[] avataUpdateData = NetworkClient.frz<AvataUpdateData[]>(a);
+            AvataUpdateData[] avataUpdateData = Global_Data.Function.ToObjectOrDefault<AvataUpdateData[]>(a);
 
             if (avataUpdateData == null || avataUpdateData.Length == 0) { return; }
 
-            Global_Data.ServerInfo.rcm = avataUpdateData[0].Avata;
+            Global_Data.ServerInfo.Avatar = avataUpdateData[0].Avata;
             SelectAvatar(avataUpdateData[0].Avata);
 
             GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateUserInfo);
@@ -488,7 +488,7 @@ namespace TALRAREL.Lobby
 
         void CallbackEmoticonBoxList(JToken args)
         {
-            EmoticonBoxData emoticonBoxData = NetworkClient.frz<EmoticonBoxData>(args);
+            EmoticonBoxData emoticonBoxData = Global_Data.Function.ToObjectOrDefault<EmoticonBoxData>(args);
 
             int avatarCount = Enum.GetNames(typeof(AvatarType)).Length;
             int index = 0;
@@ -540,7 +540,7 @@ namespace TALRAREL.Lobby
                     avatarItems[indexAvata].t_useDay.text = int.Parse(emoticonBoxData.List[i].RemainTime.Split(':')[0]) + " 시간";
             }
 
-            SelectAvatar(Global_Data.ServerInfo.rcm);
+            SelectAvatar(Global_Data.ServerInfo.Avatar);
             cbb();
         }
     }

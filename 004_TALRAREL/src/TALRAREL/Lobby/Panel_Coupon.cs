@@ -55,7 +55,7 @@ namespace TALRAREL.Lobby
         /// </summary>
         protected virtual void OnCouponResponse(JToken token)
         {
-            CouponData result = NetworkClient.GetDataFromToken<CouponData>(token);
+            CouponData result = Global_Data.Function.ToObjectOrDefault<CouponData>(token);
             if (result == null)
             {
                 Hide(null);

@@ -54,7 +54,7 @@ namespace TALRAREL.Lobby
             // closed, and any nonzero Paid means paid.
             var eventData = new RoomConfig
             {
-                GameType = GameType.Holdem,
+                Kind = GameType.Holdem,
                 Endpoint = Global_Data.FindServerByType(ServerType.Holdem).edpoint,
                 IsClosed = data.UserMaxCount == 6,
                 Title = StringTable.GetGameRoomTitle(),
@@ -104,7 +104,7 @@ namespace TALRAREL.Lobby
                 // EnterType 1 and JoinNumber mark a join by number rather than a create.
                 var eventData = new RoomConfig
                 {
-                    GameType = GameType.Holdem,
+                    Kind = GameType.Holdem,
                     Endpoint = Global_Data.FindServerByType(ServerType.Holdem).edpoint,
                     IsClosed = data.UserMaxCount == 6,
                     Title = data.Title,

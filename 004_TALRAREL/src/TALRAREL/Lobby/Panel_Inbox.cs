@@ -122,7 +122,7 @@ namespace TALRAREL.Lobby
         /// </summary>
         private void OnGoodsListResponse(JToken result)
         {
-            InBoxData listdata = NetworkClient.GetDataFromToken<InBoxData>(result);
+            InBoxData listdata = Global_Data.Function.ToObjectOrDefault<InBoxData>(result);
             if (listdata == null)
                 return;
 
@@ -140,7 +140,7 @@ namespace TALRAREL.Lobby
 
         private void OnTicketListResponse(JToken result)
         {
-            InBoxData listdata = NetworkClient.GetDataFromToken<InBoxData>(result);
+            InBoxData listdata = Global_Data.Function.ToObjectOrDefault<InBoxData>(result);
             if (listdata == null)
                 return;
 
@@ -161,7 +161,7 @@ namespace TALRAREL.Lobby
         /// </summary>
         private void OnEmoctionListResponse(JToken result)
         {
-            EmoticonBoxData listdata = NetworkClient.GetDataFromToken<EmoticonBoxData>(result);
+            EmoticonBoxData listdata = Global_Data.Function.ToObjectOrDefault<EmoticonBoxData>(result);
             if (listdata == null)
                 return;
 

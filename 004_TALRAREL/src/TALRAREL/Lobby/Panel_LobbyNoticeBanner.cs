@@ -29,7 +29,7 @@ namespace TALRAREL.Lobby
         /// </summary>
         protected virtual void OnNoticesReceived(JToken token)
         {
-            NoticeData[] noticeList = NetworkClient.GetDataFromToken<NoticeData[]>(token);
+            NoticeData[] noticeList = Global_Data.Function.ToObjectOrDefault<NoticeData[]>(token);
             if (noticeList == null)
             {
                 return;

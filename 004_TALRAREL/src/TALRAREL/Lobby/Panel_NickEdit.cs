@@ -56,7 +56,7 @@ namespace TALRAREL.Lobby
                 NetworkClient.SetRequest(RequestFactory.GetNickData(
                     (rev) =>
                     {
-                        NickData[] data = NetworkClient.GetData<NickData[]>(rev);
+                        NickData[] data = Global_Data.Function.ToObjectOrDefault<NickData[]>(rev);
                         if (data == null)
                             return;
 
@@ -160,7 +160,7 @@ namespace TALRAREL.Lobby
                 NetworkClient.SetRequest(RequestFactory.SetNicknameData(inputField.text,
                                (rev) =>
                                {
-                                   NickUpdateData data = NetworkClient.GetData<NickUpdateData>(rev);
+                                   NickUpdateData data = Global_Data.Function.ToObjectOrDefault<NickUpdateData>(rev);
                                    if (data == null)
                                        return;
 
@@ -170,7 +170,7 @@ namespace TALRAREL.Lobby
                                    NetworkClient.SetRequest(RequestFactory.GetNickData(
                                          (nickRev) =>
                                          {
-                                             NickData[] nickData = NetworkClient.GetData<NickData[]>(nickRev);
+                                             NickData[] nickData = Global_Data.Function.ToObjectOrDefault<NickData[]>(nickRev);
                                              if (nickData == null)
                                                  return;
 

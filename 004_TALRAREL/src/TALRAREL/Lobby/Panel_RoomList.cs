@@ -114,7 +114,7 @@ namespace TALRAREL.Lobby
 
         private void ReciveData(JToken ojb)
         {
-            GameRoomListData[] array = NetworkClient.JsonToClass<GameRoomListData[]>(ojb);
+            GameRoomListData[] array = Global_Data.Function.ToObjectOrDefault<GameRoomListData[]>(ojb);
             // An empty response leaves the panels hidden, as set by Event_UpdateRoomInfo, and
             // leaves the pooled entries untouched.
             if (array.Length == 0)
@@ -200,7 +200,7 @@ namespace TALRAREL.Lobby
 
         private void SBRecivePaidInfo(JToken ojb)
         {
-            GameRoomListData[] array = NetworkClient.JsonToClass<GameRoomListData[]>(ojb);
+            GameRoomListData[] array = Global_Data.Function.ToObjectOrDefault<GameRoomListData[]>(ojb);
             if (array.Length == 0)
             {
                 return;
@@ -257,7 +257,7 @@ namespace TALRAREL.Lobby
         /// </summary>
         private void TourReciveData(JToken ojb)
         {
-            TourRoomListData[] data = NetworkClient.JsonToClass<TourRoomListData[]>(ojb);
+            TourRoomListData[] data = Global_Data.Function.ToObjectOrDefault<TourRoomListData[]>(ojb);
             int num = 1;
             this.parent[num].gameObject.SetActive(true);
             this.gameList[num].gameObject.SetActive(true);
@@ -311,7 +311,7 @@ namespace TALRAREL.Lobby
         /// </summary>
         private void TourReciveDataJack(JToken ojb)
         {
-            TourRoomListData[] data = NetworkClient.JsonToClass<TourRoomListData[]>(ojb);
+            TourRoomListData[] data = Global_Data.Function.ToObjectOrDefault<TourRoomListData[]>(ojb);
             int num = 5;
             this.parent[num].gameObject.SetActive(true);
             this.gameList[num].gameObject.SetActive(true);
@@ -386,7 +386,7 @@ namespace TALRAREL.Lobby
 
         private void badbeatReciveData(JToken ojb)
         {
-            BadBeatJackpot badBeatJackpot = NetworkClient.JsonToClass<BadBeatJackpot>(ojb);
+            BadBeatJackpot badBeatJackpot = Global_Data.Function.ToObjectOrDefault<BadBeatJackpot>(ojb);
             // Uses the largest base jackpot among the paid (Paid 1) entries and, on the next line,
             // among the free (Paid 0) entries. Last throws if JackpotList has no entry with that
             // flag.

@@ -257,7 +257,7 @@ namespace TALRAREL.Lobby
             if (data == null)
                 return;
 
-            BankInfo[] list = NetworkClient.ToObject<BankInfo[]>(data);
+            BankInfo[] list = Global_Data.Function.ToObjectOrDefault<BankInfo[]>(data);
 
             if (list == null)
                 return;
@@ -321,7 +321,7 @@ namespace TALRAREL.Lobby
 
         void Response_BlackAccountManageList(JToken data)
         {
-            Gaccount_manage[] dataArray = NetworkClient.ToObject<Gaccount_manage[]>(data);
+            Gaccount_manage[] dataArray = Global_Data.Function.ToObjectOrDefault<Gaccount_manage[]>(data);
             if (dataArray == null || dataArray.Length < 1)
                 return;
             _bankName.text = dataArray[0].bank_name;
@@ -338,7 +338,7 @@ namespace TALRAREL.Lobby
         /// </summary>
         void Response_DWRecordList_Possible(JToken data)
         {
-            DWData[] dataArray = NetworkClient.ToObject<DWData[]>(data);
+            DWData[] dataArray = Global_Data.Function.ToObjectOrDefault<DWData[]>(data);
             _recordDataList = dataArray.ToList();
 
             _isProgress = false;
@@ -356,7 +356,7 @@ namespace TALRAREL.Lobby
         }
         void Response_DWRecordList(JToken data)
         {
-            DWData[] dataArray = NetworkClient.ToObject<DWData[]>(data);
+            DWData[] dataArray = Global_Data.Function.ToObjectOrDefault<DWData[]>(data);
             _recordDataList = dataArray.ToList();
 
             ListSetup();
@@ -501,7 +501,7 @@ namespace TALRAREL.Lobby
             GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetDepositRequestedMessage(), null, null, null));
             // The second argument 1 on the withdraw side marks a withdraw, and 0 here a deposit.
             // The current Money is sent as a string.
-            NetworkClient.Send(RequestFactory.PostDW(Global_Data.ServerInfo.UserIdx, 0, touchNow, Global_Data.ServerInfo.UserId, 1, Global_Data.ServerInfo.Money.ToString(), Response_D, OnDepositRequestFailed));
+            NetworkClient.Send(RequestFactory.PostDW(Global_Data.ServerInfo.UserIdx, 0, touchNow, Global_Data.ServerInfo.Tag, 1, Global_Data.ServerInfo.Money.ToString(), Response_D, OnDepositRequestFailed));
         }
         #endregion
 
@@ -568,7 +568,7 @@ namespace TALRAREL.Lobby
                 yield break;
             }
             OnEndEditTouchModifyW(_chargeWNum.text);
-            NetworkClient.Send(RequestFactory.PostDW(Global_Data.ServerInfo.UserIdx, 1, money, Global_Data.ServerInfo.UserId, 1, Global_Data.ServerInfo.Money.ToString(), Response_W, OnWithdrawRequestFailed));
+            NetworkClient.Send(RequestFactory.PostDW(Global_Data.ServerInfo.UserIdx, 1, money, Global_Data.ServerInfo.Tag, 1, Global_Data.ServerInfo.Money.ToString(), Response_W, OnWithdrawRequestFailed));
             // Requests user info right after the withdraw, but WUpdate below runs before that
             // reply, so it still shows the old Money.
             NetworkClient.Send(RequestFactory.GetMyInfo());

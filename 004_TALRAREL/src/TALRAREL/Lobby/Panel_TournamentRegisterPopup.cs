@@ -56,7 +56,7 @@ namespace TALRAREL.Lobby
 
                         t_subTitle.text = StringTable.CachedString7755() + roomInfo.Title + StringTable.GetString8697();
                         t_haschip.text = roomInfo.paid == 1 ? StringTable.GetString306() : StringTable.GetString306();
-                        t_myMoney.text = roomInfo.paid == 1 ? HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.money, false) : HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.gold, false);
+                        t_myMoney.text = roomInfo.paid == 1 ? HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.Money, false) : HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.Gold, false);
                         // BuyIn is a string and is parsed here. A value that does not parse
                         // throws, and the popup then never shows. The fee is shown apart from the
                         // rest, e.g. BuyIn 1100 with fee 100 shows 1,000 and 100 on either side of
@@ -187,7 +187,7 @@ namespace TALRAREL.Lobby
                         // toggle is off. It is then compared with gold when paid is 0 and with
                         // money otherwise. A room that needs a ticket while the player has none
                         // also keeps OK disabled.
-                        if ((long.Parse(tourRoomInfo.BuyIn) * (toggleTicketBuyIn.isOn == false && toggleDoubleBuyIn.isOn == true ? 2 : 1)) > (tourRoomInfo.paid == 0 ? Global_Data.ServerInfo.gold : Global_Data.ServerInfo.money))
+                        if ((long.Parse(tourRoomInfo.BuyIn) * (toggleTicketBuyIn.isOn == false && toggleDoubleBuyIn.isOn == true ? 2 : 1)) > (tourRoomInfo.paid == 0 ? Global_Data.ServerInfo.Gold : Global_Data.ServerInfo.Money))
                         {
                                 b_OK.interactable = false;
                         }

@@ -46,7 +46,7 @@ namespace TALRAREL.Lobby
                 }
                 private void OnResponseOK_TourRegister(JToken jToken) //토너 결제 성공, 대기실 패킷 리턴
                 {
-                        TournamentRoomInfo[] res_tournaments = NetworkClient.GetData<TournamentRoomInfo[]>(jToken);
+                        TournamentRoomInfo[] res_tournaments = Global_Data.Function.ToObjectOrDefault<TournamentRoomInfo[]>(jToken);
 
                         if (res_tournaments == null) //결과 획인
                                 return;
@@ -86,7 +86,7 @@ namespace TALRAREL.Lobby
                 }
                 private void OnResponseOK_TourCancle(JToken jToken)
                 {
-                        TournamentRoomInfo[] res_tournaments = NetworkClient.GetData<TournamentRoomInfo[]>(jToken);
+                        TournamentRoomInfo[] res_tournaments = Global_Data.Function.ToObjectOrDefault<TournamentRoomInfo[]>(jToken);
 
                         if (res_tournaments == null) //결과 획인
                                 return;

@@ -95,7 +95,7 @@ namespace TALRAREL.Lobby {
 			tabs[(int)PanelType.Info].Activate();
 		}
 		void OnGetInfo(JToken pToken) {
-			TournamentRoomInfo[] arrInfo = NetworkClient.PARSE<TournamentRoomInfo[]>(pToken);
+			TournamentRoomInfo[] arrInfo = Global_Data.Function.ToObjectOrDefault<TournamentRoomInfo[]>(pToken);
 			// Any count other than exactly one leaves the title, button and mJoinInfo unchanged.
 			if( arrInfo == null || arrInfo.Length != 1 ) return;
 			t_title.text = arrInfo[0].Title;
@@ -159,7 +159,7 @@ namespace TALRAREL.Lobby {
 
 		// 기본정보
 		void OnBlindInfo(JToken pToken) {
-			BlindInfo[] arrInfo = NetworkClient.PARSE<BlindInfo[]>(pToken);
+			BlindInfo[] arrInfo = Global_Data.Function.ToObjectOrDefault<BlindInfo[]>(pToken);
 			if( arrInfo == null ) return;
 			// This reads mJoinInfo, so a room must have been loaded first.
 			graphic_blind.RebuildBlindListFromArray( arrInfo, mJoinInfo.blindlevel );
@@ -167,7 +167,7 @@ namespace TALRAREL.Lobby {
 		}
 		// 기본정보
 		void OnRegisterInfo(JToken pToken) {
-			RegisterInfo info = NetworkClient.PARSE<RegisterInfo>(pToken);
+			RegisterInfo info = Global_Data.Function.ToObjectOrDefault<RegisterInfo>(pToken);
 			if( info == null ) return;
 			Debug.LogError( StringTable.GetCachedString8707() + JsonConvert.SerializeObject(pToken) );
 			graphic_register.RebuildRegisterListVariantD( info);
@@ -175,7 +175,7 @@ namespace TALRAREL.Lobby {
 		}
 		// 기본정보
 		void OnTableInfo(JToken pToken) {
-			TourTableInfo[] arrInfo = NetworkClient.PARSE<TourTableInfo[]>(pToken);
+			TourTableInfo[] arrInfo = Global_Data.Function.ToObjectOrDefault<TourTableInfo[]>(pToken);
 			if( arrInfo == null ) return;
 			graphic_table.ShowTableList( arrInfo );
 			tabs[(int)PanelType.Table].Activate();
@@ -189,7 +189,7 @@ namespace TALRAREL.Lobby {
 
 		// 기본정보
 		void OnPrizeInfo(JToken pToken) {
-			TourPrizeInfo info = NetworkClient.PARSE<TourPrizeInfo>(pToken);
+			TourPrizeInfo info = Global_Data.Function.ToObjectOrDefault<TourPrizeInfo>(pToken);
 			if( info == null ) return;
 			// 2.0.4 : 지급 여부 추가
 			graphic_prize.RebuildTourPrizeList(mJoinInfo.paid, info);
@@ -259,7 +259,7 @@ namespace TALRAREL.Lobby {
 					// 홀덤 방으로 진입
 					// 룸을 다시 만들지 않고 풀방에서 대기를 하고 있을때는 입장 화면을 처리해주면 가능한 형태임.
 					RoomConfig createData = new RoomConfig{
-						GameType = GameType.Tornament,
+						Kind = GameType.Tornament,
 						RoomName = mJoinInfo.Title,
 						Port = mJoinInfo.Port,
 						BuyIn = buyin

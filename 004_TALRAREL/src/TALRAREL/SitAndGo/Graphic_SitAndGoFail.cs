@@ -28,10 +28,10 @@ namespace TALRAREL.SitAndGo
             holdem = m;
             // Variant with no re-entry count: the observe button keeps whatever action was set
             // before, or none.
-            holdem.Events.Regist<string>(eHoldemEventType.RecvFailT1, Fail);
-            holdem.Events.Regist<string, int>(eHoldemEventType.RecvFailT2, Fail2);
-            holdem.Events.Regist(eHoldemEventType.RecvGameClose, RecvGameClose);
-            holdem.Events.Regist(eHoldemEventType.CloseReEntryPopup, UnRegistReentryButton);
+            holdem.Events.AddListener<string>(eHoldemEventType.RecvFailT1, Fail);
+            holdem.Events.AddListener<string, int>(eHoldemEventType.RecvFailT2, Fail2);
+            holdem.Events.AddListener(eHoldemEventType.RecvGameClose, RecvGameClose);
+            holdem.Events.AddListener(eHoldemEventType.CloseReEntryPopup, UnRegistReentryButton);
 
         }
         void Fail(string title)
@@ -81,7 +81,7 @@ namespace TALRAREL.SitAndGo
 
         public void OnClickOk()
         {
-            holdem.Events.Send(eHoldemEventType.SendRoomOut);
+            holdem.Events.Dispatch(eHoldemEventType.SendRoomOut);
         }
 
         protected void UnRegistReentryButton()
@@ -96,17 +96,17 @@ namespace TALRAREL.SitAndGo
         }
         void ForceReentry()
         {
-            holdem.Events.Send(eHoldemEventType.SendReentryPop);
+            holdem.Events.Dispatch(eHoldemEventType.SendReentryPop);
         }
 
         void ObserveStart()
         {
-            holdem.Events.Send(eHoldemEventType.RoomInCloseAllPopup);
+            holdem.Events.Dispatch(eHoldemEventType.RoomInCloseAllPopup);
         }
 
         void OutRoom()
         {
-            holdem.Events.Send(eHoldemEventType.RoomInCloseAllPopup);
+            holdem.Events.Dispatch(eHoldemEventType.RoomInCloseAllPopup);
         }
     }
 }

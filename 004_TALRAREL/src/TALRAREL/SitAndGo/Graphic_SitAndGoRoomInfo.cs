@@ -25,10 +25,10 @@ namespace TALRAREL.SitAndGo
         {
             holdem = m;
 
-            holdem.Events.Regist(eHoldemEventType.OnClickRoomInfo, HandleClickRoomInfo);
-            holdem.Events.Regist<ServerData2.GameInfoData>(eHoldemEventType.RecvGameInfo, HandleRecvGameInfo);
-            holdem.Events.Regist<ServerData2.RankData2>(eHoldemEventType.RecvGameRank, HandleRecvGameRank);
-            holdem.Events.Regist<ServerData2.BlindData>(eHoldemEventType.RecvBlindInfo, HandleRecvBlindInfo);
+            holdem.Events.AddListener(eHoldemEventType.OnClickRoomInfo, HandleClickRoomInfo);
+            holdem.Events.AddListener<ServerData2.GameInfoData>(eHoldemEventType.RecvGameInfo, HandleRecvGameInfo);
+            holdem.Events.AddListener<ServerData2.RankData2>(eHoldemEventType.RecvGameRank, HandleRecvGameRank);
+            holdem.Events.AddListener<ServerData2.BlindData>(eHoldemEventType.RecvBlindInfo, HandleRecvBlindInfo);
         }
 
         protected void HandleClickRoomInfo()
@@ -71,7 +71,7 @@ namespace TALRAREL.SitAndGo
             info.Activate();
 
             // The tab event lets other code request fresh data for that tab.
-            holdem.Events.Send(eHoldemEventType.OnClickGameInfoTab);
+            holdem.Events.Dispatch(eHoldemEventType.OnClickGameInfoTab);
         }
 
         public virtual void OnClickRank()
@@ -79,7 +79,7 @@ namespace TALRAREL.SitAndGo
             ResetTabs();
             rank.Activate();
 
-            holdem.Events.Send(eHoldemEventType.OnClickGameRankTab);
+            holdem.Events.Dispatch(eHoldemEventType.OnClickGameRankTab);
             // Scrolls the list back to the top each time the tab is chosen.
             graphic_rank.rect.verticalNormalizedPosition = 1;
         }
@@ -89,7 +89,7 @@ namespace TALRAREL.SitAndGo
             ResetTabs();
             blind.Activate();
 
-            holdem.Events.Send(eHoldemEventType.OnClickGameBlindTab);
+            holdem.Events.Dispatch(eHoldemEventType.OnClickGameBlindTab);
             graphic_blind.rect.verticalNormalizedPosition = 1;
         }
 

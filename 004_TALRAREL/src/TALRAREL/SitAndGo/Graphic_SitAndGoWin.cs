@@ -35,8 +35,8 @@ namespace TALRAREL.SitAndGo
         public virtual void RegisterEvents(Master_Holdem m)
         {
             holdem = m;
-            holdem.Events.Regist<InGamePrizeData>(eHoldemEventType.RecvPrize, Win);
-            holdem.Events.Regist(eHoldemEventType.RecvGameClose, RecvGameClose);
+            holdem.Events.AddListener<InGamePrizeData>(eHoldemEventType.RecvPrize, Win);
+            holdem.Events.AddListener(eHoldemEventType.RecvGameClose, RecvGameClose);
         }
         void Win(InGamePrizeData data)
         {
@@ -121,7 +121,7 @@ namespace TALRAREL.SitAndGo
 
         public void OnClickOk()
         {
-            holdem.Events.Send(eHoldemEventType.SendRoomOut);
+            holdem.Events.Dispatch(eHoldemEventType.SendRoomOut);
         }
     }
 }

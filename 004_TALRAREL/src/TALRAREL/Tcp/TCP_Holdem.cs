@@ -449,8 +449,8 @@ namespace TALRAREL.Tcp
 			    // data must be a ServerEndpoint; any other type throws InvalidCastException here,
 			    // and the catch below does not handle it.
 			    ServerEndpoint endpoint = (ServerEndpoint)data;
-			    MasterHoldem.Data.Config = config;
-			    MasterHoldem.Data.Config.Endpoint = endpoint;
+			    MasterHoldem.Data.TableRules = config;
+			    MasterHoldem.Data.TableRules.Endpoint = endpoint;
 			    // A Thread object cannot be restarted, so a new one is created once the old one
 			    // has stopped. A thread that is still running is reused, Start then throws
 			    // ThreadStateException, and that is only logged.
@@ -480,7 +480,7 @@ namespace TALRAREL.Tcp
 		    chatMessage.Name = packet.Nick;
 		    chatMessage.Text = packet.Message;
 		    MasterHoldem.chatManager.AddMessage(chatMessage);
-		    MasterHoldem.GetUserPanel().ShowChat(chatMessage);
+		    MasterHoldem.GetUserPanel().OnPlayerMessage(chatMessage);
 	    }
 
 	    /// <summary>
@@ -498,7 +498,7 @@ namespace TALRAREL.Tcp
 			    // Only the user index is replaced; the existing tag is carried into the new
 			    // snapshot.
 			    Global_Data.ServerInfo = new PlayerSnapshot(packet.UserIdx, Global_Data.ServerInfo.Tag);
-			    if (MasterHoldem.Data.Config.CreateRoom)
+			    if (MasterHoldem.Data.TableRules.CreateRoom)
 			    {
 				    SendRoomMake();
 			    }
@@ -537,7 +537,7 @@ namespace TALRAREL.Tcp
 		    {
 			    // The last room number is kept separately for paid and free rooms. SendRoomInto
 			    // reads the matching one as the previous room while a move is in progress.
-			    if (MasterHoldem.Data.Config.IsPaid)
+			    if (MasterHoldem.Data.TableRules.IsPaid)
 			    {
 				    Global_Data.LastPaidRoomNo = packet.Room.RoomNo;
 			    }
@@ -546,9 +546,9 @@ namespace TALRAREL.Tcp
 				    Global_Data.LastFreeRoomNo = packet.Room.RoomNo;
 			    }
 
-			    MasterHoldem.Data.Room.RoomNo = packet.Room.RoomNo;
-			    MasterHoldem.Data.Room.IsPaid = MasterHoldem.Data.Config.IsPaid;
-			    MasterHoldem.Data.Room.BigBlind = packet.Room.BigBlind;
+			    MasterHoldem.Data.TableRules.RoomNo = packet.Room.RoomNo;
+			    MasterHoldem.Data.TableRules.IsPaid = MasterHoldem.Data.TableRules.IsPaid;
+			    MasterHoldem.Data.TableRules.BigBlind = packet.Room.BigBlind;
 			    MasterHoldem.Data.RoomOption = packet.RoomOption;
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvRoomIntoRoomMake);
 			    MasterHoldem.Data.IsRoomMoving = false;
@@ -559,7 +559,7 @@ namespace TALRAREL.Tcp
 			    // exit. Every other failure leaves the table without a popup.
 			    if (result == -3)
 			    {
-				    if (MasterHoldem.Data.Config.IsPaid)
+				    if (MasterHoldem.Data.TableRules.IsPaid)
 				    {
 					    GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, ExitRoomAndCheckShop, null, null));
 				    }
@@ -589,7 +589,7 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    int result = packet.Result;
 		    Global_Data.IsConnecting = false;
-		    if (MasterHoldem.Data.Config.IsPaid)
+		    if (MasterHoldem.Data.TableRules.IsPaid)
 		    {
 			    Global_Data.LastPaidRoomNo = packet.Room.RoomNo;
 		    }
@@ -598,9 +598,9 @@ namespace TALRAREL.Tcp
 			    Global_Data.LastFreeRoomNo = packet.Room.RoomNo;
 		    }
 
-		    MasterHoldem.Data.Room.RoomNo = packet.Room.RoomNo;
-		    MasterHoldem.Data.Room.BigBlind = packet.Room.BigBlind;
-		    MasterHoldem.Data.Room.IsPaid = MasterHoldem.Data.Config.IsPaid;
+		    MasterHoldem.Data.TableRules.RoomNo = packet.Room.RoomNo;
+		    MasterHoldem.Data.TableRules.BigBlind = packet.Room.BigBlind;
+		    MasterHoldem.Data.TableRules.IsPaid = MasterHoldem.Data.TableRules.IsPaid;
 		    MasterHoldem.Data.RoomOption = packet.RoomOption;
 		    // The raw result is kept globally; RecvGameInit resets it to 0.
 		    Global_Data.LastRoomResult = result;
@@ -624,9 +624,9 @@ namespace TALRAREL.Tcp
 					    // For -5 the buy-in is compared with the wallet for this room type. If the
 					    // buy-in is larger the message reports too little money; otherwise the
 					    // player is told they have too much.
-					    if (MasterHoldem.Data.Config.BuyIn > (MasterHoldem.Data.Config.IsPaid ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold))
+					    if (MasterHoldem.Data.TableRules.BuyIn > (MasterHoldem.Data.TableRules.IsPaid ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold))
 					    {
-						    text = MasterHoldem.Data.Config.IsPaid ? PopupMessages.NotEnoughMoney : PopupMessages.NotEnoughGold;
+						    text = MasterHoldem.Data.TableRules.IsPaid ? PopupMessages.NotEnoughMoney : PopupMessages.NotEnoughGold;
 					    }
 					    else
 					    {
@@ -664,7 +664,7 @@ namespace TALRAREL.Tcp
 			    }
 			    case -5:
 			    {
-				    if (MasterHoldem.Data.Config.IsPaid)
+				    if (MasterHoldem.Data.TableRules.IsPaid)
 				    {
 					    GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, OpenShopAndExitRoom, null, null));
 				    }
@@ -678,7 +678,7 @@ namespace TALRAREL.Tcp
 			    }
 			    case -1:
 			    {
-				    if (!MasterHoldem.Data.Config.IsPaid)
+				    if (!MasterHoldem.Data.TableRules.IsPaid)
 				    {
 					    GlobalEventSystem.Instance.Dispatch(eEventType.NoButtonT1, new DialogOptions(PopupMessages.InvalidGame, null, null, ExitRoomInvalidGame));
 					    GlobalEventSystem.Instance.Dispatch(eEventType.DestroyBlockT1, BlockEnum.HoldemTCPLogin);
@@ -692,7 +692,7 @@ namespace TALRAREL.Tcp
 		    GlobalEventSystem.Instance.Dispatch(eEventType.DestroyBlockT1, BlockEnum.HoldemTCPLogin);
 		    // A join that asked for a specific room number shows "unavailable" and refreshes the
 		    // room list. A join with no number (RoomNo <= 0) creates a new room instead.
-		    if (MasterHoldem.Data.Config.RoomNo > 0)
+		    if (MasterHoldem.Data.TableRules.RoomNo > 0)
 		    {
 			    GlobalEventSystem.Instance.Dispatch(eEventType.UpdateHoldemRoomList);
 			    GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.RoomUnavailable, ExitRoomUnavailable, null, null));
@@ -745,7 +745,7 @@ namespace TALRAREL.Tcp
 			    }
 			    case -3:
 			    {
-				    if (MasterHoldem.Data.Room.IsPaid)
+				    if (MasterHoldem.Data.TableRules.IsPaid)
 				    {
 					    GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, () => GlobalEventSystem.Instance.Dispatch(eEventType.OnClickShop), null, null));
 				    }
@@ -785,12 +785,12 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    // Seat -1, or a returned balance below the configured buy-in, counts as a failed
 		    // booking. The popup is shown only to the user who asked.
-		    if (packet.SeatNo == -1 || packet.Money < MasterHoldem.Data.Config.BuyIn)
+		    if (packet.SeatNo == -1 || packet.Money < MasterHoldem.Data.TableRules.BuyIn)
 		    {
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.UpdateActiveJoinButton);
 			    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
 			    {
-				    if (MasterHoldem.Data.Room.IsPaid)
+				    if (MasterHoldem.Data.TableRules.IsPaid)
 				    {
 					    MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, () => GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop), null, null));
 				    }
@@ -807,12 +807,12 @@ namespace TALRAREL.Tcp
 		    // its status is set.
 		    MasterHoldem.Data.ReservedSeat = packet.ReservedSeat;
 		    MasterHoldem.Data.SetPlayer(packet.SeatNo, packet.Player);
-		    MasterHoldem.Data.Players[packet.SeatNo].Status = (PlayerStatus)packet.Status;
+		    MasterHoldem.Data.Seats[packet.SeatNo].Status = (PlayerStatus)packet.Status;
 		    // Only the local user's wallet is updated; the room type decides whether the amount is
 		    // money or gold.
 		    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
 		    {
-			    if (MasterHoldem.Data.Room.IsPaid)
+			    if (MasterHoldem.Data.TableRules.IsPaid)
 			    {
 				    Global_Data.ServerInfo.Money = packet.Money;
 			    }
@@ -835,7 +835,7 @@ namespace TALRAREL.Tcp
 		    SeatOnResponse packet = new SeatOnResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    int result = packet.Result;
-		    MasterHoldem.Data.SetPlayer(MasterHoldem.Data.GetSeatIndex(packet.UserIdx), packet.Player);
+		    MasterHoldem.Data.SetPlayer(MasterHoldem.Data.IndexOfUser(packet.UserIdx), packet.Player);
 		    if (result < 0 || packet.SeatNo == -1)
 		    {
 			    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
@@ -851,7 +851,7 @@ namespace TALRAREL.Tcp
 				    return;
 			    }
 
-			    if (MasterHoldem.Data.Room.IsPaid)
+			    if (MasterHoldem.Data.TableRules.IsPaid)
 			    {
 				    MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, () => GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop), null, null));
 			    }
@@ -864,21 +864,21 @@ namespace TALRAREL.Tcp
 		    {
 			    // Seating before the hand starts waits for the game; seating mid-hand waits for
 			    // the big blind.
-			    MasterHoldem.Data.Players[packet.SeatNo].Status = (MasterHoldem.Data.IsBeforeStart ? PlayerStatus.Waiting : PlayerStatus.WaitBigBlind);
+			    MasterHoldem.Data.Seats[packet.SeatNo].Status = (MasterHoldem.Data.IsBeforeStart ? PlayerStatus.Waiting : PlayerStatus.WaitBigBlind);
 			    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
 			    {
-				    if (MasterHoldem.Data.Room.IsPaid)
+				    if (MasterHoldem.Data.TableRules.IsPaid)
 				    {
 					    MasterHoldem.Events.Dispatch(eHoldemEventType.SendTodayMoney);
 				    }
 
-				    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Wait);
+				    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Wait);
 				    // The local wallet is taken from the seat packet for both currencies, then the
 				    // lobby is refreshed.
 				    Global_Data.ServerInfo.Gold = packet.Player.Gold;
 				    Global_Data.ServerInfo.Money = packet.Player.Money;
 				    GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateUserInfo);
-				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameSeatOnT1, MasterHoldem.Data.State);
+				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameSeatOnT1, MasterHoldem.Data.RoomStatus);
 				    if (MasterHoldem.firstRoomIntoCheck)
 				    {
 					    MasterHoldem.firstRoomIntoCheck = false;
@@ -923,7 +923,7 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    int awayState = packet.AwayState;
 		    // Unknown users are ignored; the lookups below assume the player exists.
-		    if (MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false) == null)
+		    if (MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false) == null)
 		    {
 			    return;
 		    }
@@ -932,16 +932,16 @@ namespace TALRAREL.Tcp
 		    // ReturnedUserIdx; any other value marks the player as having acted.
 		    if (awayState == 0)
 		    {
-			    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).HasActed = false;
-			    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).IsDisconnected = false;
+			    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).HasActed = false;
+			    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).IsDisconnected = false;
 			    MasterHoldem.Data.ReturnedUserIdx = packet.UserIdx;
 		    }
 		    else
 		    {
-			    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).HasActed = true;
+			    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).HasActed = true;
 		    }
 
-		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameAwayT1, MasterHoldem.Data.GetSeatIndex(packet.UserIdx));
+		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameAwayT1, MasterHoldem.Data.IndexOfUser(packet.UserIdx));
 	    }
 
 	    protected virtual void RecvGameDisconn(GCHandle pinnedPacket)
@@ -951,8 +951,8 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    // No null check, unlike RecvGameAway. A user who is not seated makes this throw, and
 		    // the throw is logged by the dispatcher.
-		    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).IsDisconnected = true;
-		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameDisconnT1, MasterHoldem.Data.GetSeatIndex(packet.UserIdx));
+		    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).IsDisconnected = true;
+		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameDisconnT1, MasterHoldem.Data.IndexOfUser(packet.UserIdx));
 	    }
 
 	    /// <summary>
@@ -1024,10 +1024,10 @@ namespace TALRAREL.Tcp
 			    Global_Data.ServerInfo.Money = packet.Money;
 		    }
 
-		    MasterHoldem.Data.SetMoney(packet.UserIdx, packet.Money);
-		    MasterHoldem.Data.SetTableMoney(packet.UserIdx, packet.TableMoney);
+		    MasterHoldem.Data.SetChipsByUser(packet.UserIdx, packet.Money);
+		    MasterHoldem.Data.SetTableMoneyByUser(packet.UserIdx, packet.TableMoney);
 		    // Assumes the user is seated; GetPlayer returning null would throw here.
-		    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).IsSitOut = true;
+		    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).IsSitOut = true;
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameRebuyT1, packet.UserIdx == Global_Data.ServerInfo.UserIdx);
 		    ConnectionManager.HandleMessage(new ServerMessages.UpdateMoneyMessage());
 	    }
@@ -1041,7 +1041,7 @@ namespace TALRAREL.Tcp
 		    // the local user only.
 		    if (packet.Result == 0)
 		    {
-			    if (MasterHoldem.Data.Room.IsPaid)
+			    if (MasterHoldem.Data.TableRules.IsPaid)
 			    {
 				    Global_Data.ServerInfo.Money = packet.Money;
 			    }
@@ -1050,8 +1050,8 @@ namespace TALRAREL.Tcp
 				    Global_Data.ServerInfo.Gold = packet.Money;
 			    }
 
-			    MasterHoldem.Data.SetMoney(Global_Data.ServerInfo.UserIdx, packet.Money);
-			    MasterHoldem.Data.SetTableMoney(Global_Data.ServerInfo.UserIdx, packet.TableMoney);
+			    MasterHoldem.Data.SetChipsByUser(Global_Data.ServerInfo.UserIdx, packet.Money);
+			    MasterHoldem.Data.SetTableMoneyByUser(Global_Data.ServerInfo.UserIdx, packet.TableMoney);
 			    MasterHoldem.Data.SetAddOnCount(Global_Data.ServerInfo.UserIdx, packet.AddOnCount);
 		    }
 		    else
@@ -1084,8 +1084,8 @@ namespace TALRAREL.Tcp
 		    // UserIdx -1 marks an empty reply and is ignored.
 		    if (packet.UserIdx != -1)
 		    {
-			    MasterHoldem.Data.SetMoney(packet.UserIdx, packet.Info.Money);
-			    MasterHoldem.Data.SetTableMoney(packet.UserIdx, packet.Info.TableMoney);
+			    MasterHoldem.Data.SetChipsByUser(packet.UserIdx, packet.Info.Money);
+			    MasterHoldem.Data.SetTableMoneyByUser(packet.UserIdx, packet.Info.TableMoney);
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvUserInfo);
 		    }
 	    }
@@ -1099,17 +1099,17 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8030(), checkUpdate: false);
 		    GameRoomOutResponse packet = new GameRoomOutResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    int num = MasterHoldem.Data.GetSeatIndex(packet.UserIdx);
-		    MasterHoldem.Data.RemovePlayer(MasterHoldem.Data.GetSeatIndex(packet.UserIdx), packet.UserIdx);
+		    int num = MasterHoldem.Data.IndexOfUser(packet.UserIdx);
+		    MasterHoldem.Data.RemovePlayer(MasterHoldem.Data.IndexOfUser(packet.UserIdx), packet.UserIdx);
 		    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Oberseve);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Oberseve);
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.SendTodayMoney);
-			    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.Data.State);
+			    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.Data.RoomStatus);
 			    // OutReason 1 shows a funds popup, but only in GameType.Holdem.
-			    if (MasterHoldem.Data.Config.GameType == GameType.Holdem && packet.OutReason == 1)
+			    if (MasterHoldem.Data.TableRules.Kind == GameType.Holdem && packet.OutReason == 1)
 			    {
-				    if (MasterHoldem.Data.Room.IsPaid)
+				    if (MasterHoldem.Data.TableRules.IsPaid)
 				    {
 					    GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, () => GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop), null, null));
 				    }
@@ -1130,14 +1130,14 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    // IsOn == 1 turns auto-rebuy on; any other value turns it off and the stored amount
 		    // becomes 0.
-		    MasterHoldem.Data.Room.AutoRebuy = packet.IsOn == 1;
-		    if (MasterHoldem.Data.Room.AutoRebuy)
+		    MasterHoldem.Data.TableRules.AutoRebuy = packet.IsOn == 1;
+		    if (MasterHoldem.Data.TableRules.AutoRebuy)
 		    {
-			    MasterHoldem.Data.Room.AutoRebuyAmount = packet.Amount;
+			    MasterHoldem.Data.TableRules.AutoRebuyAmount = packet.Amount;
 		    }
 		    else
 		    {
-			    MasterHoldem.Data.Room.AutoRebuyAmount = 0;
+			    MasterHoldem.Data.TableRules.AutoRebuyAmount = 0;
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.SendTodayMoney);
@@ -1182,13 +1182,13 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
 		    {
-			    if (MasterHoldem.Data.TurnState == null)
+			    if (MasterHoldem.Data.CurrentTurn == null)
 			    {
-				    MasterHoldem.Data.TurnState = new TurnRequest(true);
+				    MasterHoldem.Data.CurrentTurn = new TurnRequest(true);
 			    }
 			    else
 			    {
-				    MasterHoldem.Data.TurnState.IsPassive = true;
+				    MasterHoldem.Data.CurrentTurn.IsPassive = true;
 			    }
 		    }
 	    }
@@ -1200,15 +1200,15 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    // Everyone's shown cards are stored and announced. Only the local player's own cards
 		    // are drawn on view 0 below.
-		    MasterHoldem.Data.Players[MasterHoldem.Data.GetSeatIndex(packet.UserIdx)].SetHandCards(packet.Cards);
+		    MasterHoldem.Data.Seats[MasterHoldem.Data.IndexOfUser(packet.UserIdx)].SetHandCards(packet.Cards);
 		    MasterHoldem.LocalSound.Play(Sound.LOBBY_Sound.CardOpen, false);
-		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvCardOpenT1, MasterHoldem.Data.GetSeatIndex(packet.UserIdx));
-		    if (MasterHoldem.Data.MyPlayer == null)
+		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvCardOpenT1, MasterHoldem.Data.IndexOfUser(packet.UserIdx));
+		    if (MasterHoldem.Data.MySeat == null)
 		    {
 			    return;
 		    }
 
-		    if (MasterHoldem.Data.MyPlayer.UserIdx != packet.UserIdx)
+		    if (MasterHoldem.Data.MySeat.UserIdx != packet.UserIdx)
 		    {
 			    return;
 		    }
@@ -1236,18 +1236,18 @@ namespace TALRAREL.Tcp
 		    {
 			    case 0:
 			    {
-				    MasterHoldem.GetUserPanel().GetPlayerViews()[0].GetCardViews()[0].SetCard(Sprite_Holdem.GetCardSpriteByIndex(packet.Cards[0]), isJoker: true, PlayerCardEffect: false, SoundPlay: true, 0);
+				    MasterHoldem.GetUserPanel().GetUserGraphics()[0].GetCardViews()[0].SetCard(Sprite_Holdem.GetCardSpriteByIndex(packet.Cards[0]), isJoker: true, PlayerCardEffect: false, SoundPlay: true, 0);
 				    break;
 			    }
 			    case 1:
 			    {
-				    MasterHoldem.GetUserPanel().GetPlayerViews()[0].GetCardViews()[1].SetCard(Sprite_Holdem.GetCardSpriteByIndex(packet.Cards[1]), isJoker: false, PlayerCardEffect: false, SoundPlay: true, 1);
+				    MasterHoldem.GetUserPanel().GetUserGraphics()[0].GetCardViews()[1].SetCard(Sprite_Holdem.GetCardSpriteByIndex(packet.Cards[1]), isJoker: false, PlayerCardEffect: false, SoundPlay: true, 1);
 				    break;
 			    }
 			    case 2:
 			    {
-				    MasterHoldem.GetUserPanel().GetPlayerViews()[0].GetCardViews()[0].SetCard(Sprite_Holdem.GetCardSpriteByIndex(packet.Cards[0]), isJoker: true, PlayerCardEffect: false, SoundPlay: true, 0);
-				    MasterHoldem.GetUserPanel().GetPlayerViews()[0].GetCardViews()[1].SetCard(Sprite_Holdem.GetCardSpriteByIndex(packet.Cards[1]), isJoker: false, PlayerCardEffect: false, SoundPlay: true, 1);
+				    MasterHoldem.GetUserPanel().GetUserGraphics()[0].GetCardViews()[0].SetCard(Sprite_Holdem.GetCardSpriteByIndex(packet.Cards[0]), isJoker: true, PlayerCardEffect: false, SoundPlay: true, 0);
+				    MasterHoldem.GetUserPanel().GetUserGraphics()[0].GetCardViews()[1].SetCard(Sprite_Holdem.GetCardSpriteByIndex(packet.Cards[1]), isJoker: false, PlayerCardEffect: false, SoundPlay: true, 1);
 				    break;
 			    }
 		    }
@@ -1259,7 +1259,7 @@ namespace TALRAREL.Tcp
 		    RebuyResultResponse packet = new RebuyResultResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    // Sit-out is cleared for any result; only success is logged.
-		    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).IsSitOut = false;
+		    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).IsSitOut = false;
 		    if (packet.Result == 0)
 		    {
 			    Debug.Log(StringTable.GetString8037());
@@ -1277,7 +1277,7 @@ namespace TALRAREL.Tcp
 		    // the packet is dropped.
 		    if (Global_Data.VibrationOn)
 		    {
-			    MasterHoldem.Data.SetEmoticon(packet.UserIdx, new EmoticonData
+			    MasterHoldem.Data.SetEmoticonByUser(packet.UserIdx, new EmoticonData
 			    {
 				    EmoticonType = packet.Type,
 				    EmoticonIndex = packet.Index,
@@ -1307,41 +1307,41 @@ namespace TALRAREL.Tcp
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.SendRoomOut);
 		    }
 
-		    MasterHoldem.Data.Room.IsPaid = packet.IsPaid != 0;
-		    MasterHoldem.Data.Room.BigBlind = packet.BigBlind;
-		    MasterHoldem.Data.Room.SmallBlind = packet.SmallBlind;
-		    MasterHoldem.Data.Room.OptionEnabled = packet.OptionEnabled == 1;
-		    MasterHoldem.Data.Room.Ante = packet.Ante;
-		    MasterHoldem.Data.Room.GameOption = packet.GameOption;
+		    MasterHoldem.Data.TableRules.IsPaid = packet.IsPaid != 0;
+		    MasterHoldem.Data.TableRules.BigBlind = packet.BigBlind;
+		    MasterHoldem.Data.TableRules.SmallBlind = packet.SmallBlind;
+		    MasterHoldem.Data.TableRules.OptionEnabled = packet.OptionEnabled == 1;
+		    MasterHoldem.Data.TableRules.Ante = packet.Ante;
+		    MasterHoldem.Data.TableRules.GameOption = packet.GameOption;
 		    MasterHoldem.Data.DealerSeat = packet.DealerSeat;
-		    MasterHoldem.Data.PotMoney = 0L;
+		    MasterHoldem.Data.PotAmount = 0L;
 		    MasterHoldem.Data.SidePots = null;
 		    // An existing TurnState is re-enabled so that the next betting round can act.
-		    if (MasterHoldem.Data.TurnState != null)
+		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
-			    MasterHoldem.Data.TurnState.CanAct = true;
+			    MasterHoldem.Data.CurrentTurn.CanAct = true;
 		    }
 
 		    MasterHoldem.Data.IsBeforeStart = true;
-		    MasterHoldem.Data.SetSeatUsers(packet.Users);
+		    MasterHoldem.Data.SetPlayers(packet.Users);
 		    MasterHoldem.Data.SetSeatMoneys(packet.Moneys);
-		    MasterHoldem.Data.SetSeatStatuses(packet.Statuses);
-		    MasterHoldem.Data.SetSeatTableMoneys(packet.TableMoneys);
+		    MasterHoldem.Data.SetPlayerStatuses(packet.Statuses);
+		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    if (!MasterHoldem.Data.HasDealer())
 		    {
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.HideDealerIcon);
 		    }
 
-		    if (MasterHoldem.Data.MyPlayer == null)
+		    if (MasterHoldem.Data.MySeat == null)
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Oberseve);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Oberseve);
 		    }
 		    else
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Wait);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Wait);
 		    }
 
-		    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.Data.State);
+		    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.Data.RoomStatus);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameInit);
 		    ConnectionManager.HandleMessage(new ServerMessages.UpdateMoneyMessage());
 	    }
@@ -1356,57 +1356,57 @@ namespace TALRAREL.Tcp
 		    SpectateResponse packet = new SpectateResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.ResetRoom();
-		    MasterHoldem.Data.Room.BigBlind = packet.BigBlind;
-		    MasterHoldem.Data.Room.SmallBlind = packet.SmallBlind;
-		    MasterHoldem.Data.Room.OptionEnabled = packet.OptionEnabled == 1;
-		    MasterHoldem.Data.Room.GameOption = packet.GameOption;
-		    MasterHoldem.Data.Room.Ante = packet.Ante;
+		    MasterHoldem.Data.TableRules.BigBlind = packet.BigBlind;
+		    MasterHoldem.Data.TableRules.SmallBlind = packet.SmallBlind;
+		    MasterHoldem.Data.TableRules.OptionEnabled = packet.OptionEnabled == 1;
+		    MasterHoldem.Data.TableRules.GameOption = packet.GameOption;
+		    MasterHoldem.Data.TableRules.Ante = packet.Ante;
 		    MasterHoldem.Data.DealerSeat = packet.DealerSeat;
 		    MasterHoldem.Data.BigBlindSeat = packet.BigBlindSeat;
 		    MasterHoldem.Data.SmallBlindSeat = packet.SmallBlindSeat;
 		    MasterHoldem.Data.IsBeforeStart = false;
 		    MasterHoldem.Data.CanCheck = packet.CanCheck == 1;
 		    MasterHoldem.Data.Round = packet.Round;
-		    MasterHoldem.Data.PotMoney = packet.PotMoney;
+		    MasterHoldem.Data.PotAmount = packet.PotMoney;
 		    MasterHoldem.Data.SidePots = packet.SidePots;
-		    MasterHoldem.Data.Room.IsPaid = packet.IsPaid != 0;
+		    MasterHoldem.Data.TableRules.IsPaid = packet.IsPaid != 0;
 		    // The timer is set with a maximum of 20 here, while RecvTimerUpdate takes its maximum
 		    // from the packet.
 		    MasterHoldem.Data.SetTimer(packet.TimeLeft, 20);
-		    MasterHoldem.Data.SetSeatUsers(packet.Users);
-		    MasterHoldem.Data.SetSeatStatuses(packet.Statuses);
-		    MasterHoldem.Data.SetSeatTableMoneys(packet.TableMoneys);
-		    MasterHoldem.Data.SetSeatTableMoneys(packet.TableMoneys);
+		    MasterHoldem.Data.SetPlayers(packet.Users);
+		    MasterHoldem.Data.SetPlayerStatuses(packet.Statuses);
+		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
+		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    MasterHoldem.Data.SetLastAction(packet.LastActionUser, packet.LastAction);
 		    MasterHoldem.Data.SetSeatMoneys(packet.Moneys);
 		    MasterHoldem.Data.SetPots(packet.Pots);
 		    MasterHoldem.Data.SetBoardCards(packet.BoardCards);
-		    MasterHoldem.Data.SetTurnUser(packet.TurnUser);
+		    MasterHoldem.Data.SelectActingSeat(packet.TurnUser);
 		    MasterHoldem.Data.MaxRank = packet.MaxRank;
 		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
-		    if (MasterHoldem.Data.MyPlayer != null)
+		    if (MasterHoldem.Data.MySeat != null)
 		    {
-			    MasterHoldem.Data.MyPlayer.SetHandCards(packet.HandCards);
+			    MasterHoldem.Data.MySeat.SetHandCards(packet.HandCards);
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameSpectate);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.UpdateTimer);
 		    // Local status: observe when not seated, my-turn when the turn user is the local user,
 		    // otherwise wait.
-		    if (MasterHoldem.Data.MyPlayer == null)
+		    if (MasterHoldem.Data.MySeat == null)
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Oberseve);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Oberseve);
 		    }
 		    else if (packet.TurnUser == Global_Data.ServerInfo.UserIdx)
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.MyTurn);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.MyTurn);
 		    }
 		    else
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Wait);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Wait);
 		    }
 
-		    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.Data.State);
+		    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.Data.RoomStatus);
 		    ConnectionManager.HandleMessage(new ServerMessages.UpdateMoneyMessage());
 	    }
 
@@ -1416,7 +1416,7 @@ namespace TALRAREL.Tcp
 		    GameStartResponse packet = new GameStartResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.GameNo = packet.GameNo;
-		    MasterHoldem.Data.SetSeatStatuses(packet.Statuses);
+		    MasterHoldem.Data.SetPlayerStatuses(packet.Statuses);
 		    // From here on a newly seated player waits for the big blind rather than the next game
 		    // (see RecvGameSeatOn).
 		    MasterHoldem.Data.IsBeforeStart = false;
@@ -1438,12 +1438,12 @@ namespace TALRAREL.Tcp
 		    AnteBetResponse packet = new AnteBetResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    // The ante is paid outside any turn, so no player is the turn player.
-		    MasterHoldem.Data.TurnPlayer = null;
-		    MasterHoldem.Data.PotMoney = packet.PotMoney;
-		    MasterHoldem.Data.SetBets(packet.Bets);
+		    MasterHoldem.Data.ActingSeat = null;
+		    MasterHoldem.Data.PotAmount = packet.PotMoney;
+		    MasterHoldem.Data.SetSeatBets(packet.Bets);
 		    MasterHoldem.Data.UpdateTableMoneys(packet.TableMoneys);
 		    // The ante sound plays only while the local player's status is still None.
-		    if (MasterHoldem.Data.MyPlayer != null && MasterHoldem.Data.MyPlayer.Status == PlayerStatus.None)
+		    if (MasterHoldem.Data.MySeat != null && MasterHoldem.Data.MySeat.Status == PlayerStatus.None)
 		    {
 			    MasterHoldem.LocalSound.Play(Sound.LOBBY_Sound.Ante, false);
 		    }
@@ -1461,16 +1461,16 @@ namespace TALRAREL.Tcp
 		    AntePlayResponse packet = new AntePlayResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.SidePots = packet.SidePots;
-		    MasterHoldem.Data.PotMoney = packet.PotMoney;
+		    MasterHoldem.Data.PotAmount = packet.PotMoney;
 		    MasterHoldem.Data.CollectBets(packet.CollectedBets, packet.Pots);
 		    MasterHoldem.Data.UpdatePotList(packet.Pots);
-		    MasterHoldem.Data.ResetBets(packet.Bets, 0L);
-		    MasterHoldem.Data.ClearActions();
+		    MasterHoldem.Data.SetSeatBetsWithValue(packet.Bets, 0L);
+		    MasterHoldem.Data.ClearSeatActions();
 		    MasterHoldem.Data.PotPosition = MasterHoldem.Data.PotObject.transform.position;
 		    // A passive flag set by RecvGameBagUpdate is carried into the fresh TurnRequest; every
 		    // other TurnState field starts new.
-		    bool isMyAction = MasterHoldem.Data.TurnState != null && MasterHoldem.Data.TurnState.IsPassive;
-		    MasterHoldem.Data.TurnState = new TurnRequest(isMyAction);
+		    bool isMyAction = MasterHoldem.Data.CurrentTurn != null && MasterHoldem.Data.CurrentTurn.IsPassive;
+		    MasterHoldem.Data.CurrentTurn = new TurnRequest(isMyAction);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvAntePlay);
 	    }
 
@@ -1479,7 +1479,7 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8045(), checkUpdate: false);
 		    BlindBetResponse packet = new BlindBetResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.PotMoney = packet.PotMoney;
+		    MasterHoldem.Data.PotAmount = packet.PotMoney;
 		    MasterHoldem.LocalSound.Play(Sound.LOBBY_Sound.Chip, false);
 		    if (packet.IsSmallBlind == 1)
 		    {
@@ -1487,13 +1487,13 @@ namespace TALRAREL.Tcp
 		    }
 		    else
 		    {
-			    MasterHoldem.Data.SetBigBlind(packet.UserIdx, packet.Amount);
+			    MasterHoldem.Data.SetBigBlindByUser(packet.UserIdx, packet.Amount);
 		    }
 
-		    MasterHoldem.Data.SetTableMoney(packet.UserIdx, packet.TableMoney);
+		    MasterHoldem.Data.SetTableMoneyByUser(packet.UserIdx, packet.TableMoney);
 		    // A blind counts as both this round's bet and the running total, so both get the same
 		    // amount.
-		    MasterHoldem.Data.SetBetAmount(packet.UserIdx, packet.Amount, packet.Amount);
+		    MasterHoldem.Data.SetBetByUser(packet.UserIdx, packet.Amount, packet.Amount);
 		    // The bet chip is animated for other players only; the local player's chip is shown
 		    // without that flag.
 		    MasterHoldem.Data.ShowBetChip(packet.UserIdx, packet.UserIdx != Global_Data.ServerInfo.UserIdx);
@@ -1512,10 +1512,10 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8046(), checkUpdate: false);
 		    PostBlindResponse packet = new PostBlindResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.PotMoney = packet.PotMoney;
+		    MasterHoldem.Data.PotAmount = packet.PotMoney;
 		    MasterHoldem.LocalSound.Play(Sound.LOBBY_Sound.Chip, false);
 		    MasterHoldem.Data.SetPostBlindUsers(packet.Users);
-		    MasterHoldem.Data.SetBets(packet.Bets);
+		    MasterHoldem.Data.SetSeatBets(packet.Bets);
 		    MasterHoldem.Data.UpdateTableMoneys(packet.TableMoneys);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvPostBlindT1, 6);
 	    }
@@ -1525,36 +1525,36 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8047(), checkUpdate: false);
 		    PreflopResponse packet = new PreflopResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.PotMoney = packet.PotMoney;
+		    MasterHoldem.Data.PotAmount = packet.PotMoney;
 		    MasterHoldem.Data.HandNo = packet.HandNo;
 		    // The round is set to a fixed 2 here; RecvGameSpectate and RecvGameShowDown take it
 		    // from the packet.
 		    MasterHoldem.Data.Round = 2;
-		    MasterHoldem.Data.SetSeatStatuses(packet.Statuses);
-		    MasterHoldem.Data.SetBets(packet.Bets);
+		    MasterHoldem.Data.SetPlayerStatuses(packet.Statuses);
+		    MasterHoldem.Data.SetSeatBets(packet.Bets);
 		    MasterHoldem.Data.UpdateTableMoneys(packet.TableMoneys);
 		    MasterHoldem.Data.SetPots(packet.Pots);
-		    if (MasterHoldem.Data.TurnState != null)
+		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
-			    MasterHoldem.Data.TurnState.CanAct = true;
+			    MasterHoldem.Data.CurrentTurn.CanAct = true;
 		    }
 
 		    // A seated player whose first card is -1 or 0 has no hand this game and stays in wait;
 		    // otherwise the preflop status is set.
-		    if (MasterHoldem.Data.MyPlayer == null)
+		    if (MasterHoldem.Data.MySeat == null)
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Oberseve);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Oberseve);
 		    }
-		    else if (MasterHoldem.Data.MyPlayer.Cards[0] == -1 || MasterHoldem.Data.MyPlayer.Cards[0] == 0)
+		    else if (MasterHoldem.Data.MySeat.Cards[0] == -1 || MasterHoldem.Data.MySeat.Cards[0] == 0)
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Wait);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Wait);
 		    }
 		    else
 		    {
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Preflop);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Preflop);
 		    }
 
-		    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvPreflopT1, MasterHoldem.Data.State);
+		    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvPreflopT1, MasterHoldem.Data.RoomStatus);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvPreflop);
 	    }
 
@@ -1566,9 +1566,9 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.SetFlopCards(packet.Cards);
 		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
 		    MasterHoldem.Data.MaxRank = packet.MaxRank;
-		    if (MasterHoldem.Data.TurnState != null)
+		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
-			    MasterHoldem.Data.TurnState.CanAct = true;
+			    MasterHoldem.Data.CurrentTurn.CanAct = true;
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvFlop);
@@ -1579,12 +1579,12 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8049(), checkUpdate: false);
 		    TurnResponse packet = new TurnResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.AddBoardCard(packet.Card);
+		    MasterHoldem.Data.AddCommunityCard(packet.Card);
 		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
 		    MasterHoldem.Data.MaxRank = packet.MaxRank;
-		    if (MasterHoldem.Data.TurnState != null)
+		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
-			    MasterHoldem.Data.TurnState.CanAct = true;
+			    MasterHoldem.Data.CurrentTurn.CanAct = true;
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvTurn);
@@ -1595,12 +1595,12 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8050(), checkUpdate: false);
 		    RiverResponse packet = new RiverResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.AddBoardCard(packet.Card);
+		    MasterHoldem.Data.AddCommunityCard(packet.Card);
 		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
 		    MasterHoldem.Data.MaxRank = packet.MaxRank;
-		    if (MasterHoldem.Data.TurnState != null)
+		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
-			    MasterHoldem.Data.TurnState.CanAct = true;
+			    MasterHoldem.Data.CurrentTurn.CanAct = true;
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvRiver);
@@ -1619,9 +1619,9 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.SetFlopCards(packet.Cards);
 		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
 		    MasterHoldem.Data.MaxRank = packet.MaxRank;
-		    if (MasterHoldem.Data.TurnState != null)
+		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
-			    MasterHoldem.Data.TurnState.CanAct = false;
+			    MasterHoldem.Data.CurrentTurn.CanAct = false;
 		    }
 
 		    MasterHoldem.Data.Round = packet.Round;
@@ -1683,14 +1683,14 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8058(), checkUpdate: false);
 		    LeftSeatResponse packet = new LeftSeatResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    if (MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false) == null)
+		    if (MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false) == null)
 		    {
 			    return;
 		    }
 
-		    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).HasActed = true;
-		    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).Status = PlayerStatus.LeftSeat;
-		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameAwayT1, MasterHoldem.Data.GetSeatIndex(packet.UserIdx));
+		    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).HasActed = true;
+		    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).Status = PlayerStatus.LeftSeat;
+		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameAwayT1, MasterHoldem.Data.IndexOfUser(packet.UserIdx));
 	    }
 
 	    protected virtual void RecvGameLeftSeatCancel(GCHandle pinnedPacket)
@@ -1698,16 +1698,16 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8059(), checkUpdate: false);
 		    LeftSeatCancelResponse packet = new LeftSeatCancelResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    if (MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false) == null)
+		    if (MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false) == null)
 		    {
 			    return;
 		    }
 
-		    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).HasActed = false;
-		    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).IsDisconnected = false;
+		    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).HasActed = false;
+		    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).IsDisconnected = false;
 		    MasterHoldem.Data.ReturnedUserIdx = packet.UserIdx;
-		    MasterHoldem.Data.GetPlayer(packet.UserIdx, updateObserve: false).Status = PlayerStatus.Playing;
-		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameAwayT1, MasterHoldem.Data.GetSeatIndex(packet.UserIdx));
+		    MasterHoldem.Data.FindSeat(packet.UserIdx, isSilent: false).Status = PlayerStatus.Playing;
+		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameAwayT1, MasterHoldem.Data.IndexOfUser(packet.UserIdx));
 	    }
 
 	    /// <summary>
@@ -1735,14 +1735,14 @@ namespace TALRAREL.Tcp
 		    // PrepareFinish runs before bets, pots and results are applied; it must not be moved
 		    // after them.
 		    MasterHoldem.Data.PrepareFinish();
-		    MasterHoldem.Data.SetBets(packet.Bets);
+		    MasterHoldem.Data.SetSeatBets(packet.Bets);
 		    MasterHoldem.Data.SetPots(packet.Pots);
-		    MasterHoldem.Data.SetFinishResult(packet.WinMoneys, packet.HandCards, packet.BestCards, packet.WinFlags, packet.Ranks);
-		    MasterHoldem.Data.SetRoomStatus(RoomStatusType.Finish);
+		    MasterHoldem.Data.ComputeWinners(packet.WinMoneys, packet.HandCards, packet.BestCards, packet.WinFlags, packet.Ranks);
+		    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Finish);
 		    MasterHoldem.Data.LastPotIndex = MasterHoldem.Data.PotIndex;
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvFinishT1, MasterHoldem.Data.PotIndex);
 		    string text = StringTable.GetString127();
-		    foreach (KeyValuePair<int, List<PlayerSeat>> item in MasterHoldem.Data.PotWinners)
+		    foreach (KeyValuePair<int, List<PlayerSeat>> item in MasterHoldem.Data.PlayersByRank)
 		    {
 			    List<PlayerSeat> value = item.Value;
 			    foreach (PlayerSeat item2 in value)
@@ -1759,7 +1759,7 @@ namespace TALRAREL.Tcp
 		    chatMessage.Text = text + StringTable.GetString8062();
 		    MasterHoldem.chatManager.AddMessage(chatMessage);
 		    MasterHoldem.SendRoomRequest();
-		    if (MasterHoldem.Data.Config.GameType == GameType.Holdem || MasterHoldem.Data.Config.GameType == GameType.HoldemGold)
+		    if (MasterHoldem.Data.TableRules.Kind == GameType.Holdem || MasterHoldem.Data.TableRules.Kind == GameType.HoldemGold)
 		    {
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.RoomInCloseAllPopup);
 		    }
@@ -1769,7 +1769,7 @@ namespace TALRAREL.Tcp
 		    // arrays are indexed by seat, so WinMoneys must be at least as long as Bets.
 		    for (int j = 0; j < packet.Bets.Length; j++)
 		    {
-			    if (packet.Bets[j] != 0L && packet.Bets[j] == packet.WinMoneys[j] && MasterHoldem.Data.Players[j].Status != PlayerStatus.AllIn)
+			    if (packet.Bets[j] != 0L && packet.Bets[j] == packet.WinMoneys[j] && MasterHoldem.Data.Seats[j].Status != PlayerStatus.AllIn)
 			    {
 				    HoldemUtility.LogTaggedNotice(StringTable.GetString8063(), StringTable.GetString8064());
 			    }
@@ -1777,7 +1777,7 @@ namespace TALRAREL.Tcp
 
 		    // With one winner in the last pot, a winning seat with a negative win amount is
 		    // logged.
-		    if (MasterHoldem.Data.PotWinners[MasterHoldem.Data.LastPotIndex].Count == 1)
+		    if (MasterHoldem.Data.PlayersByRank[MasterHoldem.Data.LastPotIndex].Count == 1)
 		    {
 			    for (int i = 0; i < packet.WinFlags.Length; i++)
 			    {
@@ -1788,7 +1788,7 @@ namespace TALRAREL.Tcp
 			    }
 		    }
 
-		    if (MasterHoldem.Data.MyPlayer == null)
+		    if (MasterHoldem.Data.MySeat == null)
 		    {
 			    return;
 		    }
@@ -1798,11 +1798,11 @@ namespace TALRAREL.Tcp
 		    // logged.
 		    for (int k = 0; k < packet.WinMoneys.Length; k++)
 		    {
-			    if (MasterHoldem.Data.Players[k].UserIdx == MasterHoldem.Data.MyPlayer.UserIdx)
+			    if (MasterHoldem.Data.Seats[k].UserIdx == MasterHoldem.Data.MySeat.UserIdx)
 			    {
-				    long tableMoney = MasterHoldem.Data.MyPlayer.CloneForSeat().TableMoney;
+				    long tableMoney = MasterHoldem.Data.MySeat.CloneForSeat().TableMoney;
 				    long num3 = packet.WinMoneys[k];
-				    long tableMoney2 = MasterHoldem.Data.MyPlayer.TableMoney;
+				    long tableMoney2 = MasterHoldem.Data.MySeat.TableMoney;
 				    if (tableMoney + num3 != tableMoney2)
 				    {
 					    string message = StringTable.GetString8066() + tableMoney + StringTable.GetString8067() + num3 + StringTable.GetString8068() + tableMoney2;
@@ -1819,7 +1819,7 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8069(), checkUpdate: false);
 		    TurnUserResponse packet = new TurnUserResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.SetTurnUser(packet.UserIdx);
+		    MasterHoldem.Data.SelectActingSeat(packet.UserIdx);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.TurnPlayer);
 	    }
 
@@ -1844,15 +1844,15 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.CanCheck = packet.CanCheck == 1;
 		    // Assumes SetBettingInfo set a turn player; a null TurnPlayer would throw here. The
 		    // my-turn sound is skipped when the local player is marked as having acted.
-		    if (MasterHoldem.Data.TurnPlayer.UserIdx == Global_Data.ServerInfo.UserIdx)
+		    if (MasterHoldem.Data.ActingSeat.UserIdx == Global_Data.ServerInfo.UserIdx)
 		    {
-			    if (!MasterHoldem.Data.MyPlayer.HasActed)
+			    if (!MasterHoldem.Data.MySeat.HasActed)
 			    {
-				    Global_Sound.instance.Play(Sound.LOBBY_Sound.MyTurn, false);
+				    Global_Sound.instance.PlaySfx(Sound.LOBBY_Sound.MyTurn, false);
 			    }
 
-			    MasterHoldem.Data.SetRoomStatus(RoomStatusType.MyTurn);
-			    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvBettingT1, MasterHoldem.Data.State);
+			    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.MyTurn);
+			    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvBettingT1, MasterHoldem.Data.RoomStatus);
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvBetting);
@@ -1872,29 +1872,29 @@ namespace TALRAREL.Tcp
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.SendRoomOut);
 		    }
 
-		    MasterHoldem.Data.PotMoney = packet.PotMoney;
-		    MasterHoldem.Data.SetTurnUser(packet.UserIdx);
-		    MasterHoldem.Data.SetTableMoney(packet.UserIdx, packet.TableMoney);
+		    MasterHoldem.Data.PotAmount = packet.PotMoney;
+		    MasterHoldem.Data.SelectActingSeat(packet.UserIdx);
+		    MasterHoldem.Data.SetTableMoneyByUser(packet.UserIdx, packet.TableMoney);
 		    MasterHoldem.Data.SetAction(packet.UserIdx, packet.Action, packet.ActionMoney);
-		    MasterHoldem.Data.SetBetAmount(packet.UserIdx, packet.BetAmount, packet.TotalBet);
+		    MasterHoldem.Data.SetBetByUser(packet.UserIdx, packet.BetAmount, packet.TotalBet);
 		    MasterHoldem.LocalSound.PlayBetSound(packet);
 		    bool flag = packet.Action == 4;
 		    if (packet.UserIdx != Global_Data.ServerInfo.UserIdx)
 		    {
 			    if (packet.Action == 3 || packet.Action == 4)
 			    {
-				    if (MasterHoldem.Data.TurnState == null)
+				    if (MasterHoldem.Data.CurrentTurn == null)
 				    {
-					    MasterHoldem.Data.TurnState = new TurnRequest(false);
+					    MasterHoldem.Data.CurrentTurn = new TurnRequest(false);
 				    }
 
-				    MasterHoldem.Data.TurnState.CanAct = true;
+				    MasterHoldem.Data.CurrentTurn.CanAct = true;
 			    }
 		    }
 
 		    if (flag)
 		    {
-			    MasterHoldem.Data.SetPlayerStatus(packet.UserIdx, PlayerStatus.AllIn);
+			    MasterHoldem.Data.SetStatusByUser(packet.UserIdx, PlayerStatus.AllIn);
 		    }
 
 		    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx && packet.Action == 0)
@@ -1902,7 +1902,7 @@ namespace TALRAREL.Tcp
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.ActiveShowCardBtnT1, false);
 		    }
 
-		    if (MasterHoldem.Data.TurnPlayer.UserIdx == Global_Data.ServerInfo.UserIdx)
+		    if (MasterHoldem.Data.ActingSeat.UserIdx == Global_Data.ServerInfo.UserIdx)
 		    {
 			    RoomStatusType status = RoomStatusType.Wait;
 			    if (packet.Action != 0)
@@ -1912,9 +1912,9 @@ namespace TALRAREL.Tcp
 
 			    // Once the local turn is answered the hero flag is cleared. Action 0 returns the
 			    // status to wait; any other action ends the turn.
-			    MasterHoldem.Data.TurnState.HeroFlag = 0;
-			    MasterHoldem.Data.SetRoomStatus(status);
-			    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvBettingT1, MasterHoldem.Data.State);
+			    MasterHoldem.Data.CurrentTurn.HeroFlag = 0;
+			    MasterHoldem.Data.UpdateRoomStatus(status);
+			    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvBettingT1, MasterHoldem.Data.RoomStatus);
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvBettingResult);
@@ -1929,14 +1929,14 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8072(), checkUpdate: false);
 		    BettingPlayResponse packet = new BettingPlayResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.TurnPlayer = null;
+		    MasterHoldem.Data.ActingSeat = null;
 		    MasterHoldem.Data.SidePots = packet.SidePots;
-		    MasterHoldem.Data.PotMoney = packet.PotMoney;
-		    MasterHoldem.Data.SetBets(packet.CollectedBets);
-		    MasterHoldem.Data.ResetBets(packet.Bets, 0L);
-		    MasterHoldem.Data.ClearActions();
-		    bool isMyAction = MasterHoldem.Data.TurnState != null && MasterHoldem.Data.TurnState.IsPassive;
-		    MasterHoldem.Data.TurnState = new TurnRequest(isMyAction);
+		    MasterHoldem.Data.PotAmount = packet.PotMoney;
+		    MasterHoldem.Data.SetSeatBets(packet.CollectedBets);
+		    MasterHoldem.Data.SetSeatBetsWithValue(packet.Bets, 0L);
+		    MasterHoldem.Data.ClearSeatActions();
+		    bool isMyAction = MasterHoldem.Data.CurrentTurn != null && MasterHoldem.Data.CurrentTurn.IsPassive;
+		    MasterHoldem.Data.CurrentTurn = new TurnRequest(isMyAction);
 		    // ShowCardButton 1 shows the show-card button and 2 hides it; other values leave it
 		    // alone.
 		    if (packet.ShowCardButton == 1 || packet.ShowCardButton == 2)
@@ -1956,8 +1956,8 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    // The daily total writes the money wallet only; gold is never changed here.
 		    Global_Data.ServerInfo.Money = packet.Money;
-		    Global_Data.TodayMoney = packet.TodayMoney;
-		    Global_Data.TodayLimit = packet.TodayLimit;
+		    Global_Data.Amount2 = packet.TodayMoney;
+		    Global_Data.Amount1 = packet.TodayLimit;
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvTodayMoney);
 	    }
 
@@ -1979,7 +1979,7 @@ namespace TALRAREL.Tcp
 		    request.UserTag = Global_Data.ServerInfo.Tag;
 		    request.Token = Global_Data.LastLoginToken;
 		    request.Version = 20230925;
-		    request.ChannelNo = MasterHoldem.Data.Config.ChannelNo;
+		    request.ChannelNo = MasterHoldem.Data.TableRules.ChannelNo;
 		    request.DeviceType = Global_Data.DeviceType;
 		    SendBytes(StructToBytes(request), request.Header.nSize);
 	    }
@@ -1990,17 +1990,17 @@ namespace TALRAREL.Tcp
 		    RoomInfo request = new RoomInfo();
 		    request.Header.nSize = Marshal.SizeOf(typeof(RoomInfo));
 		    request.Header.nType = 5102;
-		    request.RoomNo = MasterHoldem.Data.Config.RoomNo;
-		    request.StakeLevel = (int)MasterHoldem.Data.Config.StakeLevel;
-		    request.IsPaid = (MasterHoldem.Data.Config.IsPaid ? 1 : 0);
+		    request.RoomNo = MasterHoldem.Data.TableRules.RoomNo;
+		    request.StakeLevel = (int)MasterHoldem.Data.TableRules.StakeLevel;
+		    request.IsPaid = (MasterHoldem.Data.TableRules.IsPaid ? 1 : 0);
 		    // -1 means no friend room or no previous room. PrevRoomNo is sent only during a move,
 		    // using the last room for the current currency.
-		    request.FriendRoomNo = ((!MasterHoldem.Data.Config.IsFriend) ? (-1) : MasterHoldem.Data.Config.FriendRoomNo);
-		    request.PrevRoomNo = ((!MasterHoldem.Data.IsRoomMoving) ? (-1) : (MasterHoldem.Data.Config.IsPaid ? Global_Data.LastPaidRoomNo : Global_Data.LastFreeRoomNo));
-		    request.Ante = (int)MasterHoldem.Data.Config.Ante;
+		    request.FriendRoomNo = ((!MasterHoldem.Data.TableRules.IsFriend) ? (-1) : MasterHoldem.Data.TableRules.FriendRoomNo);
+		    request.PrevRoomNo = ((!MasterHoldem.Data.IsRoomMoving) ? (-1) : (MasterHoldem.Data.TableRules.IsPaid ? Global_Data.LastPaidRoomNo : Global_Data.LastFreeRoomNo));
+		    request.Ante = (int)MasterHoldem.Data.TableRules.Ante;
 		    // Closed rooms ask for 6 seats, all others for 9.
-		    request.MaxSeats = (MasterHoldem.Data.Config.IsClosed ? 6 : 9);
-		    request.ChannelNo = MasterHoldem.Data.Config.ChannelNo;
+		    request.MaxSeats = (MasterHoldem.Data.TableRules.IsClosed ? 6 : 9);
+		    request.ChannelNo = MasterHoldem.Data.TableRules.ChannelNo;
 		    SendBytes(StructToBytes(request), request.Header.nSize);
 	    }
 
@@ -2012,12 +2012,12 @@ namespace TALRAREL.Tcp
 		    request.Header.nType = 5101;
 		    // -1 lets the server pick the number of the new room.
 		    request.RoomNo = -1;
-		    request.IsPaid = (MasterHoldem.Data.Config.IsPaid ? 1 : 0);
-		    request.IsFriend = (byte)(MasterHoldem.Data.Config.IsFriend ? 1 : 0);
-		    request.StakeLevel = (int)MasterHoldem.Data.Config.StakeLevel;
-		    request.Ante = (int)MasterHoldem.Data.Config.Ante;
-		    request.MaxSeats = (MasterHoldem.Data.Config.IsClosed ? 6 : 9);
-		    request.ChannelNo = MasterHoldem.Data.Config.ChannelNo;
+		    request.IsPaid = (MasterHoldem.Data.TableRules.IsPaid ? 1 : 0);
+		    request.IsFriend = (byte)(MasterHoldem.Data.TableRules.IsFriend ? 1 : 0);
+		    request.StakeLevel = (int)MasterHoldem.Data.TableRules.StakeLevel;
+		    request.Ante = (int)MasterHoldem.Data.TableRules.Ante;
+		    request.MaxSeats = (MasterHoldem.Data.TableRules.IsClosed ? 6 : 9);
+		    request.ChannelNo = MasterHoldem.Data.TableRules.ChannelNo;
 		    SendBytes(StructToBytes(request), request.Header.nSize);
 	    }
 
@@ -2080,7 +2080,7 @@ namespace TALRAREL.Tcp
 		    request.Header.nSize = Marshal.SizeOf(typeof(SeatOffRequest));
 		    request.Header.nType = 5219;
 		    // Sends the seat that GetSeatIndex reports for the local user.
-		    request.SeatNo = MasterHoldem.Data.GetSeatIndex(Global_Data.ServerInfo.UserIdx);
+		    request.SeatNo = MasterHoldem.Data.IndexOfUser(Global_Data.ServerInfo.UserIdx);
 		    SendBytes(StructToBytes(request), request.Header.nSize);
 	    }
 
@@ -2284,7 +2284,7 @@ namespace TALRAREL.Tcp
 	    private void SendGameFinish()
 	    {
 		    // A sitting-out local player does not send Finish; PendingFinish marks it as owed.
-		    if (MasterHoldem.Data.MyPlayer != null && MasterHoldem.Data.MyPlayer.IsSitOut)
+		    if (MasterHoldem.Data.MySeat != null && MasterHoldem.Data.MySeat.IsSitOut)
 		    {
 			    MasterHoldem.Data.PendingFinish = true;
 			    return;
@@ -2357,7 +2357,7 @@ namespace TALRAREL.Tcp
 	    private void SendTodayMoney()
 	    {
 		    // Daily totals exist only for paid rooms; free rooms send nothing.
-		    if (!MasterHoldem.Data.Room.IsPaid)
+		    if (!MasterHoldem.Data.TableRules.IsPaid)
 		    {
 			    return;
 		    }

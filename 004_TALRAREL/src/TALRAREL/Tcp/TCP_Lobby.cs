@@ -227,7 +227,7 @@ namespace TALRAREL.Tcp
                 // then saved to PlayerPrefs together with the last login token and the social
                 // flag.
                 Global_Data.ServerInfo = new PlayerSnapshot(packet.Info, Global_Data.ServerInfo.Tag);
-                Global_Data.GameKey = packet.GameKey;
+                Global_Data.Key = packet.GameKey;
                 
                 PlayerPrefs.SetString(StringTable.GetUserPrefsKey(), Global_Data.ServerInfo.Tag);
                 PlayerPrefs.SetString(StringTable.GetPwPrefsKey(), Global_Data.LastLoginToken);
@@ -236,7 +236,7 @@ namespace TALRAREL.Tcp
 
                 // The ping routine starts only after the delay, so it runs after the login
                 // follow-up requests below have been sent.
-                Global_UtilManager.Instance.Delay(10, () =>
+                Global_UtilManager.Instance.StartDelayCoroutine(10, () =>
                 {
                     NetworkClient.Send(NetworkRoutines.PingRoutine());
                 });
@@ -264,7 +264,7 @@ namespace TALRAREL.Tcp
                     
                     Global_Data.Holdem_Step = 0;
                     
-                    SceneLoader.FadeOutInScene(SCENE.INTRO);
+                    SceneLoader.EnterSceneWithFade(SCENE.INTRO);
                 }, null, null));
             }
             else
@@ -562,7 +562,7 @@ namespace TALRAREL.Tcp
                 bigBlind = packet.BigBlind,
                 BuyIn = packet.BuyIn,
                 MinMoney = packet.MinMoney,
-                gameType = GameType.Holdem,
+                Kind = GameType.Holdem,
                 serverId = Global_Data.FindServerByType(ServerType.Holdem).serverId,
                 IsFriend = true,
                 IsClosed = packet.MaxPlayerCnt == 6,
@@ -578,7 +578,7 @@ namespace TALRAREL.Tcp
             //이미 저장된 방 인찾
             NetworkClient.Send(RequestFactory.ConnList(response =>
             {
-                ConnListData[] temp = NetworkClient.Deserialize<ConnListData[]>(response);
+                ConnListData[] temp = Global_Data.Function.ToObjectOrDefault<ConnListData[]>(response);
                 
                 // An empty list falls through to showing the invite.
                 if(temp.Length > 0)

@@ -25,16 +25,16 @@ namespace TALRAREL.Tcp
 			/******************
 			* 게임 이벤트 등록
 			******************/
-			MasterHoldem.EventSys.AddEvent(eHoldemEventType.SendAnteBet, new EventSystem.EventFunc(SendAnteBet));
-			MasterHoldem.EventSys.AddEvent(eHoldemEventType.SendAntePlay, new EventSystem.EventFunc(SendAntePlay));
+			MasterHoldem.Events.AddListener(eHoldemEventType.SendAnteBet, new EventSystem.EventFunc(SendAnteBet));
+			MasterHoldem.Events.AddListener(eHoldemEventType.SendAntePlay, new EventSystem.EventFunc(SendAntePlay));
 			// One room-info click fires three requests in order: info, rank, blind. Each reply
 			// arrives as its own packet.
-			MasterHoldem.EventSys.AddEvent(eHoldemEventType.OnClickRoomInfo, new EventSystem.EventFunc(SendGameInfo));
-			MasterHoldem.EventSys.AddEvent(eHoldemEventType.OnClickRoomInfo, new EventSystem.EventFunc(SendGameRank));
-			MasterHoldem.EventSys.AddEvent(eHoldemEventType.OnClickRoomInfo, new EventSystem.EventFunc(SendGameBlind));
-			MasterHoldem.EventSys.AddEvent(eHoldemEventType.OnClickGameInfoTab, new EventSystem.EventFunc(SendGameInfo));
-			MasterHoldem.EventSys.AddEvent(eHoldemEventType.OnClickGameRankTab, new EventSystem.EventFunc(SendGameRank));
-			MasterHoldem.EventSys.AddEvent(eHoldemEventType.OnClickGameBlindTab, new EventSystem.EventFunc(SendGameBlind));
+			MasterHoldem.Events.AddListener(eHoldemEventType.OnClickRoomInfo, new EventSystem.EventFunc(SendGameInfo));
+			MasterHoldem.Events.AddListener(eHoldemEventType.OnClickRoomInfo, new EventSystem.EventFunc(SendGameRank));
+			MasterHoldem.Events.AddListener(eHoldemEventType.OnClickRoomInfo, new EventSystem.EventFunc(SendGameBlind));
+			MasterHoldem.Events.AddListener(eHoldemEventType.OnClickGameInfoTab, new EventSystem.EventFunc(SendGameInfo));
+			MasterHoldem.Events.AddListener(eHoldemEventType.OnClickGameRankTab, new EventSystem.EventFunc(SendGameRank));
+			MasterHoldem.Events.AddListener(eHoldemEventType.OnClickGameBlindTab, new EventSystem.EventFunc(SendGameBlind));
 		}
 
 		protected override void ProcessRecvBuffer()
@@ -100,7 +100,7 @@ namespace TALRAREL.Tcp
 			LoginRequest packet = new LoginRequest();
 			packet.Header.nSize = Marshal.SizeOf(typeof(LoginRequest));
 			packet.Header.nType = (ushort)Protocol_C2S.HOLDEM_LOGIN_REQ;
-			packet.UserId = Global_Data.ServerInfo.UserId;
+			packet.UserId = Global_Data.ServerInfo.Tag;
 			packet.LoginToken = Global_Data.LastLoginToken;
 			packet.App_Version = 20230925;
 			packet.IsLocal = 0;
@@ -114,9 +114,9 @@ namespace TALRAREL.Tcp
 			ServerData2.RoomIntoRequest packet = new ServerData2.RoomIntoRequest();
 			packet.Header.nSize = Marshal.SizeOf(typeof(ServerData2.RoomIntoRequest));
 			packet.Header.nType = (ushort)Protocol_C2S.HOLDEM_GAME_ENTER_REQ;
-			packet.RoomIdx = MasterHoldem.GameData.m_EnterRoomInfo.Room_Idx;
-			packet.SubIdx = MasterHoldem.GameData.m_EnterRoomInfo.Sub_Idx;
-			packet.IsAuto = MasterHoldem.GameData.m_EnterRoomInfo.IsAuto ? 1 : 0;
+			packet.RoomIdx = MasterHoldem.Data.TableRules.Room_Idx;
+			packet.SubIdx = MasterHoldem.Data.TableRules.Sub_Idx;
+			packet.IsAuto = MasterHoldem.Data.TableRules.IsAuto ? 1 : 0;
 			// A tournament index of -1 marks a room entry that is not tied to a tournament; room
 			// make sends the same value.
 			packet.TournamentIdx = -1;
@@ -131,8 +131,8 @@ namespace TALRAREL.Tcp
 			// Booking carries no RoomIdx, unlike room entry; only the sub index and the auto flag
 			// pick the table.
 			packet.TournamentIdx = -1;
-			packet.SubIdx = MasterHoldem.GameData.m_EnterRoomInfo.Sub_Idx;
-			packet.IsAuto = MasterHoldem.GameData.m_EnterRoomInfo.IsAuto ? 1 : 0;
+			packet.SubIdx = MasterHoldem.Data.TableRules.Sub_Idx;
+			packet.IsAuto = MasterHoldem.Data.TableRules.IsAuto ? 1 : 0;
 
 			SendBytes(StructToBytes(packet), packet.Header.nSize);
 		}
@@ -199,18 +199,18 @@ namespace TALRAREL.Tcp
 
 			// Any pending buy-in popup data is cleared before the ante is applied, and the popup
 			// is then closed by event.
-			MasterHoldem.GameData.m_BuyinPopupData = null;
-			MasterHoldem.GameData.m_PotMoney = packet.PotMoney;
-			MasterHoldem.GameData.UpdateMyMoney(packet.MyMoney);
-			MasterHoldem.GameData.ApplyAnteBet(packet.AnteBet);
-			MasterHoldem.EventSys.SendEvent(eHoldemEventType.CloseSitAndGoBuyinPopup);
+			MasterHoldem.Data.ActingSeat = null;
+			MasterHoldem.Data.PotAmount = packet.PotMoney;
+			MasterHoldem.Data.SetSeatTableMoney(packet.MyMoney);
+			MasterHoldem.Data.SetSeatBets(packet.AnteBet);
+			MasterHoldem.Events.Dispatch(eHoldemEventType.CloseSitAndGoBuyinPopup);
 			// The ante sound plays only for the local player while their status is None, and never
 			// when no local user info exists.
-			if (MasterHoldem.GameData.m_MyGameUserInfo != null && MasterHoldem.GameData.m_MyGameUserInfo.Status == PlayerStatus.None)
+			if (MasterHoldem.Data.MySeat != null && MasterHoldem.Data.MySeat.Status == PlayerStatus.None)
 			{
-				MasterHoldem.SoundPlayer.PlaySound(LOBBY_Sound.Ante, false);
+				MasterHoldem.LocalSound.PlaySound(LOBBY_Sound.Ante, false);
 			}
-			MasterHoldem.EventSys.SendEvent(eHoldemEventType.RecvAnteBet);
+			MasterHoldem.Events.Dispatch(eHoldemEventType.RecvAnteBet);
 		}
 		void RecvGameAntePlay(GCHandle pinnedPacket)
 		{
@@ -218,24 +218,24 @@ namespace TALRAREL.Tcp
 			AntePlayResponse packet = new AntePlayResponse();
 			Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 
-			MasterHoldem.GameData.m_PlayIdx = packet.PlayIdx;
-			MasterHoldem.GameData.m_PotMoney = packet.PotMoney;
-			MasterHoldem.GameData.UpdateMyMoney(packet.MyMoney);
+			MasterHoldem.Data.PotShares = packet.PlayIdx;
+			MasterHoldem.Data.PotAmount = packet.PotMoney;
+			MasterHoldem.Data.SetSeatTableMoney(packet.MyMoney);
 
 			// 누적 배팅 액만큼 오픈
-			MasterHoldem.GameData.CurrentCumulativeBetting(packet.AccumulateBettingCnt, 0L);
+			MasterHoldem.Data.SetSeatBetsWithValue(packet.AccumulateBettingCnt, 0L);
 
 			// 첫 칩 위치 저장 처리
-			MasterHoldem.GameData.GetDefaultNowPosition();
+			MasterHoldem.Data.ClearSeatActions();
 			// GetDefaultNowPosition must run first; the start chip position is then read from
 			// m_StartChip's transform.
-			MasterHoldem.GameData.m_StartChipPosition = MasterHoldem.GameData.m_StartChip.transform.position;
+			MasterHoldem.Data.DealerOffset = MasterHoldem.Data.PotObject.transform.position;
 
 			// The passive flag of the previous turn request carries over into the new one; with no
 			// earlier request it is false.
-			bool bIsPassive = MasterHoldem.GameData.m_CardPlay != null && MasterHoldem.GameData.m_CardPlay.IsPassive;
-			MasterHoldem.GameData.m_CardPlay = new TurnRequest(bIsPassive);
-			MasterHoldem.EventSys.SendEvent(eHoldemEventType.RecvAntePlay);
+			bool bIsPassive = MasterHoldem.Data.CurrentTurn != null && MasterHoldem.Data.CurrentTurn.IsPassive;
+			MasterHoldem.Data.CurrentTurn = new TurnRequest(bIsPassive);
+			MasterHoldem.Events.Dispatch(eHoldemEventType.RecvAntePlay);
 		}
 
 		protected virtual void RecvGameInfo(GCHandle pinnedPacket)
@@ -243,8 +243,8 @@ namespace TALRAREL.Tcp
 			HoldemUtility.NoOpTaggedLogD(StringTable.GetLogTag(), StringTable.GetRecvGameInfoText(), false);
 			ServerData2.GameInfoData packet = new ServerData2.GameInfoData();
 			Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-			MasterHoldem.GameData.m_RoomInfoData._Ante_Reentry_Check = packet.Anre_Chk;
-			MasterHoldem.EventSys.SendEvent<ServerData2.GameInfoData>(eHoldemEventType.RecvGameInfo, packet);
+			MasterHoldem.Data.RoomSettings._Ante_Reentry_Check = packet.Anre_Chk;
+			MasterHoldem.Events.Dispatch<ServerData2.GameInfoData>(eHoldemEventType.RecvGameInfo, packet);
 		}
 
 		protected virtual void RecvGameRank(GCHandle pinnedPacket)
@@ -254,7 +254,7 @@ namespace TALRAREL.Tcp
 			Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 			// Each rank reply triggers a fresh info request, so info data follows rank updates.
 			SendGameInfo();
-			MasterHoldem.EventSys.SendEvent<ServerData2.RankData2>(eHoldemEventType.RecvGameRank, packet);
+			MasterHoldem.Events.Dispatch<ServerData2.RankData2>(eHoldemEventType.RecvGameRank, packet);
 		}
 
 		protected virtual void RecvGameBlind(GCHandle pinnedPacket)
@@ -262,7 +262,7 @@ namespace TALRAREL.Tcp
 			HoldemUtility.NoOpTaggedLogD(StringTable.GetLogTag(), StringTable.GetRecvGameBlindText(), false);
 			ServerData2.BlindData packet = new ServerData2.BlindData();
 			Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-			MasterHoldem.EventSys.SendEvent<ServerData2.BlindData>(eHoldemEventType.RecvBlindInfo, packet);
+			MasterHoldem.Events.Dispatch<ServerData2.BlindData>(eHoldemEventType.RecvBlindInfo, packet);
 		}
 
 		void RecvGameNowBlind(GCHandle pinnedPacket)
@@ -273,23 +273,23 @@ namespace TALRAREL.Tcp
 
 			// Ante, blinds, re-entry and buy-in values are all replaced before the events fire, so
 			// listeners see the whole new blind level at once.
-			MasterHoldem.GameData.m_RoomInfoData.AnteCnt = packet.AnteCnt;
-			MasterHoldem.GameData.m_RoomInfoData.SmallBlind = packet.SmallBlind;
+			MasterHoldem.Data.RoomSettings.AnteCnt = packet.AnteCnt;
+			MasterHoldem.Data.RoomSettings.SmallBlind = packet.SmallBlind;
 
-			MasterHoldem.GameData.m_RoomInfoData.BigBlind = packet.BigBlind;
-			MasterHoldem.GameData.m_RoomInfoData.BigBlind2 = packet.BigBlind2;
+			MasterHoldem.Data.RoomSettings.BigBlind = packet.BigBlind;
+			MasterHoldem.Data.RoomSettings.BigBlind2 = packet.BigBlind2;
 			
-			MasterHoldem.GameData.m_RoomInfoData.AnteReentryFee = packet.AnteReentryFee;
-			MasterHoldem.GameData.m_RoomInfoData.AnteReentryCnt = packet.AnteReentryCnt;
+			MasterHoldem.Data.RoomSettings.AnteReentryFee = packet.AnteReentryFee;
+			MasterHoldem.Data.RoomSettings.AnteReentryCnt = packet.AnteReentryCnt;
 
-			MasterHoldem.GameData.m_RoomInfoData.BuyIn = packet.BuyIn;
-			MasterHoldem.GameData.m_RoomInfoData.ReBuyIn_Fee = packet.ReBuyIn_Fee;
+			MasterHoldem.Data.RoomSettings.BuyIn = packet.BuyIn;
+			MasterHoldem.Data.RoomSettings.ReBuyIn_Fee = packet.ReBuyIn_Fee;
 
 			SendGameInfo();
 			// The global money-unit refresh is dispatched after the room data is updated, because
 			// displayed units depend on the new blind values.
 			GlobalEventSystem.Instance.Dispatch(eEventType.OnUpdateMoneyUnitChange);
-			MasterHoldem.EventSys.SendEvent(eHoldemEventType.RecvNowBlind);
+			MasterHoldem.Events.Dispatch(eHoldemEventType.RecvNowBlind);
 		}
 
 		protected virtual void RecvGameFail(GCHandle pinnedPacket)
@@ -299,9 +299,9 @@ namespace TALRAREL.Tcp
 			Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 			// IsPaySuccess is compared to the local pidx; only the player it matches gets the
 			// failure notice.
-			if (packet.IsPaySuccess == Global_Data.ServerInfo.pidx)
+			if (packet.IsPaySuccess == Global_Data.ServerInfo.UserIdx)
 			{
-				MasterHoldem.EventSys.SendEvent<string>(eHoldemEventType.RecvFailT1, packet.Title);
+				MasterHoldem.Events.Dispatch<string>(eHoldemEventType.RecvFailT1, packet.Title);
 			}
 		}
 
@@ -312,9 +312,9 @@ namespace TALRAREL.Tcp
 			Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 			// The prize popup and the money refresh happen only for the player IsPaySuccess names;
 			// other clients ignore the packet.
-			if (packet.IsPaySuccess == Global_Data.ServerInfo.pidx)
+			if (packet.IsPaySuccess == Global_Data.ServerInfo.UserIdx)
 			{
-				MasterHoldem.EventSys.SendEvent<InGamePrizeData>(eHoldemEventType.RecvPrize, new InGamePrizeData()
+				MasterHoldem.Events.Dispatch<InGamePrizeData>(eHoldemEventType.RecvPrize, new InGamePrizeData()
 				{
 					loseuser = packet.LoseNik,
 					Rank = packet.Rank,
@@ -329,7 +329,7 @@ namespace TALRAREL.Tcp
 		void RecvGameClose(GCHandle pinnedPacket)
 		{
 			HoldemUtility.NoOpTaggedLogD(StringTable.GetLogTag(), StringTable.GetRecvGameCloseText(), false);
-			MasterHoldem.EventSys.SendEvent(eHoldemEventType.RecvGameClose);
+			MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameClose);
 		}
 
 		protected override void RecvGameBookingReady(GCHandle pinnedPacket)
@@ -344,13 +344,13 @@ namespace TALRAREL.Tcp
 			// not-enough-money popup.
 			if (packet.SeatIdx == -1)
 			{
-				if (packet.IsPaySuccess == Global_Data.ServerInfo.pidx)
+				if (packet.IsPaySuccess == Global_Data.ServerInfo.UserIdx)
 				{
 					// In tutorial-cheating rooms the popup's button opens the hold'em shop;
 					// otherwise it only shows the message.
-					if (MasterHoldem.GameData.m_RoomInfoData.IsTutorialCheating)
+					if (MasterHoldem.Data.RoomSettings.IsTutorialCheating)
 					{
-						MasterHoldem.EventSys.SendEvent<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
+						MasterHoldem.Events.Dispatch<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
 							PopupMessages.LackOfMoneyWithShop,
 							() => { GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop); },
 							null,
@@ -358,7 +358,7 @@ namespace TALRAREL.Tcp
 					}
 					else
 					{
-						MasterHoldem.EventSys.SendEvent<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
+						MasterHoldem.Events.Dispatch<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
 							PopupMessages.LackOfMoney,
 							null, null, null));
 					}
@@ -368,15 +368,15 @@ namespace TALRAREL.Tcp
 			{
 				// The seat is updated for every client, so all tables show the new occupant; the
 				// host flag and chip stats below apply only to the matching player.
-				MasterHoldem.GameData.m_Minbuyin = packet.Minbuyin;
-				MasterHoldem.GameData.UpdateSeatUser(packet.SeatIdx, packet.NewHost);
+				MasterHoldem.Data.SeatLimit = packet.Minbuyin;
+				MasterHoldem.Data.SetPlayer(packet.SeatIdx, packet.NewHost);
 				// MoveType is cast straight to PlayerStatus, so the server's values must match
 				// that enum.
-				MasterHoldem.GameData.m_GameUserInfos[packet.SeatIdx].Status = (PlayerStatus)packet.MoveType;
-				if (packet.IsPaySuccess == Global_Data.ServerInfo.pidx)
+				MasterHoldem.Data.Seats[packet.SeatIdx].Status = (PlayerStatus)packet.MoveType;
+				if (packet.IsPaySuccess == Global_Data.ServerInfo.UserIdx)
 				{
 					Global_Data.ServerInfo.Host = packet.IsHost;
-					MasterHoldem.EventSys.SendEvent<ChipStats>(eHoldemEventType.RecvBookingReadySitAndGoT1, new ChipStats()
+					MasterHoldem.Events.Dispatch<ChipStats>(eHoldemEventType.RecvBookingReadySitAndGoT1, new ChipStats()
 					{
 						TotalWon = packet.TotalWon,
 						TotalLost = packet.TotalLost,
@@ -399,17 +399,17 @@ namespace TALRAREL.Tcp
 			{
 				// Name is compared to pidx here and holds the player identifier, not a display
 				// name.
-				if (packet.Name == Global_Data.ServerInfo.pidx)
+				if (packet.Name == Global_Data.ServerInfo.UserIdx)
 				{
-					MasterHoldem.EventSys.SendEvent(eHoldemEventType.RecvSeatOnFail);
+					MasterHoldem.Events.Dispatch(eHoldemEventType.RecvSeatOnFail);
 					HoldemUtility.DispatchOneButtonEvent(MasterHoldem, fail);
 				}
 
-				if (fail == -5 && packet.Name == Global_Data.ServerInfo.pidx)
+				if (fail == -5 && packet.Name == Global_Data.ServerInfo.UserIdx)
 				{
-					if (MasterHoldem.GameData.m_RoomInfoData.IsTutorialCheating)
+					if (MasterHoldem.Data.RoomSettings.IsTutorialCheating)
 					{
-						MasterHoldem.EventSys.SendEvent<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
+						MasterHoldem.Events.Dispatch<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
 							PopupMessages.LackOfMoneyWithShop,
 							() => { GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop); },
 							null,
@@ -417,7 +417,7 @@ namespace TALRAREL.Tcp
 					}
 					else
 					{
-						MasterHoldem.EventSys.SendEvent<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
+						MasterHoldem.Events.Dispatch<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
 							PopupMessages.LackOfMoney,
 							null, null, null));
 					}
@@ -425,13 +425,13 @@ namespace TALRAREL.Tcp
 			}
 			else
 			{
-				if (packet.Name == Global_Data.ServerInfo.pidx)
+				if (packet.Name == Global_Data.ServerInfo.UserIdx)
 				{
 					// A successful seat puts the room into Wait before the global and local seat
 					// events fire, so listeners see the new status.
-					MasterHoldem.GameData.ChangeRoomStatus(RoomStatusType.Wait);
-					GlobalEventSystem.Instance.Dispatch<RoomState>(eEventType.Holdem_RecvGameSeatOnT1, MasterHoldem.GameData.m_Seat);
-					MasterHoldem.EventSys.SendEvent<int>(eHoldemEventType.RecvSeatOnT1, packet.GameUser);
+					MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Wait);
+					GlobalEventSystem.Instance.Dispatch<RoomState>(eEventType.Holdem_RecvGameSeatOnT1, MasterHoldem.Data.RoomStatus);
+					MasterHoldem.Events.Dispatch<int>(eHoldemEventType.RecvSeatOnT1, packet.GameUser);
 				}
 			}
 		}

@@ -32,12 +32,12 @@ namespace TALRAREL.Tournament
         {
             holdem = o_Holdem;
 
-            o_Holdem.Events.addEvent(eHoldemEventType.OnClickRoomInfo, HandleClickRoomInfo);
+            o_Holdem.Events.AddListener(eHoldemEventType.OnClickRoomInfo, HandleClickRoomInfo);
 
-            o_Holdem.Events.addEvent<ProtocolMessages.GameInfoMessage>(eHoldemEventType.RecvGameInfo, OnRecvGameInfo);
-            o_Holdem.Events.addEvent<ProtocolMessages.RankPrizeInfo>(eHoldemEventType.RecvGameTourPrize, RecvGameTourPrize);
-            o_Holdem.Events.addEvent<ProtocolMessages.TourTableMessage>(eHoldemEventType.RecvGameTourTableT1, RecvGameTourTableT1);
-            o_Holdem.Events.addEvent<ServerData2.BlindData>(eHoldemEventType.RecvBlindInfo, OnRecvBlindInfo);
+            o_Holdem.Events.AddListener<ProtocolMessages.GameInfoMessage>(eHoldemEventType.RecvGameInfo, OnRecvGameInfo);
+            o_Holdem.Events.AddListener<ProtocolMessages.RankPrizeInfo>(eHoldemEventType.RecvGameTourPrize, RecvGameTourPrize);
+            o_Holdem.Events.AddListener<ProtocolMessages.TourTableMessage>(eHoldemEventType.RecvGameTourTableT1, RecvGameTourTableT1);
+            o_Holdem.Events.AddListener<ServerData2.BlindData>(eHoldemEventType.RecvBlindInfo, OnRecvBlindInfo);
         }
 
         protected void OnRecvGameInfo(ProtocolMessages.GameInfoMessage info)
@@ -50,7 +50,7 @@ namespace TALRAREL.Tournament
         {
             // The rcv flag from the current game info goes along with the prize data to build the
             // prize list.
-            graphic_prize.RebuildPrizeListVariantC(holdem.Data.gameInfo.rcv, info);
+            graphic_prize.RebuildPrizeListVariantC(holdem.Data.RoomSettings.rcv, info);
         }
 
         private void RecvGameTourTableT1(ProtocolMessages.TourTableMessage info)
@@ -81,7 +81,7 @@ namespace TALRAREL.Tournament
         {
             ResetTabs();
             info.Activate();
-            holdem.Events.sendEvent(eHoldemEventType.SendGameTourInfo);
+            holdem.Events.Dispatch(eHoldemEventType.SendGameTourInfo);
         }
 
         public override void OnClickRank()
@@ -90,7 +90,7 @@ namespace TALRAREL.Tournament
 
             // Rank data comes from a web request, and the rank tab opens only once the reply has
             // been parsed.
-            NetworkClient.setData(TextRequestRunner.FetchFlagText(holdem.Data.roomKey, holdem.Data.gameInfo.rcv, RecvWebRankInfo));
+            NetworkClient.setData(TextRequestRunner.FetchFlagText(holdem.Data.roomKey, holdem.Data.RoomSettings.rcv, RecvWebRankInfo));
 
             if (graphic_rank != null)
             {
@@ -102,7 +102,7 @@ namespace TALRAREL.Tournament
         {
             // A reply that cannot be parsed returns early, leaving all tabs closed after
             // ResetTabs.
-            var info = NetworkClient.getData<RegisterInfo>(jToken);
+            var info = Global_Data.Function.ToObjectOrDefault<RegisterInfo>(jToken);
 
             if (info == null)
                 return;
@@ -113,10 +113,10 @@ namespace TALRAREL.Tournament
             // the last one wins. Nothing is stored while roomInfo is null.
             for (int i = 0; i < info.ranklist.Length; i++)
             {
-                if (info.ranklist[i].UserIdx == Global_Data.ServerInfo.userIdx)
+                if (info.ranklist[i].UserIdx == Global_Data.ServerInfo.UserIdx)
                 {
                     if (holdem.Data.roomInfo != null)
-                        holdem.Data.gameInfo.rdi = info.ranklist[i].rank;
+                        holdem.Data.RoomSettings.rdi = info.ranklist[i].rank;
                 }
             }
 
@@ -131,7 +131,7 @@ namespace TALRAREL.Tournament
 
             // The request goes out after the tab opens, so until the reply arrives the tab shows
             // the old list.
-            holdem.Events.sendEvent(eHoldemEventType.SendGameTourPrize);
+            holdem.Events.Dispatch(eHoldemEventType.SendGameTourPrize);
 
             graphic_prize.rect.verticalNormalizedPosition = 1f;
         }
@@ -142,7 +142,7 @@ namespace TALRAREL.Tournament
 
             table.Activate();
 
-            holdem.Events.sendEvent(eHoldemEventType.SendGameTourTable);
+            holdem.Events.Dispatch(eHoldemEventType.SendGameTourTable);
 
             graphic_table.rect.verticalNormalizedPosition = 1f;
         }

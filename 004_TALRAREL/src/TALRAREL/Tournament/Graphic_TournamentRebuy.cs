@@ -27,11 +27,11 @@ namespace TALRAREL.Tournament
         {
             MasterHoldem = o_Holdem;
 
-            o_Holdem.Events.addEvent<RebuyPopupData>(eHoldemEventType.RecvRebuyPopT1, RecvRebuyPopT1);
-            o_Holdem.Events.addEvent<ProtocolMessages.AddOnInfo>(eHoldemEventType.RecvAddOnPopT1, RecvAddOnPopT1);
+            o_Holdem.Events.AddListener<RebuyPopupData>(eHoldemEventType.RecvRebuyPopT1, RecvRebuyPopT1);
+            o_Holdem.Events.AddListener<ProtocolMessages.AddOnInfo>(eHoldemEventType.RecvAddOnPopT1, RecvAddOnPopT1);
 
-            o_Holdem.Events.addEvent(eHoldemEventType.OnClickRebuy, OnClickRebuy);
-            o_Holdem.Events.addEvent(eHoldemEventType.RecvRebuyChoice, RecvRebuyChoice);
+            o_Holdem.Events.AddListener(eHoldemEventType.OnClickRebuy, OnClickRebuy);
+            o_Holdem.Events.AddListener(eHoldemEventType.RecvRebuyChoice, RecvRebuyChoice);
         }
 
         private void RecvRebuyPopT1(RebuyPopupData info)
@@ -40,9 +40,9 @@ namespace TALRAREL.Tournament
             if (info.RebuyPop == 1)
             {
                 // rcv picks both the label and the icons between the money and gold currencies.
-                t_hasMoney.text = MasterHoldem.Data.gameInfo.rcv ? AdjustString.TOURNAMENT_MONEY : AdjustString.TOURNAMENT_GOLD;
+                t_hasMoney.text = MasterHoldem.Data.RoomSettings.rcv ? AdjustString.TOURNAMENT_MONEY : AdjustString.TOURNAMENT_GOLD;
                 foreach (var icon in i_icon)
-                    icon.sprite = MasterHoldem.Data.gameInfo.rcv ? Global_Sprite.GetIconSprite(IconType.money) : Global_Sprite.GetIconSprite(IconType.gold);
+                    icon.sprite = MasterHoldem.Data.RoomSettings.rcv ? Global_Sprite.GetIconSprite(IconType.money) : Global_Sprite.GetIconSprite(IconType.gold);
 
                 t_myMoney.text = HoldemUtility.FormatChipAmount(info.n64UserMoney, false);
                 // Shown as base cost plus fee, for example RebuyMoney 1100 with Fee 100 shows
@@ -79,7 +79,7 @@ namespace TALRAREL.Tournament
 
         private void myMoney_Refresh()
         {
-            t_myMoney.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetUserMoney(MasterHoldem.Data.gameInfo.rcv), false);
+            t_myMoney.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(MasterHoldem.Data.RoomSettings.rcv), false);
         }
 
         private void RecvAddOnPopT1(ProtocolMessages.AddOnInfo needData)
@@ -91,10 +91,10 @@ namespace TALRAREL.Tournament
         {
             // The rebuy request always goes out first; the choice-done event follows right away
             // only when rht is 0.
-            MasterHoldem.Events.sendEvent(eHoldemEventType.SendRebuyT1, (byte)1);
+            MasterHoldem.Events.Dispatch(eHoldemEventType.SendRebuyT1, (byte)1);
 
             if (MasterHoldem.Data.roomInfo.rht == 0)
-                MasterHoldem.Events.sendEvent(eHoldemEventType.SendRebuyChoice);
+                MasterHoldem.Events.Dispatch(eHoldemEventType.SendRebuyChoice);
 
             // Warns when the request count is at its limit or when fewer requests are left than
             // the setting count. Confirming the warning sends the choice event.
@@ -105,7 +105,7 @@ namespace TALRAREL.Tournament
                 HoldemUtility.LogTaggedNotice(AdjustString.MASTER_REQUEST, AdjustString.MASTER_REQUEST_COUNT_LIMIT + Global_Data.mt_request_count_limit.ToString());
                 HoldemUtility.LogTaggedNotice(AdjustString.MASTER_REQUEST, AdjustString.MASTER_REQUEST_SETTING_COUNT + MasterHoldem.Data.GetRequestSettingCount().ToString());
 
-                MasterHoldem.Events.sendEvent(eHoldemEventType.OneButtonT1, new DialogOptions(PopupMessages.wanning, SetRequestAlarmOk, null, null));
+                MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1, new DialogOptions(PopupMessages.wanning, SetRequestAlarmOk, null, null));
             }
 
             // The popup closes at once, even while the warning dialog is still open.
@@ -115,7 +115,7 @@ namespace TALRAREL.Tournament
 
         private void SetRequestAlarmOk()
         {
-            MasterHoldem.Events.sendEvent(eHoldemEventType.SendRebuyChoice);
+            MasterHoldem.Events.Dispatch(eHoldemEventType.SendRebuyChoice);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace TALRAREL.Tournament
         /// </summary>
         public void B_Cancle()
         {
-            MasterHoldem.Events.sendEvent(eHoldemEventType.SendRebuyChoice);
+            MasterHoldem.Events.Dispatch(eHoldemEventType.SendRebuyChoice);
             Hide(null);
         }
         private void OnClickRebuy() => Show(null);
