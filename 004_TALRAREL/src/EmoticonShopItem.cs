@@ -73,7 +73,7 @@ public class EmoticonShopItem : GemShopItem
     {
         // Checks the gem balance on the client before confirming, using the hasGoldCover field
         // that the header shows as gems.
-        if (_data.Gem > Global_Data.ServerInfo.hasGoldCover)
+        if (_data.Gem > Global_Data.ServerInfo.Gem)
         {
             GlobalEventSystem.Instance.Dispatch<DialogOptions>(TALRAREL.Event.eEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughGems, null, null, null));
         }

@@ -116,9 +116,9 @@ public class Global_UtilManager : MonoBehaviour
         {
             // Repeat requests for the same key are dropped until ReLogin removes it 11 s later: 1
             // s before the join dispatch plus 10 s after it.
-            if (reloginStatusList.ContainsKey(enMessage.red)) return;
+            if (reloginStatusList.ContainsKey(enMessage.Port)) return;
 
-            reloginStatusList.Add(enMessage.red,true);
+            reloginStatusList.Add(enMessage.Port,true);
             GlobalEventSystem.Instance.Dispatch<BlockEnum>(eEventType.MakeBlockT1, BlockEnum.TourRelogin);
             StartCoroutine(ReLogin(enMessage));
         });
@@ -289,7 +289,7 @@ public class Global_UtilManager : MonoBehaviour
                     GlobalEventSystem.Instance.Dispatch<string>(eEventType.UpdateTournamentSuccessFailT1, roomInfo.Idx);
                     // long.Parse throws on a BuyIn that is not an integer string, before the join
                     // event is dispatched.
-                    RoomConfig roomConfig = new RoomConfig() { Kind = GameType.Tornament, req = roomInfo.Title, red = roomInfo.Port, BuyIn = long.Parse(roomInfo.BuyIn) };
+                    RoomConfig roomConfig = new RoomConfig() { Kind = GameType.Tornament, Name = roomInfo.Title, Port = roomInfo.Port, BuyIn = long.Parse(roomInfo.BuyIn) };
                     GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, roomConfig);
                 }
                 isJoined = true;
@@ -344,9 +344,9 @@ public class Global_UtilManager : MonoBehaviour
 
         GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, _value);
         yield return new WaitForSeconds(10);
-        if (reloginStatusList.ContainsKey(_value.red))
+        if (reloginStatusList.ContainsKey(_value.Port))
         {
-            reloginStatusList.Remove(_value.red);
+            reloginStatusList.Remove(_value.Port);
         }
     }
 

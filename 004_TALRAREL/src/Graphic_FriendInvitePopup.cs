@@ -47,7 +47,7 @@ public class Graphic_FriendInvitePopup : Panel_Animation
     public void OnClickSearchTarget()
     {
         // Entering your own nickname is rejected locally, so no lookup request is sent.
-        if (if_targetNickname.text == Global_Data.ServerInfo.UserNick)
+        if (if_targetNickname.text == Global_Data.ServerInfo.Nick)
         {
             GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.UNABLE_REQUEST_MY_NICK, null, null, null));
             EmptyEditor();
@@ -92,8 +92,8 @@ public class Graphic_FriendInvitePopup : Panel_Animation
         // The invite carries the room config with RoomNo and Nick replaced by the sender's index
         // and nickname; Result holds the target's user index.
         request.Room = master.Data.TableRules;
-        request.Room.RoomNo = master.Data.in_myProfile.UserIndex;
-        request.Room.Nick = master.Data.in_myProfile.Nick;
+        request.Room.RoomNo = master.Data.MySeat.UserIdx;
+        request.Room.Nick = master.Data.MySeat.GetNick();
         request.Result = tmpFindUserIndex;
 
         ConnectionManager.HandleMessage(new ServerMessages.InviteFriendMessage(request));

@@ -98,7 +98,7 @@ public class Graphic_Insurance : Panel_Animation
     {
         // Only the member being offered insurance builds this panel; everyone else is handled by
         // the waiting panel.
-        if (data.memberIndex != Global_Data.ServerInfo.myEnterIndex)
+        if (data.memberIndex != Global_Data.ServerInfo.UserIdx)
         {
             return;
         }
@@ -119,7 +119,7 @@ public class Graphic_Insurance : Panel_Animation
 
         _recvedMyCards = data.InsuranceOutsCards;
 
-        t_me_userName.text = Global_Data.ServerInfo.memberName;
+        t_me_userName.text = Global_Data.ServerInfo.Nick;
         t_me_winPer.text = string.Format("{0:F2}", data.InsuranceMyWinPer) + "%";
         // Find returns null if the opponent is not seated, and GetDisplayName would then throw.
         t_underdog_userName.text = _MM.Data.Seats.ToList().Find(x => x.UserIdx == data.InsuranceOpponentClientNum).GetDisplayName();

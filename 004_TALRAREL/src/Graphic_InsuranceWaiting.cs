@@ -37,7 +37,7 @@ public class Graphic_InsuranceWaiting : Panel_Animation
     {
         // The member deciding sees the insurance panel, so only other players get this waiting
         // view.
-        if (data.memberIndex == Global_Data.ServerInfo.myEnterIndex)
+        if (data.memberIndex == Global_Data.ServerInfo.UserIdx)
         {
             return;
         }

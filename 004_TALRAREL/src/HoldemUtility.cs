@@ -330,6 +330,14 @@ public class HoldemUtility {
         SceneManager.LoadScene(sceneName);
     }
 
+    /// <summary>
+    /// Raises the table's one-button popup for a failed seat, room or add-on request: the error
+    /// text followed by the server's result code.
+    /// </summary>
+    public static void DispatchOneButtonEvent(Master_Holdem master, int result) {
+        master.Events.Dispatch(TALRAREL.Event.eHoldemEventType.OneButtonT1, new DialogOptions(StringTable.GetTableErrorCodeText() + result, null, null, null));
+    }
+
     public static void WriteLeveledLogB(LOG_ONER owner = LOG_ONER.DEFAULT, string tag = "", string message = "", LOG_TYPE type = LOG_TYPE.LOG, B_ERROR_C error = B_ERROR_C.NONE) {
         string prefix = StringTable.GetString185() + owner.ToString() + StringTable.GetString186();
         switch (type) {

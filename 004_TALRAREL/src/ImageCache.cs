@@ -55,7 +55,7 @@ public class ImageCache
         else
         {
             UnityWebRequest www = new RequestBuilder(Global_Data.FindServerByType(ServerType.DOWNLOAD).BuildPath(StringTable.mln() + fileUrl)).AsGet().BuildRequest();
-            www.certificateHandler = new bo();
+            www.certificateHandler = new AcceptAllCertificates();
             using (www)
             {
                 www.downloadHandler = new DownloadHandlerTexture();

@@ -3,10 +3,11 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Base of the lobby, intro and table panels. A panel is open while its GameObject is active:
-/// opening activates it (and fades it in when the object carries a CanvasGroup), closing
-/// deactivates it. Awake closes the panel, so every panel starts closed and the first toggle
-/// opens it. The many opening names (Show, Open, OnShow, Show_Execute, PlayPanelAnim,
+/// Base of the lobby, intro and table panels. A closed panel keeps its GameObject active, so the
+/// coroutines a panel runs on itself go on after Hide (Panel_MultiTableRecovery.OnClickOK) and may
+/// start while it is closed (the insurance panels): closing hides it through its CanvasGroup (alpha 0,
+/// no raycasts), opening fades it in. Awake closes the panel, so every panel starts closed and the
+/// first toggle opens it. The many opening names (Show, Open, OnShow, Show_Execute, PlayPanelAnim,
 /// Commonsetting, Callback, cbb) all end in OnOpen, so an OnOpen override sees every opening.
 /// </summary>
 public class Panel_Animation : MonoBehaviour
@@ -23,18 +24,34 @@ public class Panel_Animation : MonoBehaviour
     protected bool m_isOpen;
 
     public bool isOpen { get { return m_isOpen && gameObject.activeSelf; } }
+
+    private CanvasGroup Group
+    {
+        get
+        {
+            CanvasGroup cg = GetComponent<CanvasGroup>();
+            return cg != null ? cg : gameObject.AddComponent<CanvasGroup>();
+        }
+    }
     public bool IsOpen { get { return isOpen; } }
     public bool isOn { get { return isOpen; } }
     public bool IsOn { get { return isOpen; } }
 
     /// <summary>
-    /// Closes the panel unless something opened it before its Awake ran. Subclasses register
-    /// their listeners after base.Awake(), which still runs on the now inactive object.
+    /// Closes the panel unless something opened it before its Awake ran.
     /// </summary>
     protected virtual void Awake()
     {
         if (!m_isOpen)
-            gameObject.SetActive(false);
+            SetVisible(false);
+    }
+
+    private void SetVisible(bool visible)
+    {
+        CanvasGroup cg = Group;
+        cg.DOKill();
+        cg.alpha = visible ? 1f : 0f;
+        cg.blocksRaycasts = visible;
     }
 
     /// <summary>
@@ -47,17 +64,11 @@ public class Panel_Animation : MonoBehaviour
         gameObject.SetActive(true);
         transform.SetAsLastSibling();
         if (!wasOpen)
-            PlayOpenTween();
-    }
-
-    private void PlayOpenTween()
-    {
-        CanvasGroup cg = GetComponent<CanvasGroup>();
-        if (cg == null)
-            return;
-        cg.DOKill();
-        cg.alpha = 0f;
-        cg.DOFade(1f, animTime);
+        {
+            SetVisible(true);
+            Group.alpha = 0f;
+            Group.DOFade(1f, animTime);
+        }
     }
 
     /// <summary>
@@ -70,7 +81,7 @@ public class Panel_Animation : MonoBehaviour
     }
 
     /// <summary>
-    /// Closes the panel: ResetState runs first, then the object is deactivated and callback runs.
+    /// Closes the panel: ResetState runs first, then the panel is hidden and callback runs.
     /// Closing a closed panel still runs the callback.
     /// </summary>
     public virtual void Hide(UnityAction callback = null)
@@ -78,10 +89,7 @@ public class Panel_Animation : MonoBehaviour
         if (isOpen)
             ResetState();
         m_isOpen = false;
-        CanvasGroup cg = GetComponent<CanvasGroup>();
-        if (cg != null)
-            cg.DOKill();
-        gameObject.SetActive(false);
+        SetVisible(false);
         callback?.Invoke();
     }
 
@@ -143,7 +151,7 @@ public class Panel_Animation : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs when an open panel is closed, before it is deactivated.
+    /// Runs when an open panel is closed, before it is hidden.
     /// </summary>
     protected virtual void ResetState()
     {

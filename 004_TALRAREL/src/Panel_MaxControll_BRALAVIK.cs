@@ -174,13 +174,13 @@ public class Panel_MaxControll_BRALAVIK : Panel_MaxControl
 
     public void OnClickConfirmLimitPurchase()
     {
-        NetworkClient.Send(RequestFactory.LimitLossSet(IF_SetLimitPurchase.text, null, new UnityEngine.Events.UnityAction(this.OnLimitLossSet)));
+        NetworkClient.Send(RequestFactory.LimitLossSet(IF_SetLimitPurchase.text, null, new UnityAction(this.OnLimitLossSet)));
     }
     public void OnClickConfirmLimitLossCoin()
     {
         // The amount comes from the dropdown index, (value + 1) * limitUnit. The hour is parsed
         // from the selected option's label.
-        NetworkClient.Send(RequestFactory.LimitLossSet((((d_LimitCoin.value + 1) * limitUnit)).ToString(), int.Parse(d_LimitCoinTime.options[d_LimitCoinTime.value].text), null, new UnityEngine.Events.UnityAction(this.OnLimitLossSet)));
+        NetworkClient.Send(RequestFactory.LimitLossSet((((d_LimitCoin.value + 1) * limitUnit)).ToString(), int.Parse(d_LimitCoinTime.options[d_LimitCoinTime.value].text), null, new UnityAction(this.OnLimitLossSet)));
     }
     public void OnClickConfirmLimitGameDate()
     {

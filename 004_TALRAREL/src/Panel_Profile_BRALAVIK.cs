@@ -77,7 +77,7 @@ public class Panel_Profile_BRALAVIK : Panel_Profile
     {
         profileInChat.sprite = Global_Sprite.GetAvatarSprite((AvatarType)Global_Data.ServerInfo.Avatar);
         nickName.text = Global_Data.ServerInfo.Nick;
-        coinBalance.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.Coin, false);
+        coinBalance.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.Money, false);
         goldBalance.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.Gold, false);
     }
 

@@ -17,7 +17,7 @@ public class Panel_UserHUD : MonoBehaviour
     {
         // When the HUD option is off, a no-op listener is still registered for UpdateUserHUDData,
         // and holdemMaster and the popup stay unset.
-        if (!Global_Data.instance._userHUD)
+        if (!Global_Data.ClientSetting._userHUD)
         {
             _master.Events.AddListener(eHoldemEventType.UpdateUserHUDData, UpdateDataEmpty);
             return;

@@ -17,9 +17,23 @@ public class PlayerSnapshot
     public int NickColor;
     public string Note;
     public int Rank;
+    public long Ticket;
+    public string bno;
+    public string Site;
+    public long JackpotHigh;
+    public long JackpotLow;
 
     public PlayerSnapshot()
     {
+    }
+
+    /// <summary>
+    /// Only the user index and the tag; every other value starts empty.
+    /// </summary>
+    public PlayerSnapshot(int userIdx, string tag)
+    {
+        UserIdx = userIdx;
+        Tag = tag;
     }
 
     /// <summary>

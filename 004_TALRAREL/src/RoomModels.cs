@@ -22,6 +22,21 @@ public class RoomOptions
     /// </summary>
     public int SeatIndex = -1;
     public int WaitSeat = -1;
+    public bool IsPaid;
+    public long BigBlind;
+    public long SmallBlind;
+    public long BigBlind2;
+    public long AnteReentryFee;
+    public long AnteReentryCnt;
+    public long BuyIn;
+    public long ReBuyIn_Fee;
+    public int _Ante_Reentry_Check;
+    public bool OptionEnabled;
+    public int GameOption;
+    public bool AutoRebuy;
+    public long AutoRebuyAmount;
+    public int RoomNo;
+    public long BBAlert;
 }
 
 public class RoomState
@@ -62,6 +77,11 @@ public class RoomConfig
     public int SeatNo = -1;
     public bool IsVisible = true;
     public int Position = -1;
+    public int Sub_Idx;
+    public int FriendRoomNo;
+    public bool IsMake;
+    public int EnterType;
+    public string Nick;
 
     public RoomConfig()
     {

@@ -49,7 +49,7 @@ public class SitAndGoRoomItem : GameRoomItem
 
         RoomConfig parm = new RoomConfig();
         parm.Kind = gameType2;
-        parm.gameTitle = t_title.text;
+        parm.Name = t_title.text;
         parm.BuyIn = roomData2.BuyIn;
         // IsPaid is always true for a sit-and-go join, whatever the buy-in.
         parm.IsPaid = true;

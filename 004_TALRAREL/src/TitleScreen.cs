@@ -21,7 +21,7 @@ public class TitleScreen : MonoBehaviour
     /// Each page combines the WEB flag with a different server flag, so the lookup key differs per
     /// page.
     /// </summary>
-    public void OpenCommunityPage() { Application.OpenURL(Global_Data.FindServerByType((ServerType.WEB | ServerType.PREVIEW_KR_TEST)).hlq(StringTable.lqe())); }
-    public void OpenForumPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB | ServerType.PREVIEW_KR_REAL).hlq(StringTable.lqd())); }
-    public void OpenNoticePage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB | ServerType.TEST_KR).hlq(StringTable.lql())); }
+    public void OpenCommunityPage() { Application.OpenURL(Global_Data.FindServerByType((ServerType.WEB | ServerType.PREVIEW_KR_TEST)).BuildPath(StringTable.lqe())); }
+    public void OpenForumPage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB | ServerType.PREVIEW_KR_REAL).BuildPath(StringTable.lqd())); }
+    public void OpenNoticePage() { Application.OpenURL(Global_Data.FindServerByType(ServerType.WEB | ServerType.TEST_KR).BuildPath(StringTable.lql())); }
 }

@@ -54,7 +54,7 @@ public class TournamentInfoView : MonoBehaviour{
         // An oml of 0 shows a fixed string instead of a number, so 0 is treated as "no rank yet"
         // rather than rank zero.
         t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7653() : StringTable.CachedString7652() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.CachedString7654() + tournamentInfo.omm.ToString() + StringTable.CachedString7655() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.CachedString7656();
+        t_remainCounter.text = StringTable.CachedString7654() + tournamentInfo.omm.ToString() + StringTable.CachedString7655() + masterHoldem.Data.RoomSettings.AnteReentryCnt.ToString() + StringTable.CachedString7656();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7657() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7658() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -264,7 +264,7 @@ public class TournamentInfoView : MonoBehaviour{
     public void ApplyPostBlindState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
         t_myRank.text = (tournamentInfo.oml == 0) ?        StringTable.CachedString7672() : StringTable.CachedString7671() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.CachedString7673() + tournamentInfo.omm.ToString() + StringTable.CachedString7674() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.CachedString7675();
+        t_remainCounter.text = StringTable.CachedString7673() + tournamentInfo.omm.ToString() + StringTable.CachedString7674() + masterHoldem.Data.RoomSettings.AnteReentryCnt.ToString() + StringTable.CachedString7675();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7676() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7677() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -442,7 +442,7 @@ public class TournamentInfoView : MonoBehaviour{
     {
         t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.GetString345() : StringTable.CachedString7690() + tournamentInfo.oml.ToString();
         // The same separator key, 386, is reused for the player count and both blind pairs below.
-        t_remainCounter.text = StringTable.CachedString7691() + tournamentInfo.omm.ToString() + StringTable.GetString386() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.GetString124();
+        t_remainCounter.text = StringTable.CachedString7691() + tournamentInfo.omm.ToString() + StringTable.GetString386() + masterHoldem.Data.RoomSettings.AnteReentryCnt.ToString() + StringTable.GetString124();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -618,7 +618,7 @@ public class TournamentInfoView : MonoBehaviour{
     public void ApplyJoinState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
         t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7695() : StringTable.CachedString7694() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.CachedString7696() + tournamentInfo.omm.ToString() + StringTable.CachedString7697() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.CachedString7698();
+        t_remainCounter.text = StringTable.CachedString7696() + tournamentInfo.omm.ToString() + StringTable.CachedString7697() + masterHoldem.Data.RoomSettings.AnteReentryCnt.ToString() + StringTable.CachedString7698();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7699() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7700() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);
@@ -792,7 +792,7 @@ public class TournamentInfoView : MonoBehaviour{
     public void ApplyDefaultState(ProtocolMessages.GameInfoMessage tournamentInfo, TALRAREL.Holdem.Master_Holdem masterHoldem)
     {
         t_myRank.text = (tournamentInfo.oml == 0) ?       StringTable.CachedString7714() : StringTable.CachedString7713() + tournamentInfo.oml.ToString();
-        t_remainCounter.text = StringTable.CachedString7715() + tournamentInfo.omm.ToString() + StringTable.CachedString7716() + masterHoldem.Data.RoomSettings.rdh.ToString() + StringTable.CachedString7717();
+        t_remainCounter.text = StringTable.CachedString7715() + tournamentInfo.omm.ToString() + StringTable.CachedString7716() + masterHoldem.Data.RoomSettings.AnteReentryCnt.ToString() + StringTable.CachedString7717();
         t_currentBlind.text = HoldemUtility.FormatChipAmount( tournamentInfo.omo, false ) + StringTable.CachedString7718() + HoldemUtility.FormatChipAmount(tournamentInfo.omp, false);
         t_nextBlind.text = HoldemUtility.FormatChipAmount(tournamentInfo.omr, false) + StringTable.CachedString7719() + HoldemUtility.FormatChipAmount(tournamentInfo.oms, false);
         t_currentAnte.text = HoldemUtility.FormatChipAmount(tournamentInfo.omq, false);

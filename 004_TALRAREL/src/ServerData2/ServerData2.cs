@@ -138,20 +138,22 @@ namespace ServerData2
     };
 
     /// <summary>
-    /// Blind level change (6284). The order follows the root copy's field names.
+    /// Blind level change (6284). The order follows the root copy's field names (oht..oia) as the
+    /// root copy stores them: oht small blind, ohu big blind, ohv ante, oia the entry count that
+    /// the tournament view prints as a plain number.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class NowBlindData
     {
         public GameProtocol.packet_header Header;
         public long SmallBlind;
-        public long AnteCnt;
         public long BigBlind;
+        public long AnteCnt;
         public long AnteReentryFee;
         public long BigBlind2;
-        public long AnteReentryCnt;
         public long BuyIn;
         public long ReBuyIn_Fee;
+        public long AnteReentryCnt;
     };
 
     /// <summary>

@@ -53,11 +53,13 @@ namespace gd
     };
 
     /// <summary>
-    /// Odds record kept by the table data; no field of it is read.
+    /// Odds record kept by the table data: one seat's win and tie share, shown at a showdown.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct struct_oddspart
     {
+        public int wins;
+        public int ties;
     };
 
     /// <summary>

@@ -4,7 +4,7 @@ namespace App.Resources
 {
 internal partial class StringTable
 {
-    internal static readonly string[] StringCache = new string[9420];
+    internal static readonly string[] StringCache = new string[9426];
 
     /// <summary>
     /// Returns the opaque key "s" + index and keeps it in the index's cache slot. Offset and length point into
@@ -962,5 +962,11 @@ internal partial class StringTable
     public static string Adjust_TOURNAMENT_ROOM_MOVE(){return StringCache[9417] ?? DecodeString(9417, 0, 0);}
     public static string GetKeepIdTogglePrefsKey(){return StringCache[9418] ?? DecodeString(9418, 0, 0);}
     public static string GetKeptIdPrefsKey(){return StringCache[9419] ?? DecodeString(9419, 0, 0);}
+    public static string GetChatLineSeparator(){return StringCache[9420] ?? DecodeString(9420, 0, 0);}
+    public static string GetTableErrorCodeText(){return StringCache[9421] ?? DecodeString(9421, 0, 0);}
+    public static string GetDesCipherKey(){return StringCache[9422] ?? DecodeString(9422, 0, 0);}
+    public static string GetDesCipherIv(){return StringCache[9423] ?? DecodeString(9423, 0, 0);}
+    public static string GetDWDepositText(){return StringCache[9424] ?? DecodeString(9424, 0, 0);}
+    public static string GetDWWithdrawText(){return StringCache[9425] ?? DecodeString(9425, 0, 0);}
 }
 }

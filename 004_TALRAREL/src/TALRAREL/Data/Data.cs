@@ -11,6 +11,7 @@ namespace TALRAREL.Data
         money,
         ticket,
         gold,
+        mychips,
     }
 
     public enum AvatarType
@@ -208,6 +209,7 @@ namespace TALRAREL.Data
     {
         Normal,
         BB,
+        KRW,
     }
 
     public enum BlockEnum
@@ -309,7 +311,10 @@ namespace TALRAREL.Data
         Baccarat,
         API,
         DOWNLOAD,
-        WEB
+        WEB,
+        PREVIEW_KR_TEST,
+        PREVIEW_KR_REAL,
+        TEST_KR
     }
 
     public enum GameType

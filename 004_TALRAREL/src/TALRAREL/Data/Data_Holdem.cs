@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using TALRAREL.Holdem;
 
 namespace TALRAREL.Data
 {
@@ -1217,6 +1218,393 @@ namespace TALRAREL.Data
             }
         }
 
+        public bool IsRoomMoving; // 방 이동 중
+        public bool IsInGame;
+        public bool IsBeforeStart; // 게임 시작 전 (앉으면 Waiting)
+        public bool BigBlindStandBy;
+        public int ReservedSeat;
+        public int RoomOption;
+        public int ReturnedUserIdx;
+        public int GameNo;
+        public int HandNo;
+        public int FinishInfo;
+        public int ResultData;
+        public int[] ShowdownWinners;
+        public long[] ShowdownResults;
+        public long[] Pots;
+        public long n64GetMoneyInfo;
+        public long n64AddOnMoney;
+        public long[] addOnInfo;
+        public bool bGameInitReceived;
+        public long Is_RunningHand;
+        public long RoundMaxBettingMoney;
+        public long AddOnCommunityBet;
+        public bool IsRoundActive;
+        public long WinLoseMoney;
+        public long tournamentMoney;
+        public long tournamentMinBuyChip;
+        public long n64PlayTime;
+
+        /// <summary>
+        /// The dealer is the seat index stored through ActiveSeatPos; -1 (after ResetTable) means
+        /// there is none.
+        /// </summary>
+        public bool HasDealer()
+        {
+            return activeSeatIndex != -1;
+        }
+
+        /// <summary>
+        /// Keeps the pot list and puts its sum into TotalPot, which the raise presets read.
+        /// </summary>
+        public void SetPots(long[] n_PotData)
+        {
+            Pots = n_PotData;
+            long sum = 0;
+            if (n_PotData != null)
+            {
+                for (int i = 0; i < n_PotData.Length; i++)
+                {
+                    sum += n_PotData[i];
+                }
+            }
+            TotalPot = (int)sum;
+        }
+
+        /// <summary>
+        /// Adds each seat's collected bet to its stake for the hand, then takes the new pot list.
+        /// </summary>
+        public void CollectBets(long[] n_CollectData, long[] n_PotData)
+        {
+            if (n_CollectData != null)
+            {
+                for (int i = 0; i < n_CollectData.Length && i < Seats.Length; i++)
+                {
+                    if (Seats[i] != null)
+                    {
+                        Seats[i].StakeAmount += n_CollectData[i];
+                    }
+                }
+            }
+            SetPots(n_PotData);
+        }
+
+        /// <summary>
+        /// Run before a finish is applied: betting is over and the last pot id is cleared, as
+        /// ComputeWinners expects.
+        /// </summary>
+        public void PrepareFinish()
+        {
+            IsBettingClosed = true;
+            MaxRound = -1;
+        }
+
+        /// <summary>
+        /// Add-on money of each seat, indexed like Seats. Kept here rather than on the seats,
+        /// because the tournament sends it at game init, before any seat is rebuilt.
+        /// </summary>
+        public long[] AddOnMoneys;
+
+        /// <summary>
+        /// Takes a tournament blind level: [0] small blind, [1] big blind, [2] ante.
+        /// </summary>
+        public void UpdateBlind(long[] n_BlindData)
+        {
+            RoomSettings.SmallBlind = n_BlindData[0];
+            RoomSettings.BigBlind = n_BlindData[1];
+            RoomSettings.Ante = n_BlindData[2];
+        }
+
+        public void SetAddOnMoney(long[] n_AddOnData)
+        {
+            AddOnMoneys = n_AddOnData;
+        }
+
+        /// <summary>
+        /// Adds an add-on (or rebuy, re-entry) amount to the add-on money of the seat holding
+        /// userIdx. A user without a seat changes nothing.
+        /// </summary>
+        public void IncreaseAddOnMoney(int userIdx, long n_Money)
+        {
+            if (Seats == null)
+            {
+                return;
+            }
+            if (AddOnMoneys == null)
+            {
+                AddOnMoneys = new long[Seats.Length];
+            }
+            for (int i = 0; i < Seats.Length && i < AddOnMoneys.Length; i++)
+            {
+                if (Seats[i] != null && Seats[i].UserIdx == userIdx)
+                {
+                    AddOnMoneys[i] += n_Money;
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Per-seat game state of a tournament table, as PlayerStatus codes (-1 = empty seat, as in
+        /// SetPlayerStatuses). Before any seat exists there is nothing to apply it to.
+        /// </summary>
+        public void TournamentGameInfo(int[] n_GameInfo)
+        {
+            if (Seats == null)
+            {
+                return;
+            }
+            SetPlayerStatuses(n_GameInfo);
+        }
+
+        /// <summary>
+        /// Takes each seat's total chips in the pot (indexed like Seats) and splits them into the
+        /// main pot and side pots. Every distinct amount of a seat still in the hand closes one
+        /// pot; a pot holds, from every seat, the part of its chips between the previous level and
+        /// this one. Chips of folded seats above the highest level go to the last pot. For
+        /// example 100, 300, 300 gives the pots 300 and 400.
+        /// </summary>
+        public void CalcSidePot(long[] n_SidePotData)
+        {
+            PotShares = n_SidePotData;
+            List<long> levels = new List<long>();
+            for (int i = 0; i < n_SidePotData.Length; i++)
+            {
+                if (n_SidePotData[i] <= 0)
+                {
+                    continue;
+                }
+                if (Seats != null && i < Seats.Length && Seats[i] != null && Seats[i].Status == PlayerStatus.Fold)
+                {
+                    continue;
+                }
+                if (levels.Contains(n_SidePotData[i]) == false)
+                {
+                    levels.Add(n_SidePotData[i]);
+                }
+            }
+            levels.Sort();
+
+            List<long> pots = new List<long>();
+            long prevLevel = 0;
+            foreach (long level in levels)
+            {
+                long pot = 0;
+                for (int i = 0; i < n_SidePotData.Length; i++)
+                {
+                    if (n_SidePotData[i] > prevLevel)
+                    {
+                        pot += Math.Min(n_SidePotData[i], level) - prevLevel;
+                    }
+                }
+                pots.Add(pot);
+                prevLevel = level;
+            }
+            long rest = 0;
+            for (int i = 0; i < n_SidePotData.Length; i++)
+            {
+                if (n_SidePotData[i] > prevLevel)
+                {
+                    rest += n_SidePotData[i] - prevLevel;
+                }
+            }
+            if (rest > 0)
+            {
+                if (pots.Count > 0)
+                {
+                    pots[pots.Count - 1] += rest;
+                }
+                else
+                {
+                    pots.Add(rest);
+                }
+            }
+            SetPots(pots.ToArray());
+        }
+
+        /// <summary>
+        /// Board cards of a running hand from a card list: the first count entries are read, and
+        /// each real card (above 0) fills the next empty board slot.
+        /// </summary>
+        public void SetCardList(byte[] n_CardData, int count)
+        {
+            CommunityCards = new int[] { -1, -1, -1, -1, -1 };
+            for (int i = 0; i < count && i < n_CardData.Length; i++)
+            {
+                if (n_CardData[i] > 0)
+                {
+                    AddCommunityCard(n_CardData[i]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Current bets of a running hand as two parallel lists: the user index of each bettor
+        /// (0 = unused entry, as an empty seat's UserIdx) and that user's bet this round.
+        /// </summary>
+        public void SetPlayerBetMoney(int[] n_UserList, long[] n_BetData)
+        {
+            if (Seats == null)
+            {
+                return;
+            }
+            for (int i = 0; i < n_UserList.Length && i < n_BetData.Length; i++)
+            {
+                if (n_UserList[i] != 0)
+                {
+                    SetBetByUser(n_UserList[i], n_BetData[i], n_BetData[i]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Seats waiting to leave the table (a positive count of hands) are shown as away.
+        /// </summary>
+        public void SetExitWaitingHands(int[] n_ExitData)
+        {
+            if (Seats == null)
+            {
+                return;
+            }
+            for (int i = 0; i < n_ExitData.Length && i < Seats.Length; i++)
+            {
+                if (Seats[i] != null)
+                {
+                    Seats[i].IsSitOut = n_ExitData[i] > 0;
+                }
+            }
+        }
+
+        public void SetAddOnCount(int userIdx, int n_Count)
+        {
+            for (int i = 0; i < TableRules.GetWaitCode(); i++)
+            {
+                if (Seats[i] != null)
+                {
+                    if (Seats[i].UserIdx == userIdx)
+                    {
+                        Seats[i].AddOnCount = n_Count;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The packet carries no result type, so the raise-as-bet code (9) of SetActionByUser is
+        /// never chosen here.
+        /// </summary>
+        public void SetLastAction(int userIdx, int n_Action)
+        {
+            if (userIdx == -1)
+            {
+                return;
+            }
+            LastActionSeat = userIdx;
+            SetActionByUser(userIdx, n_Action, 1);
+        }
+
+        /// <summary>
+        /// Records one betting action: the action code on the seat and the amount of this action.
+        /// </summary>
+        public void SetAction(int userIdx, int n_Action, long n_ActionMoney)
+        {
+            LastActionSeat = userIdx;
+            ActionCount++;
+            SetActionByUser(userIdx, n_Action, 1);
+            SetPanMoneyByUser(userIdx, n_ActionMoney);
+        }
+
+        /// <summary>
+        /// Builds the turn prompt from the betting packet. AllowedActions are fold, check, call
+        /// and raise (1 = raise, 2 = all-in only); AllowedAmounts [2] is the call and [3] the
+        /// raise ceiling; the last value is the total the seat has to match.
+        /// </summary>
+        public void SetBettingInfo(int userIdx, long n_CallAmount, long n_MinRaise, long n_MaxRaise)
+        {
+            SelectActingSeat(userIdx);
+            int[] actions = new int[4];
+            long[] amounts = new long[4];
+            actions[0] = 1;
+            actions[1] = n_CallAmount == 0 ? 1 : 0;
+            actions[2] = n_CallAmount > 0 ? 1 : 0;
+            if (n_MaxRaise > 0)
+            {
+                actions[3] = n_MaxRaise > n_MinRaise ? 1 : 2;
+            }
+            amounts[1] = n_MinRaise;
+            amounts[2] = n_CallAmount;
+            amounts[3] = n_MaxRaise;
+            long myBet = ActingSeat == null ? 0 : ActingSeat.BetCap;
+            SetTurnRequest(userIdx, actions, amounts, myBet + n_CallAmount);
+        }
+
+        /// <summary>
+        /// Stage of the hand from the round code (2 is the preflop, as RecvGamePreFlop sets it).
+        /// </summary>
+        public eProgressGame progressGame
+        {
+            get
+            {
+                switch (ShowdownCount)
+                {
+                    case 3:
+                        return eProgressGame.Flop;
+                    case 4:
+                        return eProgressGame.Turn;
+                    default:
+                        if (ShowdownCount <= 2)
+                        {
+                            return eProgressGame.Preflop;
+                        }
+                        return eProgressGame.River;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Number of server requests a rebuy choice sends: the rebuy itself, plus the choice
+        /// request when the local seat has no table money left.
+        /// </summary>
+        public int GetRequestSettingCount()
+        {
+            if (MySeat != null && MySeat.TableMoney == 0)
+            {
+                return 2;
+            }
+            return 1;
+        }
+
+        /// <summary>
+        /// Hand level of a rank code, by the same index GetStreetNameFor names (0 high card to 9
+        /// royal straight flush).
+        /// </summary>
+        public eHandLV checkHand(int n)
+        {
+            switch (ConvertStreetIndex(n))
+            {
+                case 1:
+                    return eHandLV.OnePair;
+                case 2:
+                    return eHandLV.TwoPair;
+                case 3:
+                    return eHandLV.Trip;
+                case 4:
+                    return eHandLV.Straight;
+                case 5:
+                    return eHandLV.Flush;
+                case 6:
+                    return eHandLV.FullHouse;
+                case 7:
+                    return eHandLV.Quad;
+                case 8:
+                    return eHandLV.StraightFlush;
+                case 9:
+                    return eHandLV.RoyalStraightFlush;
+                default:
+                    return eHandLV.HighCard;
+            }
+        }
+
     }
 }
 /// <summary>
@@ -1257,6 +1645,8 @@ public class PlayerSeat
     public TALRAREL.Data.EmoticonData Emoticon; // 이모티콘 데이터
     public byte[] HandCards = null;
     public int CardRank;
+    public int AddOnCount;
+    public bool m_bHaveData;
     /// <summary>
     /// Returns the stored nickname as is, with no formatting.
     /// </summary>

@@ -53,7 +53,7 @@ namespace TALRAREL.Data
 		public static int ConfigNumber5;
 		public static int ConfigNumber6;
 		public static string ConfigText28;
-		public static List<string> CardNames;
+		public static List<string> CardNames = new List<string>();
 		public static gd.struct_oddspart[] OddsParts;
 		public const int BoardStartIndex = 18;
 		public const int PercentRange = 100;
@@ -284,6 +284,41 @@ namespace TALRAREL.Data
 		/// </summary>
 		public static int rcd;
 		/// <summary>
+		/// Table state kept across the table scripts: room make in progress, TCP connect in progress,
+		/// the last paid/free room numbers, the last join result and the tournament login result.
+		/// </summary>
+		public static bool IsMake;
+		public static bool IsConnecting;
+		public static int LastPaidRoomNo;
+		public static int LastFreeRoomNo;
+		public static int LastRoomResult;
+		public static int LoginResult;
+		public static bool Is_Send_Room_Out;
+		public static int RoomInfoIndex;
+		public static int iCurrentRoomCnt;
+		public static bool IsTcpConnected;
+		public static bool IsInGame;
+		public static bool IsChatBlocked;
+		public static bool isAuto;
+		public static bool CanHoldemJoin;
+		public static int Holdem_Step;
+		public static int DeviceType;
+		public static int Version;
+		public static string SendEmail;
+		public static int mt_request_count;
+		public static int mt_request_count_limit;
+		public static int gold_OperationType;
+		/// <summary>
+		/// Format arguments of the tournament date texts.
+		/// </summary>
+		public static string domain;
+		public static string CachedTimeZone_Offset;
+		/// <summary>
+		/// Sign-up form: the bank names of the bank drop-down and the value sent in the address slot.
+		/// </summary>
+		public static List<UnityEngine.UI.Dropdown.OptionData> g_bank_list = new List<UnityEngine.UI.Dropdown.OptionData>();
+		public static string real;
+		/// <summary>
 		/// PlayerPrefs keys of the login screen's keep-ID toggle and of the kept ID.
 		/// </summary>
 		public static string qyw { get { return StringTable.GetKeepIdTogglePrefsKey(); } }
@@ -371,7 +406,7 @@ namespace TALRAREL.Data
 				if (voiceOn == value) return;
 				voiceOn = value;
 				PlayerPrefs.SetInt(StringTable.myk(), value ? 1 : 0);
-				TALRAREL.Sound.Global_Sound.instance.foz(voiceOn);
+				TALRAREL.Sound.Global_Sound.instance.OnMuteChanged(voiceOn);
 				ServerMessages.UpdateSettingMessage message = new ServerMessages.UpdateSettingMessage { SettingIndex = 2, SettingEnabled = voiceOn };
 				ConnectionManager.OnServerMessage(message);
 				ConnectionManager.HandleMessage(message);
@@ -556,7 +591,7 @@ namespace TALRAREL.Data
 			// their setters.
 			TALRAREL.Sound.Global_Sound.instance.SetBgmMuted(backgroundMusicOn);
 			TALRAREL.Sound.Global_Sound.instance.SetEffectsMuted(soundEffectsOn);
-			TALRAREL.Sound.Global_Sound.instance.foz(voiceOn);
+			TALRAREL.Sound.Global_Sound.instance.OnMuteChanged(voiceOn);
 		}
 
 		public static void ClearServers()
@@ -1791,13 +1826,13 @@ namespace TALRAREL.Data
 				}
 				if (holdemInfo.CurrentTurn.AllowedActions[1] == 1)
 				{
-					maxcost = holdemInfo.RoomSettings.rcy + holdemInfo.MySeat.rhx;
+					maxcost = holdemInfo.RoomSettings.BigBlind + holdemInfo.MySeat.BetCap;
 				}
-				else maxcost = holdemInfo.CurrentTurn.AllowedAmounts[2] * 2L + holdemInfo.MySeat.rhx;
+				else maxcost = holdemInfo.CurrentTurn.AllowedAmounts[2] * 2L + holdemInfo.MySeat.BetCap;
 
-				if (holdemInfo.ShowdownCount == 2 && !holdemInfo.IsActive && holdemInfo.MySeat.rip)
+				if (holdemInfo.ShowdownCount == 2 && !holdemInfo.IsActive && holdemInfo.MySeat.IsDealerButton)
 				{
-					maxcost += holdemInfo.RoomSettings.rcz;
+					maxcost += holdemInfo.RoomSettings.SmallBlind;
 				}
 				return maxcost;
 			}

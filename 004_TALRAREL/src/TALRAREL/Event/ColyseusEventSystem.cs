@@ -241,7 +241,7 @@ namespace TALRAREL.Event
                     // other classes, are always kept.
                     if (del == null || old == null) continue;
 
-                    if (del.Data.s_userIndex == old.Data.s_userIndex)
+                    if (del.Data.RoomNumber == old.Data.RoomNumber)
                     {
                         // Remove(value) deletes the first equal delegate rather than index i. If
                         // the same delegate was registered twice, an earlier copy is removed
@@ -292,7 +292,7 @@ namespace TALRAREL.Event
                     // Matches by user index rather than by delegate, so this removes every handler
                     // for this type whose owner has the same user as func's owner. Both targets
                     // must be Master_Holdem, or this dereferences null.
-                    if((listDele[i].Target as Master_Holdem).Data.s_userIndex == (func.Target as Master_Holdem).Data.s_userIndex) //같은 유저의 삭제 명령이면
+                    if((listDele[i].Target as Master_Holdem).Data.RoomNumber == (func.Target as Master_Holdem).Data.RoomNumber) //같은 유저의 삭제 명령이면
                         callbacks[_type].Remove(listDele[i]);
                 }
             }

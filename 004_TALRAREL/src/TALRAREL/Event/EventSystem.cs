@@ -331,7 +331,7 @@ namespace TALRAREL.Event
 
                     // Compares user indexes, so handlers from any Master_Holdem object with that
                     // user are removed, not just those of del itself.
-                    if (del.Data.s_userIndex == old.Data.s_userIndex)
+                    if (del.Data.RoomNumber == old.Data.RoomNumber)
                     {
                         listDele.Remove(listDele[i]);
                     }

@@ -199,5 +199,10 @@ namespace TALRAREL.Event
         NetworkReconnectSuccess,
         BaccaratRoomMovePopup,
         UPDATE_PROFILE_IMAGE,
+        Game_Game_Select_Right_Bottom_Button_Disable_Off,
+        Game_Popup_Result_Zero_Card,
+        OnClickDeleteTicketT1,
+        TransTableText,
+        T1AddTournamentWaitList,
     }
 }

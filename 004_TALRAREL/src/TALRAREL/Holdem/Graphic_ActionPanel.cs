@@ -246,7 +246,7 @@ namespace TALRAREL.Holdem
             }
 
             // Spectating with rgg.rik set shows the return button. isCanShow follows rfp being 2.
-            if (master.Data.MySeat.rik)    g_returnGame.SetActive(true);
+            if (master.Data.MySeat.HasActed)    g_returnGame.SetActive(true);
 
             if (master.Data.ShowdownCount == 2) isCanShow = true;
             else                      isCanShow = false;
@@ -255,7 +255,7 @@ namespace TALRAREL.Holdem
 
             foreach (var VARIABLE in this.graphic_ShowCard)
             {
-                VARIABLE.SetCardSprites(master.Data.MySeat.rim);
+                VARIABLE.SetCardSprites(master.Data.MySeat.Cards);
             }
         }
 
@@ -324,7 +324,7 @@ namespace TALRAREL.Holdem
             // rgd.rhw differing from rgk.rjd[2] clears the third toggle of the bet group. A
             // pre-selection in the no-bet group is then moved onto the first two toggles of the
             // bet group.
-            if (master.Data.ActingSeat.rhw > 0 && master.Data.CurrentTurn.AllowedAmounts[2] != master.Data.ActingSeat.rhw)
+            if (master.Data.ActingSeat.BetAmount > 0 && master.Data.CurrentTurn.AllowedAmounts[2] != master.Data.ActingSeat.BetAmount)
             {
                 ToggleAutoCheck();
                 
@@ -345,12 +345,12 @@ namespace TALRAREL.Holdem
 
             // Only seated players with Play status get controls. When rgg.rik is set, the panels
             // are cleared instead.
-            if (master.Data.MySeat.Status != PlayerStatus.Play)
+            if (master.Data.MySeat.Status != PlayerStatus.Playing)
             {
                 return;
             }
 
-            if (master.Data.MySeat.rik)
+            if (master.Data.MySeat.HasActed)
             {
                 CancelTurnToggles();
                 ResetActionPanels();
@@ -362,53 +362,53 @@ namespace TALRAREL.Holdem
                 return;
             }
 
-            if (master.Data.CurrentTurn.rjb == 1)
+            if (master.Data.CurrentTurn.HeroFlag == 1)
             {
                 AspectRatioController.bub();
             }
             
             long 콜할머니 = master.Data.CurrentTurn.AllowedAmounts[2];
-            long 나의머니 = master.Data.MySeat.rht;
+            long 나의머니 = master.Data.MySeat.TableMoney;
 
-            master.Data.hqr(master.Data.MySeat.ria);
+            master.Data.SumOpponentsMoney(master.Data.MySeat.UserIdx);
 
 
             // A toggle pre-selected during another player's turn is carried out as soon as rgk.rjb
             // is 1. Raise only opens the panel; the other choices send immediately.
-            if (master.Data.CurrentTurn.rjb == 1 && IsBettingToggleOn())
+            if (master.Data.CurrentTurn.HeroFlag == 1 && IsBettingToggleOn())
             {
                 switch (DetectBettingToggle())
                 {
                     case BetType.Fold:
                         ResetActionPanels();
-                        master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+                        master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                                      {
-                                                                                         rjq = (int)BetType.Fold,
-                                                                                         rjr = 0
+                                                                                         Count = (int)BetType.Fold,
+                                                                                         Total = 0
                                                                                      });
                         break;
                     case BetType.Check:
                         ResetActionPanels();
-                        master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+                        master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                                      {
-                                                                                         rjq = (int)BetType.Check,
-                                                                                         rjr = 0
+                                                                                         Count = (int)BetType.Check,
+                                                                                         Total = 0
                                                                                      });
                         break;
                     case BetType.Call:
                         ResetActionPanels();
-                        master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+                        master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                                      {
-                                                                                         rjq = (int)BetType.Call,
-                                                                                         rjr = 콜할머니
+                                                                                         Count = (int)BetType.Call,
+                                                                                         Total = 콜할머니
                                                                                      });
                         break;
                     case BetType.AllIn:
                         ResetActionPanels();
-                        master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+                        master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                                      {
-                                                                                         rjq = (int)BetType.AllIn,
-                                                                                         rjr = 나의머니
+                                                                                         Count = (int)BetType.AllIn,
+                                                                                         Total = 나의머니
                                                                                      });
                         break;
                     case BetType.Raise:
@@ -423,18 +423,18 @@ namespace TALRAREL.Holdem
 
             foreach (var VARIABLE in t_call)
             {
-                if (master.Data.CurrentTurn.rjb == 1)
+                if (master.Data.CurrentTurn.HeroFlag == 1)
                 {
-                    VARIABLE.text = StringTable.lqq() + (master.Data.CurrentTurn.AllowedAmounts[2] == 0 ? StringTable.GetString127() : HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.rcy, false));
+                    VARIABLE.text = StringTable.lqq() + (master.Data.CurrentTurn.AllowedAmounts[2] == 0 ? StringTable.GetString127() : HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.BigBlind, false));
                 }
                 else
                 {
                     // If rgk.rjf exceeds the stack, the stack itself is shown. Otherwise the
                     // amount is rgk.rjf minus rgg.rhx. A result of 0 or less shows the lqr label
                     // instead of an amount.
-                    long 콜돈 = master.Data.CurrentTurn.rjf > 나의머니 ? 나의머니 : master.Data.CurrentTurn.rjf - master.Data.MySeat.rhx;
+                    long 콜돈 = master.Data.CurrentTurn.TimeLimit > 나의머니 ? 나의머니 : master.Data.CurrentTurn.TimeLimit - master.Data.MySeat.BetCap;
 
-                    if(콜돈 > 0)    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(콜돈, master.Data.RoomSettings.rcy, false);
+                    if(콜돈 > 0)    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(콜돈, master.Data.RoomSettings.BigBlind, false);
                     else            VARIABLE.text = StringTable.lqr();
 
                 }
@@ -444,15 +444,15 @@ namespace TALRAREL.Holdem
             {
                 // The shown all-in amount is capped at the player's rgg.rht. When rgk.rjd[3] is 0,
                 // rgk.rjd[2] is shown instead.
-                VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[3] > 나의머니 ? 나의머니 : master.Data.CurrentTurn.AllowedAmounts[3], master.Data.RoomSettings.rcy, false);
+                VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[3] > 나의머니 ? 나의머니 : master.Data.CurrentTurn.AllowedAmounts[3], master.Data.RoomSettings.BigBlind, false);
 
-                if (master.Data.CurrentTurn.AllowedAmounts[3] == 0) VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.rcy, false);
+                if (master.Data.CurrentTurn.AllowedAmounts[3] == 0) VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.BigBlind, false);
             }
             
             OffAllButtonObject();
             ResetActionPanels();
             
-            if (master.Data.CurrentTurn.rjb == 1)
+            if (master.Data.CurrentTurn.HeroFlag == 1)
             {
                 if (master.Data.CurrentTurn.AllowedActions[0] > 0)
                 {
@@ -481,7 +481,7 @@ namespace TALRAREL.Holdem
 
             // rgk.rjc[3] equal to 1 opens the raise panel directly and skips the no-bet turn
             // panel. A value of 2 only adds the all-in buttons above.
-            if (master.Data.CurrentTurn.rjb == 1)
+            if (master.Data.CurrentTurn.HeroFlag == 1)
             {
                 if (master.Data.CurrentTurn.AllowedActions[3] == 1)
                 {
@@ -493,7 +493,7 @@ namespace TALRAREL.Holdem
                     st_myTurnPanel.g_NoBet.SetActive(true);
                 }
             }
-            else if (master.Data.CurrentTurn.rjb == 0 && master.Data.CurrentTurn.rje == true)
+            else if (master.Data.CurrentTurn.HeroFlag == 0 && master.Data.CurrentTurn.CanAct == true)
             {
                 if (master.Data.CurrentTurn.AllowedActions[1] == 1)
                 {
@@ -548,7 +548,7 @@ namespace TALRAREL.Holdem
                 preflopSliderTextes[i].text = presetIndex == AllInPreset ? StringTable.lqu() : StringTable.lqt() + presetIndex.ToString();
                 preflopSliderBetTextes[i].text =
                     HoldemUtility.FormatAmountByModeD(presetIndex == AllInPreset ?
-                    master.Data.CurrentTurn.AllowedAmounts[3] - master.Data.CurrentTurn.AllowedAmounts[2] : master.Data.RoomSettings.rcy * presetIndex, master.Data.RoomSettings.rcy, false);
+                    master.Data.CurrentTurn.AllowedAmounts[3] - master.Data.CurrentTurn.AllowedAmounts[2] : master.Data.RoomSettings.BigBlind * presetIndex, master.Data.RoomSettings.BigBlind, false);
 
 
                 // Listeners are cleared first because this runs on every panel reset and unit
@@ -567,7 +567,7 @@ namespace TALRAREL.Holdem
                     // A multiple preset is clickable only if umq.rcy times the multiple fits
                     // within rgk.rjd[3] minus rgk.rjd[2]. The all-in preset is never disabled
                     // here.
-                    preflopSliderBtns[i].interactable = master.Data.CurrentTurn.AllowedAmounts[3] - master.Data.CurrentTurn.AllowedAmounts[2] >= master.Data.RoomSettings.rcy * presetIndex;
+                    preflopSliderBtns[i].interactable = master.Data.CurrentTurn.AllowedAmounts[3] - master.Data.CurrentTurn.AllowedAmounts[2] >= master.Data.RoomSettings.BigBlind * presetIndex;
                     preflopSliderBtns[i].onClick.AddListener(() =>
                                                              {
                                                                  ApplyPresetBet(presetIndex);
@@ -652,11 +652,11 @@ namespace TALRAREL.Holdem
                     case AfterPreflopRaiseSlider.ThirdFour: nValue = CalculatePostflopBet(4); break;
                 }
 
-                afterflopSliderBetTextes[i].text = HoldemUtility.FormatAmountByModeD(nValue, master.Data.RoomSettings.rcy, false);
+                afterflopSliderBetTextes[i].text = HoldemUtility.FormatAmountByModeD(nValue, master.Data.RoomSettings.BigBlind, false);
                 
                 // A preset is clickable only when its amount lies between rgg.rhx and rgg.rht
                 // inclusive.
-                if (nValue < master.Data.MySeat.rhx || nValue > master.Data.MySeat.rht)
+                if (nValue < master.Data.MySeat.BetCap || nValue > master.Data.MySeat.TableMoney)
                 {
                     afterflopSliderBtns[i].interactable = false;
                 }
@@ -696,7 +696,7 @@ namespace TALRAREL.Holdem
                 return;
             }
 
-            if (master.Data.MySeat != null && master.Data.MySeat.rik)
+            if (master.Data.MySeat != null && master.Data.MySeat.HasActed)
             {
                 CancelTurnToggles();
                 ResetActionPanels();
@@ -708,7 +708,7 @@ namespace TALRAREL.Holdem
                     g_returnGame.SetActive(true);
                 }
             }
-            else if (master.Data.MySeat != null && !master.Data.MySeat.rik)
+            else if (master.Data.MySeat != null && !master.Data.MySeat.HasActed)
             {
                 g_returnGame.SetActive(false);
 
@@ -799,7 +799,7 @@ namespace TALRAREL.Holdem
             }
 
             // When hob() returns 1 the waiting options stay hidden whatever the status.
-            if (master.Data.hob() == 1)
+            if (master.Data.CountSeated() == 1)
             {
                 g_waiting.SetActive(false);
             }
@@ -826,7 +826,7 @@ namespace TALRAREL.Holdem
             
             foreach (var VARIABLE in this.graphic_ShowCard)
             {
-                VARIABLE.SetCardSprites(master.Data.MySeat.rim);
+                VARIABLE.SetCardSprites(master.Data.MySeat.Cards);
             }
         }
 
@@ -853,33 +853,33 @@ namespace TALRAREL.Holdem
                 return;
             }
             
-            var Mybet = master.Data.MySeat.rht;
+            var Mybet = master.Data.MySeat.TableMoney;
             
             foreach (var VARIABLE in t_call)
             {
-                if(master.Data.CurrentTurn.rjb == 1)
-                    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.rcy, false);
+                if(master.Data.CurrentTurn.HeroFlag == 1)
+                    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.BigBlind, false);
                 else
                 {
-                    long 콜돈 = master.Data.CurrentTurn.rjf > Mybet ? Mybet : master.Data.CurrentTurn.rjf - master.Data.MySeat.rhx;
+                    long 콜돈 = master.Data.CurrentTurn.TimeLimit > Mybet ? Mybet : master.Data.CurrentTurn.TimeLimit - master.Data.MySeat.BetCap;
 
-                    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(콜돈, master.Data.RoomSettings.rcy, false);
+                    VARIABLE.text = StringTable.lqq() + HoldemUtility.FormatAmountByModeD(콜돈, master.Data.RoomSettings.BigBlind, false);
                 }
             }
 
             foreach (var VARIABLE in t_allIn)
             {
-                VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[3] > Mybet ? Mybet : master.Data.CurrentTurn.AllowedAmounts[3], master.Data.RoomSettings.rcy, false);
-                if (master.Data.CurrentTurn.AllowedAmounts[3] == 0) VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.rcy, false);
+                VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[3] > Mybet ? Mybet : master.Data.CurrentTurn.AllowedAmounts[3], master.Data.RoomSettings.BigBlind, false);
+                if (master.Data.CurrentTurn.AllowedAmounts[3] == 0) VARIABLE.text = StringTable.lqs() + HoldemUtility.FormatAmountByModeD(master.Data.CurrentTurn.AllowedAmounts[2], master.Data.RoomSettings.BigBlind, false);
             }
 
-            t_SliderBet.text = HoldemUtility.FormatAmountByModeD(lastBet, master.Data.RoomSettings.rcy, false);
+            t_SliderBet.text = HoldemUtility.FormatAmountByModeD(lastBet, master.Data.RoomSettings.BigBlind, false);
             t_SliderPer.text = Math.Round((sl_bet.normalizedValue * 100f)).ToString() +  StringTable.GetString270();
 
             EventOnUpdateSliderSetting();
             RefreshAfterflopSliderBtn();
 
-            t_betMoney.text = HoldemUtility.FormatAmountByModeD(lastBet, master.Data.RoomSettings.rcy, false);
+            t_betMoney.text = HoldemUtility.FormatAmountByModeD(lastBet, master.Data.RoomSettings.BigBlind, false);
 
             if (inputField == null)
             {
@@ -890,9 +890,9 @@ namespace TALRAREL.Holdem
             // switching to BB, multiplied by it otherwise. If the text does not parse, lastBet is
             // used instead.
             if (long.TryParse(inputField.text, out var num))
-                OnChangeInputField(TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? (num / master.Data.RoomSettings.rcy).ToString() : (num * master.Data.RoomSettings.rcy).ToString());
+                OnChangeInputField(TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? (num / master.Data.RoomSettings.BigBlind).ToString() : (num * master.Data.RoomSettings.BigBlind).ToString());
             else
-                OnChangeInputField(TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? (lastBet / master.Data.RoomSettings.rcy).ToString() : lastBet.ToString());
+                OnChangeInputField(TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? (lastBet / master.Data.RoomSettings.BigBlind).ToString() : lastBet.ToString());
         }
         #endregion
         
@@ -1018,7 +1018,7 @@ namespace TALRAREL.Holdem
             // top of rgg.rhx and rgk.rjd[2]. The slider then clamps the total into its range.
             long betMoney = (long)((master.Data.TotalPot + master.Data.CurrentTurn.AllowedAmounts[2]) * normalized);
 
-            sl_bet.value = master.Data.MySeat.rhx + master.Data.CurrentTurn.AllowedAmounts[2] + betMoney;
+            sl_bet.value = master.Data.MySeat.BetCap + master.Data.CurrentTurn.AllowedAmounts[2] + betMoney;
 
             // Read back after clamping, so lastBet never leaves the slider range here.
             this.lastBet = (long)sl_bet.value;
@@ -1046,7 +1046,7 @@ namespace TALRAREL.Holdem
                 return;
             }
 
-            if (master.Data.MySeat.rik == true)
+            if (master.Data.MySeat.HasActed == true)
             {
                 showCardGroup.gameObject.SetActive(false);
                 return;
@@ -1275,18 +1275,18 @@ namespace TALRAREL.Holdem
             {
                 // When rgk.rjc[1] is 1, the minimum is one umq.rcy above rgg.rhx. Otherwise it is
                 // twice rgk.rjd[2] plus rgg.rhx.
-                min_bet_money = master.Data.RoomSettings.rcy + master.Data.MySeat.rhx;
+                min_bet_money = master.Data.RoomSettings.BigBlind + master.Data.MySeat.BetCap;
             }
             else
             {
-                min_bet_money = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.MySeat.rhx;
+                min_bet_money = master.Data.CurrentTurn.AllowedAmounts[2] * 2 + master.Data.MySeat.BetCap;
             }
 
             // Adds umq.rcz to the minimum only while isCanShow is set, rfq is false and rgg.rip is
             // true.
-            if (isCanShow == true && !master.Data.IsActive && master.Data.MySeat.rip == true)
+            if (isCanShow == true && !master.Data.IsActive && master.Data.MySeat.IsDealerButton == true)
             {
-                min_bet_money += master.Data.RoomSettings.rcz;
+                min_bet_money += master.Data.RoomSettings.SmallBlind;
             }
 
             // rfq selects which preset row is shown: preflop multiples while false, postflop
@@ -1313,12 +1313,12 @@ namespace TALRAREL.Holdem
             // Every opening of the raise panel starts the slider at the minimum bet.
             sl_bet.value = sl_bet.minValue;
 
-            t_betMoney.text = HoldemUtility.FormatAmountByModeD(min_bet_money, master.Data.RoomSettings.rcy, false);
+            t_betMoney.text = HoldemUtility.FormatAmountByModeD(min_bet_money, master.Data.RoomSettings.BigBlind, false);
 
             if (inputField != null)
             {
                 isChangeInputField = true;
-                inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(min_bet_money, master.Data.RoomSettings.rcy, false));
+                inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(min_bet_money, master.Data.RoomSettings.BigBlind, false));
             }
         }
 
@@ -1328,10 +1328,10 @@ namespace TALRAREL.Holdem
         {
             CancelTurnToggles();
             ResetActionPanels();
-            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                          {
-                                                                             rjq = (int)BetType.Fold,
-                                                                             rjr = 0
+                                                                             Count = (int)BetType.Fold,
+                                                                             Total = 0
                                                                          });
         }
 
@@ -1340,10 +1340,10 @@ namespace TALRAREL.Holdem
         {
             CancelTurnToggles();
             ResetActionPanels();
-            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                          {
-                                                                             rjq = (int)BetType.Call,
-                                                                             rjr = master.Data.CurrentTurn.AllowedAmounts[2]
+                                                                             Count = (int)BetType.Call,
+                                                                             Total = master.Data.CurrentTurn.AllowedAmounts[2]
                                                                          });
         }
 
@@ -1352,10 +1352,10 @@ namespace TALRAREL.Holdem
         {
             CancelTurnToggles();
             ResetActionPanels();
-            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                          {
-                                                                             rjq = (int)BetType.Check,
-                                                                             rjr = 0
+                                                                             Count = (int)BetType.Check,
+                                                                             Total = 0
                                                                          });
         }
 
@@ -1372,10 +1372,10 @@ namespace TALRAREL.Holdem
         {
             CancelTurnToggles();
             ResetActionPanels();
-            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                          {
-                                                                             rjq = (int)BetType.AllIn,
-                                                                             rjr = master.Data.CurrentTurn.AllowedAmounts[3]
+                                                                             Count = (int)BetType.AllIn,
+                                                                             Total = master.Data.CurrentTurn.AllowedAmounts[3]
                                                                          });
         }
 
@@ -1393,10 +1393,10 @@ namespace TALRAREL.Holdem
                 return;
             }
             
-            master.Events.Dispatch<BettingRequest>(eHoldemEventType.SendBettingT1, new BettingRequest
+            master.Events.Dispatch<Tally>(eHoldemEventType.SendBettingT1, new Tally
                                                                          {
-                                                                             rjq = (int)BetType.Raise,
-                                                                             rjr = lastBet
+                                                                             Count = (int)BetType.Raise,
+                                                                             Total = lastBet
                                                                          });
         }
         #endregion
@@ -1459,11 +1459,11 @@ namespace TALRAREL.Holdem
 
                 // Rounds the displayed amount down to hundreds, so 1234 shows as 1200. The input
                 // field below shows the unrounded value.
-                t_betMoney.text = HoldemUtility.FormatAmountByModeD((long)t / 100 * 100, master.Data.RoomSettings.rcy, false);
+                t_betMoney.text = HoldemUtility.FormatAmountByModeD((long)t / 100 * 100, master.Data.RoomSettings.BigBlind, false);
 
                 if (inputField != null)
                 {
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.BigBlind, false));
                 }
 
                 LayoutRebuilder.ForceRebuildLayoutImmediate(i_ballon);
@@ -1475,33 +1475,33 @@ namespace TALRAREL.Holdem
             // unrounded. Values in between are rounded down to a multiple of umq.rcy.
             if ((int)t == sl_bet.maxValue || (int)t == sl_bet.minValue)
             {
-                t_betMoney.text = HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.rcy, false);
+                t_betMoney.text = HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.BigBlind, false);
 
                 if (inputField != null)
                 {
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((long)t, master.Data.RoomSettings.BigBlind, false));
                 }
 
                 lastBet = t == sl_bet.maxValue ? max_bet_money : min_bet_money;
             }
             else
             {
-                t_betMoney.text = HoldemUtility.FormatAmountByModeD((int)t / master.Data.RoomSettings.rcy * master.Data.RoomSettings.rcy, master.Data.RoomSettings.rcy, false);
+                t_betMoney.text = HoldemUtility.FormatAmountByModeD((int)t / master.Data.RoomSettings.BigBlind * master.Data.RoomSettings.BigBlind, master.Data.RoomSettings.BigBlind, false);
                     
                 if (inputField != null)
                 {
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((int)t / master.Data.RoomSettings.rcy * master.Data.RoomSettings.rcy, master.Data.RoomSettings.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD((int)t / master.Data.RoomSettings.BigBlind * master.Data.RoomSettings.BigBlind, master.Data.RoomSettings.BigBlind, false));
                 }
                 
                 // Integer division floors to a whole multiple of umq.rcy: with umq.rcy 100, a
                 // slider value of 1250 becomes 1200. umq.rcy must be nonzero here, or the long
                 // division throws.
-                lastBet = (int)t / master.Data.RoomSettings.rcy * master.Data.RoomSettings.rcy;
+                lastBet = (int)t / master.Data.RoomSettings.BigBlind * master.Data.RoomSettings.BigBlind;
             }
             
             // Display is rounded down to hundreds, while lastBet keeps the unit-rounded value that
             // is actually sent.
-            t_SliderBet.text = HoldemUtility.FormatAmountByModeD(lastBet / 100 * 100, master.Data.RoomSettings.rcy, false);
+            t_SliderBet.text = HoldemUtility.FormatAmountByModeD(lastBet / 100 * 100, master.Data.RoomSettings.BigBlind, false);
             t_SliderPer.text = Math.Round((sl_bet.normalizedValue * 100f)).ToString() +  StringTable.GetString270();
 
             
@@ -1570,14 +1570,14 @@ namespace TALRAREL.Holdem
                 // umq.rcy 100 that gives 1230.
                 num = (float)Math.Floor(num * 10f) / 10f;
                 
-                long _num = (long)(num * (TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? master.Data.RoomSettings.rcy : 1));
+                long _num = (long)(num * (TALRAREL.Data.Global_Data.MoneyUnit == MoneyUnit.BB ? master.Data.RoomSettings.BigBlind : 1));
                 
                 // Above the maximum, the text and lastBet are both clamped to max_bet_money. Below
                 // the minimum, only the confirm button is disabled. In range, the text is
                 // reformatted but lastBet is not changed here.
                 if (_num > max_bet_money)
                 {
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(max_bet_money, master.Data.RoomSettings.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(max_bet_money, master.Data.RoomSettings.BigBlind, false));
                     EventOnUpdateConfirmBtn(true);
 
                     lastBet = max_bet_money;
@@ -1585,12 +1585,12 @@ namespace TALRAREL.Holdem
                 else if (_num < min_bet_money)
                 {
                     EventOnUpdateConfirmBtn(false);
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.RoomSettings.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.RoomSettings.BigBlind, false));
                 }
                 else
                 {
                     EventOnUpdateConfirmBtn(true);
-                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.RoomSettings.rcy, false));
+                    inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.RoomSettings.BigBlind, false));
                 }
 
                 return;
@@ -1612,7 +1612,7 @@ namespace TALRAREL.Holdem
             if(sl_bet.value >= sl_bet.maxValue)
                 return;
             
-            sl_bet.value += master.Data.RoomSettings.rcy;
+            sl_bet.value += master.Data.RoomSettings.BigBlind;
         }
 
         //! 베팅 금액 슬라이더 감소
@@ -1621,7 +1621,7 @@ namespace TALRAREL.Holdem
             if(sl_bet.value <= sl_bet.minValue)
                 return;
             
-            sl_bet.value -= master.Data.RoomSettings.rcy;
+            sl_bet.value -= master.Data.RoomSettings.BigBlind;
         }
 
         //! 베팅 금액 슬라이더 최대값 지정
@@ -1640,10 +1640,10 @@ namespace TALRAREL.Holdem
         {
             // Slider value is the smaller of rgk.rjd[3] and umq.rcy times the multiple, plus
             // rgk.rjd[2]. The slider clamps this into its range.
-            sl_bet.value = (master.Data.CurrentTurn.AllowedAmounts[3] < master.Data.RoomSettings.rcy * _multiple_bb ? master.Data.CurrentTurn.AllowedAmounts[3] : master.Data.RoomSettings.rcy * _multiple_bb) + master.Data.CurrentTurn.AllowedAmounts[2];
+            sl_bet.value = (master.Data.CurrentTurn.AllowedAmounts[3] < master.Data.RoomSettings.BigBlind * _multiple_bb ? master.Data.CurrentTurn.AllowedAmounts[3] : master.Data.RoomSettings.BigBlind * _multiple_bb) + master.Data.CurrentTurn.AllowedAmounts[2];
             // When rgk.rjd[3] is the smaller term, lastBet adds rgk.rjd[2] twice, so it differs
             // from the slider value. When the multiple is smaller, it matches the slider value.
-            lastBet = (master.Data.CurrentTurn.AllowedAmounts[3] < master.Data.RoomSettings.rcy * _multiple_bb ? master.Data.CurrentTurn.AllowedAmounts[3] + master.Data.CurrentTurn.AllowedAmounts[2] : master.Data.RoomSettings.rcy * _multiple_bb) + master.Data.CurrentTurn.AllowedAmounts[2];
+            lastBet = (master.Data.CurrentTurn.AllowedAmounts[3] < master.Data.RoomSettings.BigBlind * _multiple_bb ? master.Data.CurrentTurn.AllowedAmounts[3] + master.Data.CurrentTurn.AllowedAmounts[2] : master.Data.RoomSettings.BigBlind * _multiple_bb) + master.Data.CurrentTurn.AllowedAmounts[2];
         }
 
         //! 계산기 버튼 클릭

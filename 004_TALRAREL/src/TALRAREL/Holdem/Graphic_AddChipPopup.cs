@@ -45,12 +45,12 @@ namespace TALRAREL.Holdem
 			{
 				if (t_contextChip != null)
 				{
-					t_contextChip.text = holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.STACK : LOCALIZATION.STACK;
+					t_contextChip.text = holdemMaster.Data.RoomSettings.IsPaid ? LOCALIZATION.STACK : LOCALIZATION.STACK;
 				}
 
 				if (t_title != null)
 				{
-					t_title.text = holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.TOPUPSTACK : LOCALIZATION.TOPUPSTACK;
+					t_title.text = holdemMaster.Data.RoomSettings.IsPaid ? LOCALIZATION.TOPUPSTACK : LOCALIZATION.TOPUPSTACK;
 				}
 				
 				cah();
@@ -58,7 +58,7 @@ namespace TALRAREL.Holdem
 				{
 					sl_slider.minValue = 0;
 					isAllIn = false;
-					if (holdemMaster.Data.RoomSettings.rcv)
+					if (holdemMaster.Data.RoomSettings.IsPaid)
 					{
 						// rap - raq is the spendable amount; when it is zero the slider range
 						// collapses to 0 and the state counts as all-in.
@@ -67,12 +67,12 @@ namespace TALRAREL.Holdem
 							isAllIn = true;
 							maxAddChip = 0;
 						}
-						else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) + holdemMaster.Data.MySeat.rht > holdemMaster.Data.GetMaxBet())
+						else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid) + holdemMaster.Data.MySeat.TableMoney > holdemMaster.Data.GetMaxBet())
 						{
 							// Wallet balance plus current stack would pass the table cap hpn(), so
 							// the room left under the cap (hpn() - rht) is the limit unless the
 							// spendable amount is smaller.
-							if (Global_Data.Amount1 - Global_Data.Amount2 < holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.rht)
+							if (Global_Data.Amount1 - Global_Data.Amount2 < holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.TableMoney)
 							{
 								isAllIn = true;
 								maxAddChip = Global_Data.Amount1 - Global_Data.Amount2;
@@ -80,40 +80,40 @@ namespace TALRAREL.Holdem
 							{
 								// A stack already above the cap would make hpn() - rht negative;
 								// clamping to 0 keeps the slider max from going below its min.
-								if (holdemMaster.Data.GetMaxBet() < holdemMaster.Data.MySeat.rht)
+								if (holdemMaster.Data.GetMaxBet() < holdemMaster.Data.MySeat.TableMoney)
 								{
 									maxAddChip = 0;
 								}else
 								{
-									maxAddChip = holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.rht;
+									maxAddChip = holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.TableMoney;
 								}
 							}
 						}
-						else if (Global_Data.Amount1 - Global_Data.Amount2 < Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv))
+						else if (Global_Data.Amount1 - Global_Data.Amount2 < Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid))
 						{
 							isAllIn = true;
 							maxAddChip = Global_Data.Amount1 - Global_Data.Amount2;
 						}
 						else
 						{
-							maxAddChip = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
+							maxAddChip = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid);
 						}
 					}
 					else
 					{
 						// In this branch only the cap and the balance limit the top-up, with no
 						// all-in state. Example: cap 1000, stack 400, balance 300 gives max 300.
-						if (holdemMaster.Data.MySeat.rht >= holdemMaster.Data.GetMaxBet())
+						if (holdemMaster.Data.MySeat.TableMoney >= holdemMaster.Data.GetMaxBet())
 						{
 							maxAddChip = 0;
 						}
-						else if ((holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.rht) > Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv))
+						else if ((holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.TableMoney) > Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid))
 						{
-							maxAddChip = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
+							maxAddChip = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid);
 						}
 						else
 						{
-							maxAddChip = holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.rht;
+							maxAddChip = holdemMaster.Data.GetMaxBet() - holdemMaster.Data.MySeat.TableMoney;
 						}
 					}
 
@@ -123,17 +123,17 @@ namespace TALRAREL.Holdem
 					// 0.
 					sl_slider.value = 0;
 					AddChipSlider(0f);
-					if (holdemMaster.Data.TableRules.rel)
+					if (holdemMaster.Data.TableRules.IsPaid)
 					{
 						t_balance.text = (sl_slider.value == sl_slider.maxValue) && isAllIn
 							? LOCALIZATION.ALLIN
-							: ((holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
-							   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel), false));
+							: ((holdemMaster.Data.RoomSettings.IsPaid ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+							   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid), false));
 					}
 					else
 					{
-						t_balance.text = (holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
-							HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel), false);
+						t_balance.text = (holdemMaster.Data.RoomSettings.IsPaid ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+							HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid), false);
 					}
 				}
 			}
@@ -170,22 +170,22 @@ namespace TALRAREL.Holdem
 			{
 				// Rounds down to a multiple of rcy, e.g. 1234 with rcy 100 gives 1200. A zero rcy
 				// would throw DivideByZeroException.
-				addChipAmount = ((long) addChip / holdemMaster.Data.RoomSettings.rcy) * holdemMaster.Data.RoomSettings.rcy;
-				t_addChip.text = HoldemUtility.FormatChipAmount(((long) addChip / holdemMaster.Data.RoomSettings.rcy) * holdemMaster.Data.RoomSettings.rcy, false);
+				addChipAmount = ((long) addChip / holdemMaster.Data.RoomSettings.BigBlind) * holdemMaster.Data.RoomSettings.BigBlind;
+				t_addChip.text = HoldemUtility.FormatChipAmount(((long) addChip / holdemMaster.Data.RoomSettings.BigBlind) * holdemMaster.Data.RoomSettings.BigBlind, false);
 			}
 
 			long dMoney = Global_Data.Amount1 - Global_Data.Amount2;
-			if (holdemMaster.Data.TableRules.rel)
+			if (holdemMaster.Data.TableRules.IsPaid)
 			{
 				t_balance.text = (sl_slider.value == sl_slider.maxValue) && dMoney <= addChipAmount
 					? LOCALIZATION.ALLIN
-					: ((holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
-					   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel), false));
+					: ((holdemMaster.Data.RoomSettings.IsPaid ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+					   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid), false));
 			}
 			else
 			{
-				t_balance.text = (holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
-					HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel), false);
+				t_balance.text = (holdemMaster.Data.RoomSettings.IsPaid ? LOCALIZATION.ACCOUNTBALANCE : LOCALIZATION.ACCOUNTBALANCE) +
+					HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid), false);
 			}
 		}
 

@@ -46,7 +46,7 @@ namespace TALRAREL.Holdem
 
 		protected override void bzl()
 		{
-			holdemMaster.LocalSound.fpi(LOBBY_Sound.BuyInPopupShow, false);
+			holdemMaster.LocalSound.PlaySound(LOBBY_Sound.BuyInPopupShow, false);
 		}
 	}
 }

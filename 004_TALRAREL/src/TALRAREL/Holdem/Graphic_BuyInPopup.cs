@@ -84,9 +84,9 @@ namespace TALRAREL.Holdem
 			SetCallbacks(SendSeatOnConfirm, SendSeatOnCancel);
 			// The balance is below the table minimum: the popup shows a notice and closes, and the
 			// close sends a cancel seat-on with seat -1.
-			if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) < holdemMaster.Data.GetMinBet())//OwnMoney < MinBuyIn
+			if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid) < holdemMaster.Data.GetMinBet())//OwnMoney < MinBuyIn
 			{
-				if (holdemMaster.Data.RoomSettings.rcv)
+				if (holdemMaster.Data.RoomSettings.IsPaid)
 				{
 					holdemMaster.Events.Dispatch(eHoldemEventType.OneButtonT1,
 						new DialogOptions(PopupMessages.BRINGIN_NOT_ENOUGH_CHIP, () =>
@@ -132,17 +132,17 @@ namespace TALRAREL.Holdem
 				isAllIn = false;
 				isAtMax = true;
 
-				if (holdemMaster.Data.RoomSettings.rdc)
+				if (holdemMaster.Data.RoomSettings.OptionEnabled)
 				{
 					// When rdc is set, the slider maximum is the lower of the table cap and rcn or
 					// rco (which one depends on rel).
 					long temp = holdemMaster.Data.GetMaxBet();
-					if ((holdemMaster.Data.TableRules.rel ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold) >= temp)
+					if ((holdemMaster.Data.TableRules.IsPaid ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold) >= temp)
 					{
 						SetSliderMax(temp);
 					}else
 					{
-						SetSliderMax(holdemMaster.Data.TableRules.rel ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold);
+						SetSliderMax(holdemMaster.Data.TableRules.IsPaid ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold);
 					}
 				}else
 				{
@@ -150,12 +150,12 @@ namespace TALRAREL.Holdem
 				}
 				
 				sl_buyin.minValue = holdemMaster.Data.GetMinBet();
-				if (holdemMaster.Data.RoomSettings.rcv)
+				if (holdemMaster.Data.RoomSettings.IsPaid)
 				{
 					var dMoney = Global_Data.Amount1 - Global_Data.Amount2;
 					// With a balance above the slider range, maxBuyIn is the cap unless the
 					// spendable gap is smaller, in which case the gap becomes an all-in maximum.
-					if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) > sliderMax)
+					if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid) > sliderMax)
 					{
 						if (dMoney < sliderMax)
 						{
@@ -166,25 +166,25 @@ namespace TALRAREL.Holdem
 							maxBuyIn = holdemMaster.Data.GetMaxBet();
 						}
 					}
-					else if (dMoney < Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv))
+					else if (dMoney < Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid))
 					{
 						isAllIn = true;
 						maxBuyIn = dMoney;
 					}
 					else
 					{
-						maxBuyIn = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
+						maxBuyIn = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid);
 					}
 				}
 				else
 				{
-					if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) > sliderMax)
+					if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid) > sliderMax)
 					{
 						maxBuyIn = holdemMaster.Data.GetMaxBet();
 					}
 					else
 					{
-						maxBuyIn = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
+						maxBuyIn = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid);
 					}
 				}
 
@@ -231,26 +231,26 @@ namespace TALRAREL.Holdem
 
 				if (b)
 				{
-					if (holdemMaster.Data.TableRules.rel)
+					if (holdemMaster.Data.TableRules.IsPaid)
 					{
 						// At or above the spendable gap the value snaps to that gap, or to the
 						// balance when the balance is smaller than the value.
 						if (c >= Global_Data.Amount1 - Global_Data.Amount2)
 						{
-							if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) >= c)
+							if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid) >= c)
 							{
 								c = Global_Data.Amount1 - Global_Data.Amount2;
 							}
 							else
 							{
-								c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel);
+								c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid);
 							}
 						}
 						else
 						{
 							if (c <= sl_buyin.minValue)
 							{
-								if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) < sl_buyin.minValue)
+								if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid) < sl_buyin.minValue)
 								{
 									// A balance below the minimum yields 0, which OnClickOK then
 									// refuses to send.
@@ -260,10 +260,10 @@ namespace TALRAREL.Holdem
 								{
 									c = sl_buyin.minValue;
 								}
-							}else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) <= c 
-							      && Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) <= sliderMax)
+							}else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid) <= c 
+							      && Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid) <= sliderMax)
 							{
-								c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel);
+								c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid);
 							}else if (c >= sliderMax)
 							{
 								c = sliderMax;
@@ -272,7 +272,7 @@ namespace TALRAREL.Holdem
 								// Mid-range values are rounded down to a multiple of reg, and then
 								// raised to minValue if rounding took them below it. A zero reg
 								// makes c NaN.
-								c -= c % holdemMaster.Data.TableRules.reg;
+								c -= c % holdemMaster.Data.TableRules.BigBlind;
 								if (c < sl_buyin.minValue)
 								{
 									c = sl_buyin.minValue;
@@ -283,7 +283,7 @@ namespace TALRAREL.Holdem
 					{
 						if (c <= sl_buyin.minValue)
 						{
-							if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) < sl_buyin.minValue)
+							if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid) < sl_buyin.minValue)
 							{
 								c = 0;
 							}
@@ -291,16 +291,16 @@ namespace TALRAREL.Holdem
 							{
 								c = sl_buyin.minValue;
 							}
-						}else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) <= c 
-						          && Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel) <= sliderMax)
+						}else if (Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid) <= c 
+						          && Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid) <= sliderMax)
 						{
-							c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.rel);
+							c = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.TableRules.IsPaid);
 						}else if (c >= sliderMax)
 						{
 							c = sliderMax;
 						}else
 						{
-							c -= c % holdemMaster.Data.TableRules.reg;
+							c -= c % holdemMaster.Data.TableRules.BigBlind;
 							if (c < sl_buyin.minValue)
 							{
 								c = sl_buyin.minValue;
@@ -338,15 +338,15 @@ namespace TALRAREL.Holdem
 			// ALLIN is shown only when the all-in state holds and the choice equals the full
 			// spendable gap exactly.
 			t_balance.text = isAllIn && (selectBuyinValue == Global_Data.Amount1 - Global_Data.Amount2) ? LOCALIZATION.ALLIN
-				: ((holdemMaster.Data.RoomSettings.rcv ? LOCALIZATION.NEWBUYINBALANCE : LOCALIZATION.NEWBUYINBALANCE) +
-				   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv), false));
+				: ((holdemMaster.Data.RoomSettings.IsPaid ? LOCALIZATION.NEWBUYINBALANCE : LOCALIZATION.NEWBUYINBALANCE) +
+				   HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid), false));
 		}
 
 		private void RefreshTexts()
 		{
 			if (t_roomBlind != null)
 			{
-				t_roomBlind.text = LOCALIZATION.BLIND_INNER + HoldemUtility.FormatChipAmount(holdemMaster.Data.RoomSettings.rcz, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(holdemMaster.Data.RoomSettings.rcy, false);
+				t_roomBlind.text = LOCALIZATION.BLIND_INNER + HoldemUtility.FormatChipAmount(holdemMaster.Data.RoomSettings.SmallBlind, false) + StringTable.GetString386() + HoldemUtility.FormatChipAmount(holdemMaster.Data.RoomSettings.BigBlind, false);
 			}
 
 			if (t_min != null)
@@ -354,9 +354,9 @@ namespace TALRAREL.Holdem
 				t_min.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.GetMinBet(), true);
 				// When ren is set and rco is below the cap, the max label shows the lower wallet
 				// limit (rcn or rco, chosen by rel) in place of the cap.
-				if (holdemMaster.Data.TableRules.ren && Global_Data.ServerInfo.Gold < holdemMaster.Data.GetMaxBet())
+				if (holdemMaster.Data.TableRules.IsFriend && Global_Data.ServerInfo.Gold < holdemMaster.Data.GetMaxBet())
 				{
-					t_max.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.TableRules.rel ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold, false);
+					t_max.text = HoldemUtility.FormatChipAmount(holdemMaster.Data.TableRules.IsPaid ? Global_Data.ServerInfo.Money : Global_Data.ServerInfo.Gold, false);
 				}
 				else
 				{
@@ -365,11 +365,11 @@ namespace TALRAREL.Holdem
 			}
 
 			ApplyBuyInValue(maxBuyIn);
-			t_stackText.text = ((int) holdemMaster.Data.RoomSettings.rdk) + StringTable.GetString270();
-			tg_autoRebuy.isOn = holdemMaster.Data.RoomSettings.rdj;
-			sl_auto.value = holdemMaster.Data.RoomSettings.rdk;
+			t_stackText.text = ((int) holdemMaster.Data.RoomSettings.AutoRebuyAmount) + StringTable.GetString270();
+			tg_autoRebuy.isOn = holdemMaster.Data.RoomSettings.AutoRebuy;
+			sl_auto.value = holdemMaster.Data.RoomSettings.AutoRebuyAmount;
 
-			if (holdemMaster.Data.RoomSettings.rdj == false)
+			if (holdemMaster.Data.RoomSettings.AutoRebuy == false)
 			{
 				rt_bg.sizeDelta = this.normalSize;
 			}
@@ -386,7 +386,7 @@ namespace TALRAREL.Holdem
 				}
 
 				// Any earlier countdown is stopped first so two timers never tick the same label.
-				remainTimeCoroutine = StartCoroutine(RemainTimeCountdown(holdemMaster.Data.rgn));
+				remainTimeCoroutine = StartCoroutine(RemainTimeCountdown(holdemMaster.Data.SeatLimit));
 			}
 		}
 
@@ -418,12 +418,12 @@ namespace TALRAREL.Holdem
 					{
 						// The pending flag is cleared before SendFinish so the same finish is not
 						// sent twice by OK, Close and the timeout.
-						if (holdemMaster.Data.rhb)
+						if (holdemMaster.Data.IsPaused)
 						{
-							holdemMaster.Data.rhb = false;
+							holdemMaster.Data.IsPaused = false;
 							if (holdemMaster.Data.MySeat != null)
 							{
-								holdemMaster.Data.MySeat.rir = false;
+								holdemMaster.Data.MySeat.IsSitOut = false;
 							}
 
 							holdemMaster.Events.Dispatch(eHoldemEventType.SendFinish);
@@ -523,7 +523,7 @@ namespace TALRAREL.Holdem
 			}
 			else
 			{
-				ApplyBuyInValue((long) ((long) i / holdemMaster.Data.RoomSettings.rcy) * holdemMaster.Data.RoomSettings.rcy, true);
+				ApplyBuyInValue((long) ((long) i / holdemMaster.Data.RoomSettings.BigBlind) * holdemMaster.Data.RoomSettings.BigBlind, true);
 				isAtMax = false;
 			}
 		}
@@ -539,7 +539,7 @@ namespace TALRAREL.Holdem
 			isSubmitted = true;
 
 			// Rounded down to rcy; a result of 0 means nothing is sent and the popup stays open.
-			if (selectBuyinValue / holdemMaster.Data.RoomSettings.rcy * holdemMaster.Data.RoomSettings.rcy > 0)
+			if (selectBuyinValue / holdemMaster.Data.RoomSettings.BigBlind * holdemMaster.Data.RoomSettings.BigBlind > 0)
 			{
 				long settedMoney;
 
@@ -551,9 +551,9 @@ namespace TALRAREL.Holdem
 				{
 					// A choice above the balance, or one made while still at max, is replaced by
 					// the full balance.
-					if (selectBuyinValue > Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv) || isAtMax)
+					if (selectBuyinValue > Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid) || isAtMax)
 					{
-						settedMoney = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.rcv);
+						settedMoney = Global_Data.ServerInfo.GetAmount(holdemMaster.Data.RoomSettings.IsPaid);
 					}else
 					{
 						settedMoney = selectBuyinValue;
@@ -564,14 +564,14 @@ namespace TALRAREL.Holdem
 					Convert.ToByte(tg_autoRebuy.isOn), (int) sl_auto.value);
 				// The auto-rebuy choice is stored locally, with a stack of 0 when it is off, so
 				// the next RefreshTexts restores it.
-				holdemMaster.Data.RoomSettings.rdj = tg_autoRebuy.isOn;
+				holdemMaster.Data.RoomSettings.AutoRebuy = tg_autoRebuy.isOn;
 				if (tg_autoRebuy.isOn)
 				{
-					holdemMaster.Data.RoomSettings.rdk = (int) sl_auto.value;
+					holdemMaster.Data.RoomSettings.AutoRebuyAmount = (int) sl_auto.value;
 				}
 				else
 				{
-					holdemMaster.Data.RoomSettings.rdk = 0;
+					holdemMaster.Data.RoomSettings.AutoRebuyAmount = 0;
 				}
 
 				if (okCallback != null)
@@ -579,10 +579,10 @@ namespace TALRAREL.Holdem
 					okCallback(temp);
 				}
 
-				if (holdemMaster.Data.rhb)
+				if (holdemMaster.Data.IsPaused)
 				{
-					holdemMaster.Data.rhb = false;
-					holdemMaster.Data.MySeat.rir = false;
+					holdemMaster.Data.IsPaused = false;
+					holdemMaster.Data.MySeat.IsSitOut = false;
 					holdemMaster.Events.Dispatch(eHoldemEventType.SendFinish);
 				}
 
@@ -603,10 +603,10 @@ namespace TALRAREL.Holdem
 				closeCallback(temp);
 			}
 
-			if (holdemMaster.Data.rhb)
+			if (holdemMaster.Data.IsPaused)
 			{
-				holdemMaster.Data.rhb = false;
-				holdemMaster.Data.MySeat.rir = false;
+				holdemMaster.Data.IsPaused = false;
+				holdemMaster.Data.MySeat.IsSitOut = false;
 				holdemMaster.Events.Dispatch(eHoldemEventType.SendFinish);
 			}
 
@@ -615,7 +615,7 @@ namespace TALRAREL.Holdem
 
 		protected override void bzl()
 		{
-			holdemMaster.LocalSound.fpi(LOBBY_Sound.BuyInPopupShow, false);
+			holdemMaster.LocalSound.PlaySound(LOBBY_Sound.BuyInPopupShow, false);
 		}
 
 		protected override void bzm()

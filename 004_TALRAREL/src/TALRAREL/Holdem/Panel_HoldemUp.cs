@@ -323,10 +323,10 @@ namespace TALRAREL.Holdem
         {
             // The showdown banner and sound play only when existGameResult_Fold is 1; otherwise
             // the end UI event fires straight away.
-            if (masterHoldem.Data.existGameResult_Fold == 1)
+            if (masterHoldem.Data.FinishInfo == 1)
             {
                 ani_showdown.SetTrigger("Aout");
-                masterHoldem.LocalSound.Play(LOBBY_Sound.ShowDown, false);
+                masterHoldem.LocalSound.PlaySound(LOBBY_Sound.ShowDown, false);
                 yield return Wait0_6;
             }
 
@@ -451,13 +451,13 @@ namespace TALRAREL.Holdem
 
             yield return null;
 
-            if (masterHoldem.Data.existGameResult != 0 && masterHoldem.Data.pGameResultInfo.ContainsKey(myset))
+            if (masterHoldem.Data.ResultData != 0 && masterHoldem.Data.PlayersByRank.ContainsKey(myset))
             {
                 ani_jokbo.SetBool("Skip", false);
 
                 // The triggers run from F1 for a royal straight flush down to F10 for high card. A
                 // hand level not listed plays no trigger, but the highlight and wait still happen.
-                switch(masterHoldem.Data.checkHand(masterHoldem.Data.pGameResultInfo[myset][0].sCardTypes))
+                switch(masterHoldem.Data.checkHand(masterHoldem.Data.PlayersByRank[myset][0].CardRank))
                 {
                     case eHandLV.RoyalStraightFlush:
                         ani_jokbo.SetTrigger("F1");
@@ -563,13 +563,13 @@ namespace TALRAREL.Holdem
         private void OnClickHistory()
         {
             buttonClick = true;
-            NetworkClient.Send(HistoryRequests.GetHistoryData(masterHoldem.Data.tableIdx, HoldemGetHistory));
+            NetworkClient.Send(HistoryRequests.GetHistoryData(masterHoldem.Data.TableRules.RoomNo, HoldemGetHistory));
         }
 
         private void LoadHistory()
         {
             buttonClick = false;
-            NetworkClient.Send(HistoryRequests.GetHistoryData(masterHoldem.Data.tableIdx, HoldemGetHistory));
+            NetworkClient.Send(HistoryRequests.GetHistoryData(masterHoldem.Data.TableRules.RoomNo, HoldemGetHistory));
         }
 
         /// <summary>
@@ -599,11 +599,11 @@ namespace TALRAREL.Holdem
                 _cashedHistory = history;
                 NetworkClient.Send(HistoryRequests.GetHistoryDetail(_cashedHistory[0].Idx, HoldemGetHistoryDetail));
             }
-            else if(buttonClick && masterHoldem.Data.pTableInfo.Ante == 0L)
+            else if(buttonClick && masterHoldem.Data.RoomSettings.Ante == 0L)
             {
                 graphic_HoldemHistory.ShowPopup(-1);
             }
-            else if(buttonClick && masterHoldem.Data.pTableInfo.Ante != 0L)
+            else if(buttonClick && masterHoldem.Data.RoomSettings.Ante != 0L)
             {
                 graphic_HoldemHistoryAnte.ShowPopup(-1);
             }
@@ -617,16 +617,16 @@ namespace TALRAREL.Holdem
         private void HoldemGetHistoryDetail(JToken message)
         {
             HistoryInfoDetail[] detail = Global_Data.Function.ToObjectOrDefault<HistoryInfoDetail[]>(message);
-            if (masterHoldem.Data.pTableInfo.Ante == 0L)
+            if (masterHoldem.Data.RoomSettings.Ante == 0L)
                 graphic_HoldemHistory.SetResult(detail);
             else
                 graphic_HoldemHistoryAnte.SetResult(detail);
 
-            if (buttonClick && masterHoldem.Data.pTableInfo.Ante == 0L)
+            if (buttonClick && masterHoldem.Data.RoomSettings.Ante == 0L)
             {
                 graphic_HoldemHistory.ShowPopup(-1);
             }
-            else if (buttonClick && masterHoldem.Data.pTableInfo.Ante != 0L)
+            else if (buttonClick && masterHoldem.Data.RoomSettings.Ante != 0L)
             {
                 graphic_HoldemHistoryAnte.ShowPopup(-1);
             }
@@ -654,7 +654,7 @@ namespace TALRAREL.Holdem
             else if (posIdx == 3) { ani_tablecard.SetInteger("Open", 2); }
             else if (posIdx == 4)
             {
-                masterHoldem.LocalSound.Play(LOBBY_Sound.CardFlip, false);
+                masterHoldem.LocalSound.PlaySound(LOBBY_Sound.CardFlip, false);
                 ani_tablecard.SetInteger("Open", 3);
             }
 
@@ -706,10 +706,10 @@ namespace TALRAREL.Holdem
 
             List<int> HighTmp = new List<int>();
 
-            if (masterHoldem.Data.pGameResultInfo != null && masterHoldem.Data.pGameResultInfo.ContainsKey(myset))
+            if (masterHoldem.Data.PlayersByRank != null && masterHoldem.Data.PlayersByRank.ContainsKey(myset))
             {
                 // 족보
-                byte[] Jokbo = masterHoldem.Data.pGameResultInfo[myset][0].sJokboCards;
+                byte[] Jokbo = masterHoldem.Data.PlayersByRank[myset][0].HandCards;
                 for (int i = 0; i < Jokbo.Length; i++)
                 {
                     // Zero entries in sJokboCards are skipped, so a hand shorter than five cards

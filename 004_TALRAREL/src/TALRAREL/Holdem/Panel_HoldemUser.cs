@@ -234,7 +234,7 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void RecvBookingReady(int a, int b)
         {
-            if (master.Data.rgw)
+            if (master.Data.DealerChanged)
             {
                 RefreshAllSeats();
                 return;
@@ -252,7 +252,7 @@ namespace TALRAREL.Holdem
 
         private void RecvSeatOn(int a)
         {
-            if (master.Data.rgw)
+            if (master.Data.DealerChanged)
             {
                 RefreshAllSeats();
                 return;
@@ -262,7 +262,7 @@ namespace TALRAREL.Holdem
 
         private void RecvSeatOff(int a)
         {
-            if (master.Data.rgw)
+            if (master.Data.DealerChanged)
             {
                 RefreshAllSeats();
                 return;
@@ -276,7 +276,7 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void RecvGameRoomOut(int pos, bool isme)
         {
-            if (master.Data.rgw)
+            if (master.Data.DealerChanged)
             {
                 RefreshAllSeats();
             }
@@ -298,9 +298,9 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                if (master.Data.rgh == null || master.Data.Seats[a].Status == PlayerStatus.NoPlayer)
+                if (master.Data.PlayersByRank == null || master.Data.Seats[a].Status == PlayerStatus.NoPlayer)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezg(a, master.Data.Seats[a], master.Data.MySeat, master.Pool, master.Data.RoomSettings.rcz, App.Resources.StringTable.GetString127());
+                    graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezg(a, master.Data.Seats[a], master.Data.MySeat, master.Pool, master.Data.RoomSettings.SmallBlind, App.Resources.StringTable.GetString127());
                 }
             }
         }
@@ -351,7 +351,7 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void RecvGameDealer(bool isAni)
         {
-            if (master.Data.umn < 0)
+            if (master.Data.ActiveSeatPos < 0)
             {
                 i_dealer.gameObject.SetActive(false);
                 return;
@@ -359,10 +359,10 @@ namespace TALRAREL.Holdem
             i_dealer.gameObject.SetActive(true);
             if (isAni)
             {
-                i_dealer.transform.DOMove(graphic_HoldemUsers[master.Data.umn].faw(), 0.2f).OnComplete(OnDealerMoveComplete);
+                i_dealer.transform.DOMove(graphic_HoldemUsers[master.Data.ActiveSeatPos].faw(), 0.2f).OnComplete(OnDealerMoveComplete);
                 return;
             }
-            i_dealer.rectTransform.position = graphic_HoldemUsers[master.Data.umn].faw();
+            i_dealer.rectTransform.position = graphic_HoldemUsers[master.Data.ActiveSeatPos].faw();
         }
 
         /// <summary>
@@ -407,17 +407,17 @@ namespace TALRAREL.Holdem
             {
                 if (a == 6 && master.Data.Seats[b].IsDealer)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.rcz, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
                     continue;
                 }
                 if (a == 7 && master.Data.Seats[b].IsBigBlind)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.rcz, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
                     continue;
                 }
                 if (a == 8 && master.Data.Seats[b].IsDealerButton)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.rcz, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
                     continue;
                 }
             }
@@ -454,7 +454,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].fae(master.Data.Seats[a], 10, master.Data.RoomSettings.rcz, master.Pool, false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].fae(master.Data.Seats[a], 10, master.Data.RoomSettings.SmallBlind, master.Pool, false);
             }
             yield return waitChip;
             master.Events.Dispatch(eHoldemEventType.SendAnteBet);
@@ -475,33 +475,33 @@ namespace TALRAREL.Holdem
         /// </summary>
         private System.Collections.IEnumerator DealCardsRoutine()
         {
-            int start = master.Data.hoa(master.Data.rfk);
+            int start = master.Data.IndexOfUser(master.Data.SmallBlindSeat);
             int i = 0;
-            while (i < master.Data.TableRules.hlt())
+            while (i < master.Data.TableRules.GetWaitCode())
             {
                 int num = start + i;
-                if (num >= master.Data.TableRules.hlt())
+                if (num >= master.Data.TableRules.GetWaitCode())
                 {
-                    num -= master.Data.TableRules.hlt();
+                    num -= master.Data.TableRules.GetWaitCode();
                 }
-                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].fal(master.Data.Seats[num], master.Data.MySeat, 0, master.Pool, master.Data.hni()))
+                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].fal(master.Data.Seats[num], master.Data.MySeat, 0, master.Pool, master.Data.GetStreetName()))
                 {
-                    master.LocalSound.fpi(LOBBY_Sound.CardDeal);
+                    master.LocalSound.PlaySound(LOBBY_Sound.CardDeal);
                     yield return waitShort;
                 }
                 i++;
             }
             i = 0;
-            while (i < master.Data.TableRules.hlt())
+            while (i < master.Data.TableRules.GetWaitCode())
             {
                 int num = start + i;
-                if (num >= master.Data.TableRules.hlt())
+                if (num >= master.Data.TableRules.GetWaitCode())
                 {
-                    num -= master.Data.TableRules.hlt();
+                    num -= master.Data.TableRules.GetWaitCode();
                 }
-                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].fal(master.Data.Seats[num], master.Data.MySeat, 1, master.Pool, master.Data.hni()))
+                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].fal(master.Data.Seats[num], master.Data.MySeat, 1, master.Pool, master.Data.GetStreetName()))
                 {
-                    master.LocalSound.fpi(LOBBY_Sound.CardDeal);
+                    master.LocalSound.PlaySound(LOBBY_Sound.CardDeal);
                     yield return waitShort;
                 }
                 i++;
@@ -527,7 +527,7 @@ namespace TALRAREL.Holdem
                 master.Events.Dispatch(eHoldemEventType.SendRecvFlop);
                 return;
             }
-            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.hni());
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.GetStreetName());
             master.Events.Dispatch(eHoldemEventType.SendRecvFlop);
         }
 
@@ -538,7 +538,7 @@ namespace TALRAREL.Holdem
                 master.Events.Dispatch(eHoldemEventType.SendTurn);
                 return;
             }
-            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.hni());
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.GetStreetName());
             master.Events.Dispatch(eHoldemEventType.SendTurn);
         }
 
@@ -549,7 +549,7 @@ namespace TALRAREL.Holdem
                 master.Events.Dispatch(eHoldemEventType.SendRiver);
                 return;
             }
-            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.hni());
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.GetStreetName());
             master.Events.Dispatch(eHoldemEventType.SendRiver);
         }
 
@@ -563,9 +563,9 @@ namespace TALRAREL.Holdem
             {
                 graphic_HoldemUser.ezl();
             }
-            if (!master.Data.ActingSeat.HasActed && master.Data.rgm != null)
+            if (!master.Data.ActingSeat.HasActed && master.Data.TurnDetail != null)
             {
-                graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezm(master.Data.rgm);
+                graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezm(master.Data.TurnDetail);
             }
         }
 
@@ -587,12 +587,12 @@ namespace TALRAREL.Holdem
         {
             if (master.Data.ActingSeat.ActionCode == 0)
             {
-                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fae(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.rcz, master.Pool, false);
-                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fah(master.Data.rha, 0.12f);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fae(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.SmallBlind, master.Pool, false);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fah(master.Data.DealerOffset, 0.12f);
             }
             else
             {
-                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fae(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.rcz, master.Pool, false);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fae(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.SmallBlind, master.Pool, false);
             }
             yield return waitChip;
             master.Events.Dispatch(eHoldemEventType.SendBettingResult);
@@ -612,8 +612,8 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faf(master.Data.Seats[i], master.Data.RoomSettings.rcz, master.Pool, master.Data.rha);
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fah(master.Data.rha, 0.25f);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faf(master.Data.Seats[i], master.Data.RoomSettings.SmallBlind, master.Pool, master.Data.DealerOffset);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fah(master.Data.DealerOffset, 0.25f);
                 graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezj(master.Data.Seats[i]);
             }
             yield return waitPayout;
@@ -630,8 +630,8 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faf(master.Data.Seats[i], master.Data.RoomSettings.rcz, master.Pool, master.Data.rha);
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fah(master.Data.rha, 0.25f);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faf(master.Data.Seats[i], master.Data.RoomSettings.SmallBlind, master.Pool, master.Data.DealerOffset);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fah(master.Data.DealerOffset, 0.25f);
                 graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezj(master.Data.Seats[i]);
             }
             yield return waitPayout;
@@ -661,14 +661,14 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void RecvShowdownShowPercent(int a)
         {
-            if (master.Data.rfs == null)
+            if (master.Data.OddsParts == null)
             {
                 return;
             }
-            master.Data.rfr = a;
+            master.Data.RoundIndex = a;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fab(master.Data.rfs[i].wins, master.Data.rfs[i].ties);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fab(master.Data.OddsParts[i].wins, master.Data.OddsParts[i].ties);
             }
         }
 
@@ -693,7 +693,7 @@ namespace TALRAREL.Holdem
             }
             if (flag)
             {
-                master.LocalSound.fpi(LOBBY_Sound.CardOpen);
+                master.LocalSound.PlaySound(LOBBY_Sound.CardOpen);
             }
             yield return waitOneSecond;
             master.Events.Dispatch(eHoldemEventType.RecvShowdown_EndCardOpen);
@@ -721,28 +721,28 @@ namespace TALRAREL.Holdem
                 }
                 graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faa();
             }
-            if (master.Data.rfs != null)
+            if (master.Data.OddsParts != null)
             {
                 yield return new WaitForSeconds(1.2f);
             }
             for (int j = 0; j < graphic_HoldemUsers.Length; j++)
             {
-                graphic_HoldemUsers[master.Data.Seats[j].TablePosition].ezy(master.Data.Seats[j], master.Data.hnj(master.Data.Seats[j].CardRank));
+                graphic_HoldemUsers[master.Data.Seats[j].TablePosition].ezy(master.Data.Seats[j], master.Data.GetStreetNameFor(master.Data.Seats[j].CardRank));
             }
             if (flag)
             {
-                master.LocalSound.fpi(LOBBY_Sound.CardOpen);
+                master.LocalSound.PlaySound(LOBBY_Sound.CardOpen);
             }
             // rgh is read without a null check. Both callers reach here only with rgh set, through
             // the check in RefreshAllSeats or the finish flow.
-            if (master.Data.rgh.ContainsKey(a))
+            if (master.Data.PlayersByRank.ContainsKey(a))
             {
-                List<PlayerSeat> list = master.Data.rgh[a];
+                List<PlayerSeat> list = master.Data.PlayersByRank[a];
                 for (int k = 0; k < list.Count; k++)
                 {
-                    if (master.Data.rgl != 0)
+                    if (master.Data.BetLevel != 0)
                     {
-                        StartCoroutine(this.graphic_HoldemUsers[list[k].TablePosition].ezz(list[k], list[k].HandCards, master.Data.hnj(list[k].CardRank)));
+                        StartCoroutine(this.graphic_HoldemUsers[list[k].TablePosition].ezz(list[k], list[k].HandCards, master.Data.GetStreetNameFor(list[k].CardRank)));
                     }
                     StartCoroutine(this.graphic_HoldemUsers[list[k].TablePosition].ezt(list[k], list.Count > 1));
                 }
@@ -763,24 +763,24 @@ namespace TALRAREL.Holdem
         /// </summary>
         private System.Collections.IEnumerator ChipPayoutRoutine(int a)
         {
-            if (master.Data.rgh != null)
+            if (master.Data.PlayersByRank != null)
             {
-                if (master.Data.rgh.ContainsKey(a))
+                if (master.Data.PlayersByRank.ContainsKey(a))
                 {
-                    List<PlayerSeat> list = master.Data.rgh[a];
+                    List<PlayerSeat> list = master.Data.PlayersByRank[a];
                     List<Graphic_HoldemChip> list2 = new List<Graphic_HoldemChip>();
                     for (int i = 0; i < list.Count; i++)
                     {
                         // The sound plays once per winner, even when BuildChipListThousands
                         // returns null.
-                        master.LocalSound.fpi(LOBBY_Sound.ChipFinish);
-                        List<Graphic_HoldemChip> list3 = HoldemUtility.BuildChipListThousands(list[i].WinAmount, master.Data.RoomSettings.rcz, master.Pool, false);
+                        master.LocalSound.PlaySound(LOBBY_Sound.ChipFinish);
+                        List<Graphic_HoldemChip> list3 = HoldemUtility.BuildChipListThousands(list[i].WinAmount, master.Data.RoomSettings.SmallBlind, master.Pool, false);
                         if (list3 != null)
                         {
                             for (int j = 0; j < list3.Count; j++)
                             {
-                                list3[j].ewx(j + 1);
-                                list3[j].ewy(master.Data.rha + new Vector3(0f, 0.02f * (float)j), graphic_HoldemUsers[list[i].TablePosition].faj() + new Vector3(0f, 0.02f * (float)j), true, 0.25f);
+                                list3[j].setSortAm(j + 1);
+                                list3[j].MoveChip(master.Data.DealerOffset + new Vector3(0f, 0.02f * (float)j), graphic_HoldemUsers[list[i].TablePosition].faj() + new Vector3(0f, 0.02f * (float)j), true, 0.25f);
                             }
                             list2.AddRange(list3);
                         }
@@ -800,26 +800,26 @@ namespace TALRAREL.Holdem
                     }
                     foreach (Graphic_HoldemChip graphic_HoldemChip in list2)
                     {
-                        graphic_HoldemChip.ewv();
+                        graphic_HoldemChip.delete();
                     }
                     // The 3 s pause comes after the chips are released, so the result stays on
                     // screen before the next pot or the finish.
                     yield return this.waitLong;
-                    if (master.Data.rgz == -1 || a == master.Data.rgz)
+                    if (master.Data.MaxRound == -1 || a == master.Data.MaxRound)
                     {
                         master.Events.Dispatch(eHoldemEventType.SendFinish);
                     }
                     else
                     {
-                        foreach (int num in master.Data.rgi)
+                        foreach (int num in master.Data.RankLevels)
                         {
-                            if (num > master.Data.rgx)
+                            if (num > master.Data.CurrentRound)
                             {
-                                master.Data.rgx = num;
+                                master.Data.CurrentRound = num;
                                 break;
                             }
                         }
-                        master.Events.Dispatch(eHoldemEventType.RecvFinishT1, master.Data.rgx);
+                        master.Events.Dispatch(eHoldemEventType.RecvFinishT1, master.Data.CurrentRound);
                     }
                     // On this path payoutRoutine is never reset to null. Only the branch with no
                     // pot clears it.
@@ -868,7 +868,7 @@ namespace TALRAREL.Holdem
             {
                 return;
             }
-            graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezm(master.Data.rgm);
+            graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezm(master.Data.TurnDetail);
         }
 
         private void OnTimerSoundPlayer()
@@ -901,20 +901,20 @@ namespace TALRAREL.Holdem
                 dealRoutine = null;
                 master.Events.Dispatch(eHoldemEventType.SendPreflop);
             }
-            master.Data.rgw = false;
+            master.Data.DealerChanged = false;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
                 graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezf(i, master, master.Data.Seats[i], true);
                 graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezh(master.Data.Seats[i]);
             }
             RecvGameDealer(false);
-            if (master.Data.rgh != null)
+            if (master.Data.PlayersByRank != null)
             {
-                StartCoroutine(CardOpenRoutine(master.Data.rgx));
+                StartCoroutine(CardOpenRoutine(master.Data.CurrentRound));
             }
-            if (master.Data.rfs != null)
+            if (master.Data.OddsParts != null)
             {
-                RecvShowdownShowPercent(master.Data.rfr);
+                RecvShowdownShowPercent(master.Data.RoundIndex);
             }
         }
 
@@ -946,14 +946,14 @@ namespace TALRAREL.Holdem
             graphic_HoldemUsers[master.Data.Seats.ToList<PlayerSeat>().Find((PlayerSeat seat) => seat.UserIdx == a.nws).TablePosition].fav(a.nwt == 1);
         }
 
-        public void OnPlayerMessage(ka a)
+        public void OnPlayerMessage(ChatMessage a)
         {
-            Graphic_HoldemUser graphic_HoldemUser = FindUserGraphic(a.tqz);
+            Graphic_HoldemUser graphic_HoldemUser = FindUserGraphic(a.Name);
             if (graphic_HoldemUser == null)
             {
                 return;
             }
-            graphic_HoldemUser.fay(a.tra);
+            graphic_HoldemUser.fay(a.Text);
         }
 
         /// <summary>

@@ -215,13 +215,13 @@ namespace TALRAREL.Lobby
             switch (evt.Kind)
             {
                 case GameType.Holdem:
-                    serverInfo = Global_Data.FindServerById(evt.ServerId);
+                    serverInfo = Global_Data.FindServerById(evt.Port);
                     break;
                 case GameType.SitAndGo:
                     serverInfo = Global_Data.FindServerByType(ServerType.SitAndGo);
                     break;
                 case GameType.Tornament:
-                    serverInfo = Global_Data.FindServerById(evt.ServerId);
+                    serverInfo = Global_Data.FindServerById(evt.Port);
                     break;
             }
 
@@ -248,13 +248,13 @@ namespace TALRAREL.Lobby
             processData._isSix = evt.IsClosed;
             processData._buyin = evt.BuyIn;
             processData._type = evt.Kind;
-            processData._roomName = evt.RoomName;
+            processData._roomName = evt.Name;
             processData._channel = evt.Channel;
             processData._room = evt.RoomNo;
             processData._userIdx = Global_Data.ServerInfo.UserIdx;
             processData._isRoomMake = evt.IsMake;
             processData._isFriend = evt.IsFriend;
-            processData._friendRoomNum = evt.FriendRoomNumber;
+            processData._friendRoomNum = evt.FriendRoomNo;
             processData._localport = ConnectionManager.localPort;
             processData.baseBadBeatJackpots = Global_Data.JackpotList.ToList();
             processData.baseRoyalFlushJackpots = Global_Data.JackpotHistory.ToList();
@@ -277,7 +277,7 @@ namespace TALRAREL.Lobby
                     break;
                 case GameType.Tornament:
                 case GameType.SitAndGo:
-                    processData._windowName = string.Format(Application.productName + StringTable.GetString8445(), evt.RoomName, HoldemUtility.FormatChipAmount(evt.BuyIn, false));
+                    processData._windowName = string.Format(Application.productName + StringTable.GetString8445(), evt.Name, HoldemUtility.FormatChipAmount(evt.BuyIn, false));
                     break;
             }
 
@@ -368,7 +368,7 @@ namespace TALRAREL.Lobby
             //위치 중앙에서 떨어진 index 값 부여
             for (int i = 0; i < holdemRoomList.Count; i++)
             {
-                holdemRoomList[i].Data.iHoldemOffset = i;
+                holdemRoomList[i].Data.RoomNumber = i;
             }
 
             if (holdem != null)
@@ -565,7 +565,7 @@ namespace TALRAREL.Lobby
             }
             foreach (var item in holdemRoomList)
             {
-                if (item.Data.tournamentName == n)
+                if (item.Data.TableRules.Name == n)
                 {
                     GlobalEventSystem.Instance.Dispatch(eEventType.UpdateTournamentJoinBtnT1, false);
                     return;

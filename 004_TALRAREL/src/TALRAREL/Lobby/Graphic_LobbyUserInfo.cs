@@ -67,21 +67,21 @@ namespace TALRAREL.Lobby
         {
             // The profile image number is cast straight to AvatarType, so it has to match that
             // enum's values.
-            i_avatar.sprite = TALRAREL.Data.Global_Sprite.GetAvatarSprite((TALRAREL.Data.AvatarType)Global_Data.ServerInfo.hasProfileimg);
-            t_nick.text = Global_Data.ServerInfo.GetMyNickName();
+            i_avatar.sprite = TALRAREL.Data.Global_Sprite.GetAvatarSprite((TALRAREL.Data.AvatarType)Global_Data.ServerInfo.Avatar);
+            t_nick.text = Global_Data.ServerInfo.FormatNickWithColor();
             if (t_profile_gold != null)
             {
                 // t_profile_gold and t_gold both show hasMoney, and t_gem shows hasGoldCover, the
                 // same field the emoticon buy check uses. t_money is never written here.
-                t_profile_gold.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hasMoney, false);
+                t_profile_gold.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.Money, false);
             }
             if (t_gem != null)
             {
-                t_gem.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hasGoldCover, false);
+                t_gem.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.Gem, false);
             }
             if (t_gold != null)
             {
-                t_gold.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.hasMoney, false);
+                t_gold.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.Money, false);
             }
 
         }

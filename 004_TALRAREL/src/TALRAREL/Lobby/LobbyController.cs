@@ -75,7 +75,7 @@ public class LobbyController : MonoBehaviour
     /// </summary>
     private void HideLobby(int value)
     {
-        Global_Sound.instance.fph();
+        Global_Sound.instance.StopBgm();
 
         cg_lobby.alpha = 0;
         cg_lobby.GetComponent<GraphicRaycaster>().enabled = false;

@@ -55,9 +55,9 @@ namespace TALRAREL.Lobby
             var eventData = new RoomConfig
             {
                 Kind = GameType.Holdem,
-                Endpoint = Global_Data.FindServerByType(ServerType.Holdem).edpoint,
+                Endpoint = Global_Data.FindServerByType(ServerType.Holdem),
                 IsClosed = data.UserMaxCount == 6,
-                Title = StringTable.GetGameRoomTitle(),
+                Name = StringTable.GetGameRoomTitle(),
                 BigBlind = data.BigBlind,
                 SmallBlind = data.SmallBlind,
                 RoomNo = 0,
@@ -67,7 +67,7 @@ namespace TALRAREL.Lobby
 
                 IsFriend = true,
                 IsPaid = data.Paid == 0 ? false : true,
-                IsCreate = true,
+                IsMake = true,
 
                 Ante = data.Ante,
                 Position = data.roomNo
@@ -105,15 +105,15 @@ namespace TALRAREL.Lobby
                 var eventData = new RoomConfig
                 {
                     Kind = GameType.Holdem,
-                    Endpoint = Global_Data.FindServerByType(ServerType.Holdem).edpoint,
+                    Endpoint = Global_Data.FindServerByType(ServerType.Holdem),
                     IsClosed = data.UserMaxCount == 6,
-                    Title = data.Title,
+                    Name = data.Title,
                     BigBlind = data.BigBlind,
                     SmallBlind = data.SmallBlind,
                     BuyIn = data.BuyIn,
 
                     IsFriend = true,
-                    JoinNumber = a,
+                    FriendRoomNo = a,
                     RoomNo = data.roomNo,
                     MinMoney = data.MinMoney,
                     MaxMoney = data.MaxMoney,

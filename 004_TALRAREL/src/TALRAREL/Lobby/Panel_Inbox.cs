@@ -182,7 +182,7 @@ namespace TALRAREL.Lobby
                 }
                 item.gameObject.SetActive(true);
                 var overlapidx = (allCount - emptyCount) + (listdata.List[i].Idx - 1001);
-                item.SetEmoticonBoxData(listdata.List[i], Global_Data.ServerInfo.thumb == overlapidx);
+                item.SetEmoticonBoxData(listdata.List[i], Global_Data.ServerInfo.Avatar == overlapidx);
             }
 
             if (avatarItemList.Count > listdata.List.Length)

@@ -50,7 +50,7 @@ namespace TALRAREL.Lobby
                 else
                     b_cancle.gameObject.SetActive(false);
 
-                inputField.text = Global_Data.ServerInfo.nick;
+                inputField.text = Global_Data.ServerInfo.Nick;
                 t_content.text = StringTable.NickEdit_T3();
                 g_attention.SetActive(false);
                 NetworkClient.SetRequest(RequestFactory.GetNickData(
@@ -60,7 +60,7 @@ namespace TALRAREL.Lobby
                         if (data == null)
                             return;
 
-                        Global_Data.ServerInfo.nick = data[0].Nick;
+                        Global_Data.ServerInfo.Nick = data[0].Nick;
                         // The free OK button is enabled only while the server reports a nonzero
                         // free-change count.
                         b_freeOK.interactable = (data[0].FreeCnt != 0) ? true : false;
@@ -122,7 +122,7 @@ namespace TALRAREL.Lobby
         void CheckInputField()
         {
             //이전 닉네임과 현재 닉네임이 같으면
-            if (Global_Data.ServerInfo.nick == inputField.text)
+            if (Global_Data.ServerInfo.Nick == inputField.text)
             {
                 t_content.text = StringTable.NickEdit_T6();
                 return;
@@ -176,7 +176,7 @@ namespace TALRAREL.Lobby
 
                                              // Only the first entry of the returned array is read.
                                              // An empty array would throw here.
-                                             Global_Data.ServerInfo.nick = nickData[0].Nick;
+                                             Global_Data.ServerInfo.Nick = nickData[0].Nick;
                                              b_freeOK.interactable = (nickData[0].FreeCnt != 0) ? true : false;
                                              currentPrice = nickData[0].GemPrice;
                                              GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateUserInfo);

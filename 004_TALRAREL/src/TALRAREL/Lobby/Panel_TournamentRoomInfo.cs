@@ -260,7 +260,7 @@ namespace TALRAREL.Lobby {
 					// 룸을 다시 만들지 않고 풀방에서 대기를 하고 있을때는 입장 화면을 처리해주면 가능한 형태임.
 					RoomConfig createData = new RoomConfig{
 						Kind = GameType.Tornament,
-						RoomName = mJoinInfo.Title,
+						Name = mJoinInfo.Title,
 						Port = mJoinInfo.Port,
 						BuyIn = buyin
 					};

@@ -44,7 +44,7 @@ namespace TALRAREL.SitAndGo
 
         protected virtual void HandleRecvGameInfo(ServerData2.GameInfoData info)
         {
-            graphic_info.ShowGameInfo(info, this, holdem.Data.mySelf.isVirtualMoney);
+            graphic_info.ShowGameInfo(info, this, !holdem.Data.RoomSettings.IsPaid);
         }
 
         protected virtual void HandleRecvGameRank(ServerData2.RankData2 rank)

@@ -44,7 +44,7 @@ namespace TALRAREL.SitAndGo
             t_prize.text = HoldemUtility.FormatChipAmount(data.Prize, false);
             // Prize icon defaults to money or gold; a ticket prize then overrides both the text
             // and the icon.
-            i_icon.sprite = holdem.Data.myPlayInfo.IsMoney ? Global_Sprite.GetIconSprite(IconType.money) : Global_Sprite.GetIconSprite(IconType.gold);
+            i_icon.sprite = holdem.Data.RoomSettings.IsPaid ? Global_Sprite.GetIconSprite(IconType.money) : Global_Sprite.GetIconSprite(IconType.gold);
             
             if (data.Ticket == 1)
             {

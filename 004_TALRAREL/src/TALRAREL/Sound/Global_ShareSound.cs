@@ -25,7 +25,7 @@ namespace TALRAREL.Sound
         public void OnPointerClick(PointerEventData eventData)
         {
             // Any value other than Click plays the tab sound.
-            Global_Sound.instance.PlayUiSfx(type == BtnType.Click ? UI_Sound.Click : UI_Sound.Tab, false);
+            Global_Sound.instance.PlayUiSfx(type == BtnType.Click ? UI_Sound.Click : UI_Sound.SelectTab, false);
         }
     }
 }

@@ -415,7 +415,7 @@ namespace TALRAREL.Tcp
 	    /// </summary>
 	    protected override void OnConnectionReset(int data)
 	    {
-		    if (data == MasterHoldem.Data.RoomIndex)
+		    if (data == MasterHoldem.Data.RoomNumber)
 		    {
 			    base.OnConnectionReset(data);
 		    }
@@ -498,7 +498,7 @@ namespace TALRAREL.Tcp
 			    // Only the user index is replaced; the existing tag is carried into the new
 			    // snapshot.
 			    Global_Data.ServerInfo = new PlayerSnapshot(packet.UserIdx, Global_Data.ServerInfo.Tag);
-			    if (MasterHoldem.Data.TableRules.CreateRoom)
+			    if (MasterHoldem.Data.TableRules.IsMake)
 			    {
 				    SendRoomMake();
 			    }
@@ -546,9 +546,9 @@ namespace TALRAREL.Tcp
 				    Global_Data.LastFreeRoomNo = packet.Room.RoomNo;
 			    }
 
-			    MasterHoldem.Data.TableRules.RoomNo = packet.Room.RoomNo;
-			    MasterHoldem.Data.TableRules.IsPaid = MasterHoldem.Data.TableRules.IsPaid;
-			    MasterHoldem.Data.TableRules.BigBlind = packet.Room.BigBlind;
+			    MasterHoldem.Data.RoomSettings.RoomNo = packet.Room.RoomNo;
+			    MasterHoldem.Data.RoomSettings.IsPaid = MasterHoldem.Data.TableRules.IsPaid;
+			    MasterHoldem.Data.RoomSettings.BigBlind = packet.Room.BigBlind;
 			    MasterHoldem.Data.RoomOption = packet.RoomOption;
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvRoomIntoRoomMake);
 			    MasterHoldem.Data.IsRoomMoving = false;
@@ -570,7 +570,7 @@ namespace TALRAREL.Tcp
 			    }
 			    else
 			    {
-				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
 			    }
 
 			    GlobalEventSystem.Instance.Dispatch(eEventType.DestroyBlockT1, BlockEnum.HoldemTCPLogin);
@@ -598,9 +598,9 @@ namespace TALRAREL.Tcp
 			    Global_Data.LastFreeRoomNo = packet.Room.RoomNo;
 		    }
 
-		    MasterHoldem.Data.TableRules.RoomNo = packet.Room.RoomNo;
-		    MasterHoldem.Data.TableRules.BigBlind = packet.Room.BigBlind;
-		    MasterHoldem.Data.TableRules.IsPaid = MasterHoldem.Data.TableRules.IsPaid;
+		    MasterHoldem.Data.RoomSettings.RoomNo = packet.Room.RoomNo;
+		    MasterHoldem.Data.RoomSettings.BigBlind = packet.Room.BigBlind;
+		    MasterHoldem.Data.RoomSettings.IsPaid = MasterHoldem.Data.TableRules.IsPaid;
 		    MasterHoldem.Data.RoomOption = packet.RoomOption;
 		    // The raw result is kept globally; RecvGameInit resets it to 0.
 		    Global_Data.LastRoomResult = result;
@@ -723,7 +723,7 @@ namespace TALRAREL.Tcp
 			    }
 			    else
 			    {
-				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
 				    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvRoomOut);
 			    }
 
@@ -740,12 +740,12 @@ namespace TALRAREL.Tcp
 			    }
 			    case -4:
 			    {
-				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
 				    break;
 			    }
 			    case -3:
 			    {
-				    if (MasterHoldem.Data.TableRules.IsPaid)
+				    if (MasterHoldem.Data.RoomSettings.IsPaid)
 				    {
 					    GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, () => GlobalEventSystem.Instance.Dispatch(eEventType.OnClickShop), null, null));
 				    }
@@ -754,7 +754,7 @@ namespace TALRAREL.Tcp
 					    GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughGold, null, null, null));
 				    }
 
-				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+				    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
 				    break;
 			    }
 		    }
@@ -790,7 +790,7 @@ namespace TALRAREL.Tcp
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.UpdateActiveJoinButton);
 			    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
 			    {
-				    if (MasterHoldem.Data.TableRules.IsPaid)
+				    if (MasterHoldem.Data.RoomSettings.IsPaid)
 				    {
 					    MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, () => GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop), null, null));
 				    }
@@ -812,7 +812,7 @@ namespace TALRAREL.Tcp
 		    // money or gold.
 		    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
 		    {
-			    if (MasterHoldem.Data.TableRules.IsPaid)
+			    if (MasterHoldem.Data.RoomSettings.IsPaid)
 			    {
 				    Global_Data.ServerInfo.Money = packet.Money;
 			    }
@@ -851,7 +851,7 @@ namespace TALRAREL.Tcp
 				    return;
 			    }
 
-			    if (MasterHoldem.Data.TableRules.IsPaid)
+			    if (MasterHoldem.Data.RoomSettings.IsPaid)
 			    {
 				    MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, () => GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop), null, null));
 			    }
@@ -867,7 +867,7 @@ namespace TALRAREL.Tcp
 			    MasterHoldem.Data.Seats[packet.SeatNo].Status = (MasterHoldem.Data.IsBeforeStart ? PlayerStatus.Waiting : PlayerStatus.WaitBigBlind);
 			    if (packet.UserIdx == Global_Data.ServerInfo.UserIdx)
 			    {
-				    if (MasterHoldem.Data.TableRules.IsPaid)
+				    if (MasterHoldem.Data.RoomSettings.IsPaid)
 				    {
 					    MasterHoldem.Events.Dispatch(eHoldemEventType.SendTodayMoney);
 				    }
@@ -1041,7 +1041,7 @@ namespace TALRAREL.Tcp
 		    // the local user only.
 		    if (packet.Result == 0)
 		    {
-			    if (MasterHoldem.Data.TableRules.IsPaid)
+			    if (MasterHoldem.Data.RoomSettings.IsPaid)
 			    {
 				    Global_Data.ServerInfo.Money = packet.Money;
 			    }
@@ -1109,7 +1109,7 @@ namespace TALRAREL.Tcp
 			    // OutReason 1 shows a funds popup, but only in GameType.Holdem.
 			    if (MasterHoldem.Data.TableRules.Kind == GameType.Holdem && packet.OutReason == 1)
 			    {
-				    if (MasterHoldem.Data.TableRules.IsPaid)
+				    if (MasterHoldem.Data.RoomSettings.IsPaid)
 				    {
 					    GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.NotEnoughMoney, () => GlobalEventSystem.Instance.Dispatch(eEventType.OnClickHoldemShop), null, null));
 				    }
@@ -1130,14 +1130,14 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    // IsOn == 1 turns auto-rebuy on; any other value turns it off and the stored amount
 		    // becomes 0.
-		    MasterHoldem.Data.TableRules.AutoRebuy = packet.IsOn == 1;
-		    if (MasterHoldem.Data.TableRules.AutoRebuy)
+		    MasterHoldem.Data.RoomSettings.AutoRebuy = packet.IsOn == 1;
+		    if (MasterHoldem.Data.RoomSettings.AutoRebuy)
 		    {
-			    MasterHoldem.Data.TableRules.AutoRebuyAmount = packet.Amount;
+			    MasterHoldem.Data.RoomSettings.AutoRebuyAmount = packet.Amount;
 		    }
 		    else
 		    {
-			    MasterHoldem.Data.TableRules.AutoRebuyAmount = 0;
+			    MasterHoldem.Data.RoomSettings.AutoRebuyAmount = 0;
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.SendTodayMoney);
@@ -1149,7 +1149,7 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8032(), checkUpdate: false);
 		    DestroyResponse packet = new DestroyResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+		    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
 		    GlobalEventSystem.Instance.Dispatch(eEventType.NoButtonT1, new DialogOptions(PopupMessages.RoomDestroyed, null, null, null));
 	    }
 
@@ -1201,7 +1201,7 @@ namespace TALRAREL.Tcp
 		    // Everyone's shown cards are stored and announced. Only the local player's own cards
 		    // are drawn on view 0 below.
 		    MasterHoldem.Data.Seats[MasterHoldem.Data.IndexOfUser(packet.UserIdx)].SetHandCards(packet.Cards);
-		    MasterHoldem.LocalSound.Play(Sound.LOBBY_Sound.CardOpen, false);
+		    MasterHoldem.LocalSound.PlaySound(Sound.LOBBY_Sound.CardOpen, false);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvCardOpenT1, MasterHoldem.Data.IndexOfUser(packet.UserIdx));
 		    if (MasterHoldem.Data.MySeat == null)
 		    {
@@ -1298,7 +1298,7 @@ namespace TALRAREL.Tcp
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.IsInGame = true;
 		    Global_Data.LastRoomResult = 0;
-		    MasterHoldem.Data.ResetRoom();
+		    MasterHoldem.Data.ResetTable();
 		    // A room refresh is requested on every init. If a move is pending, the table is left
 		    // now that the previous hand is over.
 		    MasterHoldem.SendRoomRequest();
@@ -1307,15 +1307,15 @@ namespace TALRAREL.Tcp
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.SendRoomOut);
 		    }
 
-		    MasterHoldem.Data.TableRules.IsPaid = packet.IsPaid != 0;
-		    MasterHoldem.Data.TableRules.BigBlind = packet.BigBlind;
-		    MasterHoldem.Data.TableRules.SmallBlind = packet.SmallBlind;
-		    MasterHoldem.Data.TableRules.OptionEnabled = packet.OptionEnabled == 1;
-		    MasterHoldem.Data.TableRules.Ante = packet.Ante;
-		    MasterHoldem.Data.TableRules.GameOption = packet.GameOption;
-		    MasterHoldem.Data.DealerSeat = packet.DealerSeat;
+		    MasterHoldem.Data.RoomSettings.IsPaid = packet.IsPaid != 0;
+		    MasterHoldem.Data.RoomSettings.BigBlind = packet.BigBlind;
+		    MasterHoldem.Data.RoomSettings.SmallBlind = packet.SmallBlind;
+		    MasterHoldem.Data.RoomSettings.OptionEnabled = packet.OptionEnabled == 1;
+		    MasterHoldem.Data.RoomSettings.Ante = packet.Ante;
+		    MasterHoldem.Data.RoomSettings.GameOption = packet.GameOption;
+		    MasterHoldem.Data.ActiveSeatPos = packet.DealerSeat;
 		    MasterHoldem.Data.PotAmount = 0L;
-		    MasterHoldem.Data.SidePots = null;
+		    MasterHoldem.Data.PotShares = null;
 		    // An existing TurnState is re-enabled so that the next betting round can act.
 		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
@@ -1324,7 +1324,7 @@ namespace TALRAREL.Tcp
 
 		    MasterHoldem.Data.IsBeforeStart = true;
 		    MasterHoldem.Data.SetPlayers(packet.Users);
-		    MasterHoldem.Data.SetSeatMoneys(packet.Moneys);
+		    MasterHoldem.Data.SetSeatChips(packet.Moneys);
 		    MasterHoldem.Data.SetPlayerStatuses(packet.Statuses);
 		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    if (!MasterHoldem.Data.HasDealer())
@@ -1355,35 +1355,35 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8040(), checkUpdate: false);
 		    SpectateResponse packet = new SpectateResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.ResetRoom();
-		    MasterHoldem.Data.TableRules.BigBlind = packet.BigBlind;
-		    MasterHoldem.Data.TableRules.SmallBlind = packet.SmallBlind;
-		    MasterHoldem.Data.TableRules.OptionEnabled = packet.OptionEnabled == 1;
-		    MasterHoldem.Data.TableRules.GameOption = packet.GameOption;
-		    MasterHoldem.Data.TableRules.Ante = packet.Ante;
-		    MasterHoldem.Data.DealerSeat = packet.DealerSeat;
+		    MasterHoldem.Data.ResetTable();
+		    MasterHoldem.Data.RoomSettings.BigBlind = packet.BigBlind;
+		    MasterHoldem.Data.RoomSettings.SmallBlind = packet.SmallBlind;
+		    MasterHoldem.Data.RoomSettings.OptionEnabled = packet.OptionEnabled == 1;
+		    MasterHoldem.Data.RoomSettings.GameOption = packet.GameOption;
+		    MasterHoldem.Data.RoomSettings.Ante = packet.Ante;
+		    MasterHoldem.Data.ActiveSeatPos = packet.DealerSeat;
 		    MasterHoldem.Data.BigBlindSeat = packet.BigBlindSeat;
 		    MasterHoldem.Data.SmallBlindSeat = packet.SmallBlindSeat;
 		    MasterHoldem.Data.IsBeforeStart = false;
-		    MasterHoldem.Data.CanCheck = packet.CanCheck == 1;
-		    MasterHoldem.Data.Round = packet.Round;
+		    MasterHoldem.Data.IsActive = packet.CanCheck == 1;
+		    MasterHoldem.Data.ShowdownCount = packet.Round;
 		    MasterHoldem.Data.PotAmount = packet.PotMoney;
-		    MasterHoldem.Data.SidePots = packet.SidePots;
-		    MasterHoldem.Data.TableRules.IsPaid = packet.IsPaid != 0;
+		    MasterHoldem.Data.PotShares = packet.SidePots;
+		    MasterHoldem.Data.RoomSettings.IsPaid = packet.IsPaid != 0;
 		    // The timer is set with a maximum of 20 here, while RecvTimerUpdate takes its maximum
 		    // from the packet.
-		    MasterHoldem.Data.SetTimer(packet.TimeLeft, 20);
+		    MasterHoldem.Data.SetCurrentTurn(packet.TimeLeft, 20);
 		    MasterHoldem.Data.SetPlayers(packet.Users);
 		    MasterHoldem.Data.SetPlayerStatuses(packet.Statuses);
 		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    MasterHoldem.Data.SetLastAction(packet.LastActionUser, packet.LastAction);
-		    MasterHoldem.Data.SetSeatMoneys(packet.Moneys);
+		    MasterHoldem.Data.SetSeatChips(packet.Moneys);
 		    MasterHoldem.Data.SetPots(packet.Pots);
-		    MasterHoldem.Data.SetBoardCards(packet.BoardCards);
+		    MasterHoldem.Data.MergeCommunityCards(packet.BoardCards);
 		    MasterHoldem.Data.SelectActingSeat(packet.TurnUser);
-		    MasterHoldem.Data.MaxRank = packet.MaxRank;
-		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
+		    MasterHoldem.Data.Street = packet.MaxRank;
+		    MasterHoldem.Data.SetSeatScores(packet.HandRanks);
 		    if (MasterHoldem.Data.MySeat != null)
 		    {
 			    MasterHoldem.Data.MySeat.SetHandCards(packet.HandCards);
@@ -1428,7 +1428,7 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8042(), checkUpdate: false);
 		    DealerResponse packet = new DealerResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.DealerSeat = packet.DealerSeat;
+		    MasterHoldem.Data.ActiveSeatPos = packet.DealerSeat;
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameDealerT1, true);
 	    }
 
@@ -1441,11 +1441,11 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.ActingSeat = null;
 		    MasterHoldem.Data.PotAmount = packet.PotMoney;
 		    MasterHoldem.Data.SetSeatBets(packet.Bets);
-		    MasterHoldem.Data.UpdateTableMoneys(packet.TableMoneys);
+		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    // The ante sound plays only while the local player's status is still None.
-		    if (MasterHoldem.Data.MySeat != null && MasterHoldem.Data.MySeat.Status == PlayerStatus.None)
+		    if (MasterHoldem.Data.MySeat != null && MasterHoldem.Data.MySeat.Status == PlayerStatus.Playing)
 		    {
-			    MasterHoldem.LocalSound.Play(Sound.LOBBY_Sound.Ante, false);
+			    MasterHoldem.LocalSound.PlaySound(Sound.LOBBY_Sound.Ante, false);
 		    }
 
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvAnteBet);
@@ -1460,13 +1460,13 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8044(), checkUpdate: false);
 		    AntePlayResponse packet = new AntePlayResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.SidePots = packet.SidePots;
+		    MasterHoldem.Data.PotShares = packet.SidePots;
 		    MasterHoldem.Data.PotAmount = packet.PotMoney;
 		    MasterHoldem.Data.CollectBets(packet.CollectedBets, packet.Pots);
-		    MasterHoldem.Data.UpdatePotList(packet.Pots);
+		    MasterHoldem.Data.SetPots(packet.Pots);
 		    MasterHoldem.Data.SetSeatBetsWithValue(packet.Bets, 0L);
 		    MasterHoldem.Data.ClearSeatActions();
-		    MasterHoldem.Data.PotPosition = MasterHoldem.Data.PotObject.transform.position;
+		    MasterHoldem.Data.DealerOffset = MasterHoldem.Data.PotObject.transform.position;
 		    // A passive flag set by RecvGameBagUpdate is carried into the fresh TurnRequest; every
 		    // other TurnState field starts new.
 		    bool isMyAction = MasterHoldem.Data.CurrentTurn != null && MasterHoldem.Data.CurrentTurn.IsPassive;
@@ -1480,10 +1480,10 @@ namespace TALRAREL.Tcp
 		    BlindBetResponse packet = new BlindBetResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.PotAmount = packet.PotMoney;
-		    MasterHoldem.LocalSound.Play(Sound.LOBBY_Sound.Chip, false);
+		    MasterHoldem.LocalSound.PlaySound(Sound.LOBBY_Sound.Chip, false);
 		    if (packet.IsSmallBlind == 1)
 		    {
-			    MasterHoldem.Data.SetSmallBlind(packet.UserIdx, packet.Amount);
+			    MasterHoldem.Data.SetButtonByUser(packet.UserIdx, packet.Amount);
 		    }
 		    else
 		    {
@@ -1496,7 +1496,7 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.SetBetByUser(packet.UserIdx, packet.Amount, packet.Amount);
 		    // The bet chip is animated for other players only; the local player's chip is shown
 		    // without that flag.
-		    MasterHoldem.Data.ShowBetChip(packet.UserIdx, packet.UserIdx != Global_Data.ServerInfo.UserIdx);
+		    MasterHoldem.Data.SetTurnRequestFlag(packet.UserIdx, packet.UserIdx != Global_Data.ServerInfo.UserIdx);
 		    if (packet.IsSmallBlind == 1)
 		    {
 			    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvSmallBlindT1, 8);
@@ -1513,10 +1513,10 @@ namespace TALRAREL.Tcp
 		    PostBlindResponse packet = new PostBlindResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.PotAmount = packet.PotMoney;
-		    MasterHoldem.LocalSound.Play(Sound.LOBBY_Sound.Chip, false);
-		    MasterHoldem.Data.SetPostBlindUsers(packet.Users);
+		    MasterHoldem.LocalSound.PlaySound(Sound.LOBBY_Sound.Chip, false);
+		    MasterHoldem.Data.SetSeatDealerFlags(packet.Users);
 		    MasterHoldem.Data.SetSeatBets(packet.Bets);
-		    MasterHoldem.Data.UpdateTableMoneys(packet.TableMoneys);
+		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvPostBlindT1, 6);
 	    }
 
@@ -1529,10 +1529,10 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.HandNo = packet.HandNo;
 		    // The round is set to a fixed 2 here; RecvGameSpectate and RecvGameShowDown take it
 		    // from the packet.
-		    MasterHoldem.Data.Round = 2;
+		    MasterHoldem.Data.ShowdownCount = 2;
 		    MasterHoldem.Data.SetPlayerStatuses(packet.Statuses);
 		    MasterHoldem.Data.SetSeatBets(packet.Bets);
-		    MasterHoldem.Data.UpdateTableMoneys(packet.TableMoneys);
+		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    MasterHoldem.Data.SetPots(packet.Pots);
 		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
@@ -1563,9 +1563,9 @@ namespace TALRAREL.Tcp
 		    HoldemUtility.NoOpTaggedLogD(StringTable.GetString8005(), StringTable.GetString8048(), checkUpdate: false);
 		    FlopResponse packet = new FlopResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.SetFlopCards(packet.Cards);
-		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
-		    MasterHoldem.Data.MaxRank = packet.MaxRank;
+		    MasterHoldem.Data.MergeCommunityCards(packet.Cards);
+		    MasterHoldem.Data.SetSeatScores(packet.HandRanks);
+		    MasterHoldem.Data.Street = packet.MaxRank;
 		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
 			    MasterHoldem.Data.CurrentTurn.CanAct = true;
@@ -1580,8 +1580,8 @@ namespace TALRAREL.Tcp
 		    TurnResponse packet = new TurnResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.AddCommunityCard(packet.Card);
-		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
-		    MasterHoldem.Data.MaxRank = packet.MaxRank;
+		    MasterHoldem.Data.SetSeatScores(packet.HandRanks);
+		    MasterHoldem.Data.Street = packet.MaxRank;
 		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
 			    MasterHoldem.Data.CurrentTurn.CanAct = true;
@@ -1596,8 +1596,8 @@ namespace TALRAREL.Tcp
 		    RiverResponse packet = new RiverResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.AddCommunityCard(packet.Card);
-		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
-		    MasterHoldem.Data.MaxRank = packet.MaxRank;
+		    MasterHoldem.Data.SetSeatScores(packet.HandRanks);
+		    MasterHoldem.Data.Street = packet.MaxRank;
 		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
 			    MasterHoldem.Data.CurrentTurn.CanAct = true;
@@ -1616,15 +1616,15 @@ namespace TALRAREL.Tcp
 		    ShowdownResponse packet = new ShowdownResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.SetPots(packet.Pots);
-		    MasterHoldem.Data.SetFlopCards(packet.Cards);
-		    MasterHoldem.Data.SetHandRanks(packet.HandRanks);
-		    MasterHoldem.Data.MaxRank = packet.MaxRank;
+		    MasterHoldem.Data.MergeCommunityCards(packet.Cards);
+		    MasterHoldem.Data.SetSeatScores(packet.HandRanks);
+		    MasterHoldem.Data.Street = packet.MaxRank;
 		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
 			    MasterHoldem.Data.CurrentTurn.CanAct = false;
 		    }
 
-		    MasterHoldem.Data.Round = packet.Round;
+		    MasterHoldem.Data.ShowdownCount = packet.Round;
 		    MasterHoldem.Data.ShowdownWinners = packet.Winners;
 		    MasterHoldem.Data.ShowdownResults = packet.Results;
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvShowdown);
@@ -1730,7 +1730,7 @@ namespace TALRAREL.Tcp
 			    }
 		    }
 
-		    MasterHoldem.Data.MaxRank = num;
+		    MasterHoldem.Data.Street = num;
 		    MasterHoldem.Data.ResultData = packet.ResultData;
 		    // PrepareFinish runs before bets, pots and results are applied; it must not be moved
 		    // after them.
@@ -1739,8 +1739,8 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.SetPots(packet.Pots);
 		    MasterHoldem.Data.ComputeWinners(packet.WinMoneys, packet.HandCards, packet.BestCards, packet.WinFlags, packet.Ranks);
 		    MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Finish);
-		    MasterHoldem.Data.LastPotIndex = MasterHoldem.Data.PotIndex;
-		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvFinishT1, MasterHoldem.Data.PotIndex);
+		    MasterHoldem.Data.MinRound = MasterHoldem.Data.CurrentRound;
+		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvFinishT1, MasterHoldem.Data.CurrentRound);
 		    string text = StringTable.GetString127();
 		    foreach (KeyValuePair<int, List<PlayerSeat>> item in MasterHoldem.Data.PlayersByRank)
 		    {
@@ -1777,7 +1777,7 @@ namespace TALRAREL.Tcp
 
 		    // With one winner in the last pot, a winning seat with a negative win amount is
 		    // logged.
-		    if (MasterHoldem.Data.PlayersByRank[MasterHoldem.Data.LastPotIndex].Count == 1)
+		    if (MasterHoldem.Data.PlayersByRank[MasterHoldem.Data.MinRound].Count == 1)
 		    {
 			    for (int i = 0; i < packet.WinFlags.Length; i++)
 			    {
@@ -1827,7 +1827,7 @@ namespace TALRAREL.Tcp
 	    {
 		    TimerResponse packet = new TimerResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
-		    MasterHoldem.Data.SetTimer(packet.Time, packet.MaxTime);
+		    MasterHoldem.Data.SetCurrentTurn(packet.Time, packet.MaxTime);
 		    // The timer sound plays once, when exactly 5 seconds have passed since the maximum.
 		    if (packet.MaxTime - packet.Time == 5)
 		    {
@@ -1841,7 +1841,7 @@ namespace TALRAREL.Tcp
 		    BettingResponse packet = new BettingResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.SetBettingInfo(packet.UserIdx, packet.CallAmount, packet.MinRaise, packet.MaxRaise);
-		    MasterHoldem.Data.CanCheck = packet.CanCheck == 1;
+		    MasterHoldem.Data.IsActive = packet.CanCheck == 1;
 		    // Assumes SetBettingInfo set a turn player; a null TurnPlayer would throw here. The
 		    // my-turn sound is skipped when the local player is marked as having acted.
 		    if (MasterHoldem.Data.ActingSeat.UserIdx == Global_Data.ServerInfo.UserIdx)
@@ -1930,7 +1930,7 @@ namespace TALRAREL.Tcp
 		    BettingPlayResponse packet = new BettingPlayResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.ActingSeat = null;
-		    MasterHoldem.Data.SidePots = packet.SidePots;
+		    MasterHoldem.Data.PotShares = packet.SidePots;
 		    MasterHoldem.Data.PotAmount = packet.PotMoney;
 		    MasterHoldem.Data.SetSeatBets(packet.CollectedBets);
 		    MasterHoldem.Data.SetSeatBetsWithValue(packet.Bets, 0L);
@@ -1945,7 +1945,7 @@ namespace TALRAREL.Tcp
 		    }
 
 		    MasterHoldem.Data.CollectBets(packet.CollectedBets, packet.Pots);
-		    MasterHoldem.Data.UpdatePotList(packet.Pots);
+		    MasterHoldem.Data.SetPots(packet.Pots);
 		    MasterHoldem.Events.Dispatch(eHoldemEventType.RecvBettingPlay);
 	    }
 
@@ -1979,7 +1979,7 @@ namespace TALRAREL.Tcp
 		    request.UserTag = Global_Data.ServerInfo.Tag;
 		    request.Token = Global_Data.LastLoginToken;
 		    request.Version = 20230925;
-		    request.ChannelNo = MasterHoldem.Data.TableRules.ChannelNo;
+		    request.ChannelNo = MasterHoldem.Data.TableRules.Channel;
 		    request.DeviceType = Global_Data.DeviceType;
 		    SendBytes(StructToBytes(request), request.Header.nSize);
 	    }
@@ -1991,7 +1991,7 @@ namespace TALRAREL.Tcp
 		    request.Header.nSize = Marshal.SizeOf(typeof(RoomInfo));
 		    request.Header.nType = 5102;
 		    request.RoomNo = MasterHoldem.Data.TableRules.RoomNo;
-		    request.StakeLevel = (int)MasterHoldem.Data.TableRules.StakeLevel;
+		    request.StakeLevel = (int)MasterHoldem.Data.TableRules.BigBlind;
 		    request.IsPaid = (MasterHoldem.Data.TableRules.IsPaid ? 1 : 0);
 		    // -1 means no friend room or no previous room. PrevRoomNo is sent only during a move,
 		    // using the last room for the current currency.
@@ -2000,7 +2000,7 @@ namespace TALRAREL.Tcp
 		    request.Ante = (int)MasterHoldem.Data.TableRules.Ante;
 		    // Closed rooms ask for 6 seats, all others for 9.
 		    request.MaxSeats = (MasterHoldem.Data.TableRules.IsClosed ? 6 : 9);
-		    request.ChannelNo = MasterHoldem.Data.TableRules.ChannelNo;
+		    request.ChannelNo = MasterHoldem.Data.TableRules.Channel;
 		    SendBytes(StructToBytes(request), request.Header.nSize);
 	    }
 
@@ -2014,10 +2014,10 @@ namespace TALRAREL.Tcp
 		    request.RoomNo = -1;
 		    request.IsPaid = (MasterHoldem.Data.TableRules.IsPaid ? 1 : 0);
 		    request.IsFriend = (byte)(MasterHoldem.Data.TableRules.IsFriend ? 1 : 0);
-		    request.StakeLevel = (int)MasterHoldem.Data.TableRules.StakeLevel;
+		    request.StakeLevel = (int)MasterHoldem.Data.TableRules.BigBlind;
 		    request.Ante = (int)MasterHoldem.Data.TableRules.Ante;
 		    request.MaxSeats = (MasterHoldem.Data.TableRules.IsClosed ? 6 : 9);
-		    request.ChannelNo = MasterHoldem.Data.TableRules.ChannelNo;
+		    request.ChannelNo = MasterHoldem.Data.TableRules.Channel;
 		    SendBytes(StructToBytes(request), request.Header.nSize);
 	    }
 
@@ -2286,7 +2286,7 @@ namespace TALRAREL.Tcp
 		    // A sitting-out local player does not send Finish; PendingFinish marks it as owed.
 		    if (MasterHoldem.Data.MySeat != null && MasterHoldem.Data.MySeat.IsSitOut)
 		    {
-			    MasterHoldem.Data.PendingFinish = true;
+			    MasterHoldem.Data.IsPaused = true;
 			    return;
 		    }
 
@@ -2357,7 +2357,7 @@ namespace TALRAREL.Tcp
 	    private void SendTodayMoney()
 	    {
 		    // Daily totals exist only for paid rooms; free rooms send nothing.
-		    if (!MasterHoldem.Data.TableRules.IsPaid)
+		    if (!MasterHoldem.Data.RoomSettings.IsPaid)
 		    {
 			    return;
 		    }
@@ -2400,44 +2400,44 @@ namespace TALRAREL.Tcp
         /// </summary>
         private void ExitRoomAndCheckShop()
         {
-            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
             GlobalEventSystem.Instance.Dispatch(eEventType.CheckShopOpen);
         }
 
         private void ExitRoomNoGold()
         {
-            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
         }
 
         private void ExitRoomFriendError()
         {
-            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
         }
 
         private void ExitRoomInvalidGame()
         {
-            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
         }
 
         private void OpenShopAndExitRoom()
         {
             GlobalEventSystem.Instance.Dispatch(eEventType.OnClickShop);
-            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
         }
 
         private void ExitRoomNoGoldOnEnter()
         {
-            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
         }
 
         private void ExitRoomTooMuchMoney()
         {
-            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
         }
 
         private void ExitRoomUnavailable()
         {
-            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomIndex);
+            GlobalEventSystem.Instance.Dispatch<int>(eEventType.Holdem_OutT1, MasterHoldem.Data.RoomNumber);
         }
     }
 }

@@ -231,7 +231,7 @@ namespace TALRAREL.Tcp
                 
                 PlayerPrefs.SetString(StringTable.GetUserPrefsKey(), Global_Data.ServerInfo.Tag);
                 PlayerPrefs.SetString(StringTable.GetPwPrefsKey(), Global_Data.LastLoginToken);
-                PlayerPrefs.SetInt(StringTable.GetDeviceLoginCheckKey(), (int)Global_Data.IOS_SOCIAL);
+                PlayerPrefs.SetInt(StringTable.GetDeviceLoginCheckKey(), (int)Global_Data.LoginSocialType);
                 PlayerPrefs.Save();
 
                 // The ping routine starts only after the delay, so it runs after the login
@@ -556,14 +556,14 @@ namespace TALRAREL.Tcp
 
             var roomInvite_data = new RoomConfig
             {
-                friend_BoardNo = packet.Friend_RoomNo,
+                FriendRoomNo = packet.Friend_RoomNo,
                 RoomNo = packet.RoomNo,
                 IsPaid = packet.Paid == 1,
-                bigBlind = packet.BigBlind,
+                BigBlind = packet.BigBlind,
                 BuyIn = packet.BuyIn,
                 MinMoney = packet.MinMoney,
                 Kind = GameType.Holdem,
-                serverId = Global_Data.FindServerByType(ServerType.Holdem).serverId,
+                Port = Global_Data.FindServerByType(ServerType.Holdem).GameKind,
                 IsFriend = true,
                 IsClosed = packet.MaxPlayerCnt == 6,
             };
@@ -694,11 +694,11 @@ namespace TALRAREL.Tcp
             packet.YourIdx = inviteData.Result;           //초대받는 사람
             // RoomNo is -1 when the sender has no room.
             packet.RoomNo = inviteData.Room.RoomNo;       //내 방번호 => 없으면 -1
-            packet.BigBlind = (int)inviteData.Room.bigBlind;    //내 방 BB
+            packet.BigBlind = (int)inviteData.Room.BigBlind;    //내 방 BB
             packet.BuyIn = (int)inviteData.Room.BuyIn;          //내 방 바이인
             packet.MinMoney = inviteData.Room.MinMoney;        //내 방 스택
             packet.Paid = inviteData.Room.IsPaid ? 1 : 0;       //내 방 유료방여부
-            packet.Friend_RoomNo = inviteData.Room.friend_BoardNo;  //친구리스트에 있는 내 방번호
+            packet.Friend_RoomNo = inviteData.Room.FriendRoomNo;  //친구리스트에 있는 내 방번호
             packet.MaxPlayerCnt = inviteData.Room.IsClosed ? 6 : 9;   //내 방 최대인원
             
             SendBytes(StructToBytes(packet), packet.Header.nSize);

@@ -114,9 +114,9 @@ namespace TALRAREL.Tcp
 			ServerData2.RoomIntoRequest packet = new ServerData2.RoomIntoRequest();
 			packet.Header.nSize = Marshal.SizeOf(typeof(ServerData2.RoomIntoRequest));
 			packet.Header.nType = (ushort)Protocol_C2S.HOLDEM_GAME_ENTER_REQ;
-			packet.RoomIdx = MasterHoldem.Data.TableRules.Room_Idx;
+			packet.RoomIdx = MasterHoldem.Data.TableRules.RoomNo;
 			packet.SubIdx = MasterHoldem.Data.TableRules.Sub_Idx;
-			packet.IsAuto = MasterHoldem.Data.TableRules.IsAuto ? 1 : 0;
+			packet.IsAuto = MasterHoldem.Data.TableRules.IsPaid ? 1 : 0;
 			// A tournament index of -1 marks a room entry that is not tied to a tournament; room
 			// make sends the same value.
 			packet.TournamentIdx = -1;
@@ -132,7 +132,7 @@ namespace TALRAREL.Tcp
 			// pick the table.
 			packet.TournamentIdx = -1;
 			packet.SubIdx = MasterHoldem.Data.TableRules.Sub_Idx;
-			packet.IsAuto = MasterHoldem.Data.TableRules.IsAuto ? 1 : 0;
+			packet.IsAuto = MasterHoldem.Data.TableRules.IsPaid ? 1 : 0;
 
 			SendBytes(StructToBytes(packet), packet.Header.nSize);
 		}
@@ -206,7 +206,7 @@ namespace TALRAREL.Tcp
 			MasterHoldem.Events.Dispatch(eHoldemEventType.CloseSitAndGoBuyinPopup);
 			// The ante sound plays only for the local player while their status is None, and never
 			// when no local user info exists.
-			if (MasterHoldem.Data.MySeat != null && MasterHoldem.Data.MySeat.Status == PlayerStatus.None)
+			if (MasterHoldem.Data.MySeat != null && MasterHoldem.Data.MySeat.Status == PlayerStatus.Playing)
 			{
 				MasterHoldem.LocalSound.PlaySound(LOBBY_Sound.Ante, false);
 			}
@@ -273,7 +273,7 @@ namespace TALRAREL.Tcp
 
 			// Ante, blinds, re-entry and buy-in values are all replaced before the events fire, so
 			// listeners see the whole new blind level at once.
-			MasterHoldem.Data.RoomSettings.AnteCnt = packet.AnteCnt;
+			MasterHoldem.Data.RoomSettings.Ante = packet.AnteCnt;
 			MasterHoldem.Data.RoomSettings.SmallBlind = packet.SmallBlind;
 
 			MasterHoldem.Data.RoomSettings.BigBlind = packet.BigBlind;
@@ -348,7 +348,7 @@ namespace TALRAREL.Tcp
 				{
 					// In tutorial-cheating rooms the popup's button opens the hold'em shop;
 					// otherwise it only shows the message.
-					if (MasterHoldem.Data.RoomSettings.IsTutorialCheating)
+					if (MasterHoldem.Data.RoomSettings.IsPaid)
 					{
 						MasterHoldem.Events.Dispatch<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
 							PopupMessages.LackOfMoneyWithShop,
@@ -375,7 +375,7 @@ namespace TALRAREL.Tcp
 				MasterHoldem.Data.Seats[packet.SeatIdx].Status = (PlayerStatus)packet.MoveType;
 				if (packet.IsPaySuccess == Global_Data.ServerInfo.UserIdx)
 				{
-					Global_Data.ServerInfo.Host = packet.IsHost;
+					Global_Data.ServerInfo.Money = packet.IsHost;
 					MasterHoldem.Events.Dispatch<ChipStats>(eHoldemEventType.RecvBookingReadySitAndGoT1, new ChipStats()
 					{
 						TotalWon = packet.TotalWon,
@@ -407,7 +407,7 @@ namespace TALRAREL.Tcp
 
 				if (fail == -5 && packet.Name == Global_Data.ServerInfo.UserIdx)
 				{
-					if (MasterHoldem.Data.RoomSettings.IsTutorialCheating)
+					if (MasterHoldem.Data.RoomSettings.IsPaid)
 					{
 						MasterHoldem.Events.Dispatch<DialogOptions>(eHoldemEventType.OneButtonT1, new DialogOptions(
 							PopupMessages.LackOfMoneyWithShop,

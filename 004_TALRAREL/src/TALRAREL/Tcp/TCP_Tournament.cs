@@ -196,8 +196,8 @@ namespace TALRAREL.Tcp
             sendData.Header.nSize = Marshal.SizeOf(typeof(RoomInfo));
             sendData.Header.nType = 5102;
 
-            sendData.RoomNo = MasterHoldem.RoomData.Config.RoomNo;
-            sendData.BuyIn = MasterHoldem.RoomData.Config.BuyIn;
+            sendData.RoomNo = MasterHoldem.Data.TableRules.RoomNo;
+            sendData.BuyIn = MasterHoldem.Data.TableRules.BuyIn;
             sendData.SeatNo = -1; //아무 자리나 넣어주세요
 
             SendBytes(StructToBytes(sendData), sendData.Header.nSize);
@@ -213,7 +213,7 @@ namespace TALRAREL.Tcp
             sendData.Header.nType = 5101;
 
             sendData.SeatNo = -1; //아무 자리나 넣어주세요
-            sendData.BuyIn = MasterHoldem.RoomData.Config.BuyIn;
+            sendData.BuyIn = MasterHoldem.Data.TableRules.BuyIn;
 
             SendBytes(StructToBytes(sendData), sendData.Header.nSize);
         }
@@ -323,7 +323,7 @@ namespace TALRAREL.Tcp
                 // kept.
                 Data.Global_Data.ServerInfo = new PlayerSnapshot(test_login_success.Info, Data.Global_Data.ServerInfo.Tag);
                 // AutoJoin decides whether to create a table or join the configured room number.
-                if (MasterHoldem.RoomData.Config.AutoJoin == true)
+                if (MasterHoldem.Data.TableRules.IsMake == true)
                 {
                     this.SendRoomMake();
                 }
@@ -348,7 +348,7 @@ namespace TALRAREL.Tcp
                     // Result -9 triggers a re-login with the current room config. The other
                     // results wait for the popup to be closed before reporting the login failure.
                     case -9:
-                        GlobalEventSystem.Instance.Dispatch(eEventType.ReLoginTry, MasterHoldem.RoomData.Config);
+                        GlobalEventSystem.Instance.Dispatch(eEventType.ReLoginTry, MasterHoldem.Data.TableRules);
                         GlobalEventSystem.Instance.Dispatch(eEventType.Game_Login_Fail);
                         break;
                     case -6:
@@ -375,46 +375,46 @@ namespace TALRAREL.Tcp
             Data.Global_Data.LoginResult = 0;
 
             // Room data is reset first, so every field set below starts from a fresh state.
-            this.MasterHoldem.RoomData.InitData();
+            this.MasterHoldem.Data.ResetTable();
             // While a table move is pending, game init on the old table sends a room-out request.
-            if (this.MasterHoldem.RoomData.IsMovingRoom)
+            if (this.MasterHoldem.Data.IsRoomMoving)
             {
                 this.MasterHoldem.Events.Dispatch(eHoldemEventType.SendRoomOut);
             }
 
-            this.MasterHoldem.RoomData.BaseInfo.IsPaid = recvData.nIsPaid != 0;
-            this.MasterHoldem.RoomData.BaseInfo.BigBlind = recvData.n64BigBlind;
-            this.MasterHoldem.RoomData.BaseInfo.SmallBlind = recvData.n64SmallBlind;
+            this.MasterHoldem.Data.RoomSettings.IsPaid = recvData.nIsPaid != 0;
+            this.MasterHoldem.Data.RoomSettings.BigBlind = recvData.n64BigBlind;
+            this.MasterHoldem.Data.RoomSettings.SmallBlind = recvData.n64SmallBlind;
 
-            this.MasterHoldem.RoomData.n64GetMoneyInfo = recvData.n64GetMoneyInfo;
+            this.MasterHoldem.Data.n64GetMoneyInfo = recvData.n64GetMoneyInfo;
             // Add-on state from the previous table is cleared on init. A spectate packet, by
             // contrast, restores it from the server.
-            this.MasterHoldem.RoomData.n64AddOnMoney = 0;
-            this.MasterHoldem.RoomData.addOnInfo = null;
+            this.MasterHoldem.Data.n64AddOnMoney = 0;
+            this.MasterHoldem.Data.addOnInfo = null;
 
-            if (this.MasterHoldem.RoomData.myUserInfo != null)
+            if (this.MasterHoldem.Data.MySeat != null)
             {
-                this.MasterHoldem.RoomData.myUserInfo.m_bHaveData = true;
+                this.MasterHoldem.Data.MySeat.m_bHaveData = true;
             }
-            this.MasterHoldem.RoomData.bGameInitReceived = true;
-            this.MasterHoldem.RoomData.UpdateBlind(recvData.BlindInfo);
-            this.MasterHoldem.RoomData.SetAddOnMoney(recvData.AddOnMoneyList);
-            this.MasterHoldem.RoomData.TournamentGameInfo(recvData.GameInfo);
-            this.MasterHoldem.RoomData.CalcSidePot(recvData.SidePotInfo);
-            this.MasterHoldem.RoomData.Is_RunningHand = recvData.n64Running_Hand;
+            this.MasterHoldem.Data.bGameInitReceived = true;
+            this.MasterHoldem.Data.UpdateBlind(recvData.BlindInfo);
+            this.MasterHoldem.Data.SetAddOnMoney(recvData.AddOnMoneyList);
+            this.MasterHoldem.Data.TournamentGameInfo(recvData.GameInfo);
+            this.MasterHoldem.Data.CalcSidePot(recvData.SidePotInfo);
+            this.MasterHoldem.Data.Is_RunningHand = recvData.n64Running_Hand;
 
             // A user without a seat is put into observer status. A seated user waits, because init
             // does not carry whose turn it is.
-            if (this.MasterHoldem.RoomData.UserSeatInfo == null)
+            if (this.MasterHoldem.Data.MySeat == null)
             {
-                this.MasterHoldem.RoomData.SetUserStatus(RoomStatusType.Oberseve);
+                this.MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Oberseve);
             }
             else
             {
-                this.MasterHoldem.RoomData.SetUserStatus(RoomStatusType.Wait);
+                this.MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Wait);
             }
 
-            GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.RoomData.RoomBaseInfo);
+            GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.Data.RoomStatus);
             MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameInit);
             // Init asks for tournament info and then also for game info and rank. The replies
             // arrive as separate packets.
@@ -435,48 +435,48 @@ namespace TALRAREL.Tcp
 
             Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), recvData);
 
-            this.MasterHoldem.RoomData.BaseInfo.BigBlind = recvData.n64BigBlind;
-            this.MasterHoldem.RoomData.BaseInfo.SmallBlind = recvData.n64SmallBlind;
-            this.MasterHoldem.RoomData.n64GetMoneyInfo = recvData.n64GetMoneyInfo;
+            this.MasterHoldem.Data.RoomSettings.BigBlind = recvData.n64BigBlind;
+            this.MasterHoldem.Data.RoomSettings.SmallBlind = recvData.n64SmallBlind;
+            this.MasterHoldem.Data.n64GetMoneyInfo = recvData.n64GetMoneyInfo;
 
-            this.MasterHoldem.RoomData.RoundMaxBettingMoney = recvData.n64RoundMaxBet;
-            this.MasterHoldem.RoomData.AddOnCommunityBet = recvData.n64AddOnCommunityBet;
+            this.MasterHoldem.Data.RoundMaxBettingMoney = recvData.n64RoundMaxBet;
+            this.MasterHoldem.Data.AddOnCommunityBet = recvData.n64AddOnCommunityBet;
             // Spectating clears the init flag, so later logic can tell a mid-hand join from a
             // fresh init.
-            this.MasterHoldem.RoomData.bGameInitReceived = false;
+            this.MasterHoldem.Data.bGameInitReceived = false;
 
-            this.MasterHoldem.RoomData.Is_RunningHand = recvData.n64Running_Hand;
+            this.MasterHoldem.Data.Is_RunningHand = recvData.n64Running_Hand;
             // The round counts as active only when the server sends exactly 1.
-            this.MasterHoldem.RoomData.IsRoundActive = recvData.nRoundActive == 1;
-            this.MasterHoldem.RoomData.CurrentRound = recvData.nRound;
-            this.MasterHoldem.RoomData.n64AddOnMoney = recvData.n64AddOnMoney;
-            this.MasterHoldem.RoomData.addOnInfo = recvData.AddOnInfo;
-            this.MasterHoldem.RoomData.BaseInfo.IsPaid = recvData.nIsPaid != 0;
+            this.MasterHoldem.Data.IsRoundActive = recvData.nRoundActive == 1;
+            this.MasterHoldem.Data.ShowdownCount = recvData.nRound;
+            this.MasterHoldem.Data.n64AddOnMoney = recvData.n64AddOnMoney;
+            this.MasterHoldem.Data.addOnInfo = recvData.AddOnInfo;
+            this.MasterHoldem.Data.RoomSettings.IsPaid = recvData.nIsPaid != 0;
 
             // The card list is read with a fixed count of 20 entries from the packet.
-            this.MasterHoldem.RoomData.SetCardList(recvData.Cards, 20);
-            this.MasterHoldem.RoomData.UpdateBlind(recvData.BlindInfo);
-            this.MasterHoldem.RoomData.SetAddOnMoney(recvData.AddOnMoneyList);
-            this.MasterHoldem.RoomData.CalcSidePot(recvData.SidePotInfo);
-            this.MasterHoldem.RoomData.SetPlayerBetMoney(recvData.BetSeatList, recvData.BetMoneyList);
-            this.MasterHoldem.RoomData.TournamentGameInfo(recvData.GameInfo);
-            this.MasterHoldem.RoomData.SetPotMoney(recvData.PotMoney);
+            this.MasterHoldem.Data.SetCardList(recvData.Cards, 20);
+            this.MasterHoldem.Data.UpdateBlind(recvData.BlindInfo);
+            this.MasterHoldem.Data.SetAddOnMoney(recvData.AddOnMoneyList);
+            this.MasterHoldem.Data.CalcSidePot(recvData.SidePotInfo);
+            this.MasterHoldem.Data.SetPlayerBetMoney(recvData.BetSeatList, recvData.BetMoneyList);
+            this.MasterHoldem.Data.TournamentGameInfo(recvData.GameInfo);
+            this.MasterHoldem.Data.PotAmount = recvData.PotMoney;
             // Hand info is restored only when the user has a seat.
-            if (this.MasterHoldem.RoomData.UserSeatInfo != null)
+            if (this.MasterHoldem.Data.MySeat != null)
             {
-                this.MasterHoldem.RoomData.UserSeatInfo.SetHandInfo(recvData.HandInfo);
+                this.MasterHoldem.Data.MySeat.SetHandCards(recvData.HandInfo);
             }
-            this.MasterHoldem.RoomData.SetTimeout(recvData.Timeout);
+            this.MasterHoldem.Data.SetCurrentTurn(recvData.Timeout, 20);
 
 
             // The turn-based hand info is applied only after round 1.
             if (recvData.nRound > 1)
             {
-                this.MasterHoldem.RoomData.SetHandInfoByTurn(recvData.n64TurnUserIdx);
+                this.MasterHoldem.Data.SelectActingSeat((int)recvData.n64TurnUserIdx);
             }
 
-            this.MasterHoldem.RoomData.WinLoseMoney = recvData.n64WinLoseMoney;
-            this.MasterHoldem.RoomData.SetExitWaitingHands(recvData.ExitWaitingHands);
+            this.MasterHoldem.Data.WinLoseMoney = recvData.n64WinLoseMoney;
+            this.MasterHoldem.Data.SetExitWaitingHands(recvData.ExitWaitingHands);
 
             MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameSpectate);
             MasterHoldem.Events.Dispatch(eHoldemEventType.UpdateTimer);
@@ -486,20 +486,20 @@ namespace TALRAREL.Tcp
 
             // Status priority is observer when unseated, then my turn when the turn index matches
             // the local user, otherwise wait.
-            if (this.MasterHoldem.RoomData.UserSeatInfo == null)
+            if (this.MasterHoldem.Data.MySeat == null)
             {
-                this.MasterHoldem.RoomData.SetUserStatus(RoomStatusType.Oberseve);
+                this.MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Oberseve);
             }
             else if (recvData.n64TurnUserIdx == Data.Global_Data.ServerInfo.UserIdx)
             {
-                this.MasterHoldem.RoomData.SetUserStatus(RoomStatusType.MyTurn);
+                this.MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.MyTurn);
             }
             else
             {
-                this.MasterHoldem.RoomData.SetUserStatus(RoomStatusType.Wait);
+                this.MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Wait);
             }
 
-            GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.RoomData.RoomBaseInfo);
+            GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameInitT1, MasterHoldem.Data.RoomStatus);
             MasterHoldem.Events.Dispatch(eHoldemEventType.SendGameTourInfo);
 
             ConnectionManager.HandleMessage(new UpdateMoneyMessage());
@@ -524,12 +524,12 @@ namespace TALRAREL.Tcp
                 // On success, the server's room number becomes both the global room index and the
                 // room data index.
                 Data.Global_Data.RoomInfoIndex = recvData.cRoomInfo.RoomNo;
-                this.MasterHoldem.RoomData.BaseInfo.RoomIdx = recvData.cRoomInfo.RoomNo;
-                this.MasterHoldem.RoomData.BaseInfo.IsPaid = this.MasterHoldem.RoomData.Config.IsPaid;
-                this.MasterHoldem.RoomData.BaseInfo.BigBlind = recvData.cRoomInfo.BigBlind;
+                this.MasterHoldem.Data.RoomSettings.RoomNo = recvData.cRoomInfo.RoomNo;
+                this.MasterHoldem.Data.RoomSettings.IsPaid = this.MasterHoldem.Data.TableRules.IsPaid;
+                this.MasterHoldem.Data.RoomSettings.BigBlind = recvData.cRoomInfo.BigBlind;
 
-                this.MasterHoldem.RoomData.tournamentMoney = recvData.nBuyMoney;
-                this.MasterHoldem.RoomData.tournamentMinBuyChip = recvData.nMinBuyChip;
+                this.MasterHoldem.Data.tournamentMoney = recvData.nBuyMoney;
+                this.MasterHoldem.Data.tournamentMinBuyChip = recvData.nMinBuyChip;
 
                 MasterHoldem.Events.Dispatch(eHoldemEventType.RecvRoomIntoRoomMake);
             }
@@ -537,11 +537,11 @@ namespace TALRAREL.Tcp
             {
                 // Any failure leaves the table first. Only -3 adds a popup, and its wording
                 // depends on whether the room is paid.
-                GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.RoomData.RoomOutType);
+                GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.Data.RoomNumber);
                 switch (result)
                 {
                     case -3:
-                        GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(this.MasterHoldem.RoomData.BaseInfo.IsPaid ? PopupMessages.NoRoom2 : PopupMessages.NoRoom, null, null, null));
+                        GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(this.MasterHoldem.Data.RoomSettings.IsPaid ? PopupMessages.NoRoom2 : PopupMessages.NoRoom, null, null, null));
                         break;
                 }
                 GlobalEventSystem.Instance.Dispatch(eEventType.DestroyBlockT1, BlockEnum.HoldemTCPLogin);
@@ -563,18 +563,18 @@ namespace TALRAREL.Tcp
             // join still overwrites the room index and buy values.
             Data.Global_Data.Is_Send_Room_Out = false;
             Data.Global_Data.RoomInfoIndex = recvData.cRoomInfo.RoomNo;
-            this.MasterHoldem.RoomData.BaseInfo.RoomIdx = recvData.cRoomInfo.RoomNo;
-            this.MasterHoldem.RoomData.BaseInfo.BigBlind = recvData.cRoomInfo.BigBlind;
-            this.MasterHoldem.RoomData.BaseInfo.IsPaid = this.MasterHoldem.RoomData.Config.IsPaid;
+            this.MasterHoldem.Data.RoomSettings.RoomNo = recvData.cRoomInfo.RoomNo;
+            this.MasterHoldem.Data.RoomSettings.BigBlind = recvData.cRoomInfo.BigBlind;
+            this.MasterHoldem.Data.RoomSettings.IsPaid = this.MasterHoldem.Data.TableRules.IsPaid;
 
-            this.MasterHoldem.RoomData.tournamentMoney = recvData.nBuyMoney;
-            this.MasterHoldem.RoomData.tournamentMinBuyChip = recvData.nMinBuyChip;
+            this.MasterHoldem.Data.tournamentMoney = recvData.nBuyMoney;
+            this.MasterHoldem.Data.tournamentMinBuyChip = recvData.nMinBuyChip;
 
             if (result == 0)
             {
                 MasterHoldem.Events.Dispatch(eHoldemEventType.RecvRoomIntoRoomMake);
                 // The move flag is cleared only when a join succeeds.
-                this.MasterHoldem.RoomData.IsMovingRoom = false;
+                this.MasterHoldem.Data.IsRoomMoving = false;
                 return;
             }
             else
@@ -588,30 +588,30 @@ namespace TALRAREL.Tcp
                     case -6:
                         GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1,
                             new DialogOptions(PopupMessages.NoChip,
-                            () => { GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.RoomData.RoomOutType); }, null, null));
+                            () => { GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.Data.RoomNumber); }, null, null));
                         return;
 
                     case -5:
-                        if (this.MasterHoldem.RoomData.Config.IsPaid == true)
+                        if (this.MasterHoldem.Data.TableRules.IsPaid == true)
                         {
                             GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1,
                           new DialogOptions(PopupMessages.NoRoom2,
-                          () => { GlobalEventSystem.Instance.Dispatch(eEventType.OnClickShop); GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.RoomData.RoomOutType); }, null, null));
+                          () => { GlobalEventSystem.Instance.Dispatch(eEventType.OnClickShop); GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.Data.RoomNumber); }, null, null));
                         }
                         else
                         {
                             GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1,
                                new DialogOptions(PopupMessages.NoRoom,
-                               () => { GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.RoomData.RoomOutType); }, null, null));
+                               () => { GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.Data.RoomNumber); }, null, null));
                         }
                         return;
 
                     case -1:
-                        if (this.MasterHoldem.RoomData.Config.IsPaid == false)
+                        if (this.MasterHoldem.Data.TableRules.IsPaid == false)
                         {
                             GlobalEventSystem.Instance.Dispatch(eEventType.NoButtonT1,
                         new DialogOptions(PopupMessages.TournamentFail,
-                        null, null, () => { GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.RoomData.RoomOutType); }));
+                        null, null, () => { GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_OutT1, this.MasterHoldem.Data.RoomNumber); }));
                             return;
                         }
                         break;
@@ -631,7 +631,7 @@ namespace TALRAREL.Tcp
             Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), recvPacket);
 
             //update roomdata
-            this.MasterHoldem.RoomData.n64PlayTime = recvPacket.n64BreakTime;
+            this.MasterHoldem.Data.n64PlayTime = recvPacket.n64BreakTime;
             //update ui
             MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameBreakTimeStart);
         }
@@ -681,12 +681,12 @@ namespace TALRAREL.Tcp
             if (recvPacket.CResult == 0)//에드온 성공
             {
                 // The amount added is the new total minus the seat's current stake. For example,
-                // n64AdMoney 15000 with n64UseMoneyNow 10000 adds 5000. The current stake is read
-                // before SetAddOnUserBet runs, so keep that order.
-                this.MasterHoldem.RoomData.IncreaseAddOnMoney(recvPacket.nSeatNo,
+                // n64AdMoney 15000 with TableMoney 10000 adds 5000. The current stake is read
+                // before SetTableMoneyByUser runs, so keep that order.
+                this.MasterHoldem.Data.IncreaseAddOnMoney(recvPacket.nSeatNo,
                     recvPacket.n64AdMoney
-                    - this.MasterHoldem.RoomData.GetUserSeatInfo(recvPacket.nSeatNo, false).n64UseMoneyNow);
-                this.MasterHoldem.RoomData.SetAddOnUserBet(recvPacket.nSeatNo, recvPacket.n64AdMoney);
+                    - this.MasterHoldem.Data.FindSeat(recvPacket.nSeatNo, false).TableMoney);
+                this.MasterHoldem.Data.SetTableMoneyByUser(recvPacket.nSeatNo, recvPacket.n64AdMoney);
                 // The success event carries whether the add-on belonged to the local user.
                 MasterHoldem.Events.Dispatch(eHoldemEventType.RecvAddOnSuccessT1, recvPacket.nSeatNo == Data.Global_Data.ServerInfo.UserIdx);
             }
@@ -700,7 +700,7 @@ namespace TALRAREL.Tcp
                     {
                         case -5:
                             MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1,
-                                new DialogOptions(this.MasterHoldem.RoomData.BaseInfo.IsPaid == true ? PopupMessages.TournamentNoAddOn1 : PopupMessages.TournamentNoAddOn2, null, null, null));
+                                new DialogOptions(this.MasterHoldem.Data.RoomSettings.IsPaid == true ? PopupMessages.TournamentNoAddOn1 : PopupMessages.TournamentNoAddOn2, null, null, null));
                             break;
                         case -18:
                             MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1,
@@ -757,10 +757,10 @@ namespace TALRAREL.Tcp
                 {
                     Data.Global_Data.ServerInfo.Money = recvPacket.n64UserMoney;
                     GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateUserInfo);
-                    this.MasterHoldem.RoomData.IncreaseAddOnMoney(recvPacket.nSeatNo,
+                    this.MasterHoldem.Data.IncreaseAddOnMoney(recvPacket.nSeatNo,
                         recvPacket.n64TotalBetMoney
-                        - this.MasterHoldem.RoomData.UserSeatInfo.n64UseMoneyNow);
-                    this.MasterHoldem.RoomData.SetAddOnUserBet(recvPacket.nSeatNo, recvPacket.n64TotalBetMoney);
+                        - this.MasterHoldem.Data.MySeat.TableMoney);
+                    this.MasterHoldem.Data.SetTableMoneyByUser(recvPacket.nSeatNo, recvPacket.n64TotalBetMoney);
                     MasterHoldem.Events.Dispatch(eHoldemEventType.RecvRebuy);
                 }
             }
@@ -778,7 +778,7 @@ namespace TALRAREL.Tcp
                         break;
                     case -5:
                         MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1,
-                                new DialogOptions(this.MasterHoldem.RoomData.BaseInfo.IsPaid == true ? PopupMessages.TournamentNoRebuy1 : PopupMessages.TournamentNoRebuy2, null, null, null));
+                                new DialogOptions(this.MasterHoldem.Data.RoomSettings.IsPaid == true ? PopupMessages.TournamentNoRebuy1 : PopupMessages.TournamentNoRebuy2, null, null, null));
                         break;
                     case -18:
                         MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1,
@@ -822,10 +822,10 @@ namespace TALRAREL.Tcp
                 {
                     Data.Global_Data.ServerInfo.Money = recvPacket.n64UserMoney;
                     GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateUserInfo);
-                    this.MasterHoldem.RoomData.IncreaseAddOnMoney(recvPacket.nSeatNo,
+                    this.MasterHoldem.Data.IncreaseAddOnMoney(recvPacket.nSeatNo,
                         recvPacket.n64TotalBetMoney
-                        - this.MasterHoldem.RoomData.GetUserSeatInfo(recvPacket.nSeatNo, false).n64UseMoneyNow);
-                    this.MasterHoldem.RoomData.SetAddOnUserBet(recvPacket.nSeatNo, recvPacket.n64TotalBetMoney);
+                        - this.MasterHoldem.Data.FindSeat(recvPacket.nSeatNo, false).TableMoney);
+                    this.MasterHoldem.Data.SetTableMoneyByUser(recvPacket.nSeatNo, recvPacket.n64TotalBetMoney);
                 }
                 MasterHoldem.Events.Dispatch(eHoldemEventType.RecvReentry);
                 ConnectionManager.HandleMessage(new UpdateMoneyMessage());
@@ -855,7 +855,7 @@ namespace TALRAREL.Tcp
             Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), recvPacket);
 
             // An observer has no slot, so nothing is dispatched or sent.
-            if (this.MasterHoldem.RoomData.UserSeatInfo == null)
+            if (this.MasterHoldem.Data.MySeat == null)
             {
                 return;
             }
@@ -864,7 +864,7 @@ namespace TALRAREL.Tcp
             // The rebuy choice opens only when the local user's slot appears in SetList.
             foreach (int pos in recvPacket.SetList)
             {
-                if (pos == this.MasterHoldem.RoomData.UserSeatInfo.nSlotNo)
+                if (pos == this.MasterHoldem.Data.IndexOfUser(this.MasterHoldem.Data.MySeat.UserIdx))
                 {
                     coincide = true;
                     MasterHoldem.Events.Dispatch(eHoldemEventType.RecvRebuyChoice);
@@ -887,11 +887,11 @@ namespace TALRAREL.Tcp
             PT_ROOM_MOVE recvPacket = new PT_ROOM_MOVE();
             Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), recvPacket);
             // The target room number is stored before leaving, so the next join uses it.
-            this.MasterHoldem.RoomData.Config.RoomNo = recvPacket.nRoomNo;
+            this.MasterHoldem.Data.TableRules.RoomNo = recvPacket.nRoomNo;
 
             // This flag makes the next game init send room-out, and it is cleared once a join
             // succeeds.
-            this.MasterHoldem.RoomData.IsMovingRoom = true;
+            this.MasterHoldem.Data.IsRoomMoving = true;
             SendRoomOut();
         }
 
@@ -968,7 +968,7 @@ namespace TALRAREL.Tcp
             Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), recvPacket);
 
             // The big-blind alert value is kept in room data before the info event is dispatched.
-            this.MasterHoldem.RoomData.BaseInfo.BBAlert = recvPacket.n64BBAlert;
+            this.MasterHoldem.Data.RoomSettings.BBAlert = recvPacket.n64BBAlert;
             MasterHoldem.Events.Dispatch(eHoldemEventType.RecvGameInfo, recvPacket);
         }
 
@@ -1037,11 +1037,11 @@ namespace TALRAREL.Tcp
 
             // Tournament info is applied twice: once by the seat number, and once by the slot
             // looked up from n64Seat.
-            this.MasterHoldem.RoomData.UpdateTournamentInfo(recvPacket.nSeat, recvPacket.GameInfo);
-            this.MasterHoldem.RoomData.UpdateTournamentInfo(MasterHoldem.RoomData.GetSlotNumber(recvPacket.n64Seat), recvPacket.GameInfo);
+            this.MasterHoldem.Data.SetPlayer(recvPacket.nSeat, recvPacket.GameInfo);
+            this.MasterHoldem.Data.SetPlayer(MasterHoldem.Data.IndexOfUser(recvPacket.n64Seat), recvPacket.GameInfo);
             // The seat is set to waiting before the result is checked, so this also happens when
             // sitting down fails.
-            this.MasterHoldem.RoomData.Seats[recvPacket.nSeat].PlayerStatus = PlayerStatus.Waiting;
+            this.MasterHoldem.Data.Seats[recvPacket.nSeat].Status = PlayerStatus.Waiting;
 
             if (result < 0)
             {
@@ -1054,7 +1054,7 @@ namespace TALRAREL.Tcp
                 // For result -5, the no-room popup is dispatched after the generic result popup.
                 if (result == -5 && recvPacket.n64Seat == Data.Global_Data.ServerInfo.UserIdx)
                 {
-                    MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1, new DialogOptions(this.MasterHoldem.RoomData.BaseInfo.IsPaid == true ? PopupMessages.NoRoom2 : PopupMessages.NoRoom, null, null, null));
+                    MasterHoldem.Events.Dispatch(eHoldemEventType.OneButtonT1, new DialogOptions(this.MasterHoldem.Data.RoomSettings.IsPaid == true ? PopupMessages.NoRoom2 : PopupMessages.NoRoom, null, null, null));
                 }
             }
             else
@@ -1063,8 +1063,8 @@ namespace TALRAREL.Tcp
                 // table-wide seat event fires for any seat.
                 if (recvPacket.n64Seat == Data.Global_Data.ServerInfo.UserIdx)
                 {
-                    this.MasterHoldem.RoomData.SetUserStatus(RoomStatusType.Wait);
-                    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameSeatOnT1, MasterHoldem.RoomData.RoomBaseInfo);
+                    this.MasterHoldem.Data.UpdateRoomStatus(RoomStatusType.Wait);
+                    GlobalEventSystem.Instance.Dispatch(eEventType.Holdem_RecvGameSeatOnT1, MasterHoldem.Data.RoomStatus);
                 }
 
                 MasterHoldem.Events.Dispatch(eHoldemEventType.RecvSeatOnT1, recvPacket.nSeat);

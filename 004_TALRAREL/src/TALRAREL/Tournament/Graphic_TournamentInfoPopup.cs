@@ -50,7 +50,7 @@ namespace TALRAREL.Tournament
         {
             // The rcv flag from the current game info goes along with the prize data to build the
             // prize list.
-            graphic_prize.RebuildPrizeListVariantC(holdem.Data.RoomSettings.rcv, info);
+            graphic_prize.RebuildPrizeListVariantC(holdem.Data.RoomSettings.IsPaid, info);
         }
 
         private void RecvGameTourTableT1(ProtocolMessages.TourTableMessage info)
@@ -60,7 +60,7 @@ namespace TALRAREL.Tournament
 
         protected void OnRecvBlindInfo(ServerData2.BlindData info)
         {
-            graphic_blind.DrawBlindTime(info);
+            graphic_blind.SetBlindsFromInfo(info);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace TALRAREL.Tournament
 
             // Rank data comes from a web request, and the rank tab opens only once the reply has
             // been parsed.
-            NetworkClient.setData(TextRequestRunner.FetchFlagText(holdem.Data.roomKey, holdem.Data.RoomSettings.rcv, RecvWebRankInfo));
+            NetworkClient.setData(TextRequestRunner.FetchFlagText(holdem.Data.TableRules.Name, holdem.Data.RoomSettings.IsPaid, RecvWebRankInfo));
 
             if (graphic_rank != null)
             {
@@ -115,8 +115,8 @@ namespace TALRAREL.Tournament
             {
                 if (info.ranklist[i].UserIdx == Global_Data.ServerInfo.UserIdx)
                 {
-                    if (holdem.Data.roomInfo != null)
-                        holdem.Data.RoomSettings.rdi = info.ranklist[i].rank;
+                    if (holdem.Data.MySeat != null)
+                        holdem.Data.RoomSettings._Ante_Reentry_Check = info.ranklist[i].rank;
                 }
             }
 

@@ -40,9 +40,9 @@ namespace TALRAREL.Tournament
             if (info.RebuyPop == 1)
             {
                 // rcv picks both the label and the icons between the money and gold currencies.
-                t_hasMoney.text = MasterHoldem.Data.RoomSettings.rcv ? AdjustString.TOURNAMENT_MONEY : AdjustString.TOURNAMENT_GOLD;
+                t_hasMoney.text = MasterHoldem.Data.RoomSettings.IsPaid ? AdjustString.TOURNAMENT_MONEY : AdjustString.TOURNAMENT_GOLD;
                 foreach (var icon in i_icon)
-                    icon.sprite = MasterHoldem.Data.RoomSettings.rcv ? Global_Sprite.GetIconSprite(IconType.money) : Global_Sprite.GetIconSprite(IconType.gold);
+                    icon.sprite = MasterHoldem.Data.RoomSettings.IsPaid ? Global_Sprite.GetIconSprite(IconType.money) : Global_Sprite.GetIconSprite(IconType.gold);
 
                 t_myMoney.text = HoldemUtility.FormatChipAmount(info.n64UserMoney, false);
                 // Shown as base cost plus fee, for example RebuyMoney 1100 with Fee 100 shows
@@ -79,7 +79,7 @@ namespace TALRAREL.Tournament
 
         private void myMoney_Refresh()
         {
-            t_myMoney.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(MasterHoldem.Data.RoomSettings.rcv), false);
+            t_myMoney.text = HoldemUtility.FormatChipAmount(Global_Data.ServerInfo.GetAmount(MasterHoldem.Data.RoomSettings.IsPaid), false);
         }
 
         private void RecvAddOnPopT1(ProtocolMessages.AddOnInfo needData)
@@ -93,7 +93,7 @@ namespace TALRAREL.Tournament
             // only when rht is 0.
             MasterHoldem.Events.Dispatch(eHoldemEventType.SendRebuyT1, (byte)1);
 
-            if (MasterHoldem.Data.roomInfo.rht == 0)
+            if (MasterHoldem.Data.MySeat.TableMoney == 0)
                 MasterHoldem.Events.Dispatch(eHoldemEventType.SendRebuyChoice);
 
             // Warns when the request count is at its limit or when fewer requests are left than

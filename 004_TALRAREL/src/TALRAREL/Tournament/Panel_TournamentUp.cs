@@ -22,9 +22,9 @@ namespace TALRAREL.Tournament
         {
             base.BindPanelEvents();
 
-            holdem.Events.addEvent(Event.eHoldemEventType.RecvRoomMove, RecvRoomMove);
+            holdem.Events.AddListener(Event.eHoldemEventType.RecvRoomMove, RecvRoomMove);
 
-            holdem.Events.addEvent(Event.eHoldemEventType.RecvFinalTable, RecvFinalTable);
+            holdem.Events.AddListener(Event.eHoldemEventType.RecvFinalTable, RecvFinalTable);
 
             graphic_TournamentAddOn.Initialize(holdem);
             graphic_TournamentRebuy.BindRebuyEvents(holdem);
@@ -45,7 +45,7 @@ namespace TALRAREL.Tournament
         IEnumerator WatingSendFinalTable()
         {
             yield return new WaitForSeconds(2.0f);
-            holdem.Events.sendEvent(Event.eHoldemEventType.SendFinalTable);
+            holdem.Events.Dispatch(Event.eHoldemEventType.SendFinalTable);
         }
     }
 }

@@ -1,0 +1,23 @@
+using TALRAREL.Event;
+
+namespace TALRAREL.Holdem
+{
+    /// <summary>
+    /// Emoticon picker of the table; opens on OnClickEmoticonMenu.
+    /// </summary>
+    public class Graphic_EmoticonPopup : Graphic_PopUp
+    {
+        private Master_Holdem master;
+
+        public void PopUp_Construct(Master_Holdem _master)
+        {
+            master = _master;
+            master.Events.AddListener(eHoldemEventType.OnClickEmoticonMenu, OnClickEmoticonMenu);
+        }
+
+        private void OnClickEmoticonMenu()
+        {
+            Show();
+        }
+    }
+}

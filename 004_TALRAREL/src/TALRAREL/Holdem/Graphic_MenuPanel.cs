@@ -1,0 +1,36 @@
+using TALRAREL.Event;
+
+namespace TALRAREL.Holdem
+{
+    /// <summary>
+    /// Table menu. Opens on OnClickMenu; its entries close it and pass the choice on as table
+    /// events.
+    /// </summary>
+    public class Graphic_MenuPanel : Graphic_PopUp
+    {
+        private Master_Holdem master;
+
+        public void PopUp_Construct(Master_Holdem _master)
+        {
+            master = _master;
+            master.Events.AddListener(eHoldemEventType.OnClickMenu, OnClickMenu);
+        }
+
+        private void OnClickMenu()
+        {
+            Show();
+        }
+
+        public void OnClickSetting()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.OnClickSetting);
+        }
+
+        public void OnClickHistory()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.OnClickHistory);
+        }
+    }
+}
