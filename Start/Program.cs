@@ -1,13 +1,42 @@
-// The start: does the engine host's part (PLAN.md "The start and the scenes") and no more: it registers the scenes
-// by the names the code loads, loads the first one, and runs the frame loop with the console player.
-// No scene's root classes are in the build yet (README: "not yet in the build"), so none is registered for now.
+// The start: does the engine host's part (PLAN.md "The start and the scenes") and no more. It registers the
+// scenes by the names the code loads, each with its root components (the stand-in builds the rest of a scene
+// from their serialized fields), sizes the arrays the scenes index, loads LOAD and runs the frame loop with
+// the console player.
 using System;
+using System.Collections.Generic;
+using TALRAREL.Intro;
+using TALRAREL.Lobby;
+using TALRAREL.Sound;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
-internal static class Program
+public static class Program
 {
+    public static void RegisterScenes()
+    {
+        EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.LOAD), new[] { typeof(Master_Boot) },
+            new Dictionary<string, int>
+            {
+                { "Global_Sound.bgmPlayer", 2 }, { "Global_Sound.sfxPlayer", 4 },
+                { "Global_Sound.hpePlayer", 2 }, { "Global_Sound.voicePlayer", 2 },
+            });
+        EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.INTRO), new[]
+        {
+            typeof(TitleScreen), typeof(Master_Login), typeof(Panel_Login), typeof(Panel_Register), typeof(Panel_Atterm),
+            typeof(Panel_LoginNickEdit), typeof(RegisterPanel), typeof(SceneLoader2), typeof(SoundLibrary_Intro),
+            typeof(VideoBackground),
+        }, new Dictionary<string, int> { { "Master_Login.inputList", 2 } });
+        EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.LOBBY_HOLDEM), new[]
+        {
+            typeof(LobbyController), typeof(LobbyMenu), typeof(Graphic_LobbyUserInfo), typeof(Panel_GameList),
+            typeof(Panel_RoomList), typeof(Global_HoldemRoom), typeof(SoundLibrary_Lobby),
+        });
+    }
+
     private static void Main(string[] args)
     {
+        RegisterScenes();
+        SceneManager.LoadScene(SceneLoader.GetSceneKey(SCENE.LOAD));
         ConsolePlayer.Run(Console.In);
     }
 }

@@ -20,7 +20,10 @@ namespace UnityEngine
                 case LogType.Exception: prefix = "[Exception] "; break;
                 default: prefix = "[Log] "; break;
             }
-            lock (gate) Console.Out.WriteLine(prefix + message);
+            // An exception shows where it came from, as the engine's console does.
+            string where = type == LogType.Exception && !string.IsNullOrEmpty(stackTrace)
+                ? Environment.NewLine + stackTrace.TrimEnd() : "";
+            lock (gate) Console.Out.WriteLine(prefix + message + where);
             Application.RaiseLog(message, stackTrace ?? "", type);
         }
 

@@ -1,0 +1,328 @@
+// Stand-in for the game's servers (not the real servers): the web API part, an HttpListener on
+// http://127.0.0.1:<web>/.
+//
+// Every request arrives as the engine stand-in sends it (stubs/UnityEngine/Net/UnityWebRequest.cs):
+//     <METHOD> /?url=<escaped url as the game code built it>      POST body: urlencoded form
+// The route is the StringTable key at the END of that url (url.EndsWith(StringTable.xxx())), and form fields are
+// read by the same accessors the client uses as keys, so both sides see the same opaque keys at run time.
+// Reply envelope (HTTP 200, JSON):  {"code": <int eErrorSymbol, 0 = success>, "data": <payload or null>}
+// The one exception is the plain text GET of StringTable.lpr() (Master_Login.DownloadNotice), read as raw text.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using App.Resources;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using TALRAREL.Data;
+
+namespace StandInServer
+{
+    public class WebRequestData
+    {
+        public string Method;
+        public string Url;                  // the url as the client code built it
+        public string Remote;               // caller's address
+        public List<KeyValuePair<string, string>> Form = new List<KeyValuePair<string, string>>();
+
+        /// <summary>First value of a form key, or null when the client did not send it.</summary>
+        public string Field(string key)
+        {
+            foreach (KeyValuePair<string, string> kv in Form)
+                if (kv.Key == key) return kv.Value;
+            return null;
+        }
+
+        public bool TryInt(string key, out int value)
+        {
+            return int.TryParse(Field(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
+        }
+    }
+
+    public class WebReply
+    {
+        public int Code;
+        public JToken Data;
+        public string Text;                 // set: reply is this raw text instead of the envelope
+
+        public static WebReply Ok(JToken data = null) { return new WebReply { Code = 0, Data = data }; }
+        public static WebReply Error(eErrorSymbol code) { return new WebReply { Code = (int)code }; }
+        public static WebReply Raw(string text) { return new WebReply { Text = text }; }
+    }
+
+    public class WebServer
+    {
+        private class Route
+        {
+            public Func<string> Key;        // StringTable accessor the client appends to the url
+            public string Name;             // client routine, for the log
+            public Func<WebRequestData, WebReply> Handle;
+        }
+
+        private readonly Options m_options;
+        private readonly Store m_store;
+        private readonly List<Route> m_routes = new List<Route>();
+        private HttpListener m_listener;
+
+        /// <summary>Maintenance flag (console command "maintenance on|off").</summary>
+        public volatile bool Maintenance;
+
+        public WebServer(Options options, Store store)
+        {
+            m_options = options;
+            m_store = store;
+            Add(StringTable.lpr, "Master_Login.DownloadNotice (GET text)", ClientText);
+            Add(StringTable.mkm, "NetworkRoutines.InitializeRoutine (server list)", ServerList);
+            Add(StringTable.mkj, "NetworkRoutines.CheckApiRoutine (version)", Version);
+            Add(StringTable.mko, "NetworkRoutines.MaintenanceRoutine", MaintenanceInfo);
+            Add(StringTable.mld, "NetworkRoutines.SendTokenOnlyRoutine (maintenance pass)", MaintenancePass);
+            Add(StringTable.mkc, "NetworkRoutines.ExchangeTokenRoutine (block list)", BlockList);
+            Add(StringTable.mkd, "NetworkRoutines.SendIdAndTokenRoutine (ID check)", IdCheck);
+            Add(StringTable.mks, "NetworkRoutines.SignUpRoutine", r => SignUp(r, false));
+            Add(StringTable.mkv, "NetworkRoutines.SignUpWithDetailsRoutine", r => SignUp(r, true));
+        }
+
+        private void Add(Func<string> key, string name, Func<WebRequestData, WebReply> handle)
+        {
+            m_routes.Add(new Route { Key = key, Name = name, Handle = handle });
+        }
+
+        public void Start()
+        {
+            m_listener = new HttpListener();
+            m_listener.Prefixes.Add("http://127.0.0.1:" + m_options.Web.ToString(CultureInfo.InvariantCulture) + "/");
+            m_listener.Start();
+            Task.Run(AcceptLoop);
+        }
+
+        public void Stop()
+        {
+            HttpListener l = m_listener;
+            m_listener = null;
+            if (l != null) { try { l.Stop(); l.Close(); } catch (Exception) { } }
+        }
+
+        private async Task AcceptLoop()
+        {
+            HttpListener l = m_listener;
+            while (l != null && l.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = await l.GetContextAsync().ConfigureAwait(false); }
+                catch (Exception) { break; }    // stopped
+                _ = Task.Run(() => Serve(ctx));
+            }
+        }
+
+        private void Serve(HttpListenerContext ctx)
+        {
+            try
+            {
+                WebRequestData req = Read(ctx.Request);
+                WebReply reply = Dispatch(req);
+                string body = reply.Text ?? JsonConvert.SerializeObject(new JObject
+                {
+                    ["code"] = reply.Code,
+                    ["data"] = reply.Data ?? JValue.CreateNull()
+                }, Formatting.None);
+                byte[] bytes = Encoding.UTF8.GetBytes(body);
+                ctx.Response.StatusCode = 200;
+                ctx.Response.ContentType = reply.Text != null ? "text/plain; charset=utf-8" : "application/json; charset=utf-8";
+                ctx.Response.ContentLength64 = bytes.Length;
+                ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                ctx.Response.OutputStream.Close();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("[web] request failed: " + ex.Message);
+                try { ctx.Response.StatusCode = 500; ctx.Response.Close(); } catch (Exception) { }
+            }
+        }
+
+        public WebReply Dispatch(WebRequestData req)
+        {
+            string url = req.Url ?? "";
+            Route route = m_routes.FirstOrDefault(r => url.EndsWith(r.Key(), StringComparison.Ordinal));
+            if (route == null)
+            {
+                // No such route: NOURL, so the gap shows in the client's error handling and here.
+                Console.WriteLine("[web] UNKNOWN route " + KeyOf(url) + "  (" + req.Method + " url=" + url
+                    + (req.Form.Count > 0 ? "  form keys: " + string.Join(",", req.Form.Select(kv => kv.Key)) : "")
+                    + ") -> code " + (int)eErrorSymbol.NOURL + " NOURL");
+                return WebReply.Error(eErrorSymbol.NOURL);
+            }
+            WebReply reply = route.Handle(req);
+            Console.WriteLine("[web] " + req.Method + " " + KeyOf(url) + " " + route.Name + " -> "
+                + (reply.Text != null ? "text" : "code " + reply.Code + (reply.Code != 0 ? " " + (eErrorSymbol)reply.Code : "")));
+            return reply;
+        }
+
+        private static string KeyOf(string url)
+        {
+            Match m = Regex.Match(url, @"s\d+$");
+            return m.Success ? m.Value : "'" + url + "'";
+        }
+
+        private static WebRequestData Read(HttpListenerRequest request)
+        {
+            WebRequestData req = new WebRequestData
+            {
+                Method = request.HttpMethod,
+                Remote = request.RemoteEndPoint != null ? request.RemoteEndPoint.Address.ToString() : ""
+            };
+            string raw = request.RawUrl ?? "";
+            int q = raw.IndexOf('?');
+            foreach (KeyValuePair<string, string> kv in ParseUrlEncoded(q < 0 ? "" : raw.Substring(q + 1)))
+                if (kv.Key == "url" && req.Url == null) req.Url = kv.Value;
+            if (request.HasEntityBody)
+            {
+                using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
+                    req.Form = ParseUrlEncoded(reader.ReadToEnd());
+            }
+            return req;
+        }
+
+        private static List<KeyValuePair<string, string>> ParseUrlEncoded(string text)
+        {
+            List<KeyValuePair<string, string>> list = new List<KeyValuePair<string, string>>();
+            if (string.IsNullOrEmpty(text)) return list;
+            foreach (string part in text.Split('&'))
+            {
+                if (part.Length == 0) continue;
+                int eq = part.IndexOf('=');
+                string k = eq < 0 ? part : part.Substring(0, eq);
+                string v = eq < 0 ? "" : part.Substring(eq + 1);
+                list.Add(new KeyValuePair<string, string>(Unescape(k), Unescape(v)));
+            }
+            return list;
+        }
+
+        private static string Unescape(string s)
+        {
+            return Uri.UnescapeDataString(s.Replace('+', ' '));
+        }
+
+        // ---- routes ----
+
+        /// <summary>
+        /// GET StringTable.lpr(): the client keeps the text as Global_Data.rae and later sends it to the block list
+        /// check («mkc»), where a match is error 9996 BLOCKIP; so the text is the caller as this server sees it.
+        /// </summary>
+        private WebReply ClientText(WebRequestData req)
+        {
+            return WebReply.Raw(req.Remote);
+        }
+
+        /// <summary>Server list: ServerData[]; names parse as ServerType, TCP entries carry their socket port.</summary>
+        private WebReply ServerList(WebRequestData req)
+        {
+            if (req.Field(StringTable.mkn()) == null)       // the client always sends its version
+                return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+            List<ServerData> list = new List<ServerData>();
+            void Entry(ServerType type, int port) =>
+                list.Add(new ServerData { Idx = list.Count + 1, Kind = 0, Name = type.ToString(), Domain = Options.Host, Port = port });
+            Entry(ServerType.Lobby, m_options.Lobby);
+            Entry(ServerType.Holdem, m_options.Holdem);
+            Entry(ServerType.SitAndGo, m_options.SitAndGo);
+            for (int i = 0; i < m_options.Tournament.Count; i++)
+                Entry((ServerType)Enum.Parse(typeof(ServerType), "Tournament" + (i + 1).ToString(CultureInfo.InvariantCulture)), m_options.Tournament[i]);
+            Entry(ServerType.API, m_options.Web);
+            Entry(ServerType.DOWNLOAD, m_options.Web);
+            Entry(ServerType.WEB, m_options.Web);
+            return WebReply.Ok(JArray.FromObject(list));
+        }
+
+        private WebReply Version(WebRequestData req)
+        {
+            return WebReply.Ok(JObject.FromObject(new VersionData
+            {
+                ver = m_options.Ver,
+                minver = m_options.MinVer,
+                ismaintenance = Maintenance ? 1 : 0,
+                joinmsg = ""
+            }));
+        }
+
+        /// <summary>MaintenanceData{msg}: the client shows msg; it is a text of the game, so an opaque key (the one its own
+        /// maintenance dialog uses). Empty when maintenance is off.</summary>
+        private WebReply MaintenanceInfo(WebRequestData req)
+        {
+            return WebReply.Ok(new JObject { ["msg"] = Maintenance ? StringTable.mjv() : "" });
+        }
+
+        /// <summary>During maintenance the client asks whether this member may pass anyway: result 1 = yes (a tester).</summary>
+        private WebReply MaintenancePass(WebRequestData req)
+        {
+            string id = req.Field(StringTable.mkh());
+            if (string.IsNullOrEmpty(id)) return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+            return WebReply.Ok(new JObject { [StringTable.mjz()] = m_store.IsTester(id) ? 1 : 0 });
+        }
+
+        /// <summary>Block list: [{«lpj»: entry}, ...]; the client looks for its own text among them.</summary>
+        private WebReply BlockList(WebRequestData req)
+        {
+            JArray list = new JArray();
+            foreach (string entry in m_store.Blocked())
+                list.Add(new JObject { [StringTable.lpj()] = entry });
+            return WebReply.Ok(list);
+        }
+
+        private bool Closed(string id)
+        {
+            return Maintenance && !m_store.IsTester(id);
+        }
+
+        /// <summary>ID check: success means "not registered"; a registered ID is ALREADYUSERID (7), which the
+        /// login flow takes as "go on to the lobby login".</summary>
+        private WebReply IdCheck(WebRequestData req)
+        {
+            string id = req.Field(StringTable.mkf());
+            if (string.IsNullOrEmpty(id) || !req.TryInt(StringTable.mke(), out _))
+                return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+            if (Closed(id)) return WebReply.Error(eErrorSymbol.MAINTENANCE);
+            if (m_store.Exists(id)) return WebReply.Error(eErrorSymbol.ALREADYUSERID);
+            return WebReply.Ok();
+        }
+
+        /// <summary>Sign-up: stores the account. Existing ID → ALREADYUSERID (7); nickname in use → DUPLICATENICK;
+        /// missing fields → PARAMETERERROR.</summary>
+        private WebReply SignUp(WebRequestData req, bool details)
+        {
+            string id = req.Field(StringTable.mkf());
+            string pw = req.Field(StringTable.mkt());
+            if (string.IsNullOrEmpty(id) || string.IsNullOrEmpty(pw) || !req.TryInt(StringTable.mke(), out int social))
+                return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+            if (Closed(id)) return WebReply.Error(eErrorSymbol.MAINTENANCE);
+            req.TryInt(StringTable.miz(), out int push);
+            req.TryInt(StringTable.mja(), out int latePush);
+            Account account = new Account
+            {
+                Id = id,
+                Password = pw,
+                Social = social,
+                Tel = req.Field(StringTable.mku()) ?? "",
+                Push = push != 0,
+                LatePush = latePush != 0,
+                Nick = details ? req.Field(StringTable.mkw()) ?? "" : ""
+            };
+            if (details)
+            {
+                foreach (Func<string> key in new Func<string>[] { StringTable.mkx, StringTable.mky, StringTable.mfl,
+                             StringTable.mkz, StringTable.mla, StringTable.mlb, StringTable.mlc })
+                {
+                    string v = req.Field(key());
+                    if (v != null) account.Details[key()] = v;
+                }
+            }
+            eErrorSymbol result = m_store.Register(account);
+            if (result != eErrorSymbol.SUCCESS) return WebReply.Error(result);
+            Console.WriteLine("[web] account " + account.UserIdx + " stored");
+            return WebReply.Ok();
+        }
+    }
+}
