@@ -12,25 +12,36 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
+    private static int Count<T>() { return Enum.GetValues(typeof(T)).Length; }
+
     public static void RegisterScenes()
     {
+        // The build's version; the version check reads it with decimal.Parse, so it has one decimal point.
+        EngineHost.Version = "1.0";
+        // The sound libraries hold one clip per member of their enum.
         EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.LOAD), new[] { typeof(Master_Boot) },
             new Dictionary<string, int>
             {
                 { "Global_Sound.bgmPlayer", 2 }, { "Global_Sound.sfxPlayer", 4 },
                 { "Global_Sound.hpePlayer", 2 }, { "Global_Sound.voicePlayer", 2 },
+                { "Global_SoundLibrary_UI.clips", Count<UI_Sound>() }, { "Global_SoundLibrary_UI.bgClips", 1 },
             });
         EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.INTRO), new[]
         {
             typeof(TitleScreen), typeof(Master_Login), typeof(Panel_Login), typeof(Panel_Register), typeof(Panel_Atterm),
             typeof(Panel_LoginNickEdit), typeof(RegisterPanel), typeof(SceneLoader2), typeof(SoundLibrary_Intro),
             typeof(VideoBackground),
-        }, new Dictionary<string, int> { { "Master_Login.inputList", 2 } });
+        }, new Dictionary<string, int>
+        {
+            { "Master_Login.inputList", 2 }, { "SoundLibrary_Intro.clips", Count<INTRO_Sound>() },
+            { "Graphic_RegisterContent.s_checks", 2 }, { "Graphic_RegisterContent.g_pages", 2 },
+            { "Graphic_RegisterContent.toggles", 4 }, { "Graphic_AttermContent.toggles", 4 },
+        });
         EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.LOBBY_HOLDEM), new[]
         {
             typeof(LobbyController), typeof(LobbyMenu), typeof(Graphic_LobbyUserInfo), typeof(Panel_GameList),
             typeof(Panel_RoomList), typeof(Global_HoldemRoom), typeof(SoundLibrary_Lobby),
-        });
+        }, new Dictionary<string, int> { { "SoundLibrary_Lobby.clips", Count<LOBBY_Sound>() } });
     }
 
     private static void Main(string[] args)

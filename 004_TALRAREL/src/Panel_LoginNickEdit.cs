@@ -90,7 +90,7 @@ public class Panel_LoginNickEdit : MonoBehaviour {
         } else {
             // Every allowed character is removed. Anything left over means the name has a
             // character outside the allowed set.
-            if (Regex.Replace(_inputField.text, @"[^\uAC00-\uD7A3xfe0-9a-zA-Z\s%]", "", RegexOptions.Singleline).Length > 0) {
+            if (Regex.Replace(_inputField.text, @"[\uAC00-\uD7A3xfe0-9a-zA-Z\s%]", "", RegexOptions.Singleline).Length > 0) {
                 g_attention.SetActive(true);
                 t_content.text = "특수문자는 닉네임으로 사용할 수 없습니다.";
             } else {

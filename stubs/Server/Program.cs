@@ -1,6 +1,6 @@
-// Stand-in for the game's servers (not the real servers): one console program on 127.0.0.1 that serves the web
-// API now (Web.cs, accounts in Store.cs); the TCP lobby and game servers (Hold'em, sit-and-go, tournament) come
-// later beside them, on the ports the server list already names.
+// Stand-in for the game's servers (not the real servers): one console program on 127.0.0.1 around Servers
+// (Servers.cs): the web API (Web.cs, accounts in Store.cs) and the TCP lobby (Lobby.cs); the game servers (Hold'em,
+// sit-and-go, tournament) come later beside them, on the ports the server list already names.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,20 +23,35 @@ namespace StandInServer
         public long Money = 1000000;        // starting money of a new account
 
         public const string Usage =
-@"Stand-in for the game's servers (web API; TCP lobby/game servers later), all on 127.0.0.1.
+@"Stand-in for the game's servers (web API, TCP lobby; TCP game servers later), all on 127.0.0.1.
 usage: Server [--web PORT] [--lobby PORT] [--holdem PORT] [--sitandgo PORT] [--tournament PORT[,PORT...]]
               [--minver DECIMAL] [--ver DECIMAL] [--money N]
   --web 5080          web API (HttpListener http://127.0.0.1:PORT/; point STANDIN_WEB at it);
                       the server list's API, DOWNLOAD and WEB entries carry this port
-  --lobby 5081        Lobby entry of the server list (TCP)
+                      (a port 0 anywhere: a free port is picked; the banner and the server list show it)
+  --lobby 5081        Lobby entry of the server list (TCP lobby server)
   --holdem 5082       Holdem entry (TCP)
   --sitandgo 5083     SitAndGo entry (TCP)
   --tournament 5084   Tournament1 entry; a comma list gives Tournament1, Tournament2, ... (TCP)
   --minver 1.0        version check: minver (the client compares decimal.Parse(Application.version) with it)
   --ver MINVER        version check: ver, the latest version (an older client is asked to update)
   --money 1000000     starting money of a new account
-console commands (stdin): maintenance [on|off] | accounts | tester ID on|off | block TEXT | unblock TEXT
-                          | blocked | help | quit";
+console commands (stdin):
+  maintenance [on|off]       web: version check and ID check report maintenance (testers pass)
+  accounts                   list the accounts
+  tester ID on|off           may pass maintenance
+  block TEXT | unblock TEXT | blocked    block list (the client's own text from the notice GET)
+  adduser ID PASSWORD [NICK] store an account (Company sign-up, terms consented)
+  consent ID on|off          terms consent; off: the ID check answers 23 NOTYETATTERM (terms panel)
+  userblock ID on|off        the lobby's user block check answers 1
+  referral [CODE]            add a referral code (sign-up referral lookup) / list them
+  money ID AMOUNT            set an account's money
+  online                     lobby connections and who is logged in on them
+  servercheck MINUTES        lobby 2910: countdown toast (MINUTES*60 seconds) to every logged-in client
+  servercheck now            lobby 2910 with 0 seconds: the client logs out
+  servercheck off            lobby 2910 with Check 0: the client closes the toast
+  logout ID|all              lobby 2003 forced logout (the client then logs in again by itself)
+  help | quit";
 
         /// <summary>Parses the command line; returns an error text, or null when it is fine.</summary>
         public string Parse(string[] args)
@@ -78,13 +93,14 @@ console commands (stdin): maintenance [on|off] | accounts | tester ID on|off | b
             if (ver < min) return "--ver is below --minver";
             List<int> ports = new List<int> { Web, Lobby, Holdem, SitAndGo };
             ports.AddRange(Tournament);
+            ports.RemoveAll(p => p == 0);       // 0 = a free port each
             if (ports.Distinct().Count() != ports.Count) return "the ports must differ";
             return null;
         }
 
         private static bool Port(string s, out int port)
         {
-            return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out port) && port > 0 && port < 65536;
+            return int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out port) && port >= 0 && port < 65536;
         }
     }
 
@@ -101,17 +117,14 @@ console commands (stdin): maintenance [on|off] | accounts | tester ID on|off | b
                 return error.Length > 0 ? 2 : 0;
             }
 
-            Store store = new Store(options.Money);
-            WebServer web = new WebServer(options, store);
-            try { web.Start(); }
+            Servers servers;
+            try { servers = Servers.Start(options); }
             catch (Exception ex)
             {
-                Console.Error.WriteLine("error: cannot listen on http://127.0.0.1:" + options.Web + "/: " + ex.Message);
+                Console.Error.WriteLine("error: cannot start the servers: " + ex.Message);
                 return 1;
             }
-            Console.WriteLine("stand-in servers: web http://127.0.0.1:" + options.Web + "/  lobby " + options.Lobby
-                + "  holdem " + options.Holdem + "  sitandgo " + options.SitAndGo + "  tournament " + string.Join(",", options.Tournament)
-                + "  minver " + options.MinVer + "  ver " + options.Ver + "  (TCP servers not yet served)");
+            Console.WriteLine(servers.Banner());
 
             ManualResetEvent quit = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
@@ -120,60 +133,15 @@ console commands (stdin): maintenance [on|off] | accounts | tester ID on|off | b
                 string line;
                 while ((line = Console.ReadLine()) != null)
                 {
-                    if (!Command(line.Trim(), web, store)) { quit.Set(); return; }
+                    Console.Write(servers.Execute(line));
+                    if (servers.QuitRequested) { quit.Set(); return; }
                 }
                 // End of input: keep serving until Ctrl-C.
             }) { IsBackground = true };
             console.Start();
             quit.WaitOne();
-            web.Stop();
+            servers.Dispose();
             return 0;
-        }
-
-        /// <summary>Runs one console command; false = quit.</summary>
-        public static bool Command(string line, WebServer web, Store store)
-        {
-            string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-            if (w.Length == 0) return true;
-            switch (w[0])
-            {
-                case "quit":
-                case "exit":
-                    return false;
-                case "maintenance":
-                    if (w.Length > 1 && (w[1] == "on" || w[1] == "off")) web.Maintenance = w[1] == "on";
-                    else if (w.Length > 1) { Console.WriteLine("usage: maintenance [on|off]"); break; }
-                    Console.WriteLine("maintenance " + (web.Maintenance ? "on" : "off"));
-                    break;
-                case "accounts":
-                    List<Account> all = store.Accounts();
-                    foreach (Account a in all)
-                        Console.WriteLine(a.UserIdx + "  id=" + a.Id + "  nick=" + a.Nick + "  social=" + a.Social
-                            + "  money=" + a.Money + "  gold=" + a.Gold + (a.Tester ? "  tester" : ""));
-                    Console.WriteLine(all.Count + " account(s)");
-                    break;
-                case "tester":
-                    if (w.Length != 3 || (w[2] != "on" && w[2] != "off")) { Console.WriteLine("usage: tester ID on|off"); break; }
-                    Console.WriteLine(store.SetTester(w[1], w[2] == "on") ? "tester " + w[1] + " " + w[2] : "no account " + w[1]);
-                    break;
-                case "block":
-                case "unblock":
-                    if (w.Length != 2) { Console.WriteLine("usage: " + w[0] + " TEXT"); break; }
-                    if (w[0] == "block") store.Block(w[1]);
-                    else if (!store.Unblock(w[1])) Console.WriteLine("not blocked: " + w[1]);
-                    Console.WriteLine("blocked: " + string.Join(" ", store.Blocked()));
-                    break;
-                case "blocked":
-                    Console.WriteLine("blocked: " + string.Join(" ", store.Blocked()));
-                    break;
-                case "help":
-                    Console.WriteLine(Options.Usage);
-                    break;
-                default:
-                    Console.WriteLine("unknown command: " + w[0] + " (help)");
-                    break;
-            }
-            return true;
         }
     }
 }

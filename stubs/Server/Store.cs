@@ -21,6 +21,13 @@ namespace StandInServer
         public long Money;
         public long Gold;
         public bool Tester;             // may pass the maintenance gate
+        public bool Consent;            // terms consent given (sign-up form or the consent request)
+        public bool UserBlocked;        // answered by the user block check (console "userblock")
+        public int NickChanges;
+        public string GameKey;          // key of the last lobby login (sc_login.GameKey); web requests carry it back
+        public int Avatar;
+        public int Gem;
+        public int NickColor;
         public Dictionary<string, string> Details = new Dictionary<string, string>();  // extra sign-up fields by form key
         public DateTime Created;
     }
@@ -31,6 +38,7 @@ namespace StandInServer
         private readonly Dictionary<string, Account> m_byId = new Dictionary<string, Account>(StringComparer.Ordinal);
         private readonly HashSet<string> m_blocked = new HashSet<string>(StringComparer.Ordinal);
         private int m_nextIdx = 1;
+        private readonly List<string> m_referralCodes = new List<string>();
 
         public long StartMoney { get; }
 
@@ -75,6 +83,50 @@ namespace StandInServer
                 return id != null && m_byId.TryGetValue(id, out Account a) && a.Password == password ? a : null;
         }
 
+        public bool SetMoney(string id, long money)
+        {
+            lock (m_gate)
+            {
+                if (id == null || !m_byId.TryGetValue(id, out Account a)) return false;
+                a.Money = money;
+                return true;
+            }
+        }
+
+        public Account Find(string id)
+        {
+            lock (m_gate) return id != null && m_byId.TryGetValue(id, out Account a) ? a : null;
+        }
+
+        public Account FindByIdx(int userIdx)
+        {
+            lock (m_gate) return m_byId.Values.FirstOrDefault(a => a.UserIdx == userIdx);
+        }
+
+        /// <summary>Runs an update on an account under the store's lock (null when there is none).</summary>
+        public T Update<T>(string id, Func<Account, T> update)
+        {
+            lock (m_gate) return id != null && m_byId.TryGetValue(id, out Account a) ? update(a) : default(T);
+        }
+
+        /// <summary>Gives the account this nickname unless another account has it: SUCCESS or DUPLICATENICK.</summary>
+        public eErrorSymbol SetNick(string id, string nick)
+        {
+            lock (m_gate)
+            {
+                if (id == null || !m_byId.TryGetValue(id, out Account a)) return eErrorSymbol.PARAMETERERROR;
+                if (string.IsNullOrEmpty(nick)) return eErrorSymbol.PARAMETERERROR;
+                if (m_byId.Values.Any(o => o != a && o.Nick == nick)) return eErrorSymbol.DUPLICATENICK;
+                a.Nick = nick;
+                return eErrorSymbol.SUCCESS;
+            }
+        }
+
+        public bool NickTaken(string nick)
+        {
+            lock (m_gate) return !string.IsNullOrEmpty(nick) && m_byId.Values.Any(a => a.Nick == nick);
+        }
+
         public bool SetTester(string id, bool on)
         {
             lock (m_gate)
@@ -89,6 +141,23 @@ namespace StandInServer
         {
             lock (m_gate) return m_byId.Values.OrderBy(a => a.UserIdx).ToList();
         }
+
+        /// <summary>Referral codes (console "referral CODE"): the number of a code is its place in the list, from 1; 0 = none.</summary>
+        public int AddReferralCode(string code)
+        {
+            lock (m_gate)
+            {
+                if (!m_referralCodes.Contains(code)) m_referralCodes.Add(code);
+                return m_referralCodes.IndexOf(code) + 1;
+            }
+        }
+
+        public int ReferralCodeNumber(string code)
+        {
+            lock (m_gate) return m_referralCodes.IndexOf(code) + 1;
+        }
+
+        public List<string> ReferralCodes() { lock (m_gate) return m_referralCodes.ToList(); }
 
         // Block list: entries the client compares with the text it fetched at start (9996 BLOCKIP on a match).
         public void Block(string entry) { lock (m_gate) m_blocked.Add(entry); }

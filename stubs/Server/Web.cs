@@ -68,14 +68,16 @@ namespace StandInServer
         private readonly Store m_store;
         private readonly List<Route> m_routes = new List<Route>();
         private HttpListener m_listener;
+        private readonly Action<string> m_log;
 
         /// <summary>Maintenance flag (console command "maintenance on|off").</summary>
         public volatile bool Maintenance;
 
-        public WebServer(Options options, Store store)
+        public WebServer(Options options, Store store, Action<string> log = null)
         {
             m_options = options;
             m_store = store;
+            m_log = log ?? Console.WriteLine;
             Add(StringTable.lpr, "Master_Login.DownloadNotice (GET text)", ClientText);
             Add(StringTable.mkm, "NetworkRoutines.InitializeRoutine (server list)", ServerList);
             Add(StringTable.mkj, "NetworkRoutines.CheckApiRoutine (version)", Version);
@@ -85,6 +87,25 @@ namespace StandInServer
             Add(StringTable.mkd, "NetworkRoutines.SendIdAndTokenRoutine (ID check)", IdCheck);
             Add(StringTable.mks, "NetworkRoutines.SignUpRoutine", r => SignUp(r, false));
             Add(StringTable.mkv, "NetworkRoutines.SignUpWithDetailsRoutine", r => SignUp(r, true));
+            Add(StringTable.mle, "NetworkRoutines.SendConsentRoutine (terms consent)", Consent);
+            Add(StringTable.mki, "NetworkRoutines.SendTokenFieldRoutine (nickname check)", NickCheck);
+            Add(StringTable.mka, "NetworkRoutines.SendTokenLookupRoutine (referral code)", ReferralCode);
+            Add(StringTable.mkg, "NetworkRoutines.SendTokenRoutine (referral member)", ReferralMember);
+            Add(StringTable.mlf, "NetworkRoutines.SendIdRoutine (user block check)", UserBlockCheck);
+            Add(StringTable.mkp, "NetworkRoutines.PingRoutine", Ping);
+            Add(StringTable.mkq, "NetworkRoutines.LobbyLoginRoutine", LobbyLogin);
+            Add(StringTable.GetUpdateNickPath, "RequestFactory.UpdateUserNick (first nickname)", r => NickUpdate(r, true));
+            Add(StringTable.GetSetNickPath, "RequestFactory.SetNicknameData (nickname change)", r => NickUpdate(r, false));
+            Add(StringTable.GetNickDataPath, "RequestFactory.GetNickData", NickInfo);
+            Add(StringTable.GetUserInfoPath, "RequestFactory.gic (user info)", UserMoney);
+            Add(StringTable.GetLobbyRefreshPath, "RequestFactory.gib (lobby refresh)", UserMoney);
+            Add(StringTable.GetConnListPath, "RequestFactory.ghz (ConnList)", r => Session(r, a => WebReply.Ok(new JArray())));
+            Add(StringTable.GetTournamentRoomListPath, "RequestFactory.gkc (tournaments)", r => Session(r, a => WebReply.Ok(new JArray())));
+            Add(StringTable.GetGameRoomListPath, "RequestFactory.Game_UnopenGameRoomList (rooms)", r => Session(r, a => WebReply.Ok(new JArray())));
+            Add(StringTable.GetUserTokenPath, "RequestFactory.gkx (user token)", UserToken);
+            Add(StringTable.GetMissionAlarmPath, "RequestFactory.cs_mission_alarm", r => Session(r, a => WebReply.Ok(new JArray())));
+            Add(StringTable.GetDailyNoticePath, "RequestFactory.GetDailyNoticeData", r => Session(r, a => WebReply.Ok(new JArray())));
+            Add(StringTable.GetEventNoticePath, "RequestFactory.EventNoticeGet", r => Session(r, a => WebReply.Ok(new JArray())));
         }
 
         private void Add(Func<string> key, string name, Func<WebRequestData, WebReply> handle)
@@ -92,11 +113,22 @@ namespace StandInServer
             m_routes.Add(new Route { Key = key, Name = name, Handle = handle });
         }
 
+        /// <summary>Listens on Options.Web; a 0 there is a free port picked now (HttpListener cannot bind 0 itself, so
+        /// a free one is looked up first and tried, a few times over in case another process takes it meanwhile).</summary>
         public void Start()
         {
-            m_listener = new HttpListener();
-            m_listener.Prefixes.Add("http://127.0.0.1:" + m_options.Web.ToString(CultureInfo.InvariantCulture) + "/");
-            m_listener.Start();
+            bool pick = m_options.Web == 0;
+            for (int attempt = 0; ; attempt++)
+            {
+                int port = pick ? Servers.FreePort() : m_options.Web;
+                HttpListener l = new HttpListener();
+                l.Prefixes.Add("http://127.0.0.1:" + port.ToString(CultureInfo.InvariantCulture) + "/");
+                try { l.Start(); }
+                catch (HttpListenerException) when (pick && attempt < 5) { l.Close(); continue; }
+                m_options.Web = port;
+                m_listener = l;
+                break;
+            }
             Task.Run(AcceptLoop);
         }
 
@@ -139,7 +171,7 @@ namespace StandInServer
             }
             catch (Exception ex)
             {
-                Console.WriteLine("[web] request failed: " + ex.Message);
+                m_log("[web] request failed: " + ex.Message);
                 try { ctx.Response.StatusCode = 500; ctx.Response.Close(); } catch (Exception) { }
             }
         }
@@ -151,13 +183,13 @@ namespace StandInServer
             if (route == null)
             {
                 // No such route: NOURL, so the gap shows in the client's error handling and here.
-                Console.WriteLine("[web] UNKNOWN route " + KeyOf(url) + "  (" + req.Method + " url=" + url
+                m_log("[web] UNKNOWN route " + KeyOf(url) + "  (" + req.Method + " url=" + url
                     + (req.Form.Count > 0 ? "  form keys: " + string.Join(",", req.Form.Select(kv => kv.Key)) : "")
                     + ") -> code " + (int)eErrorSymbol.NOURL + " NOURL");
                 return WebReply.Error(eErrorSymbol.NOURL);
             }
             WebReply reply = route.Handle(req);
-            Console.WriteLine("[web] " + req.Method + " " + KeyOf(url) + " " + route.Name + " -> "
+            m_log("[web] " + req.Method + " " + KeyOf(url) + " " + route.Name + " -> "
                 + (reply.Text != null ? "text" : "code " + reply.Code + (reply.Code != 0 ? " " + (eErrorSymbol)reply.Code : "")));
             return reply;
         }
@@ -278,14 +310,18 @@ namespace StandInServer
         }
 
         /// <summary>ID check: success means "not registered"; a registered ID is ALREADYUSERID (7), which the
-        /// login flow takes as "go on to the lobby login".</summary>
+        /// login flow takes as "go on to the lobby login"; a registered ID that still owes terms consent is
+        /// NOTYETATTERM (23): the client opens its terms panel. Every sign-up form records consent, so 23 comes only for
+        /// an account the console made without it (adduser ... then consent ID off).</summary>
         private WebReply IdCheck(WebRequestData req)
         {
             string id = req.Field(StringTable.mkf());
             if (string.IsNullOrEmpty(id) || !req.TryInt(StringTable.mke(), out _))
                 return WebReply.Error(eErrorSymbol.PARAMETERERROR);
             if (Closed(id)) return WebReply.Error(eErrorSymbol.MAINTENANCE);
-            if (m_store.Exists(id)) return WebReply.Error(eErrorSymbol.ALREADYUSERID);
+            Account known = m_store.Find(id);
+            if (known != null && !known.Consent) return WebReply.Error(eErrorSymbol.NOTYETATTERM);
+            if (known != null) return WebReply.Error(eErrorSymbol.ALREADYUSERID);
             return WebReply.Ok();
         }
 
@@ -308,21 +344,152 @@ namespace StandInServer
                 Tel = req.Field(StringTable.mku()) ?? "",
                 Push = push != 0,
                 LatePush = latePush != 0,
-                Nick = details ? req.Field(StringTable.mkw()) ?? "" : ""
+                // The details form's nickname is the one RegisterPanel checked with «mki», sent under that check's key
+                // «mfl» (RegisterPanel.cs:379-380 hands nickInput to the routine's «mfl» slot; «mkw» gets the bank choice).
+                Nick = details ? req.Field(StringTable.mfl()) ?? "" : "",
+                Consent = true      // both forms are sent only once the mandatory terms are accepted
             };
             if (details)
             {
-                foreach (Func<string> key in new Func<string>[] { StringTable.mkx, StringTable.mky, StringTable.mfl,
+                foreach (Func<string> key in new Func<string>[] { StringTable.mkw, StringTable.mkx, StringTable.mky,
                              StringTable.mkz, StringTable.mla, StringTable.mlb, StringTable.mlc })
                 {
                     string v = req.Field(key());
                     if (v != null) account.Details[key()] = v;
                 }
             }
+            // The client's answer to 23 NOTYETATTERM is the terms panel, which sends this sign-up for the same ID
+            // (Graphic_AttermContent.OnClickFirstPagesCheck): for an account still owing consent it records the consent.
+            if (!details && m_store.Update(id, a => { if (a.Consent) return false; a.Consent = true; a.Push = push != 0; a.LatePush = latePush != 0; return true; }))
+            {
+                m_log("[web] account " + id + ": terms consent recorded (sign-up from the terms panel)");
+                return WebReply.Ok();
+            }
             eErrorSymbol result = m_store.Register(account);
             if (result != eErrorSymbol.SUCCESS) return WebReply.Error(result);
-            Console.WriteLine("[web] account " + account.UserIdx + " stored");
+            m_log("[web] account " + account.UserIdx + " stored");
             return WebReply.Ok();
+        }
+            // ---- after the sign-up: consent, nickname, referral ----
+
+        /// <summary>Terms consent (the panel's consent-only mode; the client never sets that mode today, so this is
+        /// for completeness): records it; the client then logs in. No error callback on the client side.</summary>
+        private WebReply Consent(WebRequestData req)
+        {
+            string id = req.Field(StringTable.mkf());
+            if (string.IsNullOrEmpty(id)) return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+            req.TryInt(StringTable.miz(), out int push);
+            req.TryInt(StringTable.mja(), out int latePush);
+            bool found = m_store.Update(id, a => { a.Consent = true; a.Push = push != 0; a.LatePush = latePush != 0; return true; });
+            return found ? WebReply.Ok() : WebReply.Error(eErrorSymbol.NOUSERIDX);
+        }
+
+        /// <summary>Nickname check before the details sign-up: success = free; 1998 DUPLICATENICK = in use.</summary>
+        private WebReply NickCheck(WebRequestData req)
+        {
+            string nick = req.Field(StringTable.mfl());
+            if (string.IsNullOrEmpty(nick)) return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+            return m_store.NickTaken(nick) ? WebReply.Error(eErrorSymbol.DUPLICATENICK) : WebReply.Ok();
+        }
+
+        /// <summary>Referral, first lookup («mkb» = the text typed): a referral code from the console list →
+        /// {«GetString769»: its number}; otherwise data null, and the client tries the member lookup next.</summary>
+        private WebReply ReferralCode(WebRequestData req)
+        {
+            string code = req.Field(StringTable.mkb());
+            if (string.IsNullOrEmpty(code)) return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+            int n = m_store.ReferralCodeNumber(code);
+            return WebReply.Ok(n > 0 ? new JObject { [StringTable.GetString769()] = n } : null);
+        }
+
+        /// <summary>Referral, second lookup («mkh», the member-ID key of the other routines): an account with that ID →
+        /// {«GetString786»: its user index, «GetString787»: the ID}; otherwise data null ("no such referrer").</summary>
+        private WebReply ReferralMember(WebRequestData req)
+        {
+            string id = req.Field(StringTable.mkh());
+            if (string.IsNullOrEmpty(id)) return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+            Account a = m_store.Find(id);
+            return WebReply.Ok(a != null ? new JObject { [StringTable.GetString786()] = a.UserIdx, [StringTable.GetString787()] = a.Id } : null);
+        }
+
+        // ---- lobby session (after the TCP lobby login) ----
+
+        /// <summary>Runs a route for the account of the session fields every POST carries once the client has a
+        /// ServerInfo: «GetString8194» = the login ID (ServerInfo.Tag), «GetString8195» = the lobby's GameKey
+        /// (Global_Data.Key, from sc_login). Unknown ID → NOUSERIDX; a key that is not the one the lobby gave → NOTOKENINSERVER.</summary>
+        private WebReply Session(WebRequestData req, Func<Account, WebReply> handle)
+        {
+            string id = req.Field(StringTable.GetString8194());
+            string key = req.Field(StringTable.GetString8195());
+            Account a = m_store.Find(id);
+            if (a == null) return WebReply.Error(eErrorSymbol.NOUSERIDX);
+            if (string.IsNullOrEmpty(a.GameKey) || a.GameKey != key) return WebReply.Error(eErrorSymbol.NOTOKENINSERVER);
+            return handle(a);
+        }
+
+        /// <summary>User block check («mfn» = the user index): {«mvb»: 1} when the account is blocked (console
+        /// "userblock ID on"), else 0.</summary>
+        private WebReply UserBlockCheck(WebRequestData req)
+        {
+            return Session(req, a =>
+            {
+                if (!req.TryInt(StringTable.mfn(), out int idx)) return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+                Account target = m_store.FindByIdx(idx);
+                if (target == null) return WebReply.Error(eErrorSymbol.NOUSERIDX);
+                return WebReply.Ok(new JObject { [StringTable.mvb()] = target.UserBlocked ? 1 : 0 });
+            });
+        }
+
+        /// <summary>Web ping 10 s after the lobby login: PingData{token}, a fresh token each time (the client stores it).</summary>
+        private WebReply Ping(WebRequestData req)
+        {
+            return Session(req, a => WebReply.Ok(JObject.FromObject(new PingData { token = NewToken() })));
+        }
+
+        /// <summary>Web half of the lobby login; the client ignores the reply.</summary>
+        private WebReply LobbyLogin(WebRequestData req)
+        {
+            return Session(req, a => WebReply.Ok());
+        }
+
+        /// <summary>Nickname: the first one (login screen) or a change (lobby). Stores it; 1998 DUPLICATENICK when another
+        /// account has it; reply NickUpdateData{Nick, NickCount = the account's nickname changes so far}.</summary>
+        private WebReply NickUpdate(WebRequestData req, bool first)
+        {
+            return Session(req, a =>
+            {
+                string nick = req.Field(StringTable.GetNickKey());
+                if (string.IsNullOrEmpty(nick)) return WebReply.Error(eErrorSymbol.PARAMETERERROR);
+                eErrorSymbol r = m_store.SetNick(a.Id, nick);
+                if (r != eErrorSymbol.SUCCESS) return WebReply.Error(r);
+                int count = m_store.Update(a.Id, acc => first ? acc.NickChanges : ++acc.NickChanges);
+                return WebReply.Ok(JObject.FromObject(new NickUpdateData { Nick = nick, NickCount = count.ToString(CultureInfo.InvariantCulture) }));
+            });
+        }
+
+        /// <summary>GetNickData: [NickData{Nick, FreeCnt, GemPrice}] (the client reads element 0). Gems are not kept
+        /// here, so every change is free: FreeCnt 1, GemPrice 0.</summary>
+        private WebReply NickInfo(WebRequestData req)
+        {
+            return Session(req, a => WebReply.Ok(JArray.FromObject(new[] { new NickData { Nick = a.Nick ?? "", FreeCnt = 1, GemPrice = 0 } })));
+        }
+
+        /// <summary>gic/gib: the account's balance as UserMoneyUpdateData{Money, Gold, Gem, Avata}.</summary>
+        private WebReply UserMoney(WebRequestData req)
+        {
+            return Session(req, a => WebReply.Ok(m_store.Update(a.Id, acc =>
+                JObject.FromObject(new UserMoneyUpdateData { Money = acc.Money, Gold = acc.Gold, Gem = acc.Gem, Avata = acc.Avatar }))));
+        }
+
+        /// <summary>gkx: [{"UTKN": token}] (LobbyController.OnAuthToken reads element 0's UTKN; an empty array throws there).</summary>
+        private WebReply UserToken(WebRequestData req)
+        {
+            return Session(req, a => WebReply.Ok(new JArray { new JObject { ["UTKN"] = NewToken() } }));
+        }
+
+        private static string NewToken()
+        {
+            return Guid.NewGuid().ToString("N");
         }
     }
 }

@@ -4,7 +4,7 @@ namespace App.Resources
 {
 internal partial class StringTable
 {
-    internal static readonly string[] StringCache = new string[9426];
+    internal static readonly string[] StringCache = new string[9429];
 
     /// <summary>
     /// Returns the opaque key "s" + index and keeps it in the index's cache slot. Offset and length point into
@@ -968,5 +968,8 @@ internal partial class StringTable
     public static string GetDesCipherIv(){return StringCache[9423] ?? DecodeString(9423, 0, 0);}
     public static string GetDWDepositText(){return StringCache[9424] ?? DecodeString(9424, 0, 0);}
     public static string GetDWWithdrawText(){return StringCache[9425] ?? DecodeString(9425, 0, 0);}
+    public static string GetBankName1(){return StringCache[9426] ?? DecodeString(9426, 0, 0);}
+    public static string GetBankName2(){return StringCache[9427] ?? DecodeString(9427, 0, 0);}
+    public static string GetBankName3(){return StringCache[9428] ?? DecodeString(9428, 0, 0);}
 }
 }

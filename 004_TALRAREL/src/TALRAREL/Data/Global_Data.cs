@@ -316,7 +316,11 @@ namespace TALRAREL.Data
 		/// <summary>
 		/// Sign-up form: the bank names of the bank drop-down and the value sent in the address slot.
 		/// </summary>
-		public static List<UnityEngine.UI.Dropdown.OptionData> g_bank_list = new List<UnityEngine.UI.Dropdown.OptionData>();
+		public static List<UnityEngine.UI.Dropdown.OptionData> g_bank_list = new List<UnityEngine.UI.Dropdown.OptionData>
+		{
+			new UnityEngine.UI.Dropdown.OptionData(StringTable.GetBankName1()), new UnityEngine.UI.Dropdown.OptionData(StringTable.GetBankName2()),
+			new UnityEngine.UI.Dropdown.OptionData(StringTable.GetBankName3()),
+		};
 		public static string real;
 		/// <summary>
 		/// PlayerPrefs keys of the login screen's keep-ID toggle and of the kept ID.

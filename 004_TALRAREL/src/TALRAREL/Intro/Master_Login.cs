@@ -152,12 +152,12 @@ namespace TALRAREL.Intro
 
         /// <summary>
         /// An already-used ID means the account exists, so it proceeds to lobby login; missing
-        /// consent opens the terms panel in sign-up mode.
+        /// consent opens the terms panel in consent mode.
         /// </summary>
         private void OnLoginError(eErrorSymbol code)
         {
             if (code.Equals(eErrorSymbol.ALREADYUSERID)) { loginContent.SetLoadingVisible(true); GlobalEventSystem.Instance.Dispatch<object>(eEventType.Lobby_Login, Global_Data.FindServerByType(ServerType.Lobby)); }
-            else if(code.Equals(eErrorSymbol.NOTYETATTERM)) { GlobalEventSystem.Instance.Dispatch(eEventType.ShowAttermPanelT1, true); }
+            else if(code.Equals(eErrorSymbol.NOTYETATTERM)) { GlobalEventSystem.Instance.Dispatch(eEventType.ShowAttermPanelT1, false); }
             else if (code.Equals(eErrorSymbol.MAINTENANCE))
             {
                 // 점검 팝업 나오게 하기.

@@ -169,6 +169,14 @@ public class LobbyController : MonoBehaviour
         GlobalEventSystem.Instance.Dispatch(eEventType.UpdateHoldemRoomList);
     }
 
+    /// <summary>
+    /// Repeated by ShowLobby every 5 s: the web ping, whose answer renews the stored token.
+    /// </summary>
+    private void ReqLobbyPingCheck()
+    {
+        NetworkClient.frv(NetworkRoutines.PingRoutine());
+    }
+
     private void RequestAuthToken()
     {
         NetworkClient.frv(RequestFactory.gkx(new OnResponseSuccess(OnAuthToken),

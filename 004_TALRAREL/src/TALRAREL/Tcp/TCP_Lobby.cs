@@ -229,9 +229,9 @@ namespace TALRAREL.Tcp
                 Global_Data.ServerInfo = new PlayerSnapshot(packet.Info, Global_Data.ServerInfo.Tag);
                 Global_Data.Key = packet.GameKey;
                 
-                PlayerPrefs.SetString(StringTable.GetUserPrefsKey(), Global_Data.ServerInfo.Tag);
-                PlayerPrefs.SetString(StringTable.GetPwPrefsKey(), Global_Data.LastLoginToken);
-                PlayerPrefs.SetInt(StringTable.GetDeviceLoginCheckKey(), (int)Global_Data.LoginSocialType);
+                PlayerPrefs.SetString(StringTable.mad(), Global_Data.ServerInfo.Tag);
+                PlayerPrefs.SetString(StringTable.mae(), Global_Data.LastLoginToken);
+                PlayerPrefs.SetInt(StringTable.maf(), (int)Global_Data.LoginSocialType);
                 PlayerPrefs.Save();
 
                 // The ping routine starts only after the delay, so it runs after the login
