@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using App.Resources;
 using TALRAREL.Data;
 
 namespace StandInServer
@@ -45,6 +46,12 @@ namespace StandInServer
         public Store(long startMoney)
         {
             StartMoney = startMoney;
+            // The numbered company (0-9) and test (10-19) accounts that the login panel's quick-login buttons use.
+            for (int i = 0; i < 20; i++)
+            {
+                string id = (i < 10 ? StringTable.GetCompanyAccountPrefix() : StringTable.GetTestAccountPrefix()) + i;
+                Register(new Account { Id = id, Password = StringTable.GetString131(), Nick = id, Social = (int)SocialType.Company, Consent = true });
+            }
         }
 
         public bool Exists(string id)

@@ -266,6 +266,10 @@ namespace StandInServer
             Entry(ServerType.API, m_options.Web);
             Entry(ServerType.DOWNLOAD, m_options.Web);
             Entry(ServerType.WEB, m_options.Web);
+            // The title's community, forum and notice pages are looked up as WEB combined with another type.
+            Entry(ServerType.WEB | ServerType.PREVIEW_KR_TEST, m_options.Web);
+            Entry(ServerType.WEB | ServerType.PREVIEW_KR_REAL, m_options.Web);
+            Entry(ServerType.WEB | ServerType.TEST_KR, m_options.Web);
             return WebReply.Ok(JArray.FromObject(list));
         }
 

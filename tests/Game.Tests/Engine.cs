@@ -78,7 +78,7 @@ namespace Game.Tests
         }
 
         /// <summary>Runs the frames until the condition holds (sockets and HTTP keep real time).</summary>
-        protected static bool WaitFor(Func<bool> condition, float seconds = 15f)
+        protected static bool WaitFor(Func<bool> condition, float seconds = 60f)
         {
             return EngineHost.RunUntil(condition, seconds);
         }

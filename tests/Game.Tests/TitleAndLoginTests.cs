@@ -79,8 +79,10 @@ namespace Game.Tests
             string web = Global_Data.FindServerByType(ServerType.WEB).BaseUrl;
             Do("click TitleScreen.OnClickSupport");
             Do("click Graphic_LoginContent.OnClickFindPw");
+            Do("click TitleScreen.OpenNoticePage");
             Assert.Contains(m_logs, m => m.StartsWith("OpenURL " + web) && m.EndsWith(StringTable.lqc()));
             Assert.Contains(m_logs, m => m.StartsWith("OpenURL " + web) && m.EndsWith(StringTable.lpk()));
+            Assert.Contains(m_logs, m => m.StartsWith("OpenURL " + web) && m.EndsWith(StringTable.lql()));
         }
 
         [Fact]
@@ -97,7 +99,7 @@ namespace Game.Tests
         public void A4_BootFetchesTheNoticeTextAndServerListAndMaintenanceStopsTheLogin()
         {
             Booted();
-            Assert.Equal(Options.Host, Global_Data.rae);                       // the text the notice GET returned
+            Assert.True(WaitFor(() => Global_Data.rae == Options.Host));        // the text the notice GET returned
             Assert.Equal(Server.Options.Lobby, Global_Data.FindServerByType(ServerType.Lobby).GameKind);
             Assert.Equal(Server.Options.Web, Global_Data.FindServerByType(ServerType.API).GameKind);
 
@@ -127,11 +129,10 @@ namespace Game.Tests
         {
             Booted();
             string company = StringTable.GetCompanyAccountPrefix() + "3";
-            AddAccount(company, StringTable.GetString131(), "Company3");
             Do("click Panel_Login.OnClickLogin 3");
             Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
             Assert.Equal(company, Global_Data.ServerInfo.Tag);
-            Assert.Equal("Company3", Global_Data.ServerInfo.Nick);
+            Assert.Equal(Server.Store.Find(company).UserIdx, Global_Data.ServerInfo.UserIdx);
         }
 
         [Fact]
