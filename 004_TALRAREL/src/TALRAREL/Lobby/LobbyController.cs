@@ -170,11 +170,11 @@ public class LobbyController : MonoBehaviour
     }
 
     /// <summary>
-    /// Repeated by ShowLobby every 5 s: the web ping, whose answer renews the stored token.
+    /// Repeated by ShowLobby every 5 s: asks the lobby connection to send its ping if one is due.
     /// </summary>
     private void ReqLobbyPingCheck()
     {
-        NetworkClient.frv(NetworkRoutines.PingRoutine());
+        GlobalEventSystem.Instance.Dispatch(eEventType.SendPing);
     }
 
     private void RequestAuthToken()
