@@ -196,7 +196,7 @@ namespace StandInServer
 
         private static string KeyOf(string url)
         {
-            Match m = Regex.Match(url, @"s\d+$");
+            Match m = Regex.Match(url, @"'s\d+'$");
             return m.Success ? m.Value : "'" + url + "'";
         }
 

@@ -122,6 +122,9 @@ namespace Game.Tests
             Assert.Equal(Nick, Global_Data.ServerInfo.Nick);
             Assert.Equal(Id, Global_Data.ServerInfo.Tag);
             Assert.True(WaitFor(() => Do("show Graphic_LobbyUserInfo").Contains(Nick)));
+            // The money label is formatted with its hidden format: the format runs and shows its own key.
+            Assert.Contains("t_gold [Text]: " + StringTable.mxw().Trim('\''), Do("show Graphic_LobbyUserInfo"));
+            Assert.DoesNotContain(m_logs, m => m.Contains("FormatException"));
         }
 
         [Fact]

@@ -7,12 +7,13 @@ internal partial class StringTable
     internal static readonly string[] StringCache = new string[9429];
 
     /// <summary>
-    /// Returns the opaque key "s" + index and keeps it in the index's cache slot. Offset and length point into
+    /// Returns the opaque key 's' + index, in single quotes so that number, date and time formats read it as a
+    /// literal, and keeps it in the index's cache slot. Offset and length point into
     /// the packed data, which is not in the tree: they are not read.
     /// </summary>
     internal static string DecodeString(int index, int offset, int length)
     {
-        return StringCache[index] = "s" + index;
+        return StringCache[index] = "'s" + index + "'";
     }
 
     public static string GetString123(){return StringCache[123] ?? DecodeString(123, 0, 0);}
