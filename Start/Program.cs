@@ -10,7 +10,7 @@ using TALRAREL.Sound;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Program
+public static partial class Program
 {
     private static int Count<T>() { return Enum.GetValues(typeof(T)).Length; }
 

@@ -28,7 +28,7 @@ using static GameProtocol;
 
 namespace StandInServer
 {
-    public class LobbyServer
+    public partial class LobbyServer
     {
         /// <summary>ErrorCode of sc_login for an unknown ID or a wrong password: any code other than 0 and -22 makes
         /// TCP_Lobby.RecvLogin raise Lobby_Login_Fail, which Master_Login shows as its login-failure dialog

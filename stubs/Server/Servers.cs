@@ -15,7 +15,7 @@ using TALRAREL.Data;
 
 namespace StandInServer
 {
-    public sealed class Servers : IDisposable
+    public sealed partial class Servers : IDisposable
     {
         private readonly List<TcpListener> m_reserved = new List<TcpListener>();  // game servers: bound, not yet served
         private bool m_disposed;

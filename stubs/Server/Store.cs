@@ -33,7 +33,7 @@ namespace StandInServer
         public DateTime Created;
     }
 
-    public class Store
+    public partial class Store
     {
         private readonly object m_gate = new object();
         private readonly Dictionary<string, Account> m_byId = new Dictionary<string, Account>(StringComparer.Ordinal);

@@ -55,7 +55,7 @@ namespace StandInServer
         public static WebReply Raw(string text) { return new WebReply { Text = text }; }
     }
 
-    public class WebServer
+    public partial class WebServer
     {
         private class Route
         {
@@ -108,7 +108,7 @@ namespace StandInServer
             Add(StringTable.GetEventNoticePath, "RequestFactory.EventNoticeGet", r => Session(r, a => WebReply.Ok(new JArray())));
         }
 
-        private void Add(Func<string> key, string name, Func<WebRequestData, WebReply> handle)
+        internal void Add(Func<string> key, string name, Func<WebRequestData, WebReply> handle)
         {
             m_routes.Add(new Route { Key = key, Name = name, Handle = handle });
         }
