@@ -47,6 +47,7 @@ public static partial class Program
     private static void Main(string[] args)
     {
         RegisterScenes();
+        if (StartDebug(args)) { ConsolePlayer.Run(Console.In); return; }
         SceneManager.LoadScene(SceneLoader.GetSceneKey(SCENE.LOAD));
         ConsolePlayer.Run(Console.In);
     }

@@ -39,13 +39,15 @@ public class LoginLogoutDebugTest : TCP_Lobby
     }
 
     /// <summary>
-    /// A random 0.5 to 1 second delay spreads out bots that start in the same burst.
+    /// A random 0.5 to 1 second delay spreads out bots that start in the same burst; then the bot connects to the
+    /// lobby, and the connection sends its login.
     /// </summary>
     IEnumerator LoginCourotine()
     {
         yield return new WaitForSeconds(UnityEngine.Random.Range(0.5f, 1f));
 
         Global_Data.LoginSocialType = SocialType.Company;
+        ConnectToServer(Global_Data.FindServerByType(ServerType.Lobby));
     }
     protected override void SendLogin()
     {

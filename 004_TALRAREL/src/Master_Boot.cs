@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Boot of the LOAD scene. The objects wired below are the ones the other scenes expect to outlive
 /// every scene change (the request runner, the util manager, sound, sprites, the lobby connection,
-/// the dialogs, the global wait block and the error reporter): they sit under this object, which is
+/// the dialogs, the global wait block, the error reporter and the file log): they sit under this object, which is
 /// kept across loads. Start sets the static state nothing else sets, loads the player's settings
 /// and goes on to the title.
 /// </summary>
@@ -23,6 +23,7 @@ public class Master_Boot : MonoBehaviour
     [SerializeField] private MessageDialog dialog;
     [SerializeField] private Graphic_BlockParent blockParent;
     [SerializeField] private ErrorReporter errorReporter;
+    [SerializeField] private FileLogger fileLogger;
 
     private void Awake()
     {

@@ -106,6 +106,7 @@ namespace StandInServer
             Add(StringTable.GetMissionAlarmPath, "RequestFactory.cs_mission_alarm", r => Session(r, a => WebReply.Ok(new JArray())));
             Add(StringTable.GetDailyNoticePath, "RequestFactory.GetDailyNoticeData", r => Session(r, a => WebReply.Ok(new JArray())));
             Add(StringTable.GetEventNoticePath, "RequestFactory.EventNoticeGet", r => Session(r, a => WebReply.Ok(new JArray())));
+            AddStatsRoutes();
         }
 
         internal void Add(Func<string> key, string name, Func<WebRequestData, WebReply> handle)

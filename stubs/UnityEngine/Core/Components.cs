@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Plays nothing; keeps the state and counts engine time while "playing".</summary>
-    public class AudioSource : Behaviour
+    /// <summary>Plays nothing; keeps the state and counts engine time while "playing"; `show` prints that state.</summary>
+    public class AudioSource : Behaviour, IConsoleControl
     {
         bool playing;
         float startedAt;
@@ -38,6 +38,13 @@ namespace UnityEngine
         public void Pause() { playing = false; }
         public void PlayOneShot(AudioClip c) { }
         public void PlayOneShot(AudioClip c, float volumeScale) { }
+
+        public string ConsoleText
+        {
+            get { return (clip == null ? "no clip" : clip.name) + (isPlaying ? ", playing" : ", stopped") + (mute ? ", muted" : "") + ", volume " + volume; }
+        }
+
+        public void ConsoleInput(string text) { }
     }
 
     /// <summary>No animation controller: parameters are stored so that they can be read back.</summary>
