@@ -163,6 +163,8 @@ namespace UnityEngine
                         if (sized && l.Count == 0)
                             foreach (object e in MakeArray(ft.GetGenericArguments()[0], n, f.Name, root, depth)) l.Add(e);
                     }
+                    else if (cur != null && IsPlainSerializable(ft) && ft == cur.GetType())
+                        Fill(cur, root, depth + 1);     // set by its initializer: the scene still holds its content
                     else if (cur == null)
                     {
                         if (ft == typeof(string)) f.SetValue(target, "");
