@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,7 +16,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job E2: the stats chart and the chart data.</summary>
+    /// <summary>Job E2: the stats chart and the chart data; the error reporter's queue (E3).</summary>
     public class ToolsTests : GameTest
     {
         [Fact]
@@ -58,6 +59,24 @@ namespace Game.Tests
             Assert.Equal(StringTable.GetString268(), chart.tornamentContent.t_hand.text);
             Assert.Equal(StringTable.GetString272(), chart.tornamentContent.t_betRate.text);
             Assert.False(chart.tornamentContent.betChart.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ErrorReporterRunsQueuedEventsOneAtATimeInOrder()
+        {
+            Assert.True(WaitFor(() => InScene(SCENE.INTRO)));
+            List<string> order = new List<string>();
+            IEnumerator Run(string name)
+            {
+                order.Add(name + " begins");
+                yield return new WaitForSeconds(1f);
+                order.Add(name + " ends");
+            }
+            ErrorReporter.Instance.Enqueue(new QueuedEvent { wait = Run("a") });
+            ErrorReporter.Instance.Enqueue(null);
+            ErrorReporter.Instance.Enqueue(new QueuedEvent { wait = Run("b") });
+            Assert.True(WaitFor(() => order.Count == 4, 5f));
+            Assert.Equal(new[] { "a begins", "a ends", "b begins", "b ends" }, order);
         }
 
         private static float[] Fills(StatsChart chart)
