@@ -41,6 +41,16 @@ public static partial class Program
         {
             typeof(LobbyController), typeof(LobbyMenu), typeof(Graphic_LobbyUserInfo), typeof(Panel_GameList),
             typeof(Panel_RoomList), typeof(Global_HoldemRoom), typeof(SoundLibrary_Lobby),
+            // The panels the lobby's menus, lists and events open (jobs B2-B26).
+            typeof(Panel_TournamentRoomInfo), typeof(Panel_TournamentRegisterPopup),
+            typeof(Panel_TournamentRegisterSuccessFail), typeof(Graphic_ReentryLobbyPopup), typeof(Panel_MultiTableRecovery),
+            typeof(Panel_FriendRoom), typeof(Graphic_FriendInvitePopup), typeof(Panel_ShopRenewal), typeof(GemShopList),
+            typeof(CardShopList), typeof(EmoticonPreviewList), typeof(IapManager), typeof(Panel_KeyPadPopup),
+            typeof(Panel_BankBook), typeof(Panel_MyPoint), typeof(Panel_Mission), typeof(Panel_Attendance),
+            typeof(Panel_Coupon), typeof(Panel_Inbox), typeof(NoticeBannerList), typeof(RotatingNoticeTicker),
+            typeof(Graphic_Banner), typeof(Panel_LobbyNoticeBanner), typeof(RankingList), typeof(Panel_Profile_BRALAVIK),
+            typeof(Panel_AvatarEdit), typeof(Panel_NickEdit), typeof(Panel_NickEditSuccess), typeof(Panel_MaxControll_BRALAVIK),
+            typeof(Graphic_HistoryList), typeof(EventButtonHandler), typeof(VideoBackground),
         }, new Dictionary<string, int> { { "SoundLibrary_Lobby.clips", Count<LOBBY_Sound>() } });
     }
 

@@ -7,7 +7,7 @@
 //
 // Served: 1001 cs_login -> 2001 sc_login; 1901 cs_ping (read, no reply); 1911/1912 friend invite and answer, relayed
 // as 2911/2912 to the other user's lobby connection. Pushed from the console: 2910 sc_check_sever, 2003 sc_disconn.
-// Not yet: 1501/1502/1503 tournament register/cancel/re-entry (no tournaments exist here yet; logged, no reply).
+// 1501/1502 tournament register/cancel -> 2501/2502 from Store.Tournaments; 1503 re-entry: logged, no reply.
 //
 // Kept to the client's limits (shared/reference/network.md 3.7):
 //  - TCP_Lobby never drains its second receive buffer, so everything sent on one connection adds up there and at
@@ -24,6 +24,7 @@ using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Threading;
+using TALRAREL.Data;
 using static GameProtocol;
 
 namespace StandInServer
@@ -173,9 +174,15 @@ namespace StandInServer
                     FriendInviteAnswer(s, FromBytes<cs_friend_invite_answer>(packet, 0));
                     break;
                 case NO_CS_TOUR_REGISTER:
+                    if (!Expect<cs_tour_register>(s, h)) return;
+                    TourRegister(s, FromBytes<cs_tour_register>(packet, 0));
+                    break;
                 case NO_CS_TOUR_CANCEL_REGISTER:
+                    if (!Expect<cs_tour_cancel_register>(s, h)) return;
+                    TourCancel(s, FromBytes<cs_tour_cancel_register>(packet, 0));
+                    break;
                 case NO_CS_TOUR_REENTRY_REGISTER:
-                    m_log("[lobby] #" + s.Number + " type " + h.nType + " (tournament register/cancel/re-entry): not served yet, no reply");
+                    m_log("[lobby] #" + s.Number + " type " + h.nType + " (tournament re-entry): only a running tournament takes it; no reply");
                     break;
                 default:
                     m_log("[lobby] #" + s.Number + " UNKNOWN packet type " + h.nType + " size " + h.nSize + ": ignored");
@@ -288,6 +295,33 @@ namespace StandInServer
             relay.Header.nType = NO_SC_FRIEND_INVITE_ANSWER;
             int n = SendToUser(p.YourIdx, relay);
             m_log("[lobby] #" + s.Number + " 1912 answer " + p.Answer + " " + from.UserIdx + " -> " + p.YourIdx + ": 2912 to " + n + " connection(s)");
+        }
+
+        /// <summary>The client's register error codes (TCP_Lobby.RecvTourRegister): -1 no such tournament,
+        /// -2 not enough money, -3 not open for registration or already registered.</summary>
+        private static int TourCode(eErrorSymbol r)
+        {
+            return r == eErrorSymbol.SUCCESS ? 0 : r == eErrorSymbol.NOTOURNAMENT ? -1 : r == eErrorSymbol.OVERMONEY ? -2 : -3;
+        }
+
+        private void TourRegister(Session s, cs_tour_register p)
+        {
+            if (s.Account == null) return;
+            sc_tour_register reply = new sc_tour_register { ErrorCode = TourCode(m_store.RegisterTournament(s.Account.Id, p.Idx, DateTime.Now)), Paid = p.Paid, Idx = p.Idx };
+            reply.Header.nSize = Marshal.SizeOf(typeof(sc_tour_register));
+            reply.Header.nType = NO_SC_TOUR_REGISTER;
+            m_log("[lobby] #" + s.Number + " 1501 register " + p.Idx + " -> 2501 ErrorCode " + reply.ErrorCode);
+            Send(s, reply);
+        }
+
+        private void TourCancel(Session s, cs_tour_cancel_register p)
+        {
+            if (s.Account == null) return;
+            sc_tour_cancel_register reply = new sc_tour_cancel_register { ErrorCode = TourCode(m_store.CancelTournament(s.Account.Id, p.Idx, DateTime.Now)), Paid = p.Paid, Idx = p.Idx };
+            reply.Header.nSize = Marshal.SizeOf(typeof(sc_tour_cancel_register));
+            reply.Header.nType = NO_SC_TOUR_CANCEL_REGISTER;
+            m_log("[lobby] #" + s.Number + " 1502 cancel " + p.Idx + " -> 2502 ErrorCode " + reply.ErrorCode);
+            Send(s, reply);
         }
 
         // ---- pushed from the console ----

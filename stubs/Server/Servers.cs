@@ -35,6 +35,7 @@ namespace StandInServer
             Store = new Store(options.Money);
             Web = new WebServer(options, Store, Log);
             Lobby = new LobbyServer(options, Store, Log);
+            Web.IsOnline = Lobby.IsOnline;
         }
 
         /// <summary>Binds every server of the list on 127.0.0.1 and starts serving. Ports given as 0 are picked
@@ -204,8 +205,10 @@ namespace StandInServer
                     }
                 case "help":
                     o.WriteLine(Options.Usage);
+                    o.Write(LobbyUsage);
                     break;
                 default:
+                    if (ExecuteLobby(w, o)) break;
                     o.WriteLine("unknown command: " + w[0] + " (help)");
                     break;
             }

@@ -31,6 +31,30 @@ namespace StandInServer
         public int NickColor;
         public Dictionary<string, string> Details = new Dictionary<string, string>();  // extra sign-up fields by form key
         public DateTime Created;
+        // ---- lobby state (LobbyStore.cs, LobbyWeb.cs) ----
+        public string BankName = "Bank";            // the account's own bank account: withdrawals go there
+        public string BankNumber = "100-200-300";
+        public List<DWRequest> DW = new List<DWRequest>();
+        public long SafeMoney;
+        public long SafeGold;
+        public List<SafeLogData> SafeLogs = new List<SafeLogData>();
+        public long RakePoint;                      // rake-back points (MyPoint gold/coin) and shop points
+        public long ShopPoint;
+        public HashSet<int> Cards = new HashSet<int>();         // bought card backs, emoticons, emoticon slots
+        public HashSet<int> Emoticons = new HashSet<int>();
+        public int EmoticonSlots;
+        public int CardBack;
+        public HashSet<int> Claimed = new HashSet<int>();       // mission indexes already claimed this period
+        public int MissionGames;                                // games played today (mission progress)
+        public HashSet<string> UsedCoupons = new HashSet<string>(StringComparer.Ordinal);
+        public List<InboxGift> Inbox = new List<InboxGift>();
+        public long PurchaseLimit;                  // 0 = none
+        public long LossLimit;                      // daily loss limit, 0 = none
+        public int LossLimitHour;
+        public long EnterCashLimit;
+        public DateTime ExcludedUntil;              // self-exclusion
+        public List<HistoryInfo> Hands = new List<HistoryInfo>();       // hands played (the Hold'em server adds them)
+        public List<ConnListData> Tables = new List<ConnListData>();    // tables the account sits at (the game servers keep it)
     }
 
     public partial class Store
@@ -52,6 +76,7 @@ namespace StandInServer
                 string id = (i < 10 ? StringTable.GetCompanyAccountPrefix() : StringTable.GetTestAccountPrefix()) + i;
                 Register(new Account { Id = id, Password = StringTable.GetString131(), Nick = id, Social = (int)SocialType.Company, Consent = true });
             }
+            SeedLobby(DateTime.Now);
         }
 
         public bool Exists(string id)

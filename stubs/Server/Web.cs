@@ -99,13 +99,8 @@ namespace StandInServer
             Add(StringTable.GetNickDataPath, "RequestFactory.GetNickData", NickInfo);
             Add(StringTable.GetUserInfoPath, "RequestFactory.gic (user info)", UserMoney);
             Add(StringTable.GetLobbyRefreshPath, "RequestFactory.gib (lobby refresh)", UserMoney);
-            Add(StringTable.GetConnListPath, "RequestFactory.ghz (ConnList)", r => Session(r, a => WebReply.Ok(new JArray())));
-            Add(StringTable.GetTournamentRoomListPath, "RequestFactory.gkc (tournaments)", r => Session(r, a => WebReply.Ok(new JArray())));
-            Add(StringTable.GetGameRoomListPath, "RequestFactory.Game_UnopenGameRoomList (rooms)", r => Session(r, a => WebReply.Ok(new JArray())));
             Add(StringTable.GetUserTokenPath, "RequestFactory.gkx (user token)", UserToken);
-            Add(StringTable.GetMissionAlarmPath, "RequestFactory.cs_mission_alarm", r => Session(r, a => WebReply.Ok(new JArray())));
-            Add(StringTable.GetDailyNoticePath, "RequestFactory.GetDailyNoticeData", r => Session(r, a => WebReply.Ok(new JArray())));
-            Add(StringTable.GetEventNoticePath, "RequestFactory.EventNoticeGet", r => Session(r, a => WebReply.Ok(new JArray())));
+            AddLobbyRoutes();
         }
 
         internal void Add(Func<string> key, string name, Func<WebRequestData, WebReply> handle)
