@@ -4,6 +4,7 @@
 // the console player.
 using System;
 using System.Collections.Generic;
+using TALRAREL.Data;
 using TALRAREL.Intro;
 using TALRAREL.Lobby;
 using TALRAREL.Sound;
@@ -45,13 +46,24 @@ public static partial class Program
             typeof(Panel_TournamentRoomInfo), typeof(Panel_TournamentRegisterPopup),
             typeof(Panel_TournamentRegisterSuccessFail), typeof(Graphic_ReentryLobbyPopup), typeof(Panel_MultiTableRecovery),
             typeof(Panel_FriendRoom), typeof(Graphic_FriendInvitePopup), typeof(Panel_ShopRenewal), typeof(GemShopList),
-            typeof(CardShopList), typeof(EmoticonPreviewList), typeof(IapManager), typeof(Panel_KeyPadPopup),
-            typeof(Panel_BankBook), typeof(Panel_MyPoint), typeof(Panel_Mission), typeof(Panel_Attendance),
+            typeof(CardShopList), typeof(EmoticonPreviewList), typeof(IapManager), typeof(Panel_BankBook), typeof(Panel_MyPoint), typeof(Panel_Mission), typeof(Panel_Attendance),
             typeof(Panel_Coupon), typeof(Panel_Inbox), typeof(NoticeBannerList), typeof(RotatingNoticeTicker),
             typeof(Graphic_Banner), typeof(Panel_LobbyNoticeBanner), typeof(RankingList), typeof(Panel_Profile_BRALAVIK),
             typeof(Panel_AvatarEdit), typeof(Panel_NickEdit), typeof(Panel_NickEditSuccess), typeof(Panel_MaxControll_BRALAVIK),
             typeof(Graphic_HistoryList), typeof(EventButtonHandler), typeof(VideoBackground),
-        }, new Dictionary<string, int> { { "SoundLibrary_Lobby.clips", Count<LOBBY_Sound>() } });
+        }, new Dictionary<string, int>
+        {
+            { "SoundLibrary_Lobby.clips", Count<LOBBY_Sound>() },
+            // Room list slots: gamekind - 1, paid/free (0 and 4 Hold'em, 1 and 5 tournaments, 2 and 7 sit-and-go).
+            { "Panel_RoomList.roomInfo", 8 }, { "Panel_RoomList.parent", 8 }, { "Panel_RoomList.gameList", 8 },
+            { "Panel_RoomList.scrollRect", 8 }, { "Panel_RoomList.roomList", 5 }, { "Panel_RoomList.panel_RoomGroupLayer", 7 },
+            { "Panel_RoomList.t_BadBeatJackpot", 2 }, { "Panel_GameList.b_CoinList", 2 }, { "Panel_GameList.b_GoldList", 7 },
+            { "Graphic_TourRoomList.colorStatus", Count<StatusType>() }, { "Graphic_TourRoomList.sprite_status", Count<StatusType>() },
+            { "Graphic_TourRoomList.t_statusTitles", Count<StatusType>() }, { "Graphic_TourRoomList.sprite_statusTitle", Count<StatusType>() },
+            { "Graphic_TourRoomList.i_icoList", 3 }, { "Panel_TournamentRoomInfo.tabs", 5 }, { "Panel_TournamentRoomInfo.OnOff", 2 },
+            { "Panel_BankBook.ToggleItems", 2 }, { "TournamentRoomView.colorStatus", Count<StatusType>() }, { "TournamentRoomView.icons", 3 },
+        });
+        LobbyPrefabs();
     }
 
     private static void Main(string[] args)

@@ -15,10 +15,15 @@ public class Panel_BankBook : Panel_KeyPadPopup
         base.Awake();
         // Opening the bank book always switches to tab 1.
         GlobalEventSystem.Instance.AddPrimaryListener(eEventType.OnClickBankBook, BankBookEvent);
+        GlobalEventSystem.Instance.AddPrimaryListener2<int>(eEventType.OnClickSafeT1, isPaid => BankBookEvent());
     }
 
+    /// <summary>
+    /// Opens on the coin tab once the safe's balances (a move of nothing) have arrived.
+    /// </summary>
     private void BankBookEvent()
     {
         currentTab = 1;
+        TALRAREL.Network.NetworkClient.SendRequest(RequestFactory.UpdateSafeMoney(token => { UpdateData(token); Show(); }, null, 0, 0, App.Resources.StringTable.GetString321()));
     }
 }

@@ -92,6 +92,7 @@ public class Panel_GameList : MonoBehaviour
 
     public void OnClickHoldemTour()
     {
+        GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateRoomInfoT2, GameType.Tornament, 1);
     }
 
     public void OnClickOmahaTour()
@@ -100,6 +101,7 @@ public class Panel_GameList : MonoBehaviour
 
     public void OnClickCashHoldem()
     {
+        GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateRoomInfoT2, GameType.Holdem, 1);
     }
 
     public void OnClickCashOmaha()

@@ -307,7 +307,7 @@ namespace StandInServer
         private void TourRegister(Session s, cs_tour_register p)
         {
             if (s.Account == null) return;
-            sc_tour_register reply = new sc_tour_register { ErrorCode = TourCode(m_store.RegisterTournament(s.Account.Id, p.Idx, DateTime.Now)), Paid = p.Paid, Idx = p.Idx };
+            sc_tour_register reply = new sc_tour_register { ErrorCode = TourCode(m_store.RegisterTournament(s.Account.Id, p.Idx, DateTime.UtcNow)), Paid = p.Paid, Idx = p.Idx };
             reply.Header.nSize = Marshal.SizeOf(typeof(sc_tour_register));
             reply.Header.nType = NO_SC_TOUR_REGISTER;
             m_log("[lobby] #" + s.Number + " 1501 register " + p.Idx + " -> 2501 ErrorCode " + reply.ErrorCode);
@@ -317,7 +317,7 @@ namespace StandInServer
         private void TourCancel(Session s, cs_tour_cancel_register p)
         {
             if (s.Account == null) return;
-            sc_tour_cancel_register reply = new sc_tour_cancel_register { ErrorCode = TourCode(m_store.CancelTournament(s.Account.Id, p.Idx, DateTime.Now)), Paid = p.Paid, Idx = p.Idx };
+            sc_tour_cancel_register reply = new sc_tour_cancel_register { ErrorCode = TourCode(m_store.CancelTournament(s.Account.Id, p.Idx, DateTime.UtcNow)), Paid = p.Paid, Idx = p.Idx };
             reply.Header.nSize = Marshal.SizeOf(typeof(sc_tour_cancel_register));
             reply.Header.nType = NO_SC_TOUR_CANCEL_REGISTER;
             m_log("[lobby] #" + s.Number + " 1502 cancel " + p.Idx + " -> 2502 ErrorCode " + reply.ErrorCode);

@@ -37,7 +37,7 @@ namespace StandInServer
                 case "tournaments":
                     lock (Store.Lock)
                         foreach (Tournament t in Store.Tournaments)
-                            o.WriteLine(t.Idx + "  paid=" + t.Paid + " start " + t.Start.ToString("HH:mm:ss", CultureInfo.InvariantCulture) + " status " + t.Status(DateTime.Now)
+                            o.WriteLine(t.Idx + "  paid=" + t.Paid + " start " + t.Start.ToString("HH:mm:ss", CultureInfo.InvariantCulture) + " UTC" + " status " + t.Status(DateTime.UtcNow)
                                 + " buyin " + t.BuyIn + "+" + t.Fee + " entrants [" + string.Join(",", t.Entrants) + "]");
                     return true;
                 case "coupon":

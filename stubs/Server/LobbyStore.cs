@@ -29,8 +29,9 @@ namespace StandInServer
         public int RoomNo;              // friend room number (0 for the public rooms)
     }
 
-    /// <summary>A tournament of the list. Entrants are user indexes; Status(now) is the list's status view:
-    /// 0 announced (registration not open), 1 registering, 2 running (late registration closed), 3 finished.</summary>
+    /// <summary>A tournament of the list (times in UTC, as the client reads them). Entrants are user indexes.
+    /// Status(now) is the list's status view as Graphic_TourRoomList reads it: 5 announced (before RegStart),
+    /// 0 registering (until Start), 1 late registration (LateRegSeconds after Start), 2 running, 3 finished.</summary>
     public class Tournament
     {
         public string Idx;
@@ -41,6 +42,7 @@ namespace StandInServer
         public long StartChip;
         public DateTime RegStart;
         public DateTime Start;
+        public int LateRegSeconds;
         public int BlindLevelMinutes;
         public int MinUsers;
         public int MaxUsers;
@@ -50,9 +52,13 @@ namespace StandInServer
         public int Status(DateTime now)
         {
             if (Finished) return 3;
-            if (now < RegStart) return 0;
-            return now < Start ? 1 : 2;
+            if (now < RegStart) return 5;
+            if (now < Start) return 0;
+            return now < Start.AddSeconds(LateRegSeconds) ? 1 : 2;
         }
+
+        /// <summary>Registration is open while registering or in late registration.</summary>
+        public bool Open(DateTime now) { int s = Status(now); return s == 0 || s == 1; }
     }
 
     /// <summary>One deposit (Type 0) or withdraw (Type 1) request; State is one of the client's own state texts.</summary>
@@ -89,7 +95,7 @@ namespace StandInServer
         public List<string> Notices() { lock (Lock) return m_notices.ToList(); }
 
         /// <summary>The rooms and tournaments a fresh server holds: rooms of both money kinds in two channels, and
-        /// tournaments starting 10, 30 and 60 minutes from now.</summary>
+        /// tournaments starting 10, 30 and 120 minutes from now (the last one announced, registration from an hour before).</summary>
         public void SeedLobby(DateTime now)
         {
             lock (Lock)
@@ -106,10 +112,10 @@ namespace StandInServer
                 Rooms.Add(new Room { Idx = idx, GameKind = (int)GameType.SitAndGo, Paid = 1, Channel = 1, Title = "SitAndGo 1000",
                     SmallBlind = 50, BigBlind = 100, MinBuyIn = 1000, MaxBuyIn = 1000, MaxPlayers = 6 });
                 int t = 1;
-                foreach (int minutes in new[] { 10, 30, 60 })
+                foreach (int minutes in new[] { 10, 30, 120 })
                     foreach (int paid in new[] { 1, 0 })
                         Tournaments.Add(new Tournament { Idx = (t++).ToString(), Title = "Tournament " + minutes, Paid = paid,
-                            BuyIn = 10000, Fee = 1000, StartChip = 20000, RegStart = now.AddMinutes(-60), Start = now.AddMinutes(minutes),
+                            BuyIn = 10000, Fee = 1000, StartChip = 20000, RegStart = now.AddMinutes(minutes > 60 ? 60 : -60), Start = now.AddMinutes(minutes), LateRegSeconds = 600,
                             BlindLevelMinutes = 5, MinUsers = 2, MaxUsers = 100 });
             }
         }
@@ -128,7 +134,7 @@ namespace StandInServer
             lock (Lock)
                 return Update(id, a =>
                 {
-                    if (t.Status(now) != 1 || t.Entrants.Count >= t.MaxUsers || t.Entrants.Contains(a.UserIdx)) return eErrorSymbol.REGTOUR;
+                    if (!t.Open(now) || t.Entrants.Count >= t.MaxUsers || t.Entrants.Contains(a.UserIdx)) return eErrorSymbol.REGTOUR;
                     if (a.Money < t.BuyIn + t.Fee) return eErrorSymbol.OVERMONEY;
                     a.Money -= t.BuyIn + t.Fee;
                     t.Entrants.Add(a.UserIdx);
@@ -144,7 +150,7 @@ namespace StandInServer
             lock (Lock)
                 return Update(id, a =>
                 {
-                    if (t.Status(now) > 1 || !t.Entrants.Remove(a.UserIdx)) return eErrorSymbol.REGTOUR;
+                    if (t.Status(now) != 0 || !t.Entrants.Remove(a.UserIdx)) return eErrorSymbol.REGTOUR;
                     a.Money += t.BuyIn + t.Fee;
                     return eErrorSymbol.SUCCESS;
                 });

@@ -117,14 +117,14 @@ namespace StandInServer
         private WebReply TournamentList(WebRequestData r, Account a)
         {
             r.TryInt(StringTable.GetPaidKey(), out int paid);
-            DateTime now = DateTime.Now;
+            DateTime now = DateTime.UtcNow;
             lock (m_store.Lock)
                 return WebReply.Ok(JArray.FromObject(m_store.Tournaments.Where(t => t.Paid == paid).Select(t => new TourRoomListData
                 {
                     Idx = t.Idx, Port = TournamentPort(t), Title = t.Title, BuyIn = t.BuyIn.ToString(CultureInfo.InvariantCulture),
                     TotalPrize = (t.BuyIn * t.Entrants.Count).ToString(CultureInfo.InvariantCulture), BuyInTicketName = "", PrizeTicketName = "",
                     usercnt = t.Entrants.Count, minuser = t.MinUsers, maxuser = t.MaxUsers, isjoin = t.Entrants.Contains(a.UserIdx) ? 1 : 0,
-                    RegStartTime = Time(t.RegStart), StartTime = Time(t.Start), statusview = t.Status(now), paid = t.Paid
+                    RegStartTime = Time(t.RegStart), StartTime = Time(t.Start), statusview = t.Status(now), paid = t.Paid, addsign = t.LateRegSeconds
                 })));
         }
 
@@ -141,7 +141,7 @@ namespace StandInServer
                     breaktime = "5", breaktimerest = "55", blindleveltime = t.BlindLevelMinutes, startchip = t.StartChip, speed = 1,
                     StartTime = Time(t.Start), RegStartTime = Time(t.RegStart), usercount = t.Entrants.Count, isjoin = t.Entrants.Contains(a.UserIdx) ? 1 : 0,
                     minuser = t.MinUsers, maxuser = t.MaxUsers, BuyIn_Fee = t.Fee, blindlevel = 1, SmallBlind = 50, BigBlind = 100,
-                    statusview = t.Status(DateTime.Now), paid = t.Paid
+                    statusview = t.Status(DateTime.UtcNow), paid = t.Paid, addsign = t.LateRegSeconds
                 } }));
         }
 

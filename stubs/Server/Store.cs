@@ -76,7 +76,7 @@ namespace StandInServer
                 string id = (i < 10 ? StringTable.GetCompanyAccountPrefix() : StringTable.GetTestAccountPrefix()) + i;
                 Register(new Account { Id = id, Password = StringTable.GetString131(), Nick = id, Social = (int)SocialType.Company, Consent = true });
             }
-            SeedLobby(DateTime.Now);
+            SeedLobby(DateTime.UtcNow);
         }
 
         public bool Exists(string id)

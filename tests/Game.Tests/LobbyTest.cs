@@ -14,7 +14,7 @@ namespace Game.Tests
 
         protected LobbyTest()
         {
-            Application.logMessageReceived += (m, s, t) => Logs.Add(m);
+            Application.logMessageReceived += (m, s, t) => Logs.Add(t == LogType.Exception ? m + " " + s : m);
         }
 
         protected Account Me { get { return Server.Store.Find(Id); } }

@@ -189,7 +189,8 @@ namespace UnityEngine
                     object e = null;
                     if (IsEngineObject(et)) e = Blank(et, fieldName + "[" + i + "]", root, depth, false);
                     else if (et == typeof(string)) e = "";
-                    else if (IsPlainSerializable(et)) { e = Activator.CreateInstance(et, true); Fill(e, root, depth + 1); }
+                    else if (IsPlainSerializable(et) || (et.IsValueType && !et.IsPrimitive && !et.IsEnum && IsGameType(et) && et.IsDefined(typeof(SerializableAttribute), false)))
+                    { e = Activator.CreateInstance(et, true); Fill(e, root, depth + 1); }   // a struct is filled boxed, then stored
                     if (e != null) a.SetValue(e, i);
                 }
                 return a;

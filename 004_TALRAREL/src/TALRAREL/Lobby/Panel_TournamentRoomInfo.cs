@@ -247,7 +247,7 @@ namespace TALRAREL.Lobby {
 					GlobalEventSystem.Instance.Dispatch<DialogOptions>( eEventType.OneButtonT1, new DialogOptions( PopupMessages.eText_Noti3, null, null, null ) );
 				} else {
 					// 이어하기 ( 텍스트만 보였다가 안보였다 하면서 명확한 의미 전달이 안됨 -> 이어하기로 고정함 )
-					GlobalEventSystem.Instance.Dispatch<TournamentRoomInfo>( eEventType.OnClickRegisterCancleT1, mJoinInfo );
+					GlobalEventSystem.Instance.Dispatch<string, int>( eEventType.SendTourCancleT2, mJoinInfo.Idx, mJoinInfo.paid );
 				}
 			} else if (mJoinInfo.isjoin > 0) {
 				// 이어하기가 아닐땐 리바바이 신청
