@@ -61,7 +61,8 @@ public static partial class Program
             { "Graphic_TourRoomList.colorStatus", Count<StatusType>() }, { "Graphic_TourRoomList.sprite_status", Count<StatusType>() },
             { "Graphic_TourRoomList.t_statusTitles", Count<StatusType>() }, { "Graphic_TourRoomList.sprite_statusTitle", Count<StatusType>() },
             { "Graphic_TourRoomList.i_icoList", 3 }, { "Panel_TournamentRoomInfo.tabs", 5 }, { "Panel_TournamentRoomInfo.OnOff", 2 },
-            { "Panel_BankBook.ToggleItems", 2 }, { "TournamentRoomView.colorStatus", Count<StatusType>() }, { "TournamentRoomView.icons", 3 },
+            { "Panel_BankBook.ToggleItems", 2 }, { "MissionItem.missionIcon", 9 }, { "MissionItem.s_recvSprites", 4 },
+            { "InboxItem.sprites", 4 }, { "TournamentRoomView.colorStatus", Count<StatusType>() }, { "TournamentRoomView.icons", 3 },
         });
         LobbyPrefabs();
     }

@@ -12,6 +12,17 @@ public class EventButtonHandler : MonoBehaviour
     {
         GlobalEventSystem.Instance.Dispatch(eEventType.OnClickAttendance);
     }
+    public void OnClickAvatarEdit()
+    {
+        GlobalEventSystem.Instance.Dispatch(eEventType.OnClickAvatarEdit);
+    }
+    /// <summary>
+    /// Opens the lobby nickname editor; isFree shows its cancel button (a free change).
+    /// </summary>
+    public void OnClickNickEditT1(bool isFree)
+    {
+        GlobalEventSystem.Instance.Dispatch(eEventType.OnClickNickEditT1, isFree);
+    }
     public void OnSelectChannelT1()
     {
         GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_SelectChannelT1);

@@ -112,11 +112,13 @@ public class Panel_Profile_BRALAVIK : Panel_Profile
     public void OnClickLimitControll()
     {
         this.ClosePanels();
+        GlobalEventSystem.Instance.Dispatch(eEventType.OnClickMaxChange);
     }
 
     public void OnClickSafe()
     {
         this.ClosePanels();
+        GlobalEventSystem.Instance.Dispatch(eEventType.OnClickSafeT1, 1);
     }
 
     /// <summary>

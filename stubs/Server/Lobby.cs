@@ -222,6 +222,11 @@ namespace StandInServer
                 reply.ErrorCode = LoginFailed;
                 result = m_store.Exists(p.UserID) ? "wrong password" : "no such ID";
             }
+            else if (a.ExcludedUntil != default(DateTime) && DateTime.UtcNow.Date <= a.ExcludedUntil)
+            {
+                reply.ErrorCode = LoginFailed;
+                result = "self-excluded until " + a.ExcludedUntil.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            }
             else
             {
                 string key = NewKey();

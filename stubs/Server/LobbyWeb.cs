@@ -46,7 +46,7 @@ namespace StandInServer
             Add(StringTable.GetMailboxListPath, "RequestFactory.cs_mailbox_list", r => Session(r, a => Inbox(a)));
             Add(StringTable.GetTicketListPath, "RequestFactory.cs_ticket_list", r => Session(r, a => WebReply.Ok(JObject.FromObject(new InBoxData { List = new InboxInnerData[0] }))));
             Add(StringTable.GetEmoticonListPath, "RequestFactory.cs_emoticon_list", r => Session(r, a => Owned(a)));
-            Add(StringTable.GetEmoticonBoxListPath, "RequestFactory.gjg (avatars)", r => Session(r, a => Owned(a)));
+            Add(StringTable.GetEmoticonBoxListPath, "RequestFactory.gjg (premium avatars owned: none here)", r => Session(r, a => WebReply.Ok(JObject.FromObject(new EmoticonBoxData { List = new EmoticonBoxInnerData[0] }))));
             Add(StringTable.GetInboxReceivePath, "RequestFactory.DoReqActiveInbox", r => Session(r, a => Receive(a, r.TryInt(StringTable.GetInboxIdxKey(), out int i) ? i : -1)));
             Add(StringTable.GetMailboxReceiveAllPath, "RequestFactory.cs_mailbox_receive_all", r => Session(r, a => Receive(a, 0)));
             Add(StringTable.GetSelectCardPath, "RequestFactory.DoReqReqSelectCaseCardParam", r => Session(r, a => SelectCard(r, a)));
@@ -352,30 +352,41 @@ namespace StandInServer
             return e == eErrorSymbol.SUCCESS ? WebReply.Ok() : WebReply.Error(e);
         }
 
+        /// <summary>LimitLossData: each limit may be changed once (its count then 0); FreeLimitGameDate null = not excluded.</summary>
         private WebReply Limits(Account a)
         {
             return WebReply.Ok(m_store.Update(a.Id, x => JObject.FromObject(new LimitLossData { LimitPurchase = x.PurchaseLimit, TodayLimitLoseMoney = x.LossLimit,
-                TodayLimitHourInit = x.LossLimitHour, FreeLimitGameDate = x.ExcludedUntil == default(DateTime) ? "" : x.ExcludedUntil.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) })));
+                TodayLimitHourInit = x.LossLimitHour, LimitPurchaseCount = x.LimitsChanged.Contains("purchase") ? 0 : 1,
+                TodayLimitCount = x.LimitsChanged.Contains("loss") ? 0 : 1, FreeLimitGameCount = x.LimitsChanged.Contains("date") ? 0 : 1,
+                FreeLimitGameDate = x.ExcludedUntil == default(DateTime) ? null : Time(x.ExcludedUntil) })));
         }
 
-        /// <summary>Purchase limit (no hours) or daily loss limit with its reset hour (0-23); a negative amount is refused.</summary>
+        /// <summary>Purchase limit (no hours) or daily loss limit with its reset hour (0-23): a positive amount, once each
+        /// (OVERCHANGEMAX after).</summary>
         private WebReply SetLimit(WebRequestData r, Account a)
         {
-            if (!long.TryParse(r.Field(StringTable.GetLimitAmountKey()), NumberStyles.Integer, CultureInfo.InvariantCulture, out long amount) || amount < 0)
+            if (!long.TryParse(r.Field(StringTable.GetLimitAmountKey()), NumberStyles.Integer, CultureInfo.InvariantCulture, out long amount) || amount <= 0)
                 return WebReply.Error(eErrorSymbol.PARAMETERERROR);
             bool loss = r.TryInt(StringTable.GetLimitHoursKey(), out int hour);
             if (loss && (hour < 0 || hour > 23)) return WebReply.Error(eErrorSymbol.PARAMETERERROR);
-            m_store.Update(a.Id, x => { if (loss) { x.LossLimit = amount; x.LossLimitHour = hour; } else x.PurchaseLimit = amount; return true; });
-            return Limits(a);
+            bool set = m_store.Update(a.Id, x =>
+            {
+                if (!x.LimitsChanged.Add(loss ? "loss" : "purchase")) return false;
+                if (loss) { x.LossLimit = amount; x.LossLimitHour = hour; } else x.PurchaseLimit = amount;
+                return true;
+            });
+            return set ? Limits(a) : WebReply.Error(eErrorSymbol.OVERCHANGEMAX);
         }
 
-        /// <summary>Self-exclusion until a date (yyyy-MM-dd or any date the invariant culture reads); a past date is LESSDATE.</summary>
+        /// <summary>Self-exclusion until a date typed as yyMMdd (the form sends 6 characters): from then on the lobby refuses
+        /// the login until that day has passed. A date not after today is LESSDATE; once only.</summary>
         private WebReply Exclude(WebRequestData r, Account a)
         {
-            if (!DateTime.TryParse(r.Field(StringTable.GetLimitDateKey()), CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime until))
+            if (!DateTime.TryParseExact(r.Field(StringTable.GetLimitDateKey()), "yyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime until))
                 return WebReply.Error(eErrorSymbol.PARAMETERERROR);
-            if (until.Date <= DateTime.Now.Date) return WebReply.Error(eErrorSymbol.LESSDATE);
-            m_store.Update(a.Id, x => x.ExcludedUntil = until.Date);
+            if (until.Date <= DateTime.UtcNow.Date) return WebReply.Error(eErrorSymbol.LESSDATE);
+            if (!m_store.Update(a.Id, x => { if (!x.LimitsChanged.Add("date")) return false; x.ExcludedUntil = until.Date; return true; }))
+                return WebReply.Error(eErrorSymbol.OVERCHANGEMAX);
             return Limits(a);
         }
 

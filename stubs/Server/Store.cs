@@ -52,7 +52,8 @@ namespace StandInServer
         public long LossLimit;                      // daily loss limit, 0 = none
         public int LossLimitHour;
         public long EnterCashLimit;
-        public DateTime ExcludedUntil;              // self-exclusion
+        public DateTime ExcludedUntil;              // self-exclusion: no lobby login before this day ends
+        public HashSet<string> LimitsChanged = new HashSet<string>();   // "purchase", "loss", "date": each changes once
         public List<HistoryInfo> Hands = new List<HistoryInfo>();       // hands played (the Hold'em server adds them)
         public List<ConnListData> Tables = new List<ConnListData>();    // tables the account sits at (the game servers keep it)
     }

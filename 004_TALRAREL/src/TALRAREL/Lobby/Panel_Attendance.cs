@@ -46,6 +46,7 @@ namespace TALRAREL.Lobby
 
         private void OnClickAttendance()
         {
+            Show();
         }
 
         private void OnUpdatePanel()
