@@ -99,6 +99,8 @@ public class IapManager : MonoBehaviour, IStoreListener
         pendingRequest = new NetworkRequest();
 
         pendingRequest.StatusCode = productIdx;
+        // The store's product id of this shop item: the id InitializeStore registered for it.
+        pendingRequest.Url = string.IsNullOrWhiteSpace(data.Google_Key) ? data.IOS_Key : data.Google_Key;
 
         pendingRequest.ErrorHandler = onError;
         pendingRequest.SuccessHandler = onSuccess;

@@ -216,7 +216,7 @@ public class Panel_MaxControll_BRALAVIK : Panel_MaxControl
     private void OnGameDateLimitLossRes(JToken rjo)
     {
         OnLimitLossRes(rjo);
-        GlobalEventSystem.Instance.Dispatch(eEventType.CallLogOut);
+        GlobalEventSystem.Instance.Dispatch(eEventType.OnClickLogOut);
     }
 
 

@@ -95,7 +95,7 @@ namespace StandInServer
         public List<string> Notices() { lock (Lock) return m_notices.ToList(); }
 
         /// <summary>The rooms and tournaments a fresh server holds: rooms of both money kinds in two channels, and
-        /// tournaments starting 10, 30 and 120 minutes from now (the last one announced, registration from an hour before).</summary>
+        /// tournaments starting 10, 30 and 120 minutes from now, registering since an hour ago.</summary>
         public void SeedLobby(DateTime now)
         {
             lock (Lock)
@@ -115,7 +115,7 @@ namespace StandInServer
                 foreach (int minutes in new[] { 10, 30, 120 })
                     foreach (int paid in new[] { 1, 0 })
                         Tournaments.Add(new Tournament { Idx = (t++).ToString(), Title = "Tournament " + minutes, Paid = paid,
-                            BuyIn = 10000, Fee = 1000, StartChip = 20000, RegStart = now.AddMinutes(minutes > 60 ? 60 : -60), Start = now.AddMinutes(minutes), LateRegSeconds = 600,
+                            BuyIn = 10000, Fee = 1000, StartChip = 20000, RegStart = now.AddMinutes(-60), Start = now.AddMinutes(minutes), LateRegSeconds = 600,
                             BlindLevelMinutes = 5, MinUsers = 2, MaxUsers = 100 });
             }
         }

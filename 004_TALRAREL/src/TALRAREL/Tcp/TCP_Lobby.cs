@@ -123,6 +123,8 @@ namespace TALRAREL.Tcp
             {
                 RecordTimestamp(true, packet.Header.nType, packet.Header.nSize);
                 
+                try
+                {
                 switch (packet.Header.nType)
                 {
                     case 2001: //서버 접속 성공 체크
@@ -157,6 +159,12 @@ namespace TALRAREL.Tcp
                         HoldemUtility.NoOpTaggedLogD(StringTable.GetTxtNotice(), $"{packet.Header.nType}{StringTable.GetRecvFailPacket()}", false);
                         break;
                 }
+                }
+                catch (Exception ex)
+                {
+                    // As the table connections do: a throwing handler is logged and its packet consumed below.
+                    Debug.LogError(packet.Header.nType.ToString() + StringTable.GetString8003() + ex);
+                }
 
                 // Bytes are consumed only after the handler has run, because handlers read from
                 // the start of the pinned buffer. Consuming first would shift the next packet
@@ -166,6 +174,17 @@ namespace TALRAREL.Tcp
             // This runs on every path, including an incomplete packet, so the handle never stays
             // pinned across calls.
             pin.Free();
+        }
+
+        /// <summary>
+        /// Every packet is handled from the receive buffer; its copy in the pending buffer is only
+        /// drained, so the pending buffer never reaches the size that drops the connection.
+        /// </summary>
+        protected override void ProcessPendingBuffer()
+        {
+            int size = BitConverter.ToInt32(pendingBuffer, 0);
+            if (size != 0 && pendingLength >= size)
+                ConsumePendingBytes(size);
         }
 
         /// <summary>
@@ -500,7 +519,7 @@ namespace TALRAREL.Tcp
                 if (packet.Check > 0)
                 {
                     GlobalEventSystem.Instance.Dispatch(eEventType.ToastT1, PopupMessages.NOTICE_LOGOUT);
-                    GlobalEventSystem.Instance.Dispatch(eEventType.CallLogOut);
+                    GlobalEventSystem.Instance.Dispatch(eEventType.OnClickLogOut);
                 }
                 else
                 {
