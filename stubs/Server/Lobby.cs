@@ -10,9 +10,8 @@
 // 1501/1502 tournament register/cancel -> 2501/2502 from Store.Tournaments; 1503 re-entry: logged, no reply.
 //
 // Kept to the client's limits (shared/reference/network.md 3.7):
-//  - TCP_Lobby never drains its second receive buffer, so everything sent on one connection adds up there and at
-//    20000 bytes the client drops the connection and logs in again: no 2901 ping replies, nothing unasked; the
-//    bytes sent per connection are counted and shown by "online".
+//  - the client reads one packet a frame and drops the connection at 20000 unread bytes: no 2901 ping replies,
+//    nothing unasked; the bytes sent per connection are counted and shown by "online".
 //  - one packet per Write, so the client never parses a header from a partial read;
 //  - CheckMsg of 2910 is always decimal seconds (the client long.Parses it without a guard).
 using System;
@@ -38,9 +37,6 @@ namespace StandInServer
 
         /// <summary>The client sends this in cs_login.nVersion (GameProtocol.PACKET_VERSION).</summary>
         public const int PacketVersion = PACKET_VERSION;
-
-        /// <summary>The client's limit for bytes received on one lobby connection (network.md 3.7-a).</summary>
-        public const int ClientBufferLimit = 20000;
 
         public class Session
         {
@@ -376,7 +372,7 @@ namespace StandInServer
             lock (m_gate)
                 foreach (Session s in m_sessions)
                     lines.Add("#" + s.Number + " " + s.Remote + "  " + (s.Account != null ? "user " + s.Account.UserIdx + " id=" + s.Account.Id : "not logged in")
-                        + "  sent " + s.BytesSent + " of the client's " + ClientBufferLimit + " bytes");
+                        + "  sent " + s.BytesSent + " bytes");
             lines.Add(lines.Count + " lobby connection(s)");
             return lines;
         }
@@ -408,9 +404,6 @@ namespace StandInServer
                     s.Stream.Write(bytes, 0, bytes.Length);
                     s.BytesSent += bytes.Length;
                 }
-                if (s.BytesSent >= ClientBufferLimit)
-                    m_log("[lobby] #" + s.Number + " has now been sent " + s.BytesSent + " bytes: the client drops the connection at "
-                        + ClientBufferLimit + " (TCP_Lobby never drains its pending buffer) and logs in again");
                 return true;
             }
             catch (Exception ex)
