@@ -50,7 +50,7 @@ console commands (stdin):
   servercheck MINUTES        lobby 2910: countdown toast (MINUTES*60 seconds) to every logged-in client
   servercheck now            lobby 2910 with 0 seconds: the client logs out
   servercheck off            lobby 2910 with Check 0: the client closes the toast
-  logout ID|all              lobby 2003 forced logout (the client then logs in again by itself)
+  logout ID|all              lobby 2003 forced logout (the client shows it and stays logged out)
   help | quit";
 
         /// <summary>Parses the command line; returns an error text, or null when it is fine.</summary>

@@ -426,11 +426,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B24_ServerCheckCountsDownAndAForcedLogoutIsShown()
+        public void B24_ServerCheckCountsDownThenLogsOut()
         {
             EnterLobby();
             Server.Execute("servercheck 5");
             Assert.True(WaitFor(() => Do("show").Contains("5" + StringTable.GetServerCheck3()), 10f));
+            Assert.True(Server.Lobby.IsOnline(Me.UserIdx));
+            Server.Execute("servercheck now");
+            Assert.True(WaitFor(() => !Server.Lobby.IsOnline(Me.UserIdx), 10f));
+        }
+
+        [Fact]
+        public void AForcedLogoutIsHandledByTheClient()
+        {
+            EnterLobby();
             Server.Execute("logout " + Id);
             // The client's forced-logout handler runs (its own log line).
             Assert.True(WaitFor(() => Logs.Contains("[---] Force Logged Out"), 10f));
