@@ -43,9 +43,4 @@ public static partial class Program
         ConsolePlayer.Execute("type DebugTest.customIP " + host);
         return true;
     }
-
-    private static object Field(object target, string name)
-    {
-        return target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
-    }
 }
