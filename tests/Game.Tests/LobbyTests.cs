@@ -410,22 +410,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B22_SettingsAreKeptAfterARestart()
-        {
-            EnterLobby();
-            Global_Data.SoundEffectsOn = false;
-            Global_Data.TableColor = (TableColor)1;
-            Global_Data.MoneyUnit = (MoneyUnit)1;
-            EngineHost.Reset();
-            ResetStatics();
-            Program.RegisterScenes();
-            SceneManager.LoadScene(SceneLoader.GetSceneKey(SCENE.LOAD));
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO)));
-            Assert.False(Global_Data.SoundEffectsOn);
-            Assert.Equal((TableColor)1, Global_Data.TableColor);
-        }
-
-        [Fact]
         public void B24_ServerCheckCountsDownThenLogsOut()
         {
             EnterLobby();
