@@ -42,6 +42,7 @@ public static partial class Program
             typeof(LobbyController), typeof(LobbyMenu), typeof(Graphic_LobbyUserInfo), typeof(Panel_GameList),
             typeof(Panel_RoomList), typeof(Global_HoldemRoom), typeof(SoundLibrary_Lobby),
         }, new Dictionary<string, int> { { "SoundLibrary_Lobby.clips", Count<LOBBY_Sound>() } });
+        RegisterTable();
     }
 
     private static void Main(string[] args)

@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 /// every scene change (the request runner, the util manager, sound, sprites, the lobby connection,
 /// the dialogs, the global wait block and the error reporter): they sit under this object, which is
 /// kept across loads. Start sets the static state nothing else sets, loads the player's settings
-/// and goes on to the title.
+/// and goes on to the title (a table process to its table).
 /// </summary>
 public class Master_Boot : MonoBehaviour
 {
@@ -36,6 +36,6 @@ public class Master_Boot : MonoBehaviour
         // LoadSettings reads the saved login into ServerInfo, so ServerInfo must exist first.
         Global_Data.ServerInfo = new PlayerSnapshot();
         Global_Data.LoadSettings();
-        SceneManager.LoadScene(SceneLoader.GetSceneKey(SCENE.INTRO));
+        SceneManager.LoadScene(SceneLoader.GetSceneKey(Master_TableBoot.Argument == null ? SCENE.INTRO : SCENE.TABLE));
     }
 }

@@ -67,8 +67,8 @@ namespace UnityEngine
         public static string version { get { return EngineHost.Version; } }
         public static string productName { get { return EngineHost.ProductName; } }
         public static string persistentDataPath { get { return EngineHost.DataPath; } }
-        /// <summary>The game's data folder: the current directory's "Data" folder (read-only data in the engine).</summary>
-        public static string dataPath { get { return System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "Data"); } }
+        /// <summary>The game's data folder: "Data" in the program's own folder, as the engine's sits beside the player (read-only data in the engine).</summary>
+        public static string dataPath { get { return System.IO.Path.Combine(AppContext.BaseDirectory, "Data"); } }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 

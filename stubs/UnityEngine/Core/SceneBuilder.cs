@@ -99,6 +99,7 @@ namespace UnityEngine
                     continue;
                 }
                 filler.cache[t] = c;
+                filler.roots.Add(c);
                 roots.Add(new KeyValuePair<Component, GameObject>(c, go));
             }
             foreach (KeyValuePair<Component, GameObject> r in roots) filler.Fill(r.Key, r.Value, 0);
@@ -123,6 +124,7 @@ namespace UnityEngine
         sealed class Filler
         {
             public readonly Dictionary<Type, Component> cache = new Dictionary<Type, Component>();
+            public readonly List<Component> roots = new List<Component>(); // a root also fills a field of a base type of its own
             readonly IDictionary<string, int> sizes;
 
             public Filler(IDictionary<string, int> sizes) { this.sizes = sizes; }
@@ -212,7 +214,7 @@ namespace UnityEngine
                     {
                         bool game = IsGameType(t);
                         Component c;
-                        if (game && shared && cache.TryGetValue(t, out c)) return c;
+                        if (game && shared && (cache.TryGetValue(t, out c) || (c = roots.Find(t.IsInstanceOfType)) != null)) return c;
                         GameObject go = Child(game && shared ? t.Name : fieldName, root);
                         c = go.AddComponentQuiet(t);
                         if (game)

@@ -1,0 +1,53 @@
+// The table scene and the table process (PLAN.md "The start and the scenes"). TABLE holds the table boot, the table
+// (Master_Holdem), its pools, sprites and panels, and the TCP class of the game type the table argument names. The
+// lobby starts a table as a new process at Application.dataPath + <hidden key> + Application.productName: the start,
+// as the engine host, puts a launcher there that runs this program again with the arguments it gets, reading its
+// console commands from the named pipe table.in and writing its output to table.out, both beside the launcher.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using App.Resources;
+using TALRAREL.Data;
+using TALRAREL.Holdem;
+using TALRAREL.Tcp;
+using UnityEngine;
+
+public static partial class Program
+{
+    private static void RegisterTable()
+    {
+        GameType type = Master_TableBoot.Argument == null ? GameType.Holdem : Master_TableBoot.Read(Master_TableBoot.Argument)._type;
+        RegisterTable(type);
+        WriteLauncher();
+    }
+
+    /// <summary>TABLE with the TCP class of that game type: cash tables TCP_Holdem, sit-and-go and tournaments their own.</summary>
+    public static void RegisterTable(GameType type)
+    {
+        Type tcp = type == GameType.SitAndGo ? typeof(TCP_SitAndGo) : type == GameType.Tornament ? typeof(TCP_Tournament) : typeof(TCP_Holdem);
+        EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.TABLE), new[]
+        {
+            typeof(Master_TableBoot), typeof(Master_Holdem), typeof(Pool_Holdem), typeof(Sprite_Holdem), typeof(Panel_HoldemBg),
+            typeof(Panel_HoldemUp), typeof(Panel_HoldemUser), typeof(Graphic_ActionPanel), typeof(Graphic_MenuPanel),
+            typeof(Graphic_SettingPopup), typeof(Graphic_EmoticonPopup), typeof(Graphic_Calculator), typeof(Graphic_HoldemHistoryPopup),
+            typeof(Panel_UserHUD), typeof(Panel_Jackpot), typeof(Graphic_JackpotBanner), typeof(Graphic_Insurance),
+            typeof(Graphic_InsuranceWaiting), typeof(Graphic_InsurancePayout), typeof(Graphic_BuyInPopup), typeof(Graphic_AddChipPopup),
+            typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), tcp,
+        }, new Dictionary<string, int>
+        {
+            { "Master_Holdem.userChipPos", Packets.MAX_SEAT }, { "Master_Holdem.userCardPos", Packets.MAX_SEAT },
+            { "Master_Holdem.sideChipPos", Packets.MAX_SEAT }, { "Panel_HoldemUser.graphic_HoldemUsers", Packets.MAX_SEAT },
+            { "Graphic_HoldemUser.cardViews", Packets.MAX_HAND_CARD }, { "Panel_HoldemUp.graphic_tableCards", Packets.MAX_BOARD_CARD },
+        });
+    }
+
+    /// <summary>The player program where the lobby looks for it, in this program's own folder.</summary>
+    private static void WriteLauncher()
+    {
+        string path = Application.dataPath + StringTable.GetString8446() + Application.productName;
+        File.WriteAllText(path, "#!/bin/sh\n# The table process the lobby launches: Start with the table argument, commands from the pipe table.in,\n"
+            + "# output to table.out.\ndir=\"" + AppContext.BaseDirectory + "\"\n[ -p \"$dir/table.in\" ] || mkfifo \"$dir/table.in\"\n"
+            + "exec dotnet \"$dir/Start.dll\" \"$@\" <> \"$dir/table.in\" > \"$dir/table.out\" 2>&1\n");
+        File.SetUnixFileMode(path, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+    }
+}

@@ -1,0 +1,66 @@
+using System.IO;
+using App.Resources;
+using StandInServer;
+using TALRAREL.Data;
+using TALRAREL.Event;
+using TALRAREL.Holdem;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A table process in process: the user logs in, the lobby's Global_HoldemRoom launches the table for a room
+    /// (a recorder stands where the launcher is and keeps the argument), then the program starts afresh with that
+    /// argument, as the launched process does, and reaches its table. The game type of the room picks the TCP class.
+    /// </summary>
+    public abstract class TableTest : GameTest
+    {
+        protected const string Id = "table1";
+        protected const string Pw = "secret1";
+        protected const string Nick = "Table1";
+
+        /// <summary>A room of the game server of that port, as a lobby room row hands it on.</summary>
+        protected static RoomConfig Room(GameType kind, int port, long bigBlind, long minMoney, long maxMoney)
+        {
+            return new RoomConfig { Kind = kind, Port = port, BigBlind = bigBlind, SmallBlind = bigBlind / 2, MinMoney = minMoney, MaxMoney = maxMoney, BuyIn = minMoney, IsPaid = true, RoomNo = -1 };
+        }
+
+        /// <summary>The table argument that the lobby builds for this room.</summary>
+        protected string LobbyArgument(RoomConfig room)
+        {
+            Server.Store.Register(new Account { Id = Id, Password = Pw, Nick = Nick, Social = 4, Consent = true });
+            Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
+            Do("type Graphic_LoginContent.id " + Id);
+            Do("type Graphic_LoginContent.pw " + Pw);
+            Do("click Graphic_LoginContent.OnClickPreStartCheck");
+            Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
+            string launcher = Application.dataPath + StringTable.GetString8446() + Application.productName;
+            File.Delete(launcher + ".arg");
+            File.WriteAllText(launcher, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.arg\"\n");
+            File.SetUnixFileMode(launcher, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+            GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, room);
+            Assert.True(WaitFor(() => File.Exists(launcher + ".arg"), 10f));
+            return File.ReadAllText(launcher + ".arg");
+        }
+
+        /// <summary>Starts the program afresh with the table argument and waits for its table.</summary>
+        protected static Master_Holdem BootTable(string argument)
+        {
+            ConnectionManager.Close();
+            EngineHost.Reset();
+            ResetStatics();
+            Master_TableBoot.Argument = Master_TableBoot.Find(new[] { argument });
+            Program.RegisterScenes();
+            SceneManager.LoadScene(SceneLoader.GetSceneKey(SCENE.LOAD));
+            Assert.True(WaitFor(() => InScene(SCENE.TABLE)));
+            return EngineHost.Find<Master_Holdem>();
+        }
+
+        protected Master_Holdem JoinTable(RoomConfig room)
+        {
+            return BootTable(LobbyArgument(room));
+        }
+    }
+}
