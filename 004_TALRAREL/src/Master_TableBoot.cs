@@ -5,6 +5,7 @@ using App.Resources;
 using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Holdem;
+using TALRAREL.Network;
 using UnityEngine;
 
 /// <summary>
@@ -64,8 +65,8 @@ public class Master_TableBoot : MonoBehaviour
             IsMake = info._isRoomMake, IsVisible = info._isJoinRandom,
         };
         holdem.Initialize();
-        // The panels wake with the scene; the table connects once they all started.
-        yield return null;
+        // The table's web requests need the server list, as the title has it; the panels have started by then.
+        yield return NetworkRoutines.InitializeRoutine(null);
         holdem.Events.Dispatch<object, RoomConfig>(eHoldemEventType.SendLoginT2, endpoint, config);
     }
 }

@@ -290,8 +290,12 @@ public static class Packets
         public long PotMoney;
     };
 
+    /// <summary>
+    /// 6205, the deal. HandCards are the receiver's own hole cards (0 when not dealt in), as the
+    /// spectate packet carries them.
+    /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
-    public class PreflopResponse              // 6205
+    public class PreflopResponse
     {
         public GameProtocol.packet_header Header;
         public long PotMoney;
@@ -304,6 +308,8 @@ public static class Packets
         public long[] TableMoneys;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_SEAT)]
         public long[] Pots;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_HAND_CARD)]
+        public byte[] HandCards;
     };
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]

@@ -24,6 +24,7 @@ namespace StandInServer
         public Store Store { get; }
         public WebServer Web { get; }
         public LobbyServer Lobby { get; }
+        public HoldemServer Holdem { get; }
 
         /// <summary>Where the servers log ([web], [lobby] lines); the console by default.</summary>
         public Action<string> Log { get; }
@@ -35,6 +36,7 @@ namespace StandInServer
             Store = new Store(options.Money);
             Web = new WebServer(options, Store, Log);
             Lobby = new LobbyServer(options, Store, Log);
+            Holdem = new HoldemServer(options, Store, Log);
             Web.IsOnline = Lobby.IsOnline;
         }
 
@@ -50,7 +52,7 @@ namespace StandInServer
             try
             {
                 s.Lobby.Start();                        // binds, then options.Lobby is the actual port
-                options.Holdem = s.Reserve(options.Holdem);
+                s.Holdem.Start();                       // the same for options.Holdem
                 options.SitAndGo = s.Reserve(options.SitAndGo);
                 for (int i = 0; i < options.Tournament.Count; i++)
                     options.Tournament[i] = s.Reserve(options.Tournament[i]);
@@ -104,7 +106,7 @@ namespace StandInServer
         {
             return "stand-in servers: web http://" + Options.Host + ":" + Options.Web + "/  lobby " + Options.Lobby
                 + "  holdem " + Options.Holdem + "  sitandgo " + Options.SitAndGo + "  tournament " + string.Join(",", Options.Tournament)
-                + "  minver " + Options.MinVer + "  ver " + Options.Ver + "  (holdem/sitandgo/tournament: not yet served)";
+                + "  minver " + Options.MinVer + "  ver " + Options.Ver + "  (sitandgo/tournament: not yet served)";
         }
 
         /// <summary>True once a "quit" command ran.</summary>
@@ -222,6 +224,7 @@ namespace StandInServer
             m_disposed = true;
             Web.Stop();
             Lobby.Stop();
+            Holdem.Stop();
             foreach (TcpListener l in m_reserved) { try { l.Stop(); } catch (Exception) { } }
             m_reserved.Clear();
         }

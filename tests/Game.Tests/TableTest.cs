@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using App.Resources;
 using StandInServer;
 using TALRAREL.Data;
@@ -21,10 +22,19 @@ namespace Game.Tests
         protected const string Pw = "secret1";
         protected const string Nick = "Table1";
 
-        /// <summary>A room of the game server of that port, as a lobby room row hands it on.</summary>
-        protected static RoomConfig Room(GameType kind, int port, long bigBlind, long minMoney, long maxMoney)
+        /// <summary>The RoomConfig a lobby room row (GameRoomItem.OnClickJoin) hands on for a room of the store.</summary>
+        protected RoomConfig Room(Room room, int port)
         {
-            return new RoomConfig { Kind = kind, Port = port, BigBlind = bigBlind, SmallBlind = bigBlind / 2, MinMoney = minMoney, MaxMoney = maxMoney, BuyIn = minMoney, IsPaid = true, RoomNo = -1 };
+            return new RoomConfig { Kind = (GameType)room.GameKind, Name = room.Title, BigBlind = room.BigBlind, SmallBlind = room.SmallBlind,
+                MinMoney = room.MinBuyIn, MaxMoney = room.MaxBuyIn, BuyIn = room.MinBuyIn, Ante = room.Ante, Port = port, IsPaid = room.Paid != 0,
+                Channel = room.Channel, Position = room.RoomNo };
+        }
+
+        /// <summary>The first cash room of the store with paid money.</summary>
+        protected RoomConfig CashRoom()
+        {
+            lock (Server.Store.Lock)
+                return Room(Server.Store.Rooms.First(x => x.GameKind == (int)GameType.Holdem && x.Paid == 1), Server.Options.Holdem);
         }
 
         /// <summary>The table argument that the lobby builds for this room.</summary>

@@ -165,6 +165,11 @@ namespace UnityEngine
                         if (sized && l.Count == 0)
                             foreach (object e in MakeArray(ft.GetGenericArguments()[0], n, f.Name, root, depth)) l.Add(e);
                     }
+                    else if (ft.IsValueType && IsGameType(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsEnum)
+                    {
+                        Fill(cur, root, depth + 1);     // a serializable struct is kept inline: filled in its box, then set back
+                        f.SetValue(target, cur);
+                    }
                     else if (cur == null)
                     {
                         if (ft == typeof(string)) f.SetValue(target, "");

@@ -1534,6 +1534,11 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.SetSeatBets(packet.Bets);
 		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    MasterHoldem.Data.SetPots(packet.Pots);
+		    if (MasterHoldem.Data.MySeat != null)
+		    {
+			    MasterHoldem.Data.MySeat.SetHandCards(packet.HandCards);
+		    }
+
 		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
 			    MasterHoldem.Data.CurrentTurn.CanAct = true;
