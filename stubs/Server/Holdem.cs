@@ -135,7 +135,8 @@ namespace StandInServer
             catch (Exception) { }
             c.Client.Close();
             HoldemTable t = c.Table;
-            if (t != null) t.Leave(c, false);
+            try { if (t != null) t.Leave(c, false); }
+            catch (Exception e) { m_log("[holdem] leave failed: " + e.Message); }
         }
 
         internal void Send(Conn c, object packet)

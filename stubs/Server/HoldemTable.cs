@@ -328,16 +328,24 @@ namespace StandInServer
         {
             while (!m_stopped)
             {
-                Pause(2);
-                List<Player> players;
-                lock (m_gate)
-                {
-                    foreach (Player b in Seats.Where(x => x != null && x.Bot && x.Stack < Room.BigBlind)) b.Stack = Room.MaxBuyIn / 2;
-                    players = Seats.Where(x => x != null && !x.Booked && !x.Away && !x.LeftSeat && x.Stack >= Room.BigBlind).ToList();
-                    if (!Seats.Any(x => x != null && !x.Bot && !x.Booked) || players.Count < 2 || m_conns.Count == 0) continue;
-                }
-                try { PlayHand(players); }
+                try { Deal(); }
                 catch (Exception e) { Log("hand failed: " + e); }
+            }
+        }
+
+        private void Deal()
+        {
+            Pause(2);
+            List<Player> players;
+            lock (m_gate)
+            {
+                foreach (Player b in Seats.Where(x => x != null && x.Bot && x.Stack < Room.BigBlind)) b.Stack = Room.MaxBuyIn / 2;
+                players = Seats.Where(x => x != null && !x.Booked && !x.Away && !x.LeftSeat && x.Stack >= Room.BigBlind).ToList();
+                if (!Seats.Any(x => x != null && !x.Bot && !x.Booked) || players.Count < 2 || m_conns.Count == 0) return;
+            }
+            try { PlayHand(players); }
+            finally
+            {
                 lock (m_gate)
                 {
                     InHand = false;
