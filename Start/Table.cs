@@ -9,6 +9,8 @@ using System.IO;
 using App.Resources;
 using TALRAREL.Data;
 using TALRAREL.Holdem;
+using TALRAREL.Lobby;
+using TALRAREL.Sound;
 using TALRAREL.Tcp;
 using UnityEngine;
 
@@ -36,6 +38,14 @@ public static partial class Program
             { "Sprite_Holdem.tableSprites", Count<TableColor>() }, { "Sprite_Holdem.tableSprites_horizontal", Count<TableColor>() },
             { "Sprite_Holdem.historyActionSprites", Count<BetType>() }, { "Sprite_Holdem.historyPosSprites", Packets.MAX_SEAT },
             { "Sprite_Holdem.normalWinSprites", 1 }, { "Sprite_Holdem.splitWinSprites", 1 },
+            { "Local_Sound.clips", Count<LOBBY_Sound>() }, { "Local_Sound.sfxPlayer", 4 }, { "Local_Sound.voicePlayer", 2 },
+            { "SoundLibrary_Lobby.clips", Count<LOBBY_Sound>() },
+            // The pre-select toggles, by sibling index: check-fold, call, raise, fold, all-in.
+            { "Graphic_ActionPanel.notMyTurnNoBetGroup", 5 }, { "Graphic_ActionPanel.notMyTurnYesBetGroup", 5 },
+            { "Graphic_ActionPanel.graphic_ShowCard", 1 }, { "Graphic_ShowCard.i_cards", Packets.MAX_HAND_CARD },
+            { "Graphic_Insurance.i_my_cards", Packets.MAX_HAND_CARD }, { "Graphic_Insurance.i_underdog_cards", Packets.MAX_HAND_CARD },
+            { "Graphic_Insurance.i_communityCards", Packets.MAX_BOARD_CARD }, { "Graphic_Insurance.tg_selectCards", InsuranceNotice.MAX_OUTS },
+            { "Graphic_Insurance.t_insurance", 1 },
         };
         foreach (string suit in new[] { "clover", "diamond", "heart", "space" })
             foreach (string set in new[] { "Sprites", "FourSprites", "FourWhiteSprites" })
@@ -47,7 +57,7 @@ public static partial class Program
             typeof(Graphic_SettingPopup), typeof(Graphic_EmoticonPopup), typeof(Graphic_Calculator), typeof(Graphic_HoldemHistoryPopup),
             typeof(Panel_UserHUD), typeof(Panel_Jackpot), typeof(Graphic_JackpotBanner), typeof(Graphic_Insurance),
             typeof(Graphic_InsuranceWaiting), typeof(Graphic_InsurancePayout), typeof(Graphic_BuyInPopup), typeof(Graphic_AddChipPopup),
-            typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), tcp,
+            typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), typeof(SoundLibrary_Lobby), typeof(Global_HoldemRoom), tcp,
         }, sizes);
     }
 

@@ -15,17 +15,17 @@ public class Panel_UserHUD : MonoBehaviour
 
     public void BindHoldem(Master_Holdem _master)
     {
-        // When the HUD option is off, a no-op listener is still registered for UpdateUserHUDData,
-        // and holdemMaster and the popup stay unset.
+        // When the HUD option is off, a no-op listener is still registered for UpdateUserHUDData
+        // (the seat's table position, as the chart takes it), and holdemMaster and the popup stay unset.
         if (!Global_Data.ClientSetting._userHUD)
         {
-            _master.Events.AddListener(eHoldemEventType.UpdateUserHUDData, UpdateDataEmpty);
+            _master.Events.AddListener<int>(eHoldemEventType.UpdateUserHUDData, UpdateDataEmpty);
             return;
         }
 
         holdemMaster = _master;
 
-        holdemMaster.Events.AddListener(eHoldemEventType.UpdateUserHUDData, UpdateData);
+        holdemMaster.Events.AddListener<int>(eHoldemEventType.UpdateUserHUDData, MovePopupToSeat);
         holdemMaster.Events.AddListener(eHoldemEventType.CloseHUDPopup, HandleCloseHUDPopup);
 
         _graphic_UserHUD?.Init(currentGameType, _master);
@@ -51,7 +51,7 @@ public class Panel_UserHUD : MonoBehaviour
         _graphic_UserHUD.ClosePopup();
     }
 
-    void UpdateDataEmpty()
+    void UpdateDataEmpty(int sideIndex)
     {
         return;
     }

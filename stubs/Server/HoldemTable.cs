@@ -266,12 +266,12 @@ namespace StandInServer
                         if (type == 5925) Broadcast(HoldemServer.Header(new LeftSeatResponse { UserIdx = me.UserIdx }, 6925));
                         else Broadcast(HoldemServer.Header(new LeftSeatCancelResponse { UserIdx = me.UserIdx }, 6926));
                         break;
-                    case 5227: // show the cards after the hand: 1 the first, 2 the second, 3 both
+                    case 5227: // show the cards after the hand: CardOpenType first, second or all
                         {
                             CardOpenRequest r = LobbyServer.FromBytes<CardOpenRequest>(p, 0);
                             if (me == null || me.Cards == null) break;
                             Broadcast(HoldemServer.Header(new OpenCardResponse { UserIdx = me.UserIdx, Cards = new[] {
-                                (byte)((r.OpenType & 1) != 0 ? me.Cards[0] : 0), (byte)((r.OpenType & 2) != 0 ? me.Cards[1] : 0) } }, 6227));
+                                (byte)(r.OpenType != (int)CardOpenType.second ? me.Cards[0] : 0), (byte)(r.OpenType != (int)CardOpenType.first ? me.Cards[1] : 0) } }, 6227));
                             break;
                         }
                     case 5230:
@@ -507,6 +507,7 @@ namespace StandInServer
                 min = MinRaise(call, p.Street, Room.BigBlind);
                 max = p.Stack > call ? call + p.Street + p.Stack : 0;
                 Broadcast(HoldemServer.Header(new TurnUserResponse { UserIdx = p.UserIdx }, 6206));
+                Broadcast(HoldemServer.Header(new TimerResponse { Time = m_server.TurnSeconds, MaxTime = m_server.TurnSeconds }, 3001));
                 Broadcast(HoldemServer.Header(new BettingResponse { UserIdx = p.UserIdx, CallAmount = call, MinRaise = min, MaxRaise = max, CanCheck = (byte)(call == 0 ? 1 : 0) }, 6207));
             }
             Tally action = null;
@@ -520,7 +521,7 @@ namespace StandInServer
                 int max10 = m_server.TurnSeconds * 10;
                 for (int t = 0; t < max10 && action == null && !p.Gone && !p.Away; t++)
                 {
-                    if (t % 10 == 0) lock (m_gate) Broadcast(HoldemServer.Header(new TimerResponse { Time = m_server.TurnSeconds - t / 10, MaxTime = m_server.TurnSeconds }, 3001));
+                    if (t % 10 == 0 && t > 0) lock (m_gate) Broadcast(HoldemServer.Header(new TimerResponse { Time = m_server.TurnSeconds - t / 10, MaxTime = m_server.TurnSeconds }, 3001));
                     Thread.Sleep(100);
                     lock (m_gate)
                     {
@@ -739,7 +740,7 @@ namespace StandInServer
                 m_insured = null;
                 Log("winners: " + string.Join(", ", won.Where(x => x.Value > 0).Select(x => x.Key.Nick + " " + x.Value)) + (showdown ? " (showdown)" : ""));
                 struct_finish_result[] best = Per(i => new struct_finish_result { ArrayCard = Seats[i] != null && live.Contains(Seats[i]) && showdown
-                    ? Evaluate(Seats[i]).BestCards.Select(x => (byte)x).Concat(new byte[5]).Take(5).ToArray() : new byte[5] });
+                    ? (Evaluate(Seats[i]).BestCards ?? new List<int>()).Select(x => (byte)x).Concat(new byte[5]).Take(5).ToArray() : new byte[5] });
                 Broadcast(HoldemServer.Header(new FinishResponse { Ranks = ranks, Bets = Per(i => Seats[i] != null && players.Contains(Seats[i]) ? Seats[i].Total : 0),
                     Pots = potAmounts, WinMoneys = Per(i => Seats[i] != null && won.ContainsKey(Seats[i]) ? won[Seats[i]] : 0),
                     HandCards = Per(i => Seats[i] != null && won.ContainsKey(Seats[i]) ? won[Seats[i]] : 0L), BestCards = best, WinFlags = place }, 6299));

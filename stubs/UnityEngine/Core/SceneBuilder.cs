@@ -177,6 +177,9 @@ namespace UnityEngine
                         {
                             Object blank = Blank(ft, f.Name, root, depth, taken.Add(ft));
                             if (!ReferenceEquals(blank, null)) f.SetValue(target, blank);
+                            // A toggle group that the start sizes holds that many toggles, as its children.
+                            if (blank is UI.ToggleGroup g && sized)
+                                for (int i = 0; i < n; i++) ((UI.Toggle)Child(f.Name + "[" + i + "]", g.gameObject).AddComponentQuiet(typeof(UI.Toggle))).group = g;
                         }
                         else if (IsPlainSerializable(ft))
                         {

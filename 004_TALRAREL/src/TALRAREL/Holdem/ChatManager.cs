@@ -13,6 +13,14 @@ namespace TALRAREL.Holdem
         [SerializeField] private ScrollRect scrollRect;
         [SerializeField] private Text linePrefab;
 
+        /// <summary>
+        /// The chat input's send: the line goes to the table, which sends it back to everyone.
+        /// </summary>
+        public void OnClickSend(string text)
+        {
+            GetComponentInParent<Master_Holdem>().Events.Dispatch<string>(TALRAREL.Event.eHoldemEventType.SendChat, text);
+        }
+
         public void AddMessage(ChatMessage message)
         {
             Text line = Instantiate(linePrefab, scrollRect.content);

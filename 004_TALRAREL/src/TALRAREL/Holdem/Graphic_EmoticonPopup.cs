@@ -1,3 +1,4 @@
+using TALRAREL.Data;
 using TALRAREL.Event;
 
 namespace TALRAREL.Holdem
@@ -18,6 +19,15 @@ namespace TALRAREL.Holdem
         private void OnClickEmoticonMenu()
         {
             Show();
+        }
+
+        /// <summary>
+        /// Sends the emoticon of that index to the table.
+        /// </summary>
+        public void OnClickEmoticon(int index)
+        {
+            Hide();
+            master.Events.Dispatch<EmoticonData>(eHoldemEventType.OnClickEmoticonT1, new EmoticonData { EmoticonIndex = index, EmoticonTargetIndex = -1 });
         }
     }
 }

@@ -121,6 +121,22 @@ namespace TALRAREL.Holdem
         }
 
         /// <summary>
+        /// The empty seat's join button: books this seat.
+        /// </summary>
+        public void OnClickJoin()
+        {
+            master.Events.Dispatch<int>(eHoldemEventType.OnClickJoinT1, seatIndex);
+        }
+
+        /// <summary>
+        /// A player's seat: opens the HUD and the stats chart for it.
+        /// </summary>
+        public void OnClickProfile()
+        {
+            master.Events.Dispatch<int>(eHoldemEventType.UpdateUserHUDData, seat.TablePosition);
+        }
+
+        /// <summary>
         /// Empty-seat layout: no player content, the given text, and the join button only while
         /// the local user has no seat at this table.
         /// </summary>

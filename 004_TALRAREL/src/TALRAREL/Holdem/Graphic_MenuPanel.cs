@@ -32,5 +32,44 @@ namespace TALRAREL.Holdem
             Hide();
             master.Events.Dispatch(eHoldemEventType.OnClickHistory);
         }
+
+        public void OnClickOutTable()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.OnClickOutTable);
+        }
+
+        public void OnClickRoomMove()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.SendRoomMove);
+        }
+
+        /// <summary>
+        /// Sit out from the next hand, or take that back.
+        /// </summary>
+        public void OnClickLeftSeat(bool isOn)
+        {
+            Hide();
+            master.Events.Dispatch(isOn ? eHoldemEventType.SendLeftSeat : eHoldemEventType.SendLeftSeatCancel);
+        }
+
+        public void OnClickAddChip()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.OnClickAddChip);
+        }
+
+        public void OnClickAutoRebuy()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.OnClickAutoRebuySetting);
+        }
+
+        public void OnClickEmoticon()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.OnClickEmoticonMenu);
+        }
     }
 }

@@ -1833,6 +1833,7 @@ namespace TALRAREL.Tcp
 		    TimerResponse packet = new TimerResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.SetCurrentTurn(packet.Time, packet.MaxTime);
+		    MasterHoldem.Events.Dispatch(eHoldemEventType.UpdateTimer);
 		    // The timer sound plays once, when exactly 5 seconds have passed since the maximum.
 		    if (packet.MaxTime - packet.Time == 5)
 		    {
