@@ -38,6 +38,7 @@ public static partial class Program
             { "Sprite_Holdem.tableSprites", Count<TableColor>() }, { "Sprite_Holdem.tableSprites_horizontal", Count<TableColor>() },
             { "Sprite_Holdem.historyActionSprites", Count<BetType>() }, { "Sprite_Holdem.historyPosSprites", Packets.MAX_SEAT },
             { "Sprite_Holdem.normalWinSprites", 1 }, { "Sprite_Holdem.splitWinSprites", 1 },
+            { "Sprite_Holdem.emoticonSprites", 40 }, { "Sprite_Holdem.textconSprites", 40 },
             { "Local_Sound.clips", Count<LOBBY_Sound>() }, { "Local_Sound.sfxPlayer", 4 }, { "Local_Sound.voicePlayer", 2 },
             { "SoundLibrary_Lobby.clips", Count<LOBBY_Sound>() },
             // The pre-select toggles, by sibling index: check-fold, call, raise, fold, all-in.
@@ -45,7 +46,7 @@ public static partial class Program
             { "Graphic_ActionPanel.graphic_ShowCard", 1 }, { "Graphic_ShowCard.i_cards", Packets.MAX_HAND_CARD },
             { "Graphic_Insurance.i_my_cards", Packets.MAX_HAND_CARD }, { "Graphic_Insurance.i_underdog_cards", Packets.MAX_HAND_CARD },
             { "Graphic_Insurance.i_communityCards", Packets.MAX_BOARD_CARD }, { "Graphic_Insurance.tg_selectCards", InsuranceNotice.MAX_OUTS },
-            { "Graphic_Insurance.t_insurance", 1 },
+            { "Graphic_Insurance.t_insurance", 1 }, { "Graphic_GameChart.buttons", 3 }, { "Graphic_GameChart.onOff", 2 },
         };
         foreach (string suit in new[] { "clover", "diamond", "heart", "space" })
             foreach (string set in new[] { "Sprites", "FourSprites", "FourWhiteSprites" })

@@ -499,6 +499,7 @@ namespace StandInServer
         private void Turn(Player p)
         {
             long call, min, max;
+            BettingResponse prompt;
             lock (m_gate)
             {
                 m_turn = p.Seat;
@@ -508,7 +509,8 @@ namespace StandInServer
                 max = p.Stack > call ? call + p.Street + p.Stack : 0;
                 Broadcast(HoldemServer.Header(new TurnUserResponse { UserIdx = p.UserIdx }, 6206));
                 Broadcast(HoldemServer.Header(new TimerResponse { Time = m_server.TurnSeconds, MaxTime = m_server.TurnSeconds }, 3001));
-                Broadcast(HoldemServer.Header(new BettingResponse { UserIdx = p.UserIdx, CallAmount = call, MinRaise = min, MaxRaise = max, CanCheck = (byte)(call == 0 ? 1 : 0) }, 6207));
+                prompt = HoldemServer.Header(new BettingResponse { UserIdx = p.UserIdx, CallAmount = call, MinRaise = min, MaxRaise = max, CanCheck = (byte)(call == 0 ? 1 : 0) }, 6207);
+                Broadcast(prompt);
             }
             Tally action = null;
             if (p.Bot)
@@ -525,7 +527,13 @@ namespace StandInServer
                     Thread.Sleep(100);
                     lock (m_gate)
                     {
-                        if (p.Action != null && !Valid(p, p.Action, call, min)) { Log(p.Nick + " sent " + p.Action.Count + "/" + p.Action.Total + ": refused"); p.Action = null; }
+                        // A refused action is logged and the turn is offered again.
+                        if (p.Action != null && !Valid(p, p.Action, call, min))
+                        {
+                            Log(p.Nick + " sent " + p.Action.Count + "/" + p.Action.Total + ": refused");
+                            p.Action = null;
+                            Broadcast(prompt);
+                        }
                         action = p.Action;
                     }
                 }

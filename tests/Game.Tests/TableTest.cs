@@ -22,6 +22,9 @@ namespace Game.Tests
         protected const string Pw = "secret1";
         protected const string Nick = "Table1";
 
+        /// <summary>Engine seconds to wait for the server, which paces itself on the wall clock (the engine runs faster).</summary>
+        protected const float T = 600f;
+
         /// <summary>The RoomConfig a lobby room row (GameRoomItem.OnClickJoin) hands on for a room of the store.</summary>
         protected RoomConfig Room(Room room, int port)
         {
@@ -37,10 +40,16 @@ namespace Game.Tests
                 return Room(Server.Store.Rooms.First(x => x.GameKind == (int)GameType.Holdem && x.Paid == 1), Server.Options.Holdem);
         }
 
+        protected void AddAccount()
+        {
+            if (!Server.Store.Exists(Id))
+                Server.Store.Register(new Account { Id = Id, Password = Pw, Nick = Nick, Social = 4, Consent = true });
+        }
+
         /// <summary>The table argument that the lobby builds for this room.</summary>
         protected string LobbyArgument(RoomConfig room)
         {
-            Server.Store.Register(new Account { Id = Id, Password = Pw, Nick = Nick, Social = 4, Consent = true });
+            AddAccount();
             Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
             Do("type Graphic_LoginContent.id " + Id);
             Do("type Graphic_LoginContent.pw " + Pw);
@@ -71,6 +80,41 @@ namespace Game.Tests
         protected Master_Holdem JoinTable(RoomConfig room)
         {
             return BootTable(LobbyArgument(room));
+        }
+
+        /// <summary>Joins the room's table, clicks the first free seat and takes the buy-in the popup offers.</summary>
+        protected Master_Holdem Seated(RoomConfig room, long buyIn = 0)
+        {
+            Server.Holdem.Pace = 60;
+            Master_Holdem table = JoinTable(room);
+            Assert.True(WaitFor(() => table.Data.Seats != null));
+            Do("click Graphic_HoldemUser.OnClickJoin");
+            Assert.True(WaitFor(() => Do("show Graphic_BuyInPopup").Contains("sl_buyin"), T));
+            if (buyIn > 0)
+            {
+                // The slider's own event, as the popup's scene wires it.
+                Do("type Graphic_BuyInPopup.sl_buyin " + buyIn);
+                Do("click Graphic_BuyInPopup.BuyInSlider " + buyIn);
+            }
+            Do("click Graphic_BuyInPopup.OnClickOK");
+            Assert.True(WaitFor(() => table.Data.MySeat != null && table.Data.MySeat.TableMoney > 0, T));
+            return table;
+        }
+
+        protected static bool Status(Master_Holdem table, RoomStatusType status)
+        {
+            return table.Data.RoomStatus != null && table.Data.RoomStatus.Status == status;
+        }
+
+        protected static void MyTurn(Master_Holdem table)
+        {
+            Assert.True(WaitFor(() => Status(table, RoomStatusType.MyTurn) && table.Data.IsMyTurn, T));
+        }
+
+        /// <summary>The server's view of the user at the table.</summary>
+        protected HoldemTable.Player ServerSeat()
+        {
+            return Server.Holdem.Tables().Select(t => t.Find(Server.Store.Find(Id).UserIdx)).FirstOrDefault(p => p != null);
         }
     }
 }

@@ -124,7 +124,14 @@ namespace UnityEngine
         sealed class Filler
         {
             public readonly Dictionary<Type, Component> cache = new Dictionary<Type, Component>();
-            public readonly List<Component> roots = new List<Component>(); // a root also fills a field of a base type of its own
+            public readonly List<Component> roots = new List<Component>();
+
+            /// <summary>The one root of a type derived from t (a field of a base type is filled by it), else null.</summary>
+            Component Derived(Type t)
+            {
+                List<Component> found = roots.FindAll(t.IsInstanceOfType);
+                return found.Count == 1 ? found[0] : null;
+            }
             readonly IDictionary<string, int> sizes;
 
             public Filler(IDictionary<string, int> sizes) { this.sizes = sizes; }
@@ -222,7 +229,7 @@ namespace UnityEngine
                     {
                         bool game = IsGameType(t);
                         Component c;
-                        if (game && shared && (cache.TryGetValue(t, out c) || (c = roots.Find(t.IsInstanceOfType)) != null)) return c;
+                        if (game && shared && (cache.TryGetValue(t, out c) || (c = Derived(t)) != null)) return c;
                         GameObject go = Child(game && shared ? t.Name : fieldName, root);
                         c = go.AddComponentQuiet(t);
                         if (game)

@@ -106,6 +106,14 @@ namespace TALRAREL.Holdem
 
         private List<Graphic_HoldemCard> holdem_cards = new List<Graphic_HoldemCard>();
 
+        /// <summary>
+        /// The table's menu button.
+        /// </summary>
+        public void OnClickMenu()
+        {
+            masterHoldem.Events.Dispatch(eHoldemEventType.OnClickMenu);
+        }
+
         public void SetMaster(Master_Holdem _master)
         {
             masterHoldem = _master;

@@ -1,0 +1,162 @@
+using System.Linq;
+using StandInServer;
+using TALRAREL.Data;
+using TALRAREL.Holdem;
+using TALRAREL.Event;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs C1-C11: a cash table launched from the lobby, against the Hold'em server stand-in.</summary>
+    public class TableJobTests : TableTest
+    {
+        [Fact]
+        public void C1_JoinFromTheLobbyAndBuyInMovesTheMoneyToTheTable()
+        {
+            RoomConfig room = CashRoom();
+            Master_Holdem table = Seated(room);
+            Assert.Equal(room.BigBlind, table.Data.TableRules.BigBlind);
+            Assert.Equal(room.MaxMoney, table.Data.MySeat.TableMoney);
+            Assert.Equal(room.MaxMoney, ServerSeat().Stack + ServerSeat().Total);
+            Assert.Equal(Server.Options.Money - room.MaxMoney, Server.Store.Find(Id).Money);
+        }
+
+        [Fact]
+        public void C2_AHandWithARaiseThenCallsAndChecksShowsTheBoardPotAndWinner()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            MyTurn(table);
+            long raise = table.Data.RoomSettings.BigBlind * 3;
+            Do("click Graphic_ActionPanel.OnClickRaise");
+            Do("type Graphic_ActionPanel.sl_bet " + raise);
+            Do("click Graphic_ActionPanel.OnChangeBetSlider " + raise);
+            Do("click Graphic_ActionPanel.OnClickConfirm");
+            Assert.True(WaitFor(() => ServerSeat().Total == raise, T));
+            for (int i = 0; i < 8 && WaitFor(() => Status(table, RoomStatusType.Finish) || (Status(table, RoomStatusType.MyTurn) && table.Data.IsMyTurn), T)
+                && !Status(table, RoomStatusType.Finish); i++)
+            {
+                Do(table.Data.CurrentTurn.AllowedActions[1] == 1 ? "click Graphic_ActionPanel.OnClickCheck" : "click Graphic_ActionPanel.OnClickCall");
+                Assert.True(WaitFor(() => !table.Data.IsMyTurn, T));
+            }
+            Assert.Equal(5, table.Data.CommunityCards.Count(c => c > 0));
+            Assert.True(table.Data.TotalPot >= raise * 4);
+            Assert.Equal(table.Data.TotalPot, table.Data.Seats.Sum(s => s.WinAmount));
+            PlayerSeat winner = table.Data.PlayersByRank[1][0];
+            Assert.True(winner.WinAmount > 0);
+        }
+
+        [Fact]
+        public void C3_TheTurnTimerCountsDownOnTheSeatAndTimeUpFolds()
+        {
+            Server.Holdem.TurnSeconds = 3;
+            Master_Holdem table = Seated(CashRoom());
+            MyTurn(table);
+            Assert.True(WaitFor(() => table.Data.TurnDetail.ToCall < 3, T));
+            Assert.Contains("t_timer [Text]: " + table.Data.TurnDetail.ToCall, Do("show Graphic_HoldemUser"));
+            Assert.True(WaitFor(() => !table.Data.IsMyTurn, T));
+            Assert.True(WaitFor(() => ServerSeat().Away || table.Data.MySeat.Status == PlayerStatus.Fold || table.Data.MySeat.HasActed, T));
+        }
+
+        [Fact]
+        public void C4_WaitForTheBigBlindSitOutAndReturn()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            Do("click Graphic_ActionPanel.OnClickBigBlindWait true");
+            Assert.True(WaitFor(() => table.Data.BigBlindStandBy, T));
+            Do("click Panel_HoldemUp.OnClickMenu");
+            Do("click Graphic_MenuPanel.OnClickLeftSeat true");
+            Assert.True(WaitFor(() => table.Data.MySeat.Status == PlayerStatus.LeftSeat, T));
+            Assert.True(ServerSeat().LeftSeat);
+            Do("click Graphic_ActionPanel.OnClickReturnGame");
+            Assert.True(WaitFor(() => !ServerSeat().LeftSeat && table.Data.ReturnedUserIdx == Global_Data.ServerInfo.UserIdx, T));
+        }
+
+        [Fact]
+        public void C5_ShowTheFirstCardAfterTheHand()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            MyTurn(table);
+            int[] cards = table.Data.MySeat.Cards.ToArray();
+            Do("click Graphic_ActionPanel.OnClickFold");
+            Assert.True(WaitFor(() => Status(table, RoomStatusType.Finish), T));
+            Do("type Graphic_ShowCard.toggle true");
+            Do("click Graphic_ActionPanel.OnClickShowCard true");
+            Assert.True(WaitFor(() => table.Data.MySeat.Cards[0] == cards[0] && table.Data.MySeat.Cards[1] == 0, T));
+        }
+
+        [Fact]
+        public void C6_AddChipsFromTheMenu()
+        {
+            RoomConfig room = CashRoom();
+            Master_Holdem table = Seated(room, room.MinMoney);
+            MyTurn(table);
+            Do("click Graphic_ActionPanel.OnClickFold");
+            Assert.True(WaitFor(() => ServerSeat().Folded, T));
+            long stack = ServerSeat().Stack;
+            Do("click Panel_HoldemUp.OnClickMenu");
+            Do("click Graphic_MenuPanel.OnClickAddChip");
+            Do("type Graphic_AddChipPopup.sl_slider " + room.MaxMoney);
+            Do("click Graphic_AddChipPopup.AddChipSlider " + room.MaxMoney);
+            Do("click Graphic_AddChipPopup.OnClickOK");
+            Assert.True(WaitFor(() => ServerSeat().AddOns == 1, T));
+            Assert.Equal(room.MaxMoney, ServerSeat().Stack);
+            Assert.True(WaitFor(() => table.Data.MySeat.TableMoney == room.MaxMoney, T));
+            Assert.Equal(Server.Options.Money - room.MinMoney - (room.MaxMoney - stack), Server.Store.Find(Id).Money);
+        }
+
+        [Fact]
+        public void C7_AutoRebuySetFromTheMenuReachesTheServer()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            Do("click Panel_HoldemUp.OnClickMenu");
+            Do("click Graphic_MenuPanel.OnClickAutoRebuy");
+            Do("type Graphic_AutoRebuyPopup.tg_autoRebuy true");
+            Do("click Graphic_AutoRebuyPopup.OnClickOK");
+            Assert.True(WaitFor(() => table.Data.RoomSettings.AutoRebuy, T));
+            Assert.Equal(table.Data.RoomSettings.AutoRebuyAmount, ServerSeat().AutoRebuy);
+        }
+
+        [Fact]
+        public void C9_EmoticonsAndChatGoToTheTable()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            Global_Data.VibrationOn = true;
+            Do("click Panel_HoldemUp.OnClickMenu");
+            Do("click Graphic_MenuPanel.OnClickEmoticon");
+            Do("click Graphic_EmoticonPopup.OnClickEmoticon 3");
+            // The seat shows the emoticon's sprite for a while.
+            Assert.True(WaitFor(() => EngineHost.AllObjects.Any(go => go.activeInHierarchy && go.GetComponent<Image>() != null
+                && go.GetComponent<Image>().sprite == Sprite_Holdem.GetEmoticonSprite(3)), T));
+            Do("click ChatManager.OnClickSend hello");
+            Assert.True(WaitFor(() => EngineHost.AllObjects.Any(go => go.GetComponent<Text>() != null && go.GetComponent<Text>().text.EndsWith("hello")), T));
+        }
+
+        [Fact]
+        public void C10_LeavingGivesTheStackBackAndTheMoneyIsFetchedAgain()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            MyTurn(table);
+            Do("click Graphic_ActionPanel.OnClickFold");
+            Do("click Panel_HoldemUp.OnClickMenu");
+            Do("click Graphic_MenuPanel.OnClickOutTable");
+            Assert.True(WaitFor(() => ServerSeat() == null, T));
+            long money = Server.Store.Find(Id).Money;
+            Assert.True(money > Server.Options.Money - CashRoom().MaxMoney);
+            Assert.True(WaitFor(() => Global_Data.ServerInfo.Money == money, T));
+        }
+
+        [Fact]
+        public void C11_TableSettingsAndThePlayersStatsChartOpen()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            Do("click Panel_HoldemUp.OnClickMenu");
+            Do("click Graphic_MenuPanel.OnClickSetting");
+            Assert.Contains("Graphic_SettingPopup", Do("show Graphic_SettingPopup"));
+            Do("click Graphic_HoldemUser.OnClickProfile");
+            Graphic_GameChart chart = EngineHost.Find<Graphic_GameChart>();
+            Assert.Equal(chart.onOff[0], chart.buttons[0].image.sprite);
+        }
+    }
+}
