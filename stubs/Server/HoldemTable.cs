@@ -48,7 +48,7 @@ namespace StandInServer
         private Player m_insured;
         private long m_insuredPayout, m_premium, m_insurance;
         private int[] m_insuredOuts;
-        private bool m_insuranceAnswered;
+        private bool m_insuranceAnswered, m_insuranceOffered;
 
         public HoldemTable(HoldemServer server, Store store, Action<string> log, Room room, int no)
         {
@@ -57,8 +57,8 @@ namespace StandInServer
             m_log = log;
             Room = room;
             No = no;
-            // Two or three of the server's own players sit at every table.
-            int bots = 2 + no % 2;
+            // Two or three of the server's own players sit at every table (one at a table for two).
+            int bots = Math.Min(2 + no % 2, SeatCount - 1);
             for (int i = 0; i < bots; i++)
                 Seats[SeatCount - 1 - i] = new Player { UserIdx = HoldemServer.BotIdx + no * 10 + i, Nick = "Bot" + no + "_" + (i + 1), Seat = SeatCount - 1 - i, Stack = room.MaxBuyIn / 2 };
         }
@@ -372,6 +372,7 @@ namespace StandInServer
                 m_pot = 0;
                 m_insured = null;
                 m_insurance = 0;
+                m_insuranceOffered = false;
                 m_deck = Enumerable.Range(1, 52).OrderBy(x => m_server.Random.Next()).ToList();
                 foreach (Player p in players)
                 {
@@ -666,8 +667,8 @@ namespace StandInServer
             }).ToArray();
         }
 
-        /// <summary>Heads-up with an all-in before the river: the player ahead may insure against the other's outs
-        /// (1 to 20 of them) on the next card.</summary>
+        /// <summary>Heads-up with an all-in before the river: the player ahead may insure, once a hand, against the
+        /// other's outs (1 to 20 of them) on the next card.</summary>
         private void OfferInsurance(List<Player> players)
         {
             Player leader, trailer;
@@ -675,7 +676,7 @@ namespace StandInServer
             lock (m_gate)
             {
                 List<Player> live = Live(players);
-                if (live.Count != 2) return;
+                if (live.Count != 2 || m_insuranceOffered) return;
                 List<Player> w = Winners(live, m_board);
                 if (w.Count != 1) return;
                 leader = w[0];
@@ -683,6 +684,7 @@ namespace StandInServer
                 outs = Outs(leader, trailer, m_board, m_deck);
                 if (leader.Bot || outs.Length == 0 || outs.Length > 20) return;
                 m_insured = leader;
+                m_insuranceOffered = true;
                 m_insuredPayout = 0;
                 m_insuranceAnswered = false;
                 long stake = Math.Min(leader.Total, trailer.Total);

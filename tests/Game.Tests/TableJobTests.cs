@@ -119,6 +119,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void C8_AllInHeadsUpTheLeaderInsuresAgainstTheOutsAndPaysThePremium()
+        {
+            // A table for two (the user and one of the server's players) and a deck where the user leads after the flop
+            // against six outs that do not come.
+            Room room = new Room { Idx = 99, GameKind = (int)GameType.Holdem, Paid = 1, Channel = 1, Title = "HeadsUp", SmallBlind = 500,
+                BigBlind = 1000 * 7, MinBuyIn = 20000, MaxBuyIn = 100000, MaxPlayers = 2 };
+            lock (Server.Store.Lock) Server.Store.Rooms.Add(room);
+            Server.Holdem.Random = new System.Random(3);
+            Master_Holdem table = Seated(Room(room, Server.Options.Holdem), room.MinBuyIn);
+            MyTurn(table);
+            Do("click Graphic_ActionPanel.OnClickAllIn");
+            Assert.True(WaitFor(() => Do("show Graphic_Insurance").Contains("t_Outs [Text]: 6"), T));
+            Do("click Graphic_Insurance.OnClickConfirm");
+            Assert.True(WaitFor(() => Status(table, RoomStatusType.Finish), T));
+            long premium = HoldemTable.Premium(room.MinBuyIn, 6, 6);
+            Assert.Equal(room.MinBuyIn / 5, premium);
+            Assert.True(WaitFor(() => ServerSeat().Stack == 2 * room.MinBuyIn - premium, T));
+        }
+
+        [Fact]
         public void C9_EmoticonsAndChatGoToTheTable()
         {
             Master_Holdem table = Seated(CashRoom());
