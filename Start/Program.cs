@@ -65,6 +65,7 @@ public static partial class Program
             { "InboxItem.sprites", 4 }, { "TournamentRoomView.colorStatus", Count<StatusType>() }, { "TournamentRoomView.icons", 3 },
         });
         LobbyPrefabs();
+        RegisterTable();
     }
 
     private static void Main(string[] args)

@@ -99,6 +99,7 @@ namespace UnityEngine
                     continue;
                 }
                 filler.cache[t] = c;
+                filler.roots.Add(c);
                 roots.Add(new KeyValuePair<Component, GameObject>(c, go));
             }
             foreach (KeyValuePair<Component, GameObject> r in roots) filler.Fill(r.Key, r.Value, 0);
@@ -123,6 +124,14 @@ namespace UnityEngine
         sealed class Filler
         {
             public readonly Dictionary<Type, Component> cache = new Dictionary<Type, Component>();
+            public readonly List<Component> roots = new List<Component>();
+
+            /// <summary>The one root of a type derived from t (a field of a base type is filled by it), else null.</summary>
+            Component Derived(Type t)
+            {
+                List<Component> found = roots.FindAll(t.IsInstanceOfType);
+                return found.Count == 1 ? found[0] : null;
+            }
             readonly IDictionary<string, int> sizes;
 
             public Filler(IDictionary<string, int> sizes) { this.sizes = sizes; }
@@ -163,6 +172,11 @@ namespace UnityEngine
                         if (sized && l.Count == 0)
                             foreach (object e in MakeArray(ft.GetGenericArguments()[0], n, f.Name, root, depth)) l.Add(e);
                     }
+                    else if (ft.IsValueType && IsGameType(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsEnum)
+                    {
+                        Fill(cur, root, depth + 1);     // a serializable struct is kept inline: filled in its box, then set back
+                        f.SetValue(target, cur);
+                    }
                     else if (cur != null && IsPlainSerializable(ft) && ft == cur.GetType())
                         Fill(cur, root, depth + 1);     // set by its initializer: the scene still holds its content
                     else if (cur == null)
@@ -172,6 +186,9 @@ namespace UnityEngine
                         {
                             Object blank = Blank(ft, f.Name, root, depth, taken.Add(ft));
                             if (!ReferenceEquals(blank, null)) f.SetValue(target, blank);
+                            // A toggle group that the start sizes holds that many toggles, as its children.
+                            if (blank is UI.ToggleGroup g && sized)
+                                for (int i = 0; i < n; i++) ((UI.Toggle)Child(f.Name + "[" + i + "]", g.gameObject).AddComponentQuiet(typeof(UI.Toggle))).group = g;
                         }
                         else if (IsPlainSerializable(ft))
                         {
@@ -215,7 +232,7 @@ namespace UnityEngine
                     {
                         bool game = IsGameType(t);
                         Component c;
-                        if (game && shared && cache.TryGetValue(t, out c)) return c;
+                        if (game && shared && (cache.TryGetValue(t, out c) || (c = Derived(t)) != null)) return c;
                         GameObject go = Child(game && shared ? t.Name : fieldName, root);
                         c = go.AddComponentQuiet(t);
                         if (game)
