@@ -50,9 +50,7 @@ namespace StandInServer
             {
                 s.Lobby.Start();                        // binds, then options.Lobby is the actual port
                 options.Holdem = s.Reserve(options.Holdem);
-                options.SitAndGo = s.Reserve(options.SitAndGo);
-                for (int i = 0; i < options.Tournament.Count; i++)
-                    options.Tournament[i] = s.Reserve(options.Tournament[i]);
+                s.StartGames();                         // sit-and-go and tournament servers (Tournament.cs)
                 s.Web.Start();                          // the same for options.Web
             }
             catch (Exception)
@@ -103,7 +101,7 @@ namespace StandInServer
         {
             return "stand-in servers: web http://" + Options.Host + ":" + Options.Web + "/  lobby " + Options.Lobby
                 + "  holdem " + Options.Holdem + "  sitandgo " + Options.SitAndGo + "  tournament " + string.Join(",", Options.Tournament)
-                + "  minver " + Options.MinVer + "  ver " + Options.Ver + "  (holdem/sitandgo/tournament: not yet served)";
+                + "  minver " + Options.MinVer + "  ver " + Options.Ver + "  (holdem: not yet served)";
         }
 
         /// <summary>True once a "quit" command ran.</summary>
@@ -202,6 +200,9 @@ namespace StandInServer
                         o.WriteLine(Store.SetMoney(w[1], money) ? "money " + w[1] + " " + money : "no account " + w[1]);
                         break;
                     }
+                case "tourney":
+                    o.Write(Tourneys());
+                    break;
                 case "help":
                     o.WriteLine(Options.Usage);
                     break;
@@ -219,6 +220,7 @@ namespace StandInServer
             m_disposed = true;
             Web.Stop();
             Lobby.Stop();
+            StopGames();
             foreach (TcpListener l in m_reserved) { try { l.Stop(); } catch (Exception) { } }
             m_reserved.Clear();
         }

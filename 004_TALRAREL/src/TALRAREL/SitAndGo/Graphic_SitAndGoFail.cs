@@ -32,6 +32,7 @@ namespace TALRAREL.SitAndGo
             holdem.Events.AddListener<string, int>(eHoldemEventType.RecvFailT2, Fail2);
             holdem.Events.AddListener(eHoldemEventType.RecvGameClose, RecvGameClose);
             holdem.Events.AddListener(eHoldemEventType.CloseReEntryPopup, UnRegistReentryButton);
+            holdem.Events.AddListener<GamePackets.PT_T_REENTRY_POPUP>(eHoldemEventType.RecvReentryPopT1, RecvReentryPop);
 
         }
         void Fail(string title)
@@ -97,6 +98,15 @@ namespace TALRAREL.SitAndGo
         void ForceReentry()
         {
             holdem.Events.Dispatch(eHoldemEventType.SendReentryPop);
+        }
+
+        /// <summary>
+        /// The server allows the re-entry asked for with ForceReentry: it is sent, one entry (no
+        /// double buy-in).
+        /// </summary>
+        void RecvReentryPop(GamePackets.PT_T_REENTRY_POPUP info)
+        {
+            holdem.Events.Dispatch(eHoldemEventType.SendReentryT2, (byte)0, (byte)1);
         }
 
         void ObserveStart()

@@ -93,6 +93,7 @@ namespace TALRAREL.Tcp
 				// exception, so codes not listed here still reach the hold'em handling.
 				base.ProcessRecvBuffer();
 			}
+			mPtrPacket.Free();
 		}
 		protected override void SendLogin()
 		{
