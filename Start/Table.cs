@@ -6,9 +6,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using App.Resources;
 using TALRAREL.Data;
 using TALRAREL.Holdem;
+using TALRAREL.SitAndGo;
+using TALRAREL.Tournament;
 using TALRAREL.Tcp;
 using UnityEngine;
 
@@ -25,15 +28,21 @@ public static partial class Program
     public static void RegisterTable(GameType type)
     {
         Type tcp = type == GameType.SitAndGo ? typeof(TCP_SitAndGo) : type == GameType.Tornament ? typeof(TCP_Tournament) : typeof(TCP_Holdem);
-        EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.TABLE), new[]
+        // A sit-and-go table's upper panel adds its room info, win and knock-out popups; a tournament's adds the
+        // tournament info popup (in place of the room info), the add-on and rebuy popups.
+        Type[] up = type == GameType.SitAndGo ? new[] { typeof(Panel_SitAndGoUp), typeof(Graphic_SitAndGoRoomInfo), typeof(Graphic_SitAndGoWin), typeof(Graphic_SitAndGoFail) }
+            : type == GameType.Tornament ? new[] { typeof(Panel_TournamentUp), typeof(Graphic_TournamentInfoPopup), typeof(TournamentInfoView), typeof(Graphic_TournamentRebuy),
+                typeof(Graphic_TournamentAddOn), typeof(Graphic_SitAndGoWin), typeof(Graphic_SitAndGoFail) }
+            : new[] { typeof(Panel_HoldemUp) };
+        EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.TABLE), up.Concat(new[]
         {
             typeof(Master_TableBoot), typeof(Master_Holdem), typeof(Pool_Holdem), typeof(Sprite_Holdem), typeof(Panel_HoldemBg),
-            typeof(Panel_HoldemUp), typeof(Panel_HoldemUser), typeof(Graphic_ActionPanel), typeof(Graphic_MenuPanel),
+            typeof(Panel_HoldemUser), typeof(Graphic_ActionPanel), typeof(Graphic_MenuPanel),
             typeof(Graphic_SettingPopup), typeof(Graphic_EmoticonPopup), typeof(Graphic_Calculator), typeof(Graphic_HoldemHistoryPopup),
             typeof(Panel_UserHUD), typeof(Panel_Jackpot), typeof(Graphic_JackpotBanner), typeof(Graphic_Insurance),
             typeof(Graphic_InsuranceWaiting), typeof(Graphic_InsurancePayout), typeof(Graphic_BuyInPopup), typeof(Graphic_AddChipPopup),
             typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), tcp,
-        }, new Dictionary<string, int>
+        }).ToArray(), new Dictionary<string, int>
         {
             { "Master_Holdem.userChipPos", Packets.MAX_SEAT }, { "Master_Holdem.userCardPos", Packets.MAX_SEAT },
             { "Master_Holdem.sideChipPos", Packets.MAX_SEAT }, { "Panel_HoldemUser.graphic_HoldemUsers", Packets.MAX_SEAT },
