@@ -28,6 +28,21 @@ public static partial class Program
     public static void RegisterTable(GameType type)
     {
         Type tcp = type == GameType.SitAndGo ? typeof(TCP_SitAndGo) : type == GameType.Tornament ? typeof(TCP_Tournament) : typeof(TCP_Holdem);
+        // The seats, cards and sprites the table indexes.
+        Dictionary<string, int> sizes = new Dictionary<string, int>
+        {
+            { "Master_Holdem.userChipPos", Packets.MAX_SEAT }, { "Master_Holdem.userCardPos", Packets.MAX_SEAT },
+            { "Master_Holdem.sideChipPos", Packets.MAX_SEAT }, { "Panel_HoldemUser.graphic_HoldemUsers", Packets.MAX_SEAT },
+            { "Graphic_HoldemUser.cardViews", Packets.MAX_HAND_CARD }, { "Panel_HoldemUp.graphic_tableCards", Packets.MAX_BOARD_CARD },
+            { "Sprite_Holdem.chipSprites", Count<ChipType>() }, { "Sprite_Holdem.handJokboSprites", Count<eHandLV>() },
+            { "Sprite_Holdem.playerActionSprites", Count<BetType>() }, { "Sprite_Holdem.tabSprites", 2 },
+            { "Sprite_Holdem.tableSprites", Count<TableColor>() }, { "Sprite_Holdem.tableSprites_horizontal", Count<TableColor>() },
+            { "Sprite_Holdem.historyActionSprites", Count<BetType>() }, { "Sprite_Holdem.historyPosSprites", Packets.MAX_SEAT },
+            { "Sprite_Holdem.normalWinSprites", 1 }, { "Sprite_Holdem.splitWinSprites", 1 },
+        };
+        foreach (string suit in new[] { "clover", "diamond", "heart", "space" })
+            foreach (string set in new[] { "Sprites", "FourSprites", "FourWhiteSprites" })
+                sizes["Sprite_Holdem." + suit + set] = Count<CARD_NUMBER>();
         // A sit-and-go table's upper panel adds its room info, win and knock-out popups; a tournament's adds the
         // tournament info popup (in place of the room info), the add-on and rebuy popups.
         Type[] up = type == GameType.SitAndGo ? new[] { typeof(Panel_SitAndGoUp), typeof(Graphic_SitAndGoRoomInfo), typeof(Graphic_SitAndGoWin), typeof(Graphic_SitAndGoFail) }
@@ -42,12 +57,7 @@ public static partial class Program
             typeof(Panel_UserHUD), typeof(Panel_Jackpot), typeof(Graphic_JackpotBanner), typeof(Graphic_Insurance),
             typeof(Graphic_InsuranceWaiting), typeof(Graphic_InsurancePayout), typeof(Graphic_BuyInPopup), typeof(Graphic_AddChipPopup),
             typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), tcp,
-        }).ToArray(), new Dictionary<string, int>
-        {
-            { "Master_Holdem.userChipPos", Packets.MAX_SEAT }, { "Master_Holdem.userCardPos", Packets.MAX_SEAT },
-            { "Master_Holdem.sideChipPos", Packets.MAX_SEAT }, { "Panel_HoldemUser.graphic_HoldemUsers", Packets.MAX_SEAT },
-            { "Graphic_HoldemUser.cardViews", Packets.MAX_HAND_CARD }, { "Panel_HoldemUp.graphic_tableCards", Packets.MAX_BOARD_CARD },
-        });
+        }).ToArray(), sizes);
     }
 
     /// <summary>The player program where the lobby looks for it, in this program's own folder.</summary>

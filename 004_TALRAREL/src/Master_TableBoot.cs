@@ -64,6 +64,10 @@ public class Master_TableBoot : MonoBehaviour
             IsMake = info._isRoomMake, IsVisible = info._isJoinRandom,
         };
         holdem.Initialize();
+        // In the table process a join of a room (the tournament's re-login, Global_UtilManager.ReLogin) connects
+        // this table again, as the lobby's Global_HoldemRoom would start it.
+        GlobalEventSystem.Instance.AddPrimaryListener2<RoomConfig>(eEventType.Holdem_JoinT1,
+            room => holdem.Events.Dispatch<object, RoomConfig>(eHoldemEventType.SendLoginT2, room.Endpoint, room));
         // The panels wake with the scene; the table connects once they all started.
         yield return null;
         holdem.Events.Dispatch<object, RoomConfig>(eHoldemEventType.SendLoginT2, endpoint, config);

@@ -202,7 +202,7 @@ namespace StandInServer
                         break;
                     }
                 case "tourney":
-                    o.Write(Tourneys());
+                    o.Write(Tourneys(w));
                     break;
                 case "help":
                     o.WriteLine(Options.Usage);

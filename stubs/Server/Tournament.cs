@@ -41,7 +41,7 @@ namespace StandInServer
             Options.SitAndGo = SitAndGo.Start(Options.SitAndGo);
             for (int i = 0; i < Options.Tournament.Count; i++)
             {
-                GameServer g = new GameServer(false, "tournament" + (i + 1), Store, Log);
+                GameServer g = new GameServer(false, "tournament" + (i + 1), Store, Log) { PortIndex = i, Ports = Options.Tournament.Count };
                 Tournaments.Add(g);
                 Options.Tournament[i] = g.Start(Options.Tournament[i]);
             }
@@ -53,9 +53,16 @@ namespace StandInServer
             foreach (GameServer g in Tournaments) g.Stop();
         }
 
-        /// <summary>Console "tourney": the sit-and-go and tournament events, their levels, tables and ranks.</summary>
-        private string Tourneys()
+        /// <summary>Console "tourney": the sit-and-go and tournament events, their levels, tables and ranks;
+        /// "tourney chips ID|NICK N" sets a player's chips in the running events (0: busted at the next hand).</summary>
+        private string Tourneys(string[] w)
         {
+            if (w.Length == 4 && w[1] == "chips" && long.TryParse(w[3], out long chips) && chips >= 0)
+            {
+                int n = (SitAndGo.SetChips(w[2], chips) ? 1 : 0) + Tournaments.Count(g => g.SetChips(w[2], chips));
+                return n > 0 ? "chips " + w[2] + " " + chips + "\n" : "no player " + w[2] + " in a running event\n";
+            }
+            if (w.Length != 1) return "usage: tourney [chips ID|NICK N]\n";
             List<string> o = SitAndGo.Describe();
             foreach (GameServer g in Tournaments) o.AddRange(g.Describe());
             return string.Join("\n", o) + "\n";
@@ -93,6 +100,8 @@ namespace StandInServer
             return l;
         }
 
+        public TourneyRules Copy() { return (TourneyRules)MemberwiseClone(); }
+
         public static TourneyRules SitAndGo()
         {
             // Ante 0: the client reads an ante packet twice at a sit-and-go table (network.md 3.7-d).
@@ -123,6 +132,7 @@ namespace StandInServer
     public class Tourney
     {
         public bool SitAndGo;
+        public Tournament Source;                       // the lobby's tournament it runs (null: entered at the table)
         public TourneyRules Rules;
         public bool Started, Done, OnBreak, FinalTable;
         public int Level;                               // index into Rules.Levels
@@ -162,11 +172,13 @@ namespace StandInServer
         private readonly Random m_random = new Random();
         private TcpListener m_listener;
         private Timer m_timer;
-        private int m_nextSession = 1, m_nextBot = 1;
+        private int m_nextSession = 1, m_nextBot = 1, m_ports = 1;
         private volatile bool m_stopped;
 
         public bool SitAndGo { get; }
         public string Name { get; }
+        public int PortIndex;                           // Tournament1 = 0: runs the lobby's tournaments of that port
+        public int Ports { set { m_ports = value; } }   // how many tournament ports share the lobby's tournaments
         public int Port { get; private set; }
         public TourneyRules Rules;
         public Tourney Current { get; private set; }
@@ -179,6 +191,9 @@ namespace StandInServer
             m_log = log ?? Console.WriteLine;
             Rules = sitAndGo ? TourneyRules.SitAndGo() : new TourneyRules();
         }
+
+        /// <summary>The running event's rules (its own copy), else this server's.</summary>
+        private TourneyRules R { get { return Current?.Rules ?? Rules; } }
 
         private double Now { get { return m_clock.Elapsed.TotalSeconds; } }
 
@@ -368,18 +383,19 @@ namespace StandInServer
             if (s.Account == null) return;
             Tourney t = Current;
             if (t == null || t.Done)
-                Current = t = new Tourney { SitAndGo = SitAndGo, Rules = Rules };
+                Current = t = NewEvent(s.Account.UserIdx);
             Entrant e = t.Entrants.FirstOrDefault(x => x.UserIdx == s.Account.UserIdx);
             int result = 0;
             if (e == null)
             {
-                if (t.Started && (t.SitAndGo || t.LevelNo > Rules.LateLevels)) result = -1;
-                else if (!Pay(s.Account, Rules.BuyIn + Rules.Fee)) result = -6;
+                if (t.Started && (t.SitAndGo || t.LevelNo > R.LateLevels)) result = -1;
+                else if (!Pay(s.Account, R.BuyIn + R.Fee)) result = -6;
                 else
                 {
-                    e = new Entrant { UserIdx = s.Account.UserIdx, Nick = s.Account.Nick ?? "", Avatar = s.Account.Avatar, Account = s.Account, Chips = Rules.StartChips };
+                    e = new Entrant { UserIdx = s.Account.UserIdx, Nick = s.Account.Nick ?? "", Avatar = s.Account.Avatar, Account = s.Account, Chips = R.StartChips };
                     t.Entrants.Add(e);
-                    t.Pool += Rules.BuyIn;
+                    t.Pool += t.Rules.BuyIn;
+                    if (t.Source != null) lock (m_store.Lock) t.Source.Entrants.Add(e.UserIdx);
                     if (t.Started) Seat(t, e, Smallest(t));
                 }
             }
@@ -400,17 +416,57 @@ namespace StandInServer
                 PT_T_ROOM_MAKE m = Make<PT_T_ROOM_MAKE>(6101);
                 m.nRoomMakeResult = result == 0 ? 0 : -3;
                 m.cRoomInfo = new Packets.RoomRecord { RoomNo = table + 1, BigBlind = t.Lv.Big };
-                m.nBuyMoney = Rules.BuyIn + Rules.Fee;
-                m.nMinBuyChip = Rules.StartChips;
+                m.nBuyMoney = R.BuyIn + R.Fee;
+                m.nMinBuyChip = R.StartChips;
                 Send(s, m);
                 return;
             }
             PT_T_ROOM_INTO into = Make<PT_T_ROOM_INTO>(6102);
             into._nResult = result;
             into.cRoomInfo = new Packets.RoomRecord { RoomNo = table + 1, BigBlind = t.Lv.Big };
-            into.nBuyMoney = Rules.BuyIn + Rules.Fee;
-            into.nMinBuyChip = Rules.StartChips;
+            into.nBuyMoney = R.BuyIn + R.Fee;
+            into.nMinBuyChip = R.StartChips;
             Send(s, into);
+        }
+
+        /// <summary>A new event: the lobby's tournament of this port that has started and holds the user (its
+        /// entrants paid at registration), else one on this server's rules; a sit-and-go takes the lobby's
+        /// sit-and-go room's buy-in and blinds.</summary>
+        private Tourney NewEvent(int userIdx)
+        {
+            Tourney t = new Tourney { SitAndGo = SitAndGo, Rules = Rules.Copy() };
+            lock (m_store.Lock)
+            {
+                if (SitAndGo)
+                {
+                    Room r = m_store.Rooms.FirstOrDefault(x => x.GameKind == (int)GameType.SitAndGo);
+                    if (r != null)
+                    {
+                        t.Rules.Title = r.Title;
+                        t.Rules.BuyIn = r.MinBuyIn;
+                        t.Rules.Fee = r.MinBuyIn / 10;
+                        t.Rules.Levels = TourneyRules.Schedule(r.SmallBlind, 0, 10);
+                    }
+                    return t;
+                }
+                int n = m_store.Tournaments.Count;
+                t.Source = m_store.Tournaments.FirstOrDefault(x => !x.Finished && x.Start <= DateTime.Now && x.Entrants.Contains(userIdx)
+                    && int.TryParse(x.Idx, out int idx) && (idx - 1) % Math.Max(1, m_ports) == PortIndex);
+                if (t.Source == null) return t;
+                t.Rules.Title = t.Source.Title;
+                t.Rules.BuyIn = t.Source.BuyIn;
+                t.Rules.Fee = t.Source.Fee;
+                t.Rules.StartChips = t.Rules.RebuyChips = t.Source.StartChip;
+                t.Rules.AddOnChips = t.Source.StartChip * 3 / 2;
+                foreach (int u in t.Source.Entrants)
+                {
+                    Account a = m_store.FindByIdx(u);
+                    if (a == null) continue;
+                    t.Entrants.Add(new Entrant { UserIdx = u, Nick = a.Nick ?? "", Avatar = a.Avatar, Account = a, Chips = t.Rules.StartChips });
+                    t.Pool += t.Rules.BuyIn;
+                }
+            }
+            return t;
         }
 
         private bool Pay(Account a, long cost)
@@ -432,7 +488,7 @@ namespace StandInServer
                 BookingReadyData b = Make<BookingReadyData>(6223);
                 b.IsPaySuccess = e.UserIdx;
                 b.SeatIdx = e.Seat;
-                b.Minbuyin = (int)Rules.StartChips;
+                b.Minbuyin = (int)R.StartChips;
                 b.MoveType = (int)PlayerStatus.Waiting;
                 b.IsHost = (int)Math.Min(int.MaxValue, Money(e.Account));
                 b.NewHost = Info(e);
@@ -493,19 +549,19 @@ namespace StandInServer
 
         private void StartEvent(Tourney t)
         {
-            while (t.Entrants.Count < Rules.Field)
+            while (t.Entrants.Count < R.Field)
             {
                 int n = m_nextBot++;
-                t.Entrants.Add(new Entrant { UserIdx = 1000000 + n, Nick = "cpu" + n, Avatar = n % 8, Chips = Rules.StartChips });
-                t.Pool += Rules.BuyIn;
+                t.Entrants.Add(new Entrant { UserIdx = 1000000 + n, Nick = "cpu" + n, Avatar = n % 8, Chips = R.StartChips });
+                t.Pool += R.BuyIn;
             }
-            int tables = (t.Entrants.Count + Rules.Seats - 1) / Rules.Seats;
-            for (int i = 0; i < tables; i++) t.Tables.Add(new Entrant[Rules.Seats]);
+            int tables = (t.Entrants.Count + R.Seats - 1) / R.Seats;
+            for (int i = 0; i < tables; i++) t.Tables.Add(new Entrant[R.Seats]);
             foreach (Entrant e in t.Entrants.OrderBy(_ => m_random.Next()).ToList()) Seat(t, e, Smallest(t));
             t.Started = true;
             t.StartedAt = Now;
-            t.NextLevelAt = Now + Rules.LevelSeconds;
-            t.NextHandAt = Now + Rules.HandSeconds;
+            t.NextLevelAt = Now + R.LevelSeconds;
+            t.NextHandAt = Now + R.HandSeconds;
             Log("started: " + t.Entrants.Count + " players at " + tables + " table(s), pool " + t.Pool);
         }
 
@@ -562,17 +618,17 @@ namespace StandInServer
             }
             else if (now >= t.NextLevelAt)
             {
-                if (t.LevelNo == Rules.BreakAfterLevel)
+                if (t.LevelNo == R.BreakAfterLevel)
                 {
                     t.OnBreak = true;
-                    t.BreakEndsAt = now + Rules.BreakSeconds;
-                    Log("break for " + Rules.BreakSeconds + " s");
+                    t.BreakEndsAt = now + R.BreakSeconds;
+                    Log("break for " + R.BreakSeconds + " s");
                     foreach (Entrant e in t.Entrants.Where(x => x.Account != null))
                     {
                         PT_GAME_BREAK_TIME_START b = Make<PT_GAME_BREAK_TIME_START>(6302);
-                        b.n64BreakTime = (long)Rules.BreakSeconds;
+                        b.n64BreakTime = (long)R.BreakSeconds;
                         ToUser(e, b);
-                        if (Rules.AddOn && !e.Out && !e.AddOn)
+                        if (R.AddOn && !e.Out && !e.AddOn)
                         {
                             AddOnInfo offer = Make<AddOnInfo>(6304);
                             offer.n64UserMoney = Money(e.Account);
@@ -584,22 +640,22 @@ namespace StandInServer
                 NextLevel(t);
             }
             if (now < t.NextHandAt) return;
-            t.NextHandAt = now + Rules.HandSeconds;
+            t.NextHandAt = now + R.HandSeconds;
             for (int i = 0; i < t.Tables.Count; i++) PlayHand(t, i);
             AfterHands(t);
         }
 
         private void NextLevel(Tourney t)
         {
-            if (t.Level + 1 < Rules.Levels.Count) t.Level++;
-            t.NextLevelAt = Now + Rules.LevelSeconds;
+            if (t.Level + 1 < R.Levels.Count) t.Level++;
+            t.NextLevelAt = Now + R.LevelSeconds;
             Log("level " + t.LevelNo + ": " + t.Lv.Small + "/" + t.Lv.Big + " ante " + t.Lv.Ante);
             foreach (Entrant e in t.Entrants.Where(x => x.Account != null))
             {
                 NowBlindData nb = Make<NowBlindData>(6284);
                 nb.SmallBlind = t.Lv.Small; nb.BigBlind = t.Lv.Big; nb.BigBlind2 = t.Next.Big; nb.AnteCnt = t.Lv.Ante;
-                nb.AnteReentryFee = Rules.BuyIn + Rules.Fee; nb.AnteReentryCnt = t.Entrants.Sum(x => x.Entries);
-                nb.BuyIn = Rules.BuyIn; nb.ReBuyIn_Fee = Rules.Fee;
+                nb.AnteReentryFee = R.BuyIn + R.Fee; nb.AnteReentryCnt = t.Entrants.Sum(x => x.Entries);
+                nb.BuyIn = R.BuyIn; nb.ReBuyIn_Fee = R.Fee;
                 ToUser(e, nb);
                 if (!SitAndGo) ToUser(e, TourInfo(t, e));
             }
@@ -635,7 +691,7 @@ namespace StandInServer
                 prev = level;
             }
             foreach (Entrant e in live.Where(x => x.Chips == 0 && x != mainWinner)) e.KnockedOutByHand = mainWinner;
-            t.Dealers[table] = (t.Dealers[table] + 1) % Rules.Seats;
+            t.Dealers[table] = (t.Dealers[table] + 1) % R.Seats;
         }
 
         private static List<Entrant> Winners(List<Entrant> eligible, Dictionary<Entrant, List<int>> hole, List<int> board)
@@ -664,18 +720,18 @@ namespace StandInServer
         {
             foreach (Entrant e in t.Entrants.Where(x => !x.Out && !x.PendingRebuy && x.Chips == 0).ToList())
             {
-                if (e.Account != null && e.Session != null && RebuyOpen(t) && e.Rebuys < Rules.Rebuys)
+                if (e.Account != null && e.Session != null && RebuyOpen(t) && e.Rebuys < R.Rebuys)
                 {
                     e.PendingRebuy = true;
-                    e.ChoiceUntil = Now + Rules.ChoiceSeconds;
+                    e.ChoiceUntil = Now + R.ChoiceSeconds;
                     PT_T_REBUY_POPUP pop = Make<PT_T_REBUY_POPUP>(6306);
                     pop.nRebuyPop = 1;
                     pop.n64UserMoney = Money(e.Account);
-                    pop.n64RebuyMoney = Rules.BuyIn + Rules.Fee;
-                    pop.n64Fee = (int)Rules.Fee;
-                    pop.n64RebuyChip = (int)Rules.RebuyChips;
-                    pop.nRebuyRemainCnt = Rules.Rebuys - e.Rebuys;
-                    pop.nRebuyTotalCnt = Rules.Rebuys;
+                    pop.n64RebuyMoney = R.BuyIn + R.Fee;
+                    pop.n64Fee = (int)R.Fee;
+                    pop.n64RebuyChip = (int)R.RebuyChips;
+                    pop.nRebuyRemainCnt = R.Rebuys - e.Rebuys;
+                    pop.nRebuyTotalCnt = R.Rebuys;
                     ToUser(e, pop);
                     PT_T_REBUYC choice = Make<PT_T_REBUYC>(6232);
                     for (int i = 0; i < choice.SetList.Length; i++) choice.SetList[i] = -1;
@@ -691,9 +747,9 @@ namespace StandInServer
             for (int i = 0; i < t.Tables.Count; i++) ShowTable(t, i);
         }
 
-        private bool RebuyOpen(Tourney t) { return !SitAndGo && t.LevelNo <= Rules.RebuyLevels; }
+        private bool RebuyOpen(Tourney t) { return !SitAndGo && t.LevelNo <= R.RebuyLevels; }
 
-        private bool ReEntryOpen(Tourney t, Entrant e) { return !SitAndGo && t.LevelNo <= Rules.LateLevels && e.Entries <= Rules.ReEntries; }
+        private bool ReEntryOpen(Tourney t, Entrant e) { return !SitAndGo && t.LevelNo <= R.LateLevels && e.Entries <= R.ReEntries; }
 
         private void Eliminate(Tourney t, Entrant e, Entrant by)
         {
@@ -708,6 +764,7 @@ namespace StandInServer
                 Entrant w = t.Alive.First();
                 w.Rank = 1;
                 t.Done = true;
+                if (t.Source != null) lock (m_store.Lock) t.Source.Finished = true;
                 Log(w.Nick + " wins; pool " + t.Pool);
                 if (w.Account != null) Result(t, w);
                 foreach (Entrant u in t.Entrants.Where(x => x.Account != null)) ToUser(u, Make<PacketBase>(6300));
@@ -718,13 +775,13 @@ namespace StandInServer
         private void Result(Tourney t, Entrant e)
         {
             int place = e.Rank - 1;
-            e.Prize = place < Rules.PrizePercent.Length && t.Entrants.Count > place + 1 ? t.Pool * Rules.PrizePercent[place] / 100 : 0;
+            e.Prize = place < R.PrizePercent.Length && t.Entrants.Count > place + 1 ? t.Pool * R.PrizePercent[place] / 100 : 0;
             if (e.Prize > 0) m_store.Update(e.Account.Id, a => a.Money += e.Prize);
-            string title = Rules.Title ?? "";
+            string title = R.Title ?? "";
             List<Entrant> lost = e.KnockedOut.Take(8).ToList();
             if (e.Prize == 0)
             {
-                int left = ReEntryOpen(t, e) ? Rules.ReEntries - e.Entries + 1 : 0;
+                int left = ReEntryOpen(t, e) ? R.ReEntries - e.Entries + 1 : 0;
                 if (SitAndGo)
                 {
                     GameFailData f = Make<GameFailData>(6287);
@@ -762,7 +819,7 @@ namespace StandInServer
         {
             List<int> open = Enumerable.Range(0, t.Tables.Count).Where(i => Count(t, i) > 0).ToList();
             int players = open.Sum(i => Count(t, i));
-            if (open.Count > 1 && players <= Rules.Seats * (open.Count - 1))
+            if (open.Count > 1 && players <= R.Seats * (open.Count - 1))
             {
                 int gone = open.OrderBy(i => Count(t, i)).First();
                 foreach (Entrant e in t.Tables[gone].Where(x => x != null).ToList())
@@ -805,15 +862,15 @@ namespace StandInServer
         {
             int result = 0;
             if (!RebuyOpen(t)) result = -18;
-            else if (e.Rebuys >= Rules.Rebuys || e.Out) result = -16;
-            else if (e.Chips > Rules.StartChips) result = -17;
-            else if (!Pay(e.Account, Rules.BuyIn + Rules.Fee)) result = -5;
+            else if (e.Rebuys >= R.Rebuys || e.Out) result = -16;
+            else if (e.Chips > R.StartChips) result = -17;
+            else if (!Pay(e.Account, R.BuyIn + R.Fee)) result = -5;
             if (result == 0)
             {
                 e.Rebuys++;
                 t.Rebuys++;
-                t.Pool += Rules.BuyIn;
-                e.Chips += Rules.RebuyChips;
+                t.Pool += R.BuyIn;
+                e.Chips += R.RebuyChips;
                 e.PendingRebuy = false;
             }
             Log(e.Nick + " rebuy -> " + result);
@@ -825,15 +882,15 @@ namespace StandInServer
         private void TakeAddOn(Tourney t, Entrant e)
         {
             int result = 0;
-            if (!Rules.AddOn || !t.OnBreak) result = -18;
+            if (!R.AddOn || !t.OnBreak) result = -18;
             else if (e.AddOn || e.Out) result = -1;
-            else if (!Pay(e.Account, Rules.BuyIn + Rules.Fee)) result = -5;
+            else if (!Pay(e.Account, R.BuyIn + R.Fee)) result = -5;
             if (result == 0)
             {
                 e.AddOn = true;
                 t.AddOns++;
-                t.Pool += Rules.BuyIn;
-                e.Chips += Rules.AddOnChips;
+                t.Pool += R.BuyIn;
+                e.Chips += R.AddOnChips;
             }
             Log(e.Nick + " add-on -> " + result);
             Func<Entrant, object> packet = _ =>
@@ -865,15 +922,15 @@ namespace StandInServer
         {
             int result = 0;
             if (!e.Out || !ReEntryOpen(t, e)) result = -18;
-            else if (!Pay(e.Account, (Rules.BuyIn + Rules.Fee) * times)) result = -5;
+            else if (!Pay(e.Account, (R.BuyIn + R.Fee) * times)) result = -5;
             if (result == 0)
             {
                 e.Out = false;
                 e.Rank = 0;
                 e.Entries += times;
-                e.Chips = Rules.StartChips * times;
-                t.Pool += Rules.BuyIn * times;
-                int table = e.Table >= 0 && e.Table < t.Tables.Count && Count(t, e.Table) > 0 && Count(t, e.Table) < Rules.Seats ? e.Table : Smallest(t);
+                e.Chips = R.StartChips * times;
+                t.Pool += R.BuyIn * times;
+                int table = e.Table >= 0 && e.Table < t.Tables.Count && Count(t, e.Table) > 0 && Count(t, e.Table) < R.Seats ? e.Table : Smallest(t);
                 if (table != e.Table) Move(t, e, table);
                 else Seat(t, e, table);
                 ShowTable(t, table);
@@ -894,13 +951,13 @@ namespace StandInServer
 
         private long PrizeFor(Tourney t, int place)
         {
-            return place < Rules.PrizePercent.Length ? t.Pool * Rules.PrizePercent[place] / 100 : 0;
+            return place < R.PrizePercent.Length ? t.Pool * R.PrizePercent[place] / 100 : 0;
         }
 
         private GameInfoData SitAndGoInfo(Tourney t, Entrant e)
         {
             GameInfoData g = Make<GameInfoData>(6281);
-            g.tourName = Rules.Title ?? "";
+            g.tourName = R.Title ?? "";
             g.flow = (int)(Now - t.StartedAt);
             g.remaintime = (int)Math.Max(0, t.NextLevelAt - Now);
             g.level = t.LevelNo;
@@ -927,9 +984,9 @@ namespace StandInServer
         {
             BlindData b = Make<BlindData>(6283);
             b.CurrentLevel = t.LevelNo;
-            b.LevelUpSeconds = (int)Rules.LevelSeconds;
-            for (int i = 0; i < Rules.Levels.Count && i < b.Levels.Length; i++)
-                b.Levels[i] = new blindlevel { nLevel = Rules.Levels[i].No, nSmallBlind = Rules.Levels[i].Small, nBigBlind = Rules.Levels[i].Big, nAnte = Rules.Levels[i].Ante };
+            b.LevelUpSeconds = (int)R.LevelSeconds;
+            for (int i = 0; i < R.Levels.Count && i < b.Levels.Length; i++)
+                b.Levels[i] = new blindlevel { nLevel = R.Levels[i].No, nSmallBlind = R.Levels[i].Small, nBigBlind = R.Levels[i].Big, nAnte = R.Levels[i].Ante };
             return b;
         }
 
@@ -939,8 +996,8 @@ namespace StandInServer
             double now = Now, toNext = Math.Max(0, t.NextLevelAt - now);
             g.omf = (int)(now - t.StartedAt);
             g.omg = (int)toNext;
-            g.omh = (int)(t.OnBreak ? t.BreakEndsAt - now : t.LevelNo <= Rules.BreakAfterLevel ? (Rules.BreakAfterLevel - t.LevelNo) * Rules.LevelSeconds + toNext : 0);
-            g.omi = (int)(t.LevelNo <= Rules.LateLevels ? (Rules.LateLevels - t.LevelNo) * Rules.LevelSeconds + toNext : 0);
+            g.omh = (int)(t.OnBreak ? t.BreakEndsAt - now : t.LevelNo <= R.BreakAfterLevel ? (R.BreakAfterLevel - t.LevelNo) * R.LevelSeconds + toNext : 0);
+            g.omi = (int)(t.LevelNo <= R.LateLevels ? (R.LateLevels - t.LevelNo) * R.LevelSeconds + toNext : 0);
             g.omj = t.OnBreak ? 1 : 0;
             g.omk = t.LevelNo;
             g.oml = RankOf(t, e);
@@ -950,7 +1007,7 @@ namespace StandInServer
             List<long> chips = t.Alive.Select(x => x.Chips).ToList();
             g.omu = chips.Count > 0 ? chips.Min() : 0; g.omv = chips.Count > 0 ? chips.Max() : 0; g.omw = chips.Count > 0 ? (long)chips.Average() : 0;
             g.omx = t.Entrants.Sum(x => x.Entries); g.omy = t.Rebuys; g.omz = t.AddOns;
-            g.szRoomName = Rules.Title ?? "";
+            g.szRoomName = R.Title ?? "";
             return g;
         }
 
@@ -963,6 +1020,18 @@ namespace StandInServer
                 m.jsonVirutalInfo[i] = new sttable { RoomNo = i + 1, PlayerNum = c.Count, MaxChip = c.Count > 0 ? c.Max() : 0, MinChip = c.Count > 0 ? c.Min() : 0 };
             }
             return m;
+        }
+
+        public bool SetChips(string who, long chips)
+        {
+            lock (m_gate)
+            {
+                Entrant e = Current == null || Current.Done ? null : Current.Alive.FirstOrDefault(x => x.Nick == who || x.Account?.Id == who);
+                if (e == null) return false;
+                e.Chips = chips;
+                if (chips == 0 && Current.Started) AfterHands(Current);
+                return true;
+            }
         }
 
         /// <summary>The console's "tourney" lines: the event, its level, tables and ranks.</summary>

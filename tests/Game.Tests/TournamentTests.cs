@@ -1,0 +1,111 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Net.Sockets;
+using App.Resources;
+using StandInServer;
+using TALRAREL.Data;
+using TALRAREL.Event;
+using TALRAREL.Holdem;
+using TALRAREL.SitAndGo;
+using TALRAREL.Tournament;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs D1-D3: the tournament and sit-and-go tables, launched from the lobby, against the stand-in's game
+    /// servers (their hands run on their own timer; a test sets a player's chips with the server's console).</summary>
+    public class TournamentTests : TableTest
+    {
+        private Master_Holdem Join(GameServer server, TourneyRules rules)
+        {
+            server.Rules = rules;
+            return JoinTable(Room(server.SitAndGo ? GameType.SitAndGo : GameType.Tornament, server.Port, 0, rules.BuyIn, rules.BuyIn));
+        }
+
+        private static TourneyRules Slow(TourneyRules r)
+        {
+            r.HandSeconds = 1000;
+            return r;
+        }
+
+        /// <summary>A popup of the table's upper panel (popups are inactive until shown).</summary>
+        private static T Popup<T>(string field) where T : class
+        {
+            Panel_HoldemUp up = EngineHost.Find<Panel_HoldemUp>();
+            for (Type t = up.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (f != null) return (T)f.GetValue(up);
+            }
+            return null;
+        }
+
+        private long MoneyOnServer() { return Server.Store.Find(Id).Money; }
+
+        [Fact]
+        public void D1_EntersTheTournamentTableLoggingInAgainWhenTheServerSaysSo()
+        {
+            GameServer tour = Server.Tournaments[0];
+            tour.Rules = Slow(new TourneyRules());
+            string arg = LobbyArgument(Room(GameType.Tornament, tour.Port, 0, 10000, 10000));
+            // The same user is still connected to the tournament: the table's first login is answered -9.
+            using TcpClient old = new TcpClient("127.0.0.1", tour.Port);
+            LoginRequest login = GameServer.Make<LoginRequest>(5001);
+            login.UserTag = Id;
+            login.Token = Pw;
+            byte[] bytes = LobbyServer.ToBytes(login);
+            old.GetStream().Write(bytes, 0, bytes.Length);
+            Assert.True(old.GetStream().Read(new byte[256], 0, 256) > 0);
+
+            Master_Holdem h = BootTable(arg);
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            Assert.Equal(0, old.GetStream().Read(new byte[256], 0, 256));
+            Assert.Equal(Server.Store.Find(Id).UserIdx, h.Data.MySeat.UserIdx);
+            Assert.Equal(10000, h.Data.MySeat.TableMoney);
+            Assert.Equal(1000000 - 11000, MoneyOnServer());
+        }
+
+        [Fact]
+        public void D2_RebuysTakesTheAddOnAndSeesTheBlindsRise()
+        {
+            TourneyRules r = new TourneyRules { HandSeconds = 0.5, LevelSeconds = 4, BreakAfterLevel = 2, BreakSeconds = 60 };
+            Master_Holdem h = Join(Server.Tournaments[0], r);
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            long bigBlind = h.Data.RoomSettings.BigBlind;
+
+            Server.Execute("tourney chips " + Id + " 0");
+            Graphic_TournamentRebuy rebuy = Popup<Graphic_TournamentRebuy>("graphic_TournamentRebuy");
+            Assert.True(WaitFor(() => rebuy.isOpen));
+            Assert.True(rebuy.b_rebuy.interactable);
+            Do("click Graphic_TournamentRebuy.B_Ok");
+            Assert.True(WaitFor(() => Global_Data.ServerInfo.Money == 1000000 - 2 * 11000));
+
+            Graphic_TournamentAddOn addOn = Popup<Graphic_TournamentAddOn>("graphic_TournamentAddOn");
+            Assert.True(WaitFor(() => addOn.isOpen, 600f));
+            Do("click Graphic_TournamentAddOn.B_Ok");
+            Assert.True(WaitFor(() => Global_Data.ServerInfo.Money == 1000000 - 3 * 11000 && !addOn.isOpen));
+            Assert.Equal(Global_Data.ServerInfo.Money, MoneyOnServer());
+            Assert.True(h.Data.RoomSettings.BigBlind > bigBlind);
+        }
+
+        [Fact]
+        public void D3_PlaysASitAndGoToItsResult()
+        {
+            TourneyRules r = TourneyRules.SitAndGo();
+            r.HandSeconds = 0.2;
+            r.LevelSeconds = 1;
+            r.StartChips = 1000;
+            Master_Holdem h = Join(Server.SitAndGo, r);
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            Graphic_SitAndGoWin win = Popup<Graphic_SitAndGoWin>("graphic_win");
+            Graphic_SitAndGoFail fail = Popup<Graphic_SitAndGoFail>("graphic_fail");
+            Assert.True(WaitFor(() => win.isOpen || fail.isOpen, 1200f));
+            Entrant me = Server.SitAndGo.Current.Entrants.Single(e => e.Account != null);
+            Assert.Equal(me.Prize > 0, win.isOpen);
+            if (win.isOpen) Assert.Equal(me.Rank + StringTable.GetString7810(), win.t_rank.text);
+            Assert.Equal(1000000 - 1100 + me.Prize, MoneyOnServer());
+        }
+    }
+}
