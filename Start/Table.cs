@@ -58,6 +58,7 @@ public static partial class Program
             typeof(Graphic_InsuranceWaiting), typeof(Graphic_InsurancePayout), typeof(Graphic_BuyInPopup), typeof(Graphic_AddChipPopup),
             typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), tcp,
         }).ToArray(), sizes);
+        TablePrefabs();
     }
 
     /// <summary>The player program where the lobby looks for it, in this program's own folder.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Net.Sockets;
@@ -106,6 +107,84 @@ namespace Game.Tests
             Assert.Equal(me.Prize > 0, win.isOpen);
             if (win.isOpen) Assert.Equal(me.Rank + StringTable.GetString7810(), win.t_rank.text);
             Assert.Equal(1000000 - 1100 + me.Prize, MoneyOnServer());
+        }
+        /// <summary>The table's one-button dialogs, by their text.</summary>
+        private static List<string> Dialogs(Master_Holdem h)
+        {
+            List<string> labels = new List<string>();
+            h.Events.AddListener<DialogOptions>(eHoldemEventType.OneButtonT1, d => labels.Add(d.Label));
+            return labels;
+        }
+
+        [Fact]
+        public void RebuyIsOfferedWithTheMoneyForItAndRefusedWithout()
+        {
+            Master_Holdem h = Join(Server.Tournaments[0], Slow(new TourneyRules()));
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            List<string> dialogs = Dialogs(h);
+            Server.Execute("money " + Id + " 5000");
+            Server.Execute("tourney chips " + Id + " 0");
+            Graphic_TournamentRebuy rebuy = Popup<Graphic_TournamentRebuy>("graphic_TournamentRebuy");
+            Assert.True(WaitFor(() => rebuy.isOpen, 300f));
+            Assert.False(rebuy.b_rebuy.interactable);
+            Do("click Graphic_TournamentRebuy.B_Ok");
+            Assert.True(WaitFor(() => dialogs.Contains(PopupMessages.TournamentNoRebuy1), 300f));
+            Assert.Equal(5000, MoneyOnServer());
+        }
+
+        [Fact]
+        public void AddOnIsOfferedInTheBreakAndRefusedWithoutTheMoney()
+        {
+            TourneyRules r = Slow(new TourneyRules { LevelSeconds = 2, BreakAfterLevel = 1 });
+            Master_Holdem h = Join(Server.Tournaments[0], r);
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            List<string> dialogs = Dialogs(h);
+            Server.Execute("money " + Id + " 5000");
+            Graphic_TournamentAddOn addOn = Popup<Graphic_TournamentAddOn>("graphic_TournamentAddOn");
+            Assert.True(WaitFor(() => addOn.isOpen, 300f));
+            Do("click Graphic_TournamentAddOn.B_Ok");
+            Assert.True(WaitFor(() => dialogs.Contains(PopupMessages.TournamentNoAddOn1), 300f));
+            Assert.Equal(5000, MoneyOnServer());
+        }
+
+        [Fact]
+        public void KnockedOutPlayerChoosesReEntry()
+        {
+            Master_Holdem h = Join(Server.Tournaments[0], Slow(new TourneyRules { RebuyLevels = 0 }));
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            Server.Execute("tourney chips " + Id + " 0");
+            Graphic_SitAndGoFail fail = Popup<Graphic_SitAndGoFail>("graphic_fail");
+            Assert.True(WaitFor(() => fail.isOpen, 300f));
+            Assert.Equal(StringTable.CachedString7760(), fail.t_observeOrEntry.text);
+            Do("click Graphic_SitAndGoFail.OnClickObserve");
+            Assert.True(WaitFor(() => MoneyOnServer() == 1000000 - 2 * 11000 && h.Data.MySeat?.TableMoney == 10000, 300f));
+        }
+
+        [Fact]
+        public void WinnerSeesRankAndPrize()
+        {
+            GameServer tour = Server.Tournaments[0];
+            Master_Holdem h = Join(tour, Slow(new TourneyRules { Field = 2 }));
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            Server.Execute("tourney chips " + tour.Current.Entrants.Single(e => e.Account == null).Nick + " 0");
+            Graphic_SitAndGoWin win = Popup<Graphic_SitAndGoWin>("graphic_win");
+            Assert.True(WaitFor(() => win.isOpen, 300f));
+            Assert.Equal(1 + StringTable.GetString7810(), win.t_rank.text);
+            Assert.False(win.g_cancle.activeSelf);
+            Assert.Equal(1000000 - 11000 + 20000 / 2, MoneyOnServer());
+        }
+
+        [Fact]
+        public void BlindLevelChangeReachesTheTable()
+        {
+            TourneyRules r = Slow(TourneyRules.SitAndGo());
+            r.LevelSeconds = 2;
+            Master_Holdem h = Join(Server.SitAndGo, r);
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            BlindLevel next = Server.SitAndGo.Current.Rules.Levels[1];
+            Assert.True(WaitFor(() => h.Data.RoomSettings.BigBlind == next.Big, 300f));
+            Assert.Equal(next.Small, h.Data.RoomSettings.SmallBlind);
+            Assert.Equal(next.Ante, h.Data.RoomSettings.Ante);
         }
     }
 }
