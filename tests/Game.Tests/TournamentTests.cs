@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Net.Sockets;
@@ -22,7 +23,15 @@ namespace Game.Tests
         private Master_Holdem Join(GameServer server, TourneyRules rules)
         {
             server.Rules = rules;
-            return JoinTable(Room(server.SitAndGo ? GameType.SitAndGo : GameType.Tornament, server.Port, 0, rules.BuyIn, rules.BuyIn));
+            return JoinTable(Room(server, rules.BuyIn));
+        }
+
+        /// <summary>The RoomConfig a sit-and-go row (SitAndGoRoomItem.OnClickJoin) or a tournament's start
+        /// (Global_UtilManager.TryJoinTournament) hands on.</summary>
+        private static RoomConfig Room(GameServer server, long buyIn)
+        {
+            return server.SitAndGo ? new RoomConfig { Kind = GameType.SitAndGo, BuyIn = buyIn, IsPaid = true }
+                : new RoomConfig { Kind = GameType.Tornament, Port = server.Port, BuyIn = buyIn };
         }
 
         private static TourneyRules Slow(TourneyRules r)
@@ -50,7 +59,9 @@ namespace Game.Tests
         {
             GameServer tour = Server.Tournaments[0];
             tour.Rules = Slow(new TourneyRules());
-            string arg = LobbyArgument(Room(GameType.Tornament, tour.Port, 0, 10000, 10000));
+            string arg = LobbyArgument(Room(tour, 10000));
+            string launched = Application.dataPath + StringTable.GetString8446() + Application.productName + ".arg";
+            File.Delete(launched);
             // The same user is still connected to the tournament: the table's first login is answered -9.
             using TcpClient old = new TcpClient("127.0.0.1", tour.Port);
             LoginRequest login = GameServer.Make<LoginRequest>(5001);
@@ -60,9 +71,15 @@ namespace Game.Tests
             old.GetStream().Write(bytes, 0, bytes.Length);
             Assert.True(old.GetStream().Read(new byte[256], 0, 256) > 0);
 
-            Master_Holdem h = BootTable(arg);
-            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            BootTable(arg);
+            // The table logs in again a second later through the room holder's join, which launches the table anew
+            // (the boot wrote the real launcher: a recorder stands there again).
+            string launcher = launched.Substring(0, launched.Length - 4);
+            File.WriteAllText(launcher, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.arg\"\n");
+            Assert.True(WaitFor(() => File.Exists(launched), 300f));
             Assert.Equal(0, old.GetStream().Read(new byte[256], 0, 256));
+            Master_Holdem h = BootTable(File.ReadAllText(launched));
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
             Assert.Equal(Server.Store.Find(Id).UserIdx, h.Data.MySeat.UserIdx);
             Assert.Equal(10000, h.Data.MySeat.TableMoney);
             Assert.Equal(1000000 - 11000, MoneyOnServer());

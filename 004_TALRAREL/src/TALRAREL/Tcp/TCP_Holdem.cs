@@ -1534,6 +1534,11 @@ namespace TALRAREL.Tcp
 		    MasterHoldem.Data.SetSeatBets(packet.Bets);
 		    MasterHoldem.Data.SetSeatTableMoney(packet.TableMoneys);
 		    MasterHoldem.Data.SetPots(packet.Pots);
+		    if (MasterHoldem.Data.MySeat != null)
+		    {
+			    MasterHoldem.Data.MySeat.SetHandCards(packet.HandCards);
+		    }
+
 		    if (MasterHoldem.Data.CurrentTurn != null)
 		    {
 			    MasterHoldem.Data.CurrentTurn.CanAct = true;
@@ -1828,6 +1833,7 @@ namespace TALRAREL.Tcp
 		    TimerResponse packet = new TimerResponse();
 		    Marshal.PtrToStructure(pinnedPacket.AddrOfPinnedObject(), packet);
 		    MasterHoldem.Data.SetCurrentTurn(packet.Time, packet.MaxTime);
+		    MasterHoldem.Events.Dispatch(eHoldemEventType.UpdateTimer);
 		    // The timer sound plays once, when exactly 5 seconds have passed since the maximum.
 		    if (packet.MaxTime - packet.Time == 5)
 		    {
