@@ -495,6 +495,7 @@ namespace StandInServer
                 Send(s, b);
             }
             ShowTable(t, s.Entrant.Table, s.Entrant);
+            if (t.FinalTable) Send(s, Make<PacketBase>(6314));  // also to a player who was moving when it was announced
         }
 
         private static gd.game_playerinfo Info(Entrant e)
@@ -502,7 +503,7 @@ namespace StandInServer
             return new gd.game_playerinfo { RoomNo = e.Table + 1, UserIdx = e.UserIdx, Nick = e.Nick, Avata = e.Avatar, TableMoney = e.Chips };
         }
 
-        /// <summary>The start of a hand as the table's client reads it: 6201, then (tournament) 6218 per seat.</summary>
+        /// <summary>The start of a hand as the table's client reads it: 6201 (a tournament table's seats before it).</summary>
         private void ShowTable(Tourney t, int table, Entrant only = null)
         {
             if (table < 0 || table >= t.Tables.Count) return;
@@ -526,6 +527,19 @@ namespace StandInServer
                     ToUser(to, g);
                     continue;
                 }
+                // Every seat of the client's table first, the empty ones (a failed seat of nobody) before the taken
+                // ones, so that the table's views, which read all of them, find them when a seat's event comes; then
+                // the init, which keeps them.
+                foreach (int i in Enumerable.Range(0, Packets.MAX_SEAT).OrderBy(i => i < seats.Length && seats[i] != null))
+                {
+                    Entrant e = i < seats.Length ? seats[i] : null;
+                    SeatOnResponse so = Make<SeatOnResponse>(6218);
+                    so.Result = e == null ? -1 : 0;
+                    so.UserIdx = e?.UserIdx ?? 0;
+                    so.SeatNo = i;
+                    so.Player = e == null ? new gd.game_playerinfo { Nick = "" } : Info(e);
+                    ToUser(to, so);
+                }
                 PT_GAME_INIT init = Make<PT_GAME_INIT>(6201);
                 init.nIsPaid = 1;
                 init.n64BigBlind = t.Lv.Big; init.n64SmallBlind = t.Lv.Small;
@@ -533,15 +547,6 @@ namespace StandInServer
                 for (int i = 0; i < Packets.MAX_SEAT; i++)
                     init.GameInfo[i] = (int)(i < seats.Length && seats[i] != null ? PlayerStatus.Waiting : PlayerStatus.NoPlayer);
                 ToUser(to, init);
-                for (int i = 0; i < seats.Length; i++)
-                {
-                    if (seats[i] == null) continue;
-                    SeatOnResponse so = Make<SeatOnResponse>(6218);
-                    so.UserIdx = seats[i].UserIdx;
-                    so.SeatNo = i;
-                    so.Player = Info(seats[i]);
-                    ToUser(to, so);
-                }
             }
         }
 
@@ -830,7 +835,7 @@ namespace StandInServer
             {
                 int most = open.OrderByDescending(i => Count(t, i)).First(), least = open.OrderBy(i => Count(t, i)).First();
                 if (Count(t, most) - Count(t, least) > 1)
-                    Move(t, t.Tables[most].First(x => x != null && !x.PendingRebuy), least);
+                    Move(t, t.Tables[most].Where(x => x != null && !x.PendingRebuy).OrderBy(x => x.Account != null).First(), least);
             }
             if (open.Count == 1 && t.Tables.Count > 1 && !t.FinalTable)
             {

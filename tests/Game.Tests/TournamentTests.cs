@@ -203,5 +203,23 @@ namespace Game.Tests
             Assert.Equal(next.Small, h.Data.RoomSettings.SmallBlind);
             Assert.Equal(next.Ante, h.Data.RoomSettings.Ante);
         }
+        [Fact]
+        public void BrokenTableMovesThePlayerToTheFinalTable()
+        {
+            GameServer tour = Server.Tournaments[0];
+            Master_Holdem h = Join(tour, Slow(new TourneyRules { Field = 8 }));
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            bool final = false;
+            h.Events.AddListener(eHoldemEventType.RecvFinalTable, () => final = true);
+            Entrant me = tour.Current.Entrants.Single(e => e.Account != null);
+            int from = me.Table;
+            // Four a table; two knocked out at the player's table leave six players: that table breaks up.
+            foreach (Entrant e in tour.Current.Entrants.Where(e => e.Table == from && e != me).Take(2).ToList())
+                Server.Execute("tourney chips " + e.Nick + " 0");
+            Assert.True(WaitFor(() => final, 300f));
+            Assert.NotEqual(from, me.Table);
+            Assert.Equal(me.Table + 1, h.Data.RoomSettings.RoomNo);
+            Assert.True(WaitFor(() => h.Data.MySeat != null && h.Data.MySeat.UserIdx == me.UserIdx, 300f));
+        }
     }
 }

@@ -374,8 +374,13 @@ namespace TALRAREL.Tcp
             // was negative.
             Data.Global_Data.LoginResult = 0;
 
-            // Room data is reset first, so every field set below starts from a fresh state.
+            // Room data is reset first, so every field set below starts from a fresh state. The seats stay: this
+            // init carries none (they come with 6218), and MySeat is read below.
+            PlayerSeat[] seats = this.MasterHoldem.Data.Seats;
+            PlayerSeat mySeat = this.MasterHoldem.Data.MySeat;
             this.MasterHoldem.Data.ResetTable();
+            this.MasterHoldem.Data.Seats = seats;
+            this.MasterHoldem.Data.MySeat = mySeat;
             // While a table move is pending, game init on the old table sends a room-out request.
             if (this.MasterHoldem.Data.IsRoomMoving)
             {
