@@ -10,9 +10,8 @@
 // 1501/1502 tournament register/cancel -> 2501/2502 from Store.Tournaments; 1503 re-entry: logged, no reply.
 //
 // Kept to the client's limits (shared/reference/network.md 3.7):
-//  - TCP_Lobby never drains its second receive buffer, so everything sent on one connection adds up there and at
-//    20000 bytes the client drops the connection and logs in again: no 2901 ping replies, nothing unasked; the
-//    bytes sent per connection are counted and shown by "online".
+//  - the client reads one packet a frame and drops the connection at 20000 unread bytes: no 2901 ping replies,
+//    nothing unasked; the bytes sent per connection are counted and shown by "online".
 //  - one packet per Write, so the client never parses a header from a partial read;
 //  - CheckMsg of 2910 is always decimal seconds (the client long.Parses it without a guard).
 using System;
@@ -38,9 +37,6 @@ namespace StandInServer
 
         /// <summary>The client sends this in cs_login.nVersion (GameProtocol.PACKET_VERSION).</summary>
         public const int PacketVersion = PACKET_VERSION;
-
-        /// <summary>The client's limit for bytes received on one lobby connection (network.md 3.7-a).</summary>
-        public const int ClientBufferLimit = 20000;
 
         public class Session
         {
@@ -222,6 +218,11 @@ namespace StandInServer
                 reply.ErrorCode = LoginFailed;
                 result = m_store.Exists(p.UserID) ? "wrong password" : "no such ID";
             }
+            else if (a.ExcludedUntil != default(DateTime) && DateTime.UtcNow.Date <= a.ExcludedUntil)
+            {
+                reply.ErrorCode = LoginFailed;
+                result = "self-excluded until " + a.ExcludedUntil.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            }
             else
             {
                 string key = NewKey();
@@ -307,7 +308,7 @@ namespace StandInServer
         private void TourRegister(Session s, cs_tour_register p)
         {
             if (s.Account == null) return;
-            sc_tour_register reply = new sc_tour_register { ErrorCode = TourCode(m_store.RegisterTournament(s.Account.Id, p.Idx, DateTime.Now)), Paid = p.Paid, Idx = p.Idx };
+            sc_tour_register reply = new sc_tour_register { ErrorCode = TourCode(m_store.RegisterTournament(s.Account.Id, p.Idx, DateTime.UtcNow)), Paid = p.Paid, Idx = p.Idx };
             reply.Header.nSize = Marshal.SizeOf(typeof(sc_tour_register));
             reply.Header.nType = NO_SC_TOUR_REGISTER;
             m_log("[lobby] #" + s.Number + " 1501 register " + p.Idx + " -> 2501 ErrorCode " + reply.ErrorCode);
@@ -317,7 +318,7 @@ namespace StandInServer
         private void TourCancel(Session s, cs_tour_cancel_register p)
         {
             if (s.Account == null) return;
-            sc_tour_cancel_register reply = new sc_tour_cancel_register { ErrorCode = TourCode(m_store.CancelTournament(s.Account.Id, p.Idx, DateTime.Now)), Paid = p.Paid, Idx = p.Idx };
+            sc_tour_cancel_register reply = new sc_tour_cancel_register { ErrorCode = TourCode(m_store.CancelTournament(s.Account.Id, p.Idx, DateTime.UtcNow)), Paid = p.Paid, Idx = p.Idx };
             reply.Header.nSize = Marshal.SizeOf(typeof(sc_tour_cancel_register));
             reply.Header.nType = NO_SC_TOUR_CANCEL_REGISTER;
             m_log("[lobby] #" + s.Number + " 1502 cancel " + p.Idx + " -> 2502 ErrorCode " + reply.ErrorCode);
@@ -371,7 +372,7 @@ namespace StandInServer
             lock (m_gate)
                 foreach (Session s in m_sessions)
                     lines.Add("#" + s.Number + " " + s.Remote + "  " + (s.Account != null ? "user " + s.Account.UserIdx + " id=" + s.Account.Id : "not logged in")
-                        + "  sent " + s.BytesSent + " of the client's " + ClientBufferLimit + " bytes");
+                        + "  sent " + s.BytesSent + " bytes");
             lines.Add(lines.Count + " lobby connection(s)");
             return lines;
         }
@@ -403,9 +404,6 @@ namespace StandInServer
                     s.Stream.Write(bytes, 0, bytes.Length);
                     s.BytesSent += bytes.Length;
                 }
-                if (s.BytesSent >= ClientBufferLimit)
-                    m_log("[lobby] #" + s.Number + " has now been sent " + s.BytesSent + " bytes: the client drops the connection at "
-                        + ClientBufferLimit + " (TCP_Lobby never drains its pending buffer) and logs in again");
                 return true;
             }
             catch (Exception ex)

@@ -54,7 +54,8 @@ namespace StandInServer
         }
 
         /// <summary>Console "tourney": the sit-and-go and tournament events, their levels, tables and ranks;
-        /// "tourney chips ID|NICK N" sets a player's chips in the running events (0: busted at the next hand).</summary>
+        /// "tourney chips ID|NICK N" sets a player's chips in the running events (0: busted at once);
+        /// "tourney start IDX [MINUTES]" moves the start of the lobby's tournament IDX.</summary>
         private string Tourneys(string[] w)
         {
             if (w.Length == 4 && w[1] == "chips" && long.TryParse(w[3], out long chips) && chips >= 0)
@@ -62,7 +63,17 @@ namespace StandInServer
                 int n = (SitAndGo.SetChips(w[2], chips) ? 1 : 0) + Tournaments.Count(g => g.SetChips(w[2], chips));
                 return n > 0 ? "chips " + w[2] + " " + chips + "\n" : "no player " + w[2] + " in a running event\n";
             }
-            if (w.Length != 1) return "usage: tourney [chips ID|NICK N]\n";
+            if (w.Length >= 3 && w[1] == "start")
+            {
+                // The lobby's tournament IDX starts MINUTES from now (1: time to register in the lobby first).
+                int minutes = 1;
+                if (w.Length > 3 && !int.TryParse(w[3], out minutes)) return "usage: tourney start IDX [MINUTES]\n";
+                Tournament t = Store.FindTournament(w[2]);
+                if (t == null) return "no tournament " + w[2] + "\n";
+                lock (Store.Lock) { t.Start = DateTime.Now.AddMinutes(minutes); t.Finished = false; }
+                return "tournament " + w[2] + " starts at " + t.Start.ToString("HH:mm:ss") + "\n";
+            }
+            if (w.Length != 1) return "usage: tourney [chips ID|NICK N | start IDX [MINUTES]]\n";
             List<string> o = SitAndGo.Describe();
             foreach (GameServer g in Tournaments) o.AddRange(g.Describe());
             return string.Join("\n", o) + "\n";
