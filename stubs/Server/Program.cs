@@ -54,6 +54,8 @@ console commands (stdin):
   tourney                    the sit-and-go and tournament events: level, tables, chips, ranks and prizes
   tourney chips ID|NICK N    a player's chips in the running event (0: out at once, or offered a rebuy)
   tourney start IDX [MIN]    the lobby's tournament IDX starts MIN minutes from now (default 1)
+  tourney register ID IDX    registers an account in the lobby's tournament IDX (buy-in and fee from its money)
+  tourney next               ends the running blind level (or break) now
   help | quit";
 
         /// <summary>Parses the command line; returns an error text, or null when it is fine.</summary>

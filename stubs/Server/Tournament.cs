@@ -55,7 +55,9 @@ namespace StandInServer
 
         /// <summary>Console "tourney": the sit-and-go and tournament events, their levels, tables and ranks;
         /// "tourney chips ID|NICK N" sets a player's chips in the running events (0: busted at once);
-        /// "tourney start IDX [MINUTES]" moves the start of the lobby's tournament IDX.</summary>
+        /// "tourney start IDX [MINUTES]" moves the start of the lobby's tournament IDX; "tourney register ID IDX"
+        /// registers an account in it as the lobby's register does (a second entrant for its minimum); "tourney next"
+        /// ends the running levels and breaks.</summary>
         private string Tourneys(string[] w)
         {
             if (w.Length == 4 && w[1] == "chips" && long.TryParse(w[3], out long chips) && chips >= 0)
@@ -70,10 +72,17 @@ namespace StandInServer
                 if (w.Length > 3 && !int.TryParse(w[3], out minutes)) return "usage: tourney start IDX [MINUTES]\n";
                 Tournament t = Store.FindTournament(w[2]);
                 if (t == null) return "no tournament " + w[2] + "\n";
-                lock (Store.Lock) { t.Start = DateTime.Now.AddMinutes(minutes); t.Finished = false; }
+                lock (Store.Lock) { t.Start = DateTime.UtcNow.AddMinutes(minutes); t.Finished = false; }
                 return "tournament " + w[2] + " starts at " + t.Start.ToString("HH:mm:ss") + "\n";
             }
-            if (w.Length != 1) return "usage: tourney [chips ID|NICK N | start IDX [MINUTES]]\n";
+            if (w.Length == 2 && w[1] == "next")
+            {
+                int n = (SitAndGo.EndLevel() ? 1 : 0) + Tournaments.Count(g => g.EndLevel());
+                return "level or break ended in " + n + " running event(s)\n";
+            }
+            if (w.Length == 4 && w[1] == "register")
+                return "register " + w[2] + " in " + w[3] + ": " + Store.RegisterTournament(w[2], w[3], DateTime.UtcNow) + "\n";
+            if (w.Length != 1) return "usage: tourney [chips ID|NICK N | start IDX [MINUTES] | register ID IDX | next]\n";
             List<string> o = SitAndGo.Describe();
             foreach (GameServer g in Tournaments) o.AddRange(g.Describe());
             return string.Join("\n", o) + "\n";
@@ -461,7 +470,7 @@ namespace StandInServer
                     return t;
                 }
                 int n = m_store.Tournaments.Count;
-                t.Source = m_store.Tournaments.FirstOrDefault(x => !x.Finished && x.Start <= DateTime.Now && x.Entrants.Contains(userIdx)
+                t.Source = m_store.Tournaments.FirstOrDefault(x => !x.Finished && x.Start <= DateTime.UtcNow && x.Entrants.Contains(userIdx)
                     && int.TryParse(x.Idx, out int idx) && (idx - 1) % Math.Max(1, m_ports) == PortIndex);
                 if (t.Source == null) return t;
                 t.Rules.Title = t.Source.Title;
@@ -1036,6 +1045,17 @@ namespace StandInServer
                 m.jsonVirutalInfo[i] = new sttable { RoomNo = i + 1, PlayerNum = c.Count, MaxChip = c.Count > 0 ? c.Max() : 0, MinChip = c.Count > 0 ? c.Min() : 0 };
             }
             return m;
+        }
+
+        /// <summary>Ends the running level (or break) now: the next one starts at the next tick.</summary>
+        public bool EndLevel()
+        {
+            lock (m_gate)
+            {
+                if (Current == null || !Current.Started || Current.Done) return false;
+                Current.NextLevelAt = Current.BreakEndsAt = Now;
+                return true;
+            }
         }
 
         public bool SetChips(string who, long chips)
