@@ -221,5 +221,18 @@ namespace Game.Tests
             Assert.Equal(me.Table + 1, h.Data.RoomSettings.RoomNo);
             Assert.True(WaitFor(() => h.Data.MySeat != null && h.Data.MySeat.UserIdx == me.UserIdx, 300f));
         }
+        [Fact]
+        public void SitAndGoInfoShowsTheFieldAndTheRanks()
+        {
+            Master_Holdem h = Join(Server.SitAndGo, Slow(TourneyRules.SitAndGo()));
+            Assert.True(WaitFor(() => h.Data.MySeat != null));
+            h.Events.Dispatch(eHoldemEventType.OnClickMenu);    // the room holder's menu button
+            Do("click Graphic_MenuPanel.OnClickRoomInfo");
+            Graphic_SitAndGoRoomInfo info = Popup<Graphic_SitAndGoRoomInfo>("graphic_roomInfo");
+            string remain = StringTable.CachedString7765() + 6 + StringTable.GetString386() + 6 + StringTable.GetString124();
+            Assert.True(WaitFor(() => info.isOpen && info.graphic_info.t_remainUser.text == remain, 300f));
+            Do("click Graphic_SitAndGoRoomInfo.OnClickRank");
+            Assert.True(WaitFor(() => info.graphic_rank.rect.content.GetComponentsInChildren<RankEntry>(true).Any(r => r.t_nick.text.Contains(Nick)), 300f));
+        }
     }
 }

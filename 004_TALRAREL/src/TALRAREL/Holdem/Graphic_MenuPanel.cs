@@ -66,6 +66,24 @@ namespace TALRAREL.Holdem
             master.Events.Dispatch(eHoldemEventType.OnClickAutoRebuySetting);
         }
 
+        /// <summary>
+        /// The sit-and-go and tournament tables' info popup (TCP_SitAndGo asks for info, rank and blinds).
+        /// </summary>
+        public void OnClickRoomInfo()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.OnClickRoomInfo);
+        }
+
+        /// <summary>
+        /// A tournament's rebuy popup.
+        /// </summary>
+        public void OnClickRebuy()
+        {
+            Hide();
+            master.Events.Dispatch(eHoldemEventType.OnClickRebuy);
+        }
+
         public void OnClickEmoticon()
         {
             Hide();
