@@ -6,11 +6,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using App.Resources;
 using TALRAREL.Data;
 using TALRAREL.Holdem;
 using TALRAREL.Lobby;
+using TALRAREL.SitAndGo;
 using TALRAREL.Sound;
+using TALRAREL.Tournament;
 using TALRAREL.Tcp;
 using UnityEngine;
 
@@ -51,15 +54,22 @@ public static partial class Program
         foreach (string suit in new[] { "clover", "diamond", "heart", "space" })
             foreach (string set in new[] { "Sprites", "FourSprites", "FourWhiteSprites" })
                 sizes["Sprite_Holdem." + suit + set] = Count<CARD_NUMBER>();
-        EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.TABLE), new[]
+        // A sit-and-go table's upper panel adds its room info, win and knock-out popups; a tournament's adds the
+        // tournament info popup (in place of the room info), the add-on and rebuy popups.
+        Type[] up = type == GameType.SitAndGo ? new[] { typeof(Panel_SitAndGoUp), typeof(Graphic_SitAndGoRoomInfo), typeof(Graphic_SitAndGoWin), typeof(Graphic_SitAndGoFail) }
+            : type == GameType.Tornament ? new[] { typeof(Panel_TournamentUp), typeof(Graphic_TournamentInfoPopup), typeof(TournamentInfoView), typeof(Graphic_TournamentRebuy),
+                typeof(Graphic_TournamentAddOn), typeof(Graphic_SitAndGoWin), typeof(Graphic_SitAndGoFail) }
+            : new[] { typeof(Panel_HoldemUp) };
+        EngineHost.RegisterScene(SceneLoader.GetSceneKey(SCENE.TABLE), up.Concat(new[]
         {
             typeof(Master_TableBoot), typeof(Master_Holdem), typeof(Pool_Holdem), typeof(Sprite_Holdem), typeof(Panel_HoldemBg),
-            typeof(Panel_HoldemUp), typeof(Panel_HoldemUser), typeof(Graphic_ActionPanel), typeof(Graphic_MenuPanel),
+            typeof(Panel_HoldemUser), typeof(Graphic_ActionPanel), typeof(Graphic_MenuPanel),
             typeof(Graphic_SettingPopup), typeof(Graphic_EmoticonPopup), typeof(Graphic_Calculator), typeof(Graphic_HoldemHistoryPopup),
             typeof(Panel_UserHUD), typeof(Panel_Jackpot), typeof(Graphic_JackpotBanner), typeof(Graphic_Insurance),
             typeof(Graphic_InsuranceWaiting), typeof(Graphic_InsurancePayout), typeof(Graphic_BuyInPopup), typeof(Graphic_AddChipPopup),
             typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), typeof(SoundLibrary_Lobby), typeof(Global_HoldemRoom), tcp,
-        }, sizes);
+        }).ToArray(), sizes);
+        TablePrefabs();
     }
 
     /// <summary>The player program where the lobby looks for it, in this program's own folder.</summary>

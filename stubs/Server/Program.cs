@@ -51,6 +51,11 @@ console commands (stdin):
   servercheck now            lobby 2910 with 0 seconds: the client logs out
   servercheck off            lobby 2910 with Check 0: the client closes the toast
   logout ID|all              lobby 2003 forced logout (the client shows it and stays logged out)
+  tourney                    the sit-and-go and tournament events: level, tables, chips, ranks and prizes
+  tourney chips ID|NICK N    a player's chips in the running event (0: out at once, or offered a rebuy)
+  tourney start IDX [MIN]    the lobby's tournament IDX starts MIN minutes from now (default 1)
+  tourney register ID IDX    registers an account in the lobby's tournament IDX (buy-in and fee from its money)
+  tourney next               ends the running blind level (or break) now
   help | quit";
 
         /// <summary>Parses the command line; returns an error text, or null when it is fine.</summary>

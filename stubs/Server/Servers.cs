@@ -53,9 +53,7 @@ namespace StandInServer
             {
                 s.Lobby.Start();                        // binds, then options.Lobby is the actual port
                 s.Holdem.Start();                       // the same for options.Holdem
-                options.SitAndGo = s.Reserve(options.SitAndGo);
-                for (int i = 0; i < options.Tournament.Count; i++)
-                    options.Tournament[i] = s.Reserve(options.Tournament[i]);
+                s.StartGames();                         // sit-and-go and tournament servers (Tournament.cs)
                 s.Web.Start();                          // the same for options.Web
             }
             catch (Exception)
@@ -106,7 +104,7 @@ namespace StandInServer
         {
             return "stand-in servers: web http://" + Options.Host + ":" + Options.Web + "/  lobby " + Options.Lobby
                 + "  holdem " + Options.Holdem + "  sitandgo " + Options.SitAndGo + "  tournament " + string.Join(",", Options.Tournament)
-                + "  minver " + Options.MinVer + "  ver " + Options.Ver + "  (sitandgo/tournament: not yet served)";
+                + "  minver " + Options.MinVer + "  ver " + Options.Ver;
         }
 
         /// <summary>True once a "quit" command ran.</summary>
@@ -205,6 +203,9 @@ namespace StandInServer
                         o.WriteLine(Store.SetMoney(w[1], money) ? "money " + w[1] + " " + money : "no account " + w[1]);
                         break;
                     }
+                case "tourney":
+                    o.Write(Tourneys(w));
+                    break;
                 case "help":
                     o.WriteLine(Options.Usage);
                     o.Write(LobbyUsage);
@@ -225,6 +226,7 @@ namespace StandInServer
             Web.Stop();
             Lobby.Stop();
             Holdem.Stop();
+            StopGames();
             foreach (TcpListener l in m_reserved) { try { l.Stop(); } catch (Exception) { } }
             m_reserved.Clear();
         }
