@@ -53,7 +53,7 @@ namespace StandInServer
 
         /// <summary>Milliseconds between the dealer's steps; a turn lasts TurnSeconds.</summary>
         public int Pace = 500;
-        public int TurnSeconds = 15;
+        public int TurnSeconds = 30;
         public Random Random = new Random();
 
         public HoldemServer(Options options, Store store, Action<string> log)

@@ -176,12 +176,14 @@ namespace StandInServer
                     case 5003:
                         {
                             ChatRequest r = LobbyServer.FromBytes<ChatRequest>(p, 0);
+                            Log(c.Account.Nick + " says " + r.Message);
                             Broadcast(HoldemServer.Header(new ChatResponse { Nick = c.Account.Nick ?? "", Message = r.Message ?? "" }, 6003));
                             break;
                         }
                     case 5222:
                         {
                             EmoticonRequest r = LobbyServer.FromBytes<EmoticonRequest>(p, 0);
+                            Log(c.Account.Nick + " sends emoticon " + r.Index);
                             Broadcast(HoldemServer.Header(new EmoticonResponse { UserIdx = c.Account.UserIdx, Type = r.Type, Index = r.Index, TargetIndex = r.TargetIndex }, 6222));
                             break;
                         }
@@ -241,6 +243,7 @@ namespace StandInServer
                             AutoRebuyRequest r = LobbyServer.FromBytes<AutoRebuyRequest>(p, 0);
                             if (me == null) break;
                             me.AutoRebuy = r.Code == 1 ? Math.Min(Math.Max(r.Value, Room.MinBuyIn), Room.MaxBuyIn) : 0;
+                            Log(me.Nick + " auto rebuy " + (me.AutoRebuy > 0 ? me.AutoRebuy.ToString() : "off"));
                             m_server.Send(c, HoldemServer.Header(new AutoRebuyResponse { IsOn = (byte)(me.AutoRebuy > 0 ? 1 : 0), Amount = me.AutoRebuy }, 6229));
                             break;
                         }
@@ -257,12 +260,14 @@ namespace StandInServer
                         if (me == null) break;
                         me.Away = false;
                         me.LeftSeat = false;
+                        Log(me.Nick + " is back");
                         Broadcast(HoldemServer.Header(new AwayResponse { UserIdx = me.UserIdx, AwayState = 0 }, 6221));
                         break;
                     case 5925: // sit out from the next hand
                     case 5926:
                         if (me == null) break;
                         me.LeftSeat = type == 5925;
+                        Log(me.Nick + (me.LeftSeat ? " sits out from the next hand" : " stays"));
                         if (type == 5925) Broadcast(HoldemServer.Header(new LeftSeatResponse { UserIdx = me.UserIdx }, 6925));
                         else Broadcast(HoldemServer.Header(new LeftSeatCancelResponse { UserIdx = me.UserIdx }, 6926));
                         break;
@@ -270,6 +275,7 @@ namespace StandInServer
                         {
                             CardOpenRequest r = LobbyServer.FromBytes<CardOpenRequest>(p, 0);
                             if (me == null || me.Cards == null) break;
+                            Log(me.Nick + " shows " + (CardOpenType)r.OpenType + ": " + string.Join(" ", me.Cards));
                             Broadcast(HoldemServer.Header(new OpenCardResponse { UserIdx = me.UserIdx, Cards = new[] {
                                 (byte)(r.OpenType != (int)CardOpenType.second ? me.Cards[0] : 0), (byte)(r.OpenType != (int)CardOpenType.first ? me.Cards[1] : 0) } }, 6227));
                             break;
@@ -342,6 +348,8 @@ namespace StandInServer
                 foreach (Player b in Seats.Where(x => x != null && x.Bot && x.Stack < Room.BigBlind)) b.Stack = Room.MaxBuyIn / 2;
                 players = Seats.Where(x => x != null && !x.Booked && !x.Away && !x.LeftSeat && x.Stack >= Room.BigBlind).ToList();
                 if (!Seats.Any(x => x != null && !x.Bot && !x.Booked) || players.Count < 2 || m_conns.Count == 0) return;
+                foreach (Player p in Seats.Where(x => x != null && !x.Bot && !players.Contains(x)))
+                    Log(p.Nick + " is not dealt in:" + (p.Booked ? " booked" : "") + (p.Away ? " away" : "") + (p.LeftSeat ? " sitting out" : "") + (p.Stack < Room.BigBlind ? " no chips" : ""));
             }
             try { PlayHand(players); }
             finally
@@ -510,6 +518,7 @@ namespace StandInServer
                 max = p.Stack > call ? call + p.Street + p.Stack : 0;
                 Broadcast(HoldemServer.Header(new TurnUserResponse { UserIdx = p.UserIdx }, 6206));
                 Broadcast(HoldemServer.Header(new TimerResponse { Time = m_server.TurnSeconds, MaxTime = m_server.TurnSeconds }, 3001));
+                if (!p.Bot) Log(p.Nick + " to act: call " + call + ", raise to " + min + ".." + max + ", stack " + p.Stack + ", pot " + m_pot);
                 prompt = HoldemServer.Header(new BettingResponse { UserIdx = p.UserIdx, CallAmount = call, MinRaise = min, MaxRaise = max, CanCheck = (byte)(call == 0 ? 1 : 0) }, 6207);
                 Broadcast(prompt);
             }
