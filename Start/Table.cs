@@ -20,7 +20,9 @@ public static partial class Program
     {
         GameType type = Master_TableBoot.Argument == null ? GameType.Holdem : Master_TableBoot.Read(Master_TableBoot.Argument)._type;
         RegisterTable(type);
-        WriteLauncher();
+        // Only the program itself is the player; a test host that registers the scenes puts its own stand-in there.
+        if (System.Reflection.Assembly.GetEntryAssembly() == typeof(Program).Assembly)
+            WriteLauncher();
     }
 
     /// <summary>TABLE with the TCP class of that game type: cash tables TCP_Holdem, sit-and-go and tournaments their own.</summary>
