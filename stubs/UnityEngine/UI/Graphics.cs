@@ -33,12 +33,18 @@ namespace UnityEngine.UI
         public void ConsoleInput(string input) { text = input; }
     }
 
-    public class Image : MaskableGraphic
+    /// <summary>`show` prints the name of its sprite (missing art is a blank named after the field that holds it: a card
+    /// shows as its suit's sprite list and index); an image without a sprite is not shown.</summary>
+    public class Image : MaskableGraphic, IConsoleControl
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+
+        public string ConsoleText { get { return m_Sprite == null ? null : m_Sprite.name; } }
+
+        public void ConsoleInput(string input) { }
 
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
