@@ -17,7 +17,6 @@ namespace StandInServer
 {
     public sealed partial class Servers : IDisposable
     {
-        private readonly List<TcpListener> m_reserved = new List<TcpListener>();  // game servers: bound, not yet served
         private bool m_disposed;
 
         public Options Options { get; }
@@ -62,31 +61,6 @@ namespace StandInServer
                 throw;
             }
             return s;
-        }
-
-        /// <summary>A game server's port: bound so it stays ours (and a 0 gets its real number); connections are
-        /// taken and closed at once until that server is served.</summary>
-        private int Reserve(int port)
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, port);
-            l.Start();
-            m_reserved.Add(l);
-            int actual = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.BeginAcceptTcpClient(Refuse, l);
-            return actual;
-        }
-
-        private void Refuse(IAsyncResult ar)
-        {
-            TcpListener l = (TcpListener)ar.AsyncState;
-            try
-            {
-                TcpClient c = l.EndAcceptTcpClient(ar);
-                Log("[tcp] port " + ((IPEndPoint)l.LocalEndpoint).Port + ": this game server is not served yet; connection closed");
-                c.Close();
-                l.BeginAcceptTcpClient(Refuse, l);
-            }
-            catch (Exception) { }                       // stopped
         }
 
         /// <summary>Free loopback port (for the HttpListener, which cannot bind port 0 itself).</summary>
@@ -227,8 +201,6 @@ namespace StandInServer
             Lobby.Stop();
             Holdem.Stop();
             StopGames();
-            foreach (TcpListener l in m_reserved) { try { l.Stop(); } catch (Exception) { } }
-            m_reserved.Clear();
         }
     }
 }
