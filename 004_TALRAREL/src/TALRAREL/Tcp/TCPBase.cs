@@ -407,13 +407,22 @@ namespace TALRAREL.Tcp
             // first.
             if (client == null)
             {
-                client = new TcpClient();               //TCP클라이언트 생성
+                TcpClient tcp = client = new TcpClient();               //TCP클라이언트 생성
 
                 ServerEndpoint cNetwork_info = (ServerEndpoint)networkInfo;                
 
                 // Uses the first address that DNS returns, mapped to IPv4. The GameKind field is
                 // passed as the port.
-                asyncResult = client.BeginConnect(System.Net.Dns.GetHostAddresses(cNetwork_info.BaseUrl)[0].MapToIPv4(), cNetwork_info.GameKind, new AsyncCallback(ConnectCallBack), client);
+                // The main thread may reset the connection (close and drop the client) meanwhile: then there is
+                // nothing left to connect, and this thread ends quietly instead of taking the program down.
+                try
+                {
+                    asyncResult = tcp.BeginConnect(System.Net.Dns.GetHostAddresses(cNetwork_info.BaseUrl)[0].MapToIPv4(), cNetwork_info.GameKind, new AsyncCallback(ConnectCallBack), tcp);
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
 
                 // Blocks this worker thread for up to 7 seconds. On timeout it disconnects with no
                 // retry, and the pending connect is not cancelled.
