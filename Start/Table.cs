@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using App.Resources;
 using TALRAREL.Data;
 using TALRAREL.Holdem;
@@ -16,6 +17,7 @@ using TALRAREL.Sound;
 using TALRAREL.Tournament;
 using TALRAREL.Tcp;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Program
 {
@@ -72,6 +74,28 @@ public static partial class Program
             typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), typeof(SoundLibrary_Lobby), typeof(Global_HoldemRoom), tcp,
         }).ToArray(), sizes);
         TablePrefabs();
+        WireBuyInSlider();
+    }
+
+    private static bool buyInSliderHooked;
+    private static Master_Holdem lastTable;
+
+    /// <summary>The scene file's wiring the popup leans on, once per table scene: its buy-in slider calls
+    /// BuyInSlider when it moves (OnClickMin, OnClickMax and the percentage buttons only set the slider's value).</summary>
+    private static void WireBuyInSlider()
+    {
+        if (buyInSliderHooked) return;
+        buyInSliderHooked = true;
+        EngineHost.FrameHooks += dt =>
+        {
+            Master_Holdem table = EngineHost.Find<Master_Holdem>();
+            if (table == null || ReferenceEquals(table, lastTable)) return;
+            lastTable = table;
+            foreach (Graphic_BuyInPopup popup in EngineHost.AllObjects.SelectMany(o => o.GetComponents<Graphic_BuyInPopup>()).ToList())
+                if (popup.GetType() == typeof(Graphic_BuyInPopup))
+                    ((Slider)typeof(Graphic_BuyInPopup).GetField("sl_buyin", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup))
+                        .onValueChanged.AddListener(popup.BuyInSlider);
+        };
     }
 
     /// <summary>The player program where the lobby looks for it, in this program's own folder.</summary>

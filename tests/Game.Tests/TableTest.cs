@@ -91,11 +91,7 @@ namespace Game.Tests
             Do("click Graphic_HoldemUser.OnClickJoin");
             Assert.True(WaitFor(() => Do("show Graphic_BuyInPopup").Contains("sl_buyin"), T));
             if (buyIn > 0)
-            {
-                // The slider's own event, as the popup's scene wires it.
                 Do("type Graphic_BuyInPopup.sl_buyin " + buyIn);
-                Do("click Graphic_BuyInPopup.BuyInSlider " + buyIn);
-            }
             Do("click Graphic_BuyInPopup.OnClickOK");
             Assert.True(WaitFor(() => table.Data.MySeat != null && table.Data.MySeat.TableMoney > 0, T));
             return table;
