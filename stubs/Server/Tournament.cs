@@ -547,12 +547,14 @@ namespace StandInServer
                     ToUser(to, g);
                     continue;
                 }
-                // Every seat of the client's table first, the empty ones (a failed seat of nobody) before the taken
-                // ones, so that the table's views, which read all of them, find them when a seat's event comes; then
-                // the init, which keeps them.
-                foreach (int i in Enumerable.Range(0, Packets.MAX_SEAT).OrderBy(i => i < seats.Length && seats[i] != null))
+                // Every seat of the client's table first as empty (a failed seat of nobody), from seat 0 up, since the
+                // client's seat handling (Data_Holdem.IndexOfUser) and the table's views read every seat up to the one
+                // of the packet; then the taken ones; then the init, which keeps them.
+                for (int k = 0; k < 2 * Packets.MAX_SEAT; k++)
                 {
-                    Entrant e = i < seats.Length ? seats[i] : null;
+                    int i = k % Packets.MAX_SEAT;
+                    Entrant e = k >= Packets.MAX_SEAT && i < seats.Length ? seats[i] : null;
+                    if (k >= Packets.MAX_SEAT && e == null) continue;
                     SeatOnResponse so = Make<SeatOnResponse>(6218);
                     so.Result = e == null ? -1 : 0;
                     so.UserIdx = e?.UserIdx ?? 0;
