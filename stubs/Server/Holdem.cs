@@ -81,6 +81,17 @@ namespace StandInServer
 
         public List<HoldemTable> Tables() { lock (m_tables) return m_tables.ToList(); }
 
+        /// <summary>The user index at a table position of the table where the user sits (Web: the stats chart), or -1.</summary>
+        public int PlayerAt(int userIdx, int position)
+        {
+            foreach (HoldemTable t in Tables())
+            {
+                HoldemTable.Player me = t.Find(userIdx);
+                if (me != null) return t.UserAt(me.Seat, position);
+            }
+            return -1;
+        }
+
         /// <summary>What the user lost at the tables today (TodayMoneyResponse.TodayMoney).</summary>
         public long TodayLoss(int userIdx) { lock (m_todayLoss) return m_todayLoss.TryGetValue(userIdx, out long v) ? v : 0; }
 

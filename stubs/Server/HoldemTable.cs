@@ -29,6 +29,9 @@ namespace StandInServer
             public int AddOns;
             public long Start;                      // stack when the hand began
             public Tally Action;                    // the user's answer to the turn
+            public int[] Acts = new int[4];         // this hand's folds, checks, calls, raises (BetType order)
+            public int FoldStreet;                  // street of the fold (0 preflop .. 3 river)
+            public bool PutInPreflop;               // called or raised preflop
             public bool Bot { get { return Conn == null; } }
         }
 
@@ -41,7 +44,7 @@ namespace StandInServer
         private readonly Action<string> m_log;
         private readonly object m_gate = new object();
         private volatile bool m_stopped;
-        private int m_dealer = -1, m_hand, m_turn = -1;
+        private int m_dealer = -1, m_hand, m_turn = -1, m_street;
         private long m_bet, m_pot;
         private readonly List<int> m_board = new List<int>();
         private List<int> m_deck;
@@ -70,6 +73,17 @@ namespace StandInServer
         public bool HasFreeSeat() { lock (m_gate) return Enumerable.Range(0, SeatCount).Any(i => Seats[i] == null); }
 
         public Player Find(int userIdx) { lock (m_gate) return Seats.FirstOrDefault(p => p != null && p.UserIdx == userIdx); }
+
+        /// <summary>The user index at a seat as the client shows it to the player at seat own: position 0 is his own seat,
+        /// then round the table of 6 or 9 seats (Data_Holdem.SetReadyStatusPosition); -1 for an empty seat.</summary>
+        public int UserAt(int own, int position)
+        {
+            lock (m_gate)
+            {
+                Player p = Seats[(own + position) % (Room.MaxPlayers == 6 ? 6 : MAX_SEAT)];
+                return p == null ? -1 : p.UserIdx;
+            }
+        }
 
         public void Start() { new Thread(Dealer) { IsBackground = true, Name = "holdem table " + No }.Start(); }
 
@@ -385,7 +399,8 @@ namespace StandInServer
                 foreach (Player p in players)
                 {
                     p.InHand = true;
-                    p.Folded = p.AllIn = p.Acted = false;
+                    p.Folded = p.AllIn = p.Acted = p.PutInPreflop = false;
+                    p.Acts = new int[4];
                     p.Street = p.Total = 0;
                     p.Start = p.Stack;
                     p.Cards = new[] { Draw(), Draw() };
@@ -421,6 +436,7 @@ namespace StandInServer
             string[] streets = { "preflop", "flop", "turn", "river" };
             for (int street = 0; street < 4; street++)
             {
+                m_street = street;
                 if (street > 0)
                 {
                     lock (m_gate)
@@ -587,6 +603,9 @@ namespace StandInServer
                 case BetType.AllIn: Put(p, p.Stack); break;
             }
             if (p.AllIn) kind = BetType.AllIn;
+            p.Acts[(int)(kind != BetType.AllIn ? kind : p.Street > m_bet ? BetType.Raise : BetType.Call)]++;
+            if (kind == BetType.Fold) p.FoldStreet = m_street;
+            if (m_street == 0 && kind >= BetType.Call) p.PutInPreflop = true;
             if (p.Street > m_bet)
             {
                 m_bet = p.Street;
@@ -755,6 +774,8 @@ namespace StandInServer
                         Winners = Per(i => place[i] > 0 ? 1 : 0), Results = Per(i => Seats[i] != null && won.ContainsKey(Seats[i]) ? won[Seats[i]] : 0) }, 6212));
                 }
                 foreach (KeyValuePair<Player, long> w in won) w.Key.Stack += w.Value;
+                foreach (Player p in players)
+                    Record(p, won.TryGetValue(p, out long x) ? x : 0);
                 if (m_insured != null) m_insured.Stack = Math.Max(0, m_insured.Stack + m_insurance);
                 m_insured = null;
                 Log("winners: " + string.Join(", ", won.Where(x => x.Value > 0).Select(x => x.Key.Nick + " " + x.Value)) + (showdown ? " (showdown)" : ""));
@@ -770,6 +791,30 @@ namespace StandInServer
                 }
             }
             Pause(4);
+        }
+
+        /// <summary>A dealt-in player's hand in his Hold'em statistics (the chart's tab 1, of the room's money kind): what
+        /// he won (nothing is a loss), and his actions and fold of the hand.</summary>
+        private void Record(Player p, long won)
+        {
+            m_store.UpdateStats(p.UserIdx, 1, Room.Paid, s =>
+            {
+                s.Nick = p.Nick;
+                s.GameHand++;
+                if (won > 0) s.WinGame++; else s.LoseGame++;
+                s.MaxWinMoney = Math.Max(s.MaxWinMoney, won);
+                s.PreFlopTotal++;
+                if (p.PutInPreflop) s.PreFlopBeting++;
+                s.FoldCnt += p.Acts[0]; s.CheckCnt += p.Acts[1]; s.CallCnt += p.Acts[2]; s.RaiseCnt += p.Acts[3];
+                if (!p.Folded) return;
+                switch (p.FoldStreet)
+                {
+                    case 0: s.PreFlopFold++; break;
+                    case 1: s.FlopFold++; break;
+                    case 2: s.TurnFold++; break;
+                    default: s.RiverFold++; break;
+                }
+            });
         }
 
         /// <summary>Between hands: a user out of chips rebuys the auto-rebuy amount from the account, or sits out.</summary>

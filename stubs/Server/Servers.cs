@@ -37,6 +37,7 @@ namespace StandInServer
             Lobby = new LobbyServer(options, Store, Log);
             Holdem = new HoldemServer(options, Store, Log);
             Web.IsOnline = Lobby.IsOnline;
+            Web.PlayerAt = Holdem.PlayerAt;
         }
 
         /// <summary>Binds every server of the list on 127.0.0.1 and starts serving. Ports given as 0 are picked

@@ -1,5 +1,7 @@
 // Stand-in for the game's servers (not the real servers): player statistics for the stats chart (Graphic_GameChart,
-// RequestFactory.Req_GetGameChart) and the log requests of the network test runner (NetworkTestRunner).
+// RequestFactory.Req_GetGameChart), the table's reports (game enter, sit-and-go result, barcode) and the log requests
+// of the network test runner (NetworkTestRunner).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Resources;
@@ -36,9 +38,9 @@ namespace StandInServer
             lock (m_gate)
             {
                 Account a = FindByIdxLocked(userIdx);
-                if (a == null) return new JArray();
+                if (a == null && userIdx < HoldemServer.BotIdx) return new JArray();
                 ProfileData p = Stats(userIdx, tab, auto);
-                p.Avata = a.Avatar;
+                if (a != null) p.Avata = a.Avatar;
                 return new JArray { JObject.FromObject(p) };
             }
         }
@@ -48,14 +50,29 @@ namespace StandInServer
 
     public partial class WebServer
     {
+        /// <summary>The user index at a table position (0..8, as the client shows the table to the requester) of the
+        /// requester's Hold'em table, or -1 (HoldemServer.PlayerAt).</summary>
+        public Func<int, int, int> PlayerAt;
+
         private void AddStatsRoutes()
         {
             Add(StringTable.GetGameChartPath, "RequestFactory.Req_GetGameChart (stats chart)", GameChart);
             Add(() => "&data[0][data]={}", "NetworkTestRunner (log)", LogLine);
+            Add(StringTable.GetGameEnterReportPath, "RequestFactory.GameId (game enter report)", r => Session(r, a => WebReply.Ok()));
+            Add(StringTable.GetSitAndGoResultReportPath, "RequestFactory.GetRoomUID (sit-and-go result report)", r => Session(r, a => WebReply.Ok()));
+            Add(StringTable.GetBarcodeInfoPath, "HistoryRequests.AsyncBarcodeInfo (barcode)", Barcode);
         }
 
-        /// <summary>«GetChartTabKey» the tab, «GetChartAutoKey» the money kind, «GetChartUserKey» the user index of the
-        /// player whose HUD opened the chart: [his record], or [] for no such player.</summary>
+        /// <summary>After every hand: {«GetResponseFlagKey»: 1} when the request carries a barcode («GetBarcodeKey»,
+        /// ServerInfo.bno), else 0. (The two reports above are not read by their callers: a session check only.)</summary>
+        private WebReply Barcode(WebRequestData req)
+        {
+            return Session(req, a => WebReply.Ok(new JObject { [StringTable.GetResponseFlagKey()] = string.IsNullOrEmpty(req.Field(StringTable.GetBarcodeKey())) ? 0 : 1 }));
+        }
+
+        /// <summary>«GetChartTabKey» the tab, «GetChartAutoKey» the money kind, «GetChartUserKey» the table position of
+        /// the seat whose HUD opened the chart, as the requester sees his table: [that player's record], or [] for no
+        /// player there.</summary>
         private WebReply GameChart(WebRequestData req)
         {
             return Session(req, a =>
@@ -63,7 +80,8 @@ namespace StandInServer
                 if (!req.TryInt(StringTable.GetChartTabKey(), out int tab) || !req.TryInt(StringTable.GetChartAutoKey(), out int auto)
                     || !req.TryInt(StringTable.GetChartUserKey(), out int user))
                     return WebReply.Error(eErrorSymbol.PARAMETERERROR);
-                return WebReply.Ok(m_store.StatsReply(user, tab, auto));
+                int idx = PlayerAt == null ? -1 : PlayerAt(a.UserIdx, user);
+                return WebReply.Ok(idx < 0 ? new JArray() : m_store.StatsReply(idx, tab, auto));
             });
         }
 

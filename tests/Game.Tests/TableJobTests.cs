@@ -1,4 +1,5 @@
 using System.Linq;
+using App.Resources;
 using StandInServer;
 using TALRAREL.Data;
 using TALRAREL.Holdem;
@@ -168,15 +169,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void C11_TableSettingsAndThePlayersStatsChartOpen()
+        public void C11_TableSettingsAndTheOwnSeatsStatsChartAfterAHand()
         {
             Master_Holdem table = Seated(CashRoom());
             Do("click Panel_HoldemUp.OnClickMenu");
             Do("click Graphic_MenuPanel.OnClickSetting");
             Assert.Contains("Graphic_SettingPopup", Do("show Graphic_SettingPopup"));
+            MyTurn(table);
+            Do("click Graphic_ActionPanel.OnClickFold");
+            Assert.True(WaitFor(() => Status(table, RoomStatusType.Finish), T));
+
+            // The own seat's HUD asks for the record of table position 0; the server's players never fold.
             Do("click Graphic_HoldemUser.OnClickProfile");
             Graphic_GameChart chart = EngineHost.Find<Graphic_GameChart>();
-            Assert.Equal(chart.onOff[0], chart.buttons[0].image.sprite);
+            Assert.True(WaitFor(() => chart.holdemContent.gameObject.activeSelf, T));
+            ProfileData mine = Server.Store.StatsReply(Global_Data.ServerInfo.UserIdx, 1, 1)[0].ToObject<ProfileData>();
+            Assert.True(mine.GameHand >= 1 && mine.FoldCnt >= 1 && mine.PreFlopFold >= 1);
+            Assert.Equal(HoldemUtility.FormatChipAmount(mine.GameHand, false), chart.holdemContent.t_hand.text);
+            Assert.Equal(StringTable.GetString275(), chart.holdemContent.t_foldRate.text);
+
+            // No hands on the tournament tab: placeholders, and the bet chart hidden.
+            Do("click Graphic_GameChart.OnClickTornamentTab");
+            Assert.True(WaitFor(() => chart.tornamentContent.gameObject.activeSelf, T));
+            Assert.False(chart.holdemContent.gameObject.activeSelf);
+            Assert.Equal(StringTable.GetString268(), chart.tornamentContent.t_hand.text);
+            Assert.False(chart.tornamentContent.betChart.gameObject.activeSelf);
         }
     }
 }

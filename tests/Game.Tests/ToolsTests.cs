@@ -16,51 +16,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Job E2: the stats chart and the chart data; the error reporter's queue (E3).</summary>
+    /// <summary>Job E2: the chart data (the stats chart is in job C11's test); the error reporter's queue (E3).</summary>
     public class ToolsTests : GameTest
     {
-        [Fact]
-        public void E2_StatsChartShowsThePlayersRecordOnEachTab()
-        {
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
-            Do("click Panel_Login.OnClickLogin 3");
-            Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
-            int me = Global_Data.ServerInfo.UserIdx;
-            Server.Store.UpdateStats(me, 1, 1, p =>
-            {
-                p.GameHand = 8; p.WinGame = 3; p.LoseGame = 1; p.BestJokbo = 2;
-                p.FoldCnt = 2; p.CheckCnt = 1; p.RaiseCnt = 1; p.CallCnt = 4; p.PreFlopFold = 1; p.RiverFold = 1;
-            });
-
-            // The chart as the table scene holds it; the table HUD (job C11) opens it with the HUD's player.
-            EngineHost.RegisterScene("chart", new[] { typeof(Graphic_GameChart) }, new Dictionary<string, int>
-            {
-                { "Graphic_GameChart.buttons", 3 }, { "Graphic_GameChart.onOff", 2 }, { "StatsChartData.v_graphData", 4 },
-            });
-            SceneManager.LoadScene("chart");
-            EngineHost.Step();
-            Graphic_GameChart chart = EngineHost.Find<Graphic_GameChart>();
-            Master_Holdem master = new GameObject("table").AddComponent<Master_Holdem>();
-            chart.Initialize(master);
-            master.Events.Dispatch(eHoldemEventType.UpdateUserHUDData, me);
-
-            Assert.True(WaitFor(() => chart.holdemContent.gameObject.activeSelf));
-            Assert.Same(chart.onOff[0], chart.buttons[0].image.sprite);
-            Assert.Equal(StringTable.GetString273(), chart.holdemContent.t_betRate.text);
-            // Fold, check, raise, call as shares of all actions; folds by street as shares of all folds.
-            Assert.Equal(new[] { 0.25f, 0.125f, 0.125f, 0.5f }, Fills(chart.holdemContent.betChart));
-            Assert.Equal(new[] { 0.5f, 0f, 0f, 0.5f }, Fills(chart.holdemContent.foldChart));
-
-            // No hands on the tournament tab: placeholders, and the bet chart hidden.
-            Do("click Graphic_GameChart.OnClickTornamentTab");
-            Assert.True(WaitFor(() => chart.tornamentContent.gameObject.activeSelf));
-            Assert.False(chart.holdemContent.gameObject.activeSelf);
-            Assert.Same(chart.onOff[1], chart.buttons[0].image.sprite);
-            Assert.Equal(StringTable.GetString268(), chart.tornamentContent.t_hand.text);
-            Assert.Equal(StringTable.GetString272(), chart.tornamentContent.t_betRate.text);
-            Assert.False(chart.tornamentContent.betChart.gameObject.activeSelf);
-        }
-
         [Fact]
         public void ErrorReporterRunsQueuedEventsOneAtATimeInOrder()
         {
@@ -77,11 +35,6 @@ namespace Game.Tests
             ErrorReporter.Instance.Enqueue(new QueuedEvent { wait = Run("b") });
             Assert.True(WaitFor(() => order.Count == 4, 5f));
             Assert.Equal(new[] { "a begins", "a ends", "b begins", "b ends" }, order);
-        }
-
-        private static float[] Fills(StatsChart chart)
-        {
-            return chart.GetMeshGraphic().data.v_graphData.Select(e => e.i_fill.fillAmount).ToArray();
         }
 
         [Fact]
