@@ -81,7 +81,8 @@ public static partial class Program
     private static Master_Holdem lastTable;
 
     /// <summary>The scene file's wiring the popup leans on, once per table scene: its buy-in slider calls
-    /// BuyInSlider when it moves (OnClickMin, OnClickMax and the percentage buttons only set the slider's value).</summary>
+    /// BuyInSlider when it moves (OnClickMin, OnClickMax and the percentage buttons only set the slider's value);
+    /// the seats' groups hold their texts.</summary>
     private static void WireBuyInSlider()
     {
         if (buyInSliderHooked) return;
@@ -95,6 +96,13 @@ public static partial class Program
                 if (popup.GetType() == typeof(Graphic_BuyInPopup))
                     ((Slider)typeof(Graphic_BuyInPopup).GetField("sl_buyin", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup))
                         .onValueChanged.AddListener(popup.BuyInSlider);
+            // The seat's layout: its player texts under its player group, its empty-seat text under its empty group, so
+            // a seat emptied (ezg hides the player group, leaving the texts set) no longer shows its last player.
+            BindingFlags bf = BindingFlags.Instance | BindingFlags.NonPublic;
+            foreach (Graphic_HoldemUser seat in EngineHost.AllObjects.SelectMany(o => o.GetComponents<Graphic_HoldemUser>()).ToList())
+                foreach (string[] f in new[] { new[] { "g_player", "t_nick" }, new[] { "g_player", "t_money" }, new[] { "g_player", "i_avatar" }, new[] { "g_empty", "t_empty" } })
+                    ((Component)typeof(Graphic_HoldemUser).GetField(f[1], bf).GetValue(seat)).transform
+                        .SetParent(((GameObject)typeof(Graphic_HoldemUser).GetField(f[0], bf).GetValue(seat)).transform);
         };
     }
 

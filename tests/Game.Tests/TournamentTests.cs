@@ -220,6 +220,12 @@ namespace Game.Tests
             Assert.NotEqual(from, me.Table);
             Assert.Equal(me.Table + 1, h.Data.RoomSettings.RoomNo);
             Assert.True(WaitFor(() => h.Data.MySeat != null && h.Data.MySeat.UserIdx == me.UserIdx, 300f));
+            // Each player left shows once at the final table: no seat shows a knocked-out or moved player, no nick twice.
+            Assert.True(WaitFor(() =>
+            {
+                string[] nicks = Do("show Panel_HoldemUser").Split('\n').Where(l => l.Contains("t_nick")).ToArray();
+                return nicks.Length == tour.Current.Alive.Count() && tour.Current.Alive.All(e => nicks.Count(l => l.Contains("'" + e.Nick + "'")) == 1);
+            }, 300f));
         }
         [Fact]
         public void SitAndGoInfoShowsTheFieldAndTheRanks()
