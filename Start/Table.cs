@@ -74,19 +74,19 @@ public static partial class Program
             typeof(Graphic_AutoRebuyPopup), typeof(Local_Sound), typeof(SoundLibrary_Lobby), typeof(Global_HoldemRoom), tcp,
         }).ToArray(), sizes);
         TablePrefabs();
-        WireBuyInSlider();
+        WireTableScene();
     }
 
-    private static bool buyInSliderHooked;
+    private static bool tableSceneHooked;
     private static Master_Holdem lastTable;
 
-    /// <summary>The scene file's wiring the popup leans on, once per table scene: its buy-in slider calls
+    /// <summary>The scene file's wiring the table leans on, once per table scene: the buy-in slider calls
     /// BuyInSlider when it moves (OnClickMin, OnClickMax and the percentage buttons only set the slider's value);
     /// the seats' groups hold their texts.</summary>
-    private static void WireBuyInSlider()
+    private static void WireTableScene()
     {
-        if (buyInSliderHooked) return;
-        buyInSliderHooked = true;
+        if (tableSceneHooked) return;
+        tableSceneHooked = true;
         EngineHost.FrameHooks += dt =>
         {
             Master_Holdem table = EngineHost.Find<Master_Holdem>();
