@@ -119,29 +119,13 @@ namespace StandInServer
 
         private void Serve(Conn c)
         {
-            int headerSize = Marshal.SizeOf(typeof(GameProtocol.packet_header));
-            byte[] buffer = new byte[65536];
-            int length = 0;
             try
             {
-                while (true)
+                LobbyServer.ReadPackets(c.Stream, (h, packet) =>
                 {
-                    int n = c.Stream.Read(buffer, length, buffer.Length - length);
-                    if (n <= 0) break;
-                    length += n;
-                    while (length >= headerSize)
-                    {
-                        GameProtocol.packet_header h = LobbyServer.FromBytes<GameProtocol.packet_header>(buffer, 0);
-                        if (h.nSize < headerSize || h.nSize > buffer.Length) throw new InvalidOperationException("bad packet size " + h.nSize);
-                        if (length < h.nSize) break;
-                        byte[] packet = new byte[h.nSize];
-                        Array.Copy(buffer, packet, h.nSize);
-                        Array.Copy(buffer, h.nSize, buffer, 0, length - h.nSize);
-                        length -= h.nSize;
-                        try { Handle(c, h, packet); }
-                        catch (Exception e) { m_log("[holdem] " + h.nType + " failed: " + e.Message); }
-                    }
-                }
+                    try { Handle(c, h, packet); }
+                    catch (Exception e) { m_log("[holdem] " + h.nType + " failed: " + e.Message); }
+                });
             }
             catch (Exception) { }
             c.Client.Close();

@@ -111,39 +111,43 @@ namespace StandInServer
 
         // ---- receive ----
 
-        private void Serve(Session s)
+        /// <summary>Reads whole packets (header first, then the size it names) from the stream until it ends, handing
+        /// each on with its header; a size out of range throws InvalidOperationException.</summary>
+        internal static void ReadPackets(System.IO.Stream stream, Action<packet_header, byte[]> handle)
         {
             int headerSize = Marshal.SizeOf(typeof(packet_header));
             byte[] buffer = new byte[65536];
             int length = 0;
+            while (true)
+            {
+                int n = stream.Read(buffer, length, buffer.Length - length);
+                if (n <= 0) return;
+                length += n;
+                while (length >= headerSize)
+                {
+                    packet_header h = FromBytes<packet_header>(buffer, 0);
+                    if (h.nSize < headerSize || h.nSize > buffer.Length)
+                        throw new InvalidOperationException("bad packet size " + h.nSize + " (type " + h.nType + ")");
+                    if (length < h.nSize) break;
+                    byte[] packet = new byte[h.nSize];
+                    Array.Copy(buffer, packet, h.nSize);
+                    Array.Copy(buffer, h.nSize, buffer, 0, length - h.nSize);
+                    length -= h.nSize;
+                    handle(h, packet);
+                }
+            }
+        }
+
+        private void Serve(Session s)
+        {
             string why = "closed by the client";
             try
             {
-                while (true)
-                {
-                    int n = s.Stream.Read(buffer, length, buffer.Length - length);
-                    if (n <= 0) break;
-                    length += n;
-                    while (length >= headerSize)
-                    {
-                        packet_header h = FromBytes<packet_header>(buffer, 0);
-                        if (h.nSize < headerSize || h.nSize > buffer.Length)
-                        {
-                            why = "bad packet size " + h.nSize + " (type " + h.nType + ")";
-                            throw new InvalidOperationException(why);
-                        }
-                        if (length < h.nSize) break;
-                        byte[] packet = new byte[h.nSize];
-                        Array.Copy(buffer, packet, h.nSize);
-                        Array.Copy(buffer, h.nSize, buffer, 0, length - h.nSize);
-                        length -= h.nSize;
-                        Dispatch(s, h, packet);
-                    }
-                }
+                ReadPackets(s.Stream, (h, packet) => Dispatch(s, h, packet));
             }
             catch (Exception ex)
             {
-                if (!(ex is InvalidOperationException)) why = m_stopped ? "server stopped" : ex.GetType().Name + ": " + ex.Message;
+                why = m_stopped ? "server stopped" : ex is InvalidOperationException ? ex.Message : ex.GetType().Name + ": " + ex.Message;
             }
             lock (m_gate) m_sessions.Remove(s);
             Close(s);

@@ -256,28 +256,9 @@ namespace StandInServer
 
         private void Serve(Session s)
         {
-            int headerSize = Marshal.SizeOf(typeof(GameProtocol.packet_header));
-            byte[] buffer = new byte[65536];
-            int length = 0;
             try
             {
-                while (true)
-                {
-                    int n = s.Stream.Read(buffer, length, buffer.Length - length);
-                    if (n <= 0) break;
-                    length += n;
-                    while (length >= headerSize)
-                    {
-                        GameProtocol.packet_header h = LobbyServer.FromBytes<GameProtocol.packet_header>(buffer, 0);
-                        if (h.nSize < headerSize || h.nSize > buffer.Length) throw new InvalidOperationException("bad packet size " + h.nSize);
-                        if (length < h.nSize) break;
-                        byte[] packet = new byte[h.nSize];
-                        Array.Copy(buffer, packet, h.nSize);
-                        Array.Copy(buffer, h.nSize, buffer, 0, length - h.nSize);
-                        length -= h.nSize;
-                        lock (m_gate) Dispatch(s, h.nType, packet);
-                    }
-                }
+                LobbyServer.ReadPackets(s.Stream, (h, packet) => { lock (m_gate) Dispatch(s, h.nType, packet); });
             }
             catch (Exception ex) { if (!m_stopped) Log("#" + s.Number + " " + ex.GetType().Name + ": " + ex.Message); }
             lock (m_gate)
