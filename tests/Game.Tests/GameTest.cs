@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using StandInServer;
+using TALRAREL.Data;
+using Xunit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -20,6 +22,17 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("STANDIN_WEB", "http://127.0.0.1:" + Server.Options.Web);
             Program.RegisterScenes();
             SceneManager.LoadScene(SceneLoader.GetSceneKey(SCENE.LOAD));
+        }
+
+        /// <summary>The title is up and the server list has arrived.</summary>
+        protected static void Booted()
+        {
+            Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
+        }
+
+        protected void AddAccount(string id, string pw, string nick, bool consent = true)
+        {
+            Assert.Equal(eErrorSymbol.SUCCESS, Server.Store.Register(new Account { Id = id, Password = pw, Nick = nick, Social = 4, Consent = consent }));
         }
 
         /// <summary>The name of the active scene is the scene's key.</summary>

@@ -21,7 +21,7 @@ namespace Game.Tests
 
         protected void EnterLobby()
         {
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
+            Booted();
             Server.Store.Register(new Account { Id = Id, Password = "pw1", Nick = "Lobby1", Social = 4, Consent = true });
             Do("type Graphic_LoginContent.id " + Id);
             Do("type Graphic_LoginContent.pw pw1");

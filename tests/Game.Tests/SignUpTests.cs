@@ -17,11 +17,6 @@ namespace Game.Tests
         // ---- helpers ----
 
         /// <summary>The title is up and the server list has arrived.</summary>
-        private static void Booted()
-        {
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
-        }
-
         /// <summary>The text of the global dialog while it is shown, else null.</summary>
         private static string DialogText()
         {
@@ -42,11 +37,6 @@ namespace Game.Tests
         private static T Field<T>(object target, string name)
         {
             return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-        }
-
-        private void AddAccount(string id, string pw, string nick, bool consent = true)
-        {
-            Assert.Equal(eErrorSymbol.SUCCESS, Server.Store.Register(new Account { Id = id, Password = pw, Nick = nick, Social = 4, Consent = consent }));
         }
 
         private static void LogIn(string id, string pw)

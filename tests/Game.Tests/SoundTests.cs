@@ -12,7 +12,7 @@ namespace Game.Tests
         [Fact]
         public void B22_MusicOffMutesTheMusicPlayersAndStaysOffAfterARestart()
         {
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
+            Booted();
             Do("click Panel_Login.OnClickLogin 3");
             Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
             Assert.True(WaitFor(() => Do("show Master_Boot").Contains("[AudioSource]: clips[0], playing, volume 1")));

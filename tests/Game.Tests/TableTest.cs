@@ -50,7 +50,7 @@ namespace Game.Tests
         protected string LobbyArgument(RoomConfig room)
         {
             AddAccount();
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
+            Booted();
             Do("type Graphic_LoginContent.id " + Id);
             Do("type Graphic_LoginContent.pw " + Pw);
             Do("click Graphic_LoginContent.OnClickPreStartCheck");

@@ -27,17 +27,6 @@ namespace Game.Tests
 
         // ---- helpers ----
 
-        /// <summary>The title is up and the server list has arrived.</summary>
-        private static void Booted()
-        {
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO) && Global_Data.FindServerByType(ServerType.Lobby) != null));
-        }
-
-        private void AddAccount(string id, string pw, string nick)
-        {
-            Assert.Equal(eErrorSymbol.SUCCESS, Server.Store.Register(new Account { Id = id, Password = pw, Nick = nick, Social = 4, Consent = true }));
-        }
-
         private static void LogInByForm(string id, string pw)
         {
             Do("type Graphic_LoginContent.id " + id);
