@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using App.Resources;
 using TALRAREL.Data;
 using TALRAREL.Holdem;
@@ -94,15 +93,12 @@ public static partial class Program
             lastTable = table;
             foreach (Graphic_BuyInPopup popup in EngineHost.AllObjects.SelectMany(o => o.GetComponents<Graphic_BuyInPopup>()).ToList())
                 if (popup.GetType() == typeof(Graphic_BuyInPopup))
-                    ((Slider)typeof(Graphic_BuyInPopup).GetField("sl_buyin", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(popup))
-                        .onValueChanged.AddListener(popup.BuyInSlider);
+                    ((Slider)Field(popup, "sl_buyin")).onValueChanged.AddListener(popup.BuyInSlider);
             // The seat's layout: its player texts under its player group, its empty-seat text under its empty group, so
             // a seat emptied (ezg hides the player group, leaving the texts set) no longer shows its last player.
-            BindingFlags bf = BindingFlags.Instance | BindingFlags.NonPublic;
             foreach (Graphic_HoldemUser seat in EngineHost.AllObjects.SelectMany(o => o.GetComponents<Graphic_HoldemUser>()).ToList())
                 foreach (string[] f in new[] { new[] { "g_player", "t_nick" }, new[] { "g_player", "t_money" }, new[] { "g_player", "i_avatar" }, new[] { "g_empty", "t_empty" } })
-                    ((Component)typeof(Graphic_HoldemUser).GetField(f[1], bf).GetValue(seat)).transform
-                        .SetParent(((GameObject)typeof(Graphic_HoldemUser).GetField(f[0], bf).GetValue(seat)).transform);
+                    ((Component)Field(seat, f[1])).transform.SetParent(((GameObject)Field(seat, f[0])).transform);
         };
     }
 

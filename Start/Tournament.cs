@@ -2,7 +2,6 @@
 // player the winner knocked out with the nick on its first child (Graphic_SitAndGoWin.Win reads both). The scene
 // stand-in gives a prefab a blank object, which takes the components asked of it but has no children; the start
 // gives it the child, once per table scene, as the scene file's prefab holds it.
-using System.Reflection;
 using TALRAREL.SitAndGo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +20,7 @@ public static partial class Program
             Panel_SitAndGoUp up = EngineHost.Find<Panel_SitAndGoUp>();
             if (up == null || ReferenceEquals(up, lastUp)) return;
             lastUp = up;
-            Graphic_SitAndGoWin win = (Graphic_SitAndGoWin)typeof(Panel_SitAndGoUp).GetField("graphic_win", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(up);
+            Graphic_SitAndGoWin win = (Graphic_SitAndGoWin)Field(up, "graphic_win");
             if (win == null || win.winUserPrefab == null || win.winUserPrefab.transform.childCount > 0) return;
             new GameObject("nick").AddComponent<Text>().transform.SetParent(win.winUserPrefab.transform);
         };
