@@ -13,7 +13,6 @@ using UnityEngine.UI;
 public static partial class Program
 {
     private static bool lobbyHooked;
-    private static LobbyController lastLobby;
 
     private static object Field(object owner, string name)
     {
@@ -24,11 +23,9 @@ public static partial class Program
     {
         if (lobbyHooked) return;
         lobbyHooked = true;
-        EngineHost.FrameHooks += dt =>
+        EngineHost.SceneHooks += scene =>
         {
-            LobbyController lobby = EngineHost.Find<LobbyController>();
-            if (lobby == null || ReferenceEquals(lobby, lastLobby)) return;
-            lastLobby = lobby;
+            if (EngineHost.Find<LobbyController>() == null) return;
             Panel_RoomList list = EngineHost.Find<Panel_RoomList>();
             GameObject[] rows = (GameObject[])Field(list, "roomInfo");
             Type[] kinds = { null, typeof(Graphic_TourRoomList), typeof(SitAndGoRoomItem), null, null, typeof(Graphic_TourRoomList), null, typeof(SitAndGoRoomItem) };

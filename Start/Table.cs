@@ -77,7 +77,6 @@ public static partial class Program
     }
 
     private static bool tableSceneHooked;
-    private static Master_Holdem lastTable;
 
     /// <summary>The scene file's wiring the table leans on, once per table scene: the buy-in slider calls
     /// BuyInSlider when it moves (OnClickMin, OnClickMax and the percentage buttons only set the slider's value);
@@ -86,11 +85,9 @@ public static partial class Program
     {
         if (tableSceneHooked) return;
         tableSceneHooked = true;
-        EngineHost.FrameHooks += dt =>
+        EngineHost.SceneHooks += scene =>
         {
-            Master_Holdem table = EngineHost.Find<Master_Holdem>();
-            if (table == null || ReferenceEquals(table, lastTable)) return;
-            lastTable = table;
+            if (EngineHost.Find<Master_Holdem>() == null) return;
             foreach (Graphic_BuyInPopup popup in EngineHost.AllObjects.SelectMany(o => o.GetComponents<Graphic_BuyInPopup>()).ToList())
                 if (popup.GetType() == typeof(Graphic_BuyInPopup))
                     ((Slider)Field(popup, "sl_buyin")).onValueChanged.AddListener(popup.BuyInSlider);

@@ -9,17 +9,15 @@ using UnityEngine.UI;
 public static partial class Program
 {
     private static bool tablePrefabsHooked;
-    private static Panel_SitAndGoUp lastUp;
 
     private static void TablePrefabs()
     {
         if (tablePrefabsHooked) return;
         tablePrefabsHooked = true;
-        EngineHost.FrameHooks += dt =>
+        EngineHost.SceneHooks += scene =>
         {
             Panel_SitAndGoUp up = EngineHost.Find<Panel_SitAndGoUp>();
-            if (up == null || ReferenceEquals(up, lastUp)) return;
-            lastUp = up;
+            if (up == null) return;
             Graphic_SitAndGoWin win = (Graphic_SitAndGoWin)Field(up, "graphic_win");
             if (win == null || win.winUserPrefab == null || win.winUserPrefab.transform.childCount > 0) return;
             new GameObject("nick").AddComponent<Text>().transform.SetParent(win.winUserPrefab.transform);

@@ -22,6 +22,21 @@ namespace UnityEngine
         /// <summary>Once per frame (with deltaTime), after LateUpdate.</summary>
         public static event Action<float> FrameHooks;
 
+        /// <summary>Once a scene is built and awake (Awake/OnEnable ran), before its first Start, with the scene's name:
+        /// the host adds there what the scene file would hold.</summary>
+        public static event Action<string> SceneHooks;
+
+        internal static void RaiseSceneBuilt(string name)
+        {
+            Action<string> hooks = SceneHooks;
+            if (hooks == null) return;
+            foreach (Action<string> h in hooks.GetInvocationList())
+            {
+                try { h(name); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+
         /// <summary>persistentDataPath and the PlayerPrefs folder (default: ./PlayerData under the current directory).</summary>
         public static string DataPath
         {

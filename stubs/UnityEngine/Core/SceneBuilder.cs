@@ -104,6 +104,7 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<Component, GameObject> r in roots) filler.Fill(r.Key, r.Value, 0);
             foreach (KeyValuePair<Component, GameObject> r in roots) Engine.ActivateHierarchy(r.Value);
+            EngineHost.RaiseSceneBuilt(def.name);
         }
 
         internal static bool CanAddToBlank(Type t)
