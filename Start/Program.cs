@@ -66,7 +66,18 @@ public static partial class Program
         });
         LobbyPrefabs();
         RegisterTable();
+        if (bootHooked) return;
+        bootHooked = true;
+        // The boot scene's layout: the dialog's toast text sits under its toast, so closing the toast hides it.
+        EngineHost.SceneHooks += scene =>
+        {
+            if (scene != SceneLoader.GetSceneKey(SCENE.LOAD)) return;
+            MessageDialog dialog = (MessageDialog)Field(EngineHost.Find<Master_Boot>(), "dialog");
+            ((Component)Field(dialog, "toastText")).transform.SetParent(((GameObject)Field(dialog, "toastRoot")).transform);
+        };
     }
+
+    private static bool bootHooked;
 
     private static void Main(string[] args)
     {

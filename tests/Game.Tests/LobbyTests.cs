@@ -180,6 +180,9 @@ namespace Game.Tests
             Assert.Equal(1000000 - 20000, Me.Money);
             Do("click Panel_ShopRenewal.OnClickToggleList on");
             Assert.True(WaitFor(() => EngineHost.AllObjects.Count(go => go.name == "DWSlot(Clone)" && go.activeSelf) == 2, 10f));
+            string rows = Do("show DWSlot#1") + Do("show DWSlot#2");    // each row its own texts (#0: the prefab)
+            Assert.Contains(StringTable.GetDWDepositText(), rows);
+            Assert.Contains(StringTable.GetDWWithdrawText(), rows);
             Server.Execute("dw " + Id + " ok");
             Assert.Equal(1000000 + 10000, Me.Money);
         }
@@ -416,6 +419,8 @@ namespace Game.Tests
             Server.Execute("servercheck 5");
             Assert.True(WaitFor(() => Do("show").Contains("5" + StringTable.GetServerCheck3()), 10f));
             Assert.True(Server.Lobby.IsOnline(Me.UserIdx));
+            Server.Execute("servercheck off");
+            Assert.True(WaitFor(() => !Do("show").Contains("5" + StringTable.GetServerCheck3()), 10f));
             Server.Execute("servercheck now");
             Assert.True(WaitFor(() => !Server.Lobby.IsOnline(Me.UserIdx), 10f));
         }

@@ -147,10 +147,12 @@ namespace UnityEngine
                     && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
             }
 
-            /// <summary>The fields of a game object (component or plain serializable class) that the scene would set.</summary>
-            public void Fill(object target, GameObject root, int depth)
+            /// <summary>The fields of a game object (component or plain serializable class) that the scene would set; their
+            /// own blank objects go under the object that holds them (at), so each clone of a prefab carries its own.</summary>
+            public void Fill(object target, GameObject root, int depth, GameObject at = null)
             {
                 if (depth > 64) return;
+                at = target is Component holder ? holder.gameObject : at ?? root;
                 Type type = target.GetType();
                 HashSet<Type> taken = new HashSet<Type>(); // a second field of the same game type on one object gets its own
                 foreach (FieldInfo f in Cloner.Fields(type))
@@ -164,28 +166,28 @@ namespace UnityEngine
                     {
                         Array a = cur as Array;
                         if (a == null || (sized && a.Length == 0))
-                            f.SetValue(target, MakeArray(ft.GetElementType(), sized ? n : 0, f.Name, root, depth));
+                            f.SetValue(target, MakeArray(ft.GetElementType(), sized ? n : 0, f.Name, root, depth, at));
                     }
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                     {
                         IList l = cur as IList;
                         if (l == null) { l = (IList)Activator.CreateInstance(ft); f.SetValue(target, l); }
                         if (sized && l.Count == 0)
-                            foreach (object e in MakeArray(ft.GetGenericArguments()[0], n, f.Name, root, depth)) l.Add(e);
+                            foreach (object e in MakeArray(ft.GetGenericArguments()[0], n, f.Name, root, depth, at)) l.Add(e);
                     }
                     else if (ft.IsValueType && IsGameType(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsEnum)
                     {
-                        Fill(cur, root, depth + 1);     // a serializable struct is kept inline: filled in its box, then set back
+                        Fill(cur, root, depth + 1, at); // a serializable struct is kept inline: filled in its box, then set back
                         f.SetValue(target, cur);
                     }
                     else if (cur != null && IsPlainSerializable(ft) && ft == cur.GetType())
-                        Fill(cur, root, depth + 1);     // set by its initializer: the scene still holds its content
+                        Fill(cur, root, depth + 1, at); // set by its initializer: the scene still holds its content
                     else if (cur == null)
                     {
                         if (ft == typeof(string)) f.SetValue(target, "");
                         else if (IsEngineObject(ft))
                         {
-                            Object blank = Blank(ft, f.Name, root, depth, taken.Add(ft));
+                            Object blank = Blank(ft, f.Name, root, depth, taken.Add(ft), at);
                             if (!ReferenceEquals(blank, null)) f.SetValue(target, blank);
                             // A toggle group that the start sizes holds that many toggles, as its children.
                             if (blank is UI.ToggleGroup g && sized)
@@ -195,46 +197,47 @@ namespace UnityEngine
                         {
                             object inst = Activator.CreateInstance(ft, true);
                             f.SetValue(target, inst);
-                            Fill(inst, root, depth + 1);
+                            Fill(inst, root, depth + 1, at);
                         }
                     }
                 }
             }
 
-            Array MakeArray(Type et, int n, string fieldName, GameObject root, int depth)
+            Array MakeArray(Type et, int n, string fieldName, GameObject root, int depth, GameObject at)
             {
                 Array a = Array.CreateInstance(et, n);
                 for (int i = 0; i < n; i++)
                 {
                     object e = null;
-                    if (IsEngineObject(et)) e = Blank(et, fieldName + "[" + i + "]", root, depth, false);
+                    if (IsEngineObject(et)) e = Blank(et, fieldName + "[" + i + "]", root, depth, false, at);
                     else if (et == typeof(string)) e = "";
                     else if (IsPlainSerializable(et) || (et.IsValueType && !et.IsPrimitive && !et.IsEnum && IsGameType(et) && et.IsDefined(typeof(SerializableAttribute), false)))
-                    { e = Activator.CreateInstance(et, true); Fill(e, root, depth + 1); }   // a struct is filled boxed, then stored
+                    { e = Activator.CreateInstance(et, true); Fill(e, root, depth + 1, at); }   // a struct is filled boxed, then stored
                     if (e != null) a.SetValue(e, i);
                 }
                 return a;
             }
 
             /// <summary>
-            /// A blank object of the declared type, active, under the root that asked. The game's own component types
-            /// are made once per scene (shared: two components naming the same panel get the same one), except that a
+            /// A blank object of the declared type, active. The game's own component types are made once per scene under
+            /// the root that asked (shared: two components naming the same panel get the same one), except that a
             /// second field of the same type on one object gets its own; engine types (GameObject, Transform, UI
-            /// controls, art) are made per field so that each field has its own object. Abstract types get nothing.
+            /// controls, art) are made per field so that each field has its own object: these go under the holder (at).
+            /// Abstract types get nothing.
             /// </summary>
-            Object Blank(Type t, string fieldName, GameObject root, int depth, bool shared)
+            Object Blank(Type t, string fieldName, GameObject root, int depth, bool shared, GameObject at)
             {
-                if (t == typeof(Transform) || t == typeof(RectTransform)) return Child(fieldName, root).transform;
+                if (t == typeof(Transform) || t == typeof(RectTransform)) return Child(fieldName, at).transform;
                 if (t.IsAbstract || t.IsInterface || Cloner.IsCoreType(t) || t.ContainsGenericParameters) return null;
                 try
                 {
-                    if (t == typeof(GameObject)) return Child(fieldName, root);
+                    if (t == typeof(GameObject)) return Child(fieldName, at);
                     if (typeof(Component).IsAssignableFrom(t))
                     {
                         bool game = IsGameType(t);
                         Component c;
                         if (game && shared && (cache.TryGetValue(t, out c) || (c = Derived(t)) != null)) return c;
-                        GameObject go = Child(game && shared ? t.Name : fieldName, root);
+                        GameObject go = game && shared ? Child(t.Name, root) : Child(fieldName, at);
                         c = go.AddComponentQuiet(t);
                         if (game)
                         {
