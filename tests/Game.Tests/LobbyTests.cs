@@ -465,7 +465,7 @@ namespace Game.Tests
             VideoBackground v = EngineHost.Find<VideoBackground>();
             Assert.True(WaitFor(() => v.mVideoPlayer.isPrepared, 10f));
             v.ShowAndPlay();
-            Assert.True(v.mVideoPlayer.isPlaying);
+            Assert.Contains("mVideoPlayer [VideoPlayer]: no clip, prepared, playing", Do("show VideoBackground"));
         }
     }
 }

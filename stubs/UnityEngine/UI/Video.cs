@@ -10,7 +10,8 @@ namespace UnityEngine.Video
         public VideoClip() { }
     }
 
-    public sealed class VideoPlayer : Behaviour
+    /// <summary>`show` prints its state: its clip or URL, prepared, playing or stopped.</summary>
+    public sealed class VideoPlayer : Behaviour, IConsoleControl
     {
         [SerializeField] string m_Url = "";
         [SerializeField] VideoClip m_Clip;
@@ -50,6 +51,13 @@ namespace UnityEngine.Video
             prepareFrame = -1;
             Pending.Remove(this);
         }
+
+        public string ConsoleText
+        {
+            get { return (m_Clip != null ? m_Clip.name : m_Url.Length > 0 ? m_Url : "no clip") + (prepared ? ", prepared" : "") + (playing ? ", playing" : ", stopped"); }
+        }
+
+        public void ConsoleInput(string text) { }
 
         static readonly List<VideoPlayer> Pending = new List<VideoPlayer>();
 
