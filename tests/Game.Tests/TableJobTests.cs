@@ -46,6 +46,9 @@ namespace Game.Tests
             Assert.Equal(table.Data.TotalPot, table.Data.Seats.Sum(s => s.WinAmount));
             PlayerSeat winner = table.Data.PlayersByRank[1][0];
             Assert.True(winner.WinAmount > 0);
+            // The winner sprite shows on the winner's seat, and goes when the next hand starts.
+            Assert.True(WaitFor(() => Do("show Panel_HoldemUser").Contains("/i_winner [Image]"), T));
+            Assert.True(WaitFor(() => !Do("show Panel_HoldemUser").Contains("/i_winner [Image]"), T));
         }
 
         [Fact]
