@@ -244,17 +244,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B11_TheSafeTakesMoneyOutWithTheNumberPad()
+        public void B11_TheSafeTakesMoneyInAndOutWithTheNumberPad()
         {
             EnterLobby();
-            Server.Store.Update(Id, a => a.SafeMoney = 50000);
             Do("click LobbyMenu.OnClickSafe");
             Assert.True(WaitFor(() => EngineHost.Find<Panel_BankBook>().isOpen, 10f));
-            foreach (char c in "20000") Do("click Logic_NumberPad.OnClickNum " + c);
-            Do("click Panel_BankBook.OnClickConfirm");
-            Assert.True(WaitFor(() => Me.SafeMoney == 30000, 10f));
-            Assert.Equal(1020000, Me.Money);
-            Assert.True(WaitFor(() => Do("show Panel_BankBook").Contains("safeBalance [Text]: 30,000"), 10f));
+            foreach (var (io, amount, safe) in new[] { ("true", "50000", 50000), ("false", "20000", 30000) })
+            {
+                Do("type Panel_BankBook.ToggleItems[0].toggle " + io);     // on: deposit, off: withdraw
+                Do("click Panel_BankBook.OnClickIO");
+                foreach (char c in amount) Do("click Logic_NumberPad.OnClickNum " + c);
+                Do("click Panel_BankBook.OnClickConfirm");
+                Assert.True(WaitFor(() => Do("show Panel_BankBook").Contains("safeBalance [Text]: " + safe.ToString("n0")), 10f));
+            }
+            Assert.Equal(30000, Me.SafeMoney);
+            Assert.Equal(1000000 - 30000, Me.Money);
         }
 
         [Fact]
