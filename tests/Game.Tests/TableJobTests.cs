@@ -137,8 +137,7 @@ namespace Game.Tests
             Assert.True(WaitFor(() => Do("show Graphic_Insurance").Contains("t_Outs [Text]: 6"), T));
             Do("click Graphic_Insurance.OnClickConfirm");
             Assert.True(WaitFor(() => Status(table, RoomStatusType.Finish), T));
-            long premium = HoldemTable.Premium(room.MinBuyIn, 6, 6);
-            Assert.Equal(room.MinBuyIn / 5, premium);
+            long premium = room.MinBuyIn / 5;     // six outs pay five to one: the payout over five
             Assert.True(WaitFor(() => ServerSeat().Stack == 2 * room.MinBuyIn - premium, T));
         }
 

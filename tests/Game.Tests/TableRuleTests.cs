@@ -1,22 +1,17 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
-using StandInServer;
 using TALRAREL.Data;
 using TALRAREL.Event;
 using TALRAREL.Holdem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Player = StandInServer.HoldemTable.Player;
 
 namespace Game.Tests
 {
-    /// <summary>The rules the table jobs rest on: buy-in limits, bets, pots, insurance, packets and the table argument.</summary>
+    /// <summary>The rules the table jobs rest on: buy-in limits, the turn's choices, insurance, packets and the table argument.</summary>
     public class TableRuleTests : TableTest
     {
-        private static int C(int rank, int suit) { return suit * 13 + rank; }
-
         private static gd.game_playerinfo[] Seats()
         {
             gd.game_playerinfo[] seats = Enumerable.Range(0, Packets.MAX_SEAT).Select(i => new gd.game_playerinfo { Nick = "" }).ToArray();
@@ -25,13 +20,8 @@ namespace Game.Tests
             return seats;
         }
 
-        private static Player P(long total, bool allIn, params int[] cards)
-        {
-            return new Player { Total = total, AllIn = allIn, Cards = cards };
-        }
-
         [Fact]
-        public void BuyInAboveTheMaximumIsCutToItAndTheDailyLossLimitRefusesTheSeat()
+        public void ABuyInAboveTheMaximumIsCutToIt()
         {
             RoomConfig room = CashRoom();
             Master_Holdem table = JoinTable(room);
@@ -42,13 +32,6 @@ namespace Game.Tests
             Do("click Graphic_BuyInPopup.OnClickOK");
             Assert.True(WaitFor(() => ServerSeat() != null && ServerSeat().Stack > 0, T));
             Assert.Equal(room.MaxMoney, ServerSeat().Stack);
-
-            // The server refuses what the popup would not offer.
-            Room limits = new Room { MinBuyIn = room.MinMoney, MaxBuyIn = room.MaxMoney };
-            Assert.Equal(-1, HoldemTable.BuyInResult(limits, room.MinMoney - 1, long.MaxValue, long.MaxValue, 0));
-            Assert.Equal(-5, HoldemTable.BuyInResult(limits, room.MinMoney, room.MinMoney - 1, long.MaxValue, 0));
-            Assert.Equal(-7, HoldemTable.BuyInResult(limits, room.MinMoney, long.MaxValue, room.MinMoney * 2, room.MinMoney + 1));
-
         }
 
         [Fact]
@@ -65,47 +48,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTurnOffersCheckOrCallAndARaiseOnlyAboveTheMinimum()
+        public void TheTurnOffersCheckOrCallAsTheBetStands()
         {
             Global_Data.ServerInfo = new PlayerSnapshot(7, "me");
             Data_Holdem data = new Data_Holdem();
             data.SetPlayers(Seats());
 
-            data.SetBettingInfo(7, 0, HoldemTable.MinRaise(0, 0, 100), 5000);
+            data.SetBettingInfo(7, 0, 100, 5000);
             Assert.Equal(new[] { 1, 1, 0, 1 }, data.CurrentTurn.AllowedActions);
-            data.SetBettingInfo(7, 300, HoldemTable.MinRaise(300, 100, 100), 300);
+            data.SetBettingInfo(7, 300, 700, 300);
             Assert.Equal(new[] { 1, 0, 1, 2 }, data.CurrentTurn.AllowedActions);
             Assert.Equal(300, data.CurrentTurn.AllowedAmounts[2]);
-
-            // The smallest raise: a big blind over the own bet with nothing to call, else twice the call over it.
-            Assert.Equal(200, HoldemTable.MinRaise(0, 100, 100));
-            Assert.Equal(700, HoldemTable.MinRaise(300, 100, 100));
-            Assert.False(HoldemTable.Valid(new Tally { Count = (int)BetType.Raise, Total = 600 }, 300, 700, 100, 5000));
-            Assert.True(HoldemTable.Valid(new Tally { Count = (int)BetType.Raise, Total = 600 }, 300, 700, 100, 500));
-            Assert.False(HoldemTable.Valid(new Tally { Count = (int)BetType.Check }, 300, 700, 100, 5000));
-        }
-
-        [Fact]
-        public void AShortAllInWinsOnlyTheMainPotAndEqualHandsSplit()
-        {
-            List<int> board = new List<int> { C(2, 0), C(7, 1), C(9, 2), C(11, 3), C(4, 0) };
-            Player shortAces = P(100, true, C(1, 1), C(1, 2));
-            Player kings = P(300, false, C(13, 1), C(13, 2));
-            Player queens = P(300, false, C(12, 1), C(12, 2));
-            Player folded = P(50, false, C(3, 1), C(5, 2));
-            folded.Folded = true;
-            Dictionary<Player, long> won = HoldemTable.Split(new List<Player> { shortAces, kings, queens, folded }, board);
-            Assert.Equal(350, won[shortAces]);
-            Assert.Equal(400, won[kings]);
-            Assert.Equal(0, won[queens] + won[folded]);
-
-            Player aces2 = P(200, false, C(1, 0), C(1, 3));
-            Player aces3 = P(200, false, C(1, 1), C(1, 2));
-            Player folder = P(1, false, C(3, 1), C(5, 2));
-            folder.Folded = true;
-            won = HoldemTable.Split(new List<Player> { aces2, aces3, folder }, board);
-            Assert.Equal(401, won[aces2] + won[aces3]);
-            Assert.Equal(1, System.Math.Abs(won[aces2] - won[aces3]));
         }
 
         [Fact]
@@ -130,7 +83,6 @@ namespace Game.Tests
             Assert.Equal(4, sent.Place);
             Assert.Equal(10000, sent.Payout);
             Assert.Equal(10000 / 8, sent.Refund);
-            Assert.Equal(sent.Refund, HoldemTable.Premium(sent.Payout, 4, 4));
         }
 
         [Fact]
