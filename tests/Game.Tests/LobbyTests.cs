@@ -180,6 +180,9 @@ namespace Game.Tests
             Assert.Equal(1000000 - 20000, Me.Money);
             Do("click Panel_ShopRenewal.OnClickToggleList on");
             Assert.True(WaitFor(() => EngineHost.AllObjects.Count(go => go.name == "DWSlot(Clone)" && go.activeSelf) == 2, 10f));
+            string rows = Do("show DWSlot#1") + Do("show DWSlot#2");    // each row its own texts (#0: the prefab)
+            Assert.Contains(StringTable.GetDWDepositText(), rows);
+            Assert.Contains(StringTable.GetDWWithdrawText(), rows);
             Server.Execute("dw " + Id + " ok");
             Assert.Equal(1000000 + 10000, Me.Money);
         }
@@ -241,17 +244,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B11_TheSafeTakesMoneyOutWithTheNumberPad()
+        public void B11_TheSafeTakesMoneyInAndOutWithTheNumberPad()
         {
             EnterLobby();
-            Server.Store.Update(Id, a => a.SafeMoney = 50000);
             Do("click LobbyMenu.OnClickSafe");
             Assert.True(WaitFor(() => EngineHost.Find<Panel_BankBook>().isOpen, 10f));
-            foreach (char c in "20000") Do("click Logic_NumberPad.OnClickNum " + c);
-            Do("click Panel_BankBook.OnClickConfirm");
-            Assert.True(WaitFor(() => Me.SafeMoney == 30000, 10f));
-            Assert.Equal(1020000, Me.Money);
-            Assert.True(WaitFor(() => Do("show Panel_BankBook").Contains("safeBalance [Text]: 30,000"), 10f));
+            foreach (var (io, amount, safe) in new[] { ("true", "50000", 50000), ("false", "20000", 30000) })
+            {
+                Do("type Panel_BankBook.ToggleItems[0].toggle " + io);     // on: deposit, off: withdraw
+                Do("click Panel_BankBook.OnClickIO");
+                foreach (char c in amount) Do("click Logic_NumberPad.OnClickNum " + c);
+                Do("click Panel_BankBook.OnClickConfirm");
+                Assert.True(WaitFor(() => Do("show Panel_BankBook").Contains("safeBalance [Text]: " + safe.ToString("n0")), 10f));
+            }
+            Assert.Equal(30000, Me.SafeMoney);
+            Assert.Equal(1000000 - 30000, Me.Money);
         }
 
         [Fact]
@@ -416,6 +423,8 @@ namespace Game.Tests
             Server.Execute("servercheck 5");
             Assert.True(WaitFor(() => Do("show").Contains("5" + StringTable.GetServerCheck3()), 10f));
             Assert.True(Server.Lobby.IsOnline(Me.UserIdx));
+            Server.Execute("servercheck off");
+            Assert.True(WaitFor(() => !Do("show").Contains("5" + StringTable.GetServerCheck3()), 10f));
             Server.Execute("servercheck now");
             Assert.True(WaitFor(() => !Server.Lobby.IsOnline(Me.UserIdx), 10f));
         }
@@ -460,7 +469,7 @@ namespace Game.Tests
             VideoBackground v = EngineHost.Find<VideoBackground>();
             Assert.True(WaitFor(() => v.mVideoPlayer.isPrepared, 10f));
             v.ShowAndPlay();
-            Assert.True(v.mVideoPlayer.isPlaying);
+            Assert.Contains("mVideoPlayer [VideoPlayer]: no clip, prepared, playing", Do("show VideoBackground"));
         }
     }
 }
