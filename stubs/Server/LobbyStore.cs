@@ -41,7 +41,9 @@ namespace StandInServer
         public long Fee;
         public long StartChip;
         public DateTime RegStart;
-        public DateTime Start;
+        private DateTime m_start;
+        /// <summary>Kept in whole seconds, as the list and the details send it, so the status and the time sent agree.</summary>
+        public DateTime Start { get { return m_start; } set { m_start = value.AddTicks(-(value.Ticks % TimeSpan.TicksPerSecond)); } }
         public int LateRegSeconds;
         public int BlindLevelMinutes;
         public int MinUsers;
