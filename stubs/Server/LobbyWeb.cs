@@ -22,6 +22,9 @@ namespace StandInServer
         /// only missions with gold). Weekly: the same, seven times the games.</summary>
         private static readonly int[] MissionGoals = { 1, 3, 5, 10 };
 
+        /// <summary>The tournament server that plays a lobby tournament (set by Servers).</summary>
+        public Func<Tournament, GameServer> PlayedAt;
+
         /// <summary>Whether a user is logged in to the lobby (set by Servers from the lobby server).</summary>
         public Func<int, bool> IsOnline;
 
@@ -30,7 +33,10 @@ namespace StandInServer
             Add(StringTable.GetGameRoomListPath, "RequestFactory.Game_UnopenGameRoomList (rooms)", r => Session(r, a => RoomList(r)));
             Add(StringTable.GetTournamentRoomListPath, "RequestFactory.gkc (tournaments)", r => Session(r, a => TournamentList(r, a)));
             Add(StringTable.GetCallbackPath, "TextRequestRunner.FetchWithCallback (tournament detail)", r => Session(r, a => TournamentDetail(r, a)));
-            Add(StringTable.GetFlagTextPath, "TextRequestRunner.FetchFlagText (tournament rank)", r => Session(r, a => TournamentRank(r)));
+            Add(StringTable.GetTextFlagPath, "TextRequestRunner.FetchTextFlag (tournament blinds)", r => Session(r, a => TournamentTab(r, (g, t) => g.BlindList(t))));
+            Add(StringTable.GetFlagTextPath, "TextRequestRunner.FetchFlagText (tournament entrants, ranks)", r => Session(r, a => TournamentTab(r, (g, t) => g.Registered(t))));
+            Add(StringTable.GetErrorPath, "TextRequestRunner.FetchWithError (tournament tables)", r => Session(r, a => TournamentTab(r, (g, t) => g.TableList(t))));
+            Add(StringTable.GetStringFlagPath, "TextRequestRunner.FetchStringFlag (tournament prizes)", r => Session(r, a => TournamentTab(r, (g, t) => g.PrizeList(t))));
             Add(StringTable.GetConnListPath, "RequestFactory.ghz (ConnList)", r => Session(r, a => WebReply.Ok(JArray.FromObject(m_store.Update(a.Id, x => x.Tables.ToList())))));
             Add(StringTable.GetBaccaratResultPath, "RequestFactory.Baccarat_GetResultData", r => Session(r, a => WebReply.Ok(new JArray())));
             Add(StringTable.GetSeatRequestPath, "RequestFactory.gie (seat)", r => Session(r, a => WebReply.Ok()));
@@ -145,14 +151,17 @@ namespace StandInServer
                 } }));
         }
 
-        /// <summary>RegisterInfo of a tournament: stacks of the entrants (all at the start stack before it runs) and the prize pool.</summary>
-        private WebReply TournamentRank(WebRequestData r)
+        /// <summary>A tab of the tournament details, computed by the tournament server that plays it: the tournament is
+        /// «GetFirstKey», its Idx (the lobby's details) or its title with the paid flag «GetSecondKey» (the table's rank tab
+        /// sends its room name). No tournament, or no answer (the tables before the start), is NOTOURNAMENT.</summary>
+        private WebReply TournamentTab(WebRequestData r, Func<GameServer, Tournament, object> tab)
         {
-            Tournament t = m_store.FindTournament(r.Field(StringTable.GetFirstKey()));
-            if (t == null) return WebReply.Error(eErrorSymbol.NOTOURNAMENT);
-            lock (m_store.Lock)
-                return WebReply.Ok(JObject.FromObject(new RegisterInfo { MinStack = t.StartChip, AvgStack = t.StartChip, MaxStack = t.StartChip,
-                    ranklist = new RegisterRankData[0], list = new long[0], prize = t.BuyIn * t.Entrants.Count }));
+            string key = r.Field(StringTable.GetFirstKey());
+            r.TryInt(StringTable.GetSecondKey(), out int paid);
+            Tournament t;
+            lock (m_store.Lock) t = m_store.Tournaments.FirstOrDefault(x => x.Idx == key) ?? m_store.Tournaments.FirstOrDefault(x => x.Title == key && x.Paid == paid);
+            object o = t == null || PlayedAt(t) == null ? null : tab(PlayedAt(t), t);
+            return o == null ? WebReply.Error(eErrorSymbol.NOTOURNAMENT) : WebReply.Ok(JToken.FromObject(o));
         }
 
         // ---- missions, coupon, inbox ----

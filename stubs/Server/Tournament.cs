@@ -45,6 +45,7 @@ namespace StandInServer
                 Tournaments.Add(g);
                 Options.Tournament[i] = g.Start(Options.Tournament[i]);
             }
+            Web.PlayedAt = t => Tournaments.Count == 0 ? null : Tournaments[(int.Parse(t.Idx) - 1) % Tournaments.Count];
         }
 
         private void StopGames()
@@ -326,7 +327,7 @@ namespace StandInServer
                 case 5282: if (me != null) Send(s, SitAndGo ? (object)Ranks(t) : Make<PT_GAME_RANK>(6282)); break;
                 case 5283: if (me != null) Send(s, Blinds(t)); break;
                 case 5310: if (me != null) Send(s, TourInfo(t, me)); break;
-                case 5311: if (me != null) Send(s, Make<RankPrizeInfo>(6311)); break;
+                case 5311: if (me != null) Send(s, PrizePacket(t)); break;
                 case 5312: if (me != null) Send(s, TourTables(t)); break;
                 case 5305: if (me != null) TakeAddOn(t, me); break;
                 case 5307: if (me != null && LobbyServer.FromBytes<RebuyRequest>(p, 0).Rebuy == 1) Rebuy(t, me); break;
@@ -544,7 +545,7 @@ namespace StandInServer
                     ToUser(to, so);
                 }
                 PT_GAME_INIT init = Make<PT_GAME_INIT>(6201);
-                init.nIsPaid = 1;
+                init.nIsPaid = (byte)(t.Source?.Paid ?? 1);
                 init.n64BigBlind = t.Lv.Big; init.n64SmallBlind = t.Lv.Small;
                 init.BlindInfo[0] = t.Lv.Small; init.BlindInfo[1] = t.Lv.Big; init.BlindInfo[2] = t.Lv.Ante;
                 for (int i = 0; i < Packets.MAX_SEAT; i++)
@@ -783,7 +784,7 @@ namespace StandInServer
         private void Result(Tourney t, Entrant e)
         {
             int place = e.Rank - 1;
-            e.Prize = place < R.PrizePercent.Length && t.Entrants.Count > place + 1 ? t.Pool * R.PrizePercent[place] / 100 : 0;
+            e.Prize = Prize(t, null, R).list.ElementAtOrDefault(place);
             if (e.Prize > 0) m_store.Update(e.Account.Id, a => a.Money += e.Prize);
             string title = R.Title ?? "";
             List<Entrant> lost = e.KnockedOut.Take(8).ToList();
@@ -982,10 +983,35 @@ namespace StandInServer
         private RankData2 Ranks(Tourney t)
         {
             RankData2 r = Make<RankData2>(6282);
-            List<Entrant> order = t.Alive.OrderByDescending(x => x.Chips).Concat(t.Entrants.Where(x => x.Out).OrderBy(x => x.Rank)).ToList();
+            List<Entrant> order = Order(t);
             for (int i = 0; i < order.Count && i < r.jsonRankInfo.Length; i++)
                 r.jsonRankInfo[i] = new rankinfo { Rank = RankOf(t, order[i]), UserIdx = order[i].UserIdx, Nick = order[i].Nick, Money = order[i].Chips };
             return r;
+        }
+
+        private static List<Entrant> Order(Tourney t)
+        {
+            return t.Alive.OrderByDescending(x => x.Chips).Concat(t.Entrants.Where(x => x.Out).OrderBy(x => x.Rank)).ToList();
+        }
+
+        /// <summary>The pool and what each place is paid (as Result pays it: PrizePercent of the pool while the field is
+        /// larger than the place); before a lobby tournament runs, the pool its field will make (filled to Field).</summary>
+        private TourPrizeInfo Prize(Tourney t, Tournament source, TourneyRules r)
+        {
+            int field;
+            long pool;
+            if (t != null) { field = t.Entrants.Count; pool = t.Pool; }
+            else lock (m_store.Lock) { field = Math.Max(source.Entrants.Count, r.Field); pool = source.BuyIn * field; }
+            return new TourPrizeInfo { prize = pool, prizeTicketName = "", list = r.PrizePercent.Where((_, i) => field > i + 1).Select(p => pool * p / 100).ToArray() };
+        }
+
+        private RankPrizeInfo PrizePacket(Tourney t)
+        {
+            RankPrizeInfo p = Make<RankPrizeInfo>(6311);
+            TourPrizeInfo prize = Prize(t, null, R);
+            p.n64TotalPrize = prize.prize;
+            for (int i = 0; i < prize.list.Length && i < p.n64Prize.Length; i++) p.n64Prize[i] = prize.list[i];
+            return p;
         }
 
         private BlindData Blinds(Tourney t)
@@ -1028,6 +1054,53 @@ namespace StandInServer
                 m.jsonVirutalInfo[i] = new sttable { RoomNo = i + 1, PlayerNum = c.Count, MaxChip = c.Count > 0 ? c.Max() : 0, MinChip = c.Count > 0 ? c.Min() : 0 };
             }
             return m;
+        }
+
+        // ---- the web's tabs of a lobby tournament's details (LobbyWeb.cs): of its running event, else of what it will play ----
+
+        /// <summary>f of the running event of the lobby's tournament (null while it does not run here) and the rules it
+        /// plays, under the server's lock.</summary>
+        private T Of<T>(Tournament source, Func<Tourney, TourneyRules, T> f)
+        {
+            lock (m_gate) return Current != null && Current.Source == source ? f(Current, Current.Rules) : f(null, Rules);
+        }
+
+        public BlindInfo[] BlindList(Tournament source)
+        {
+            return Of(source, (t, r) => r.Levels.Select(l => new BlindInfo { LEVEL = l.No, SmallBlind = l.Small, BigBlind = l.Big, Ante = l.Ante,
+                UpTime = TimeSpan.FromSeconds(r.LevelSeconds).ToString() }).ToArray());
+        }
+
+        /// <summary>The field: before the start the registered accounts at the start stack (rank 0, no table); once it
+        /// runs every player with its rank, table and chips, in the order of the ranks.</summary>
+        public RegisterInfo Registered(Tournament source)
+        {
+            return Of(source, (t, r) =>
+            {
+                List<Entrant> field;
+                if (t != null) field = Order(t);
+                else lock (m_store.Lock) field = source.Entrants.Select(u => new Entrant { UserIdx = u, Nick = m_store.FindByIdx(u)?.Nick ?? "", Chips = source.StartChip }).ToList();
+                List<long> chips = field.Where(e => !e.Out).Select(e => e.Chips).DefaultIfEmpty(source.StartChip).ToList();
+                TourPrizeInfo prize = Prize(t, source, r);
+                return new RegisterInfo { MinStack = chips.Min(), AvgStack = (long)chips.Average(), MaxStack = chips.Max(), list = prize.list, prize = prize.prize,
+                    ranklist = field.Select(e => new RegisterRankData { UserIdx = e.UserIdx, NIck = e.Nick, room = e.Seat >= 0 ? e.Table + 1 : 0,
+                        score = (int)e.Chips, rank = t == null ? 0 : RankOf(t, e) }).ToArray() };
+            });
+        }
+
+        /// <summary>The tables in play with their players' count and stacks; null before the start.</summary>
+        public TourTableInfo[] TableList(Tournament source)
+        {
+            return Of(source, (t, r) => t == null ? null : Enumerable.Range(0, t.Tables.Count).Where(i => Count(t, i) > 0).Select(i =>
+            {
+                List<long> c = t.Tables[i].Where(x => x != null).Select(x => x.Chips).ToList();
+                return new TourTableInfo { roomno = i + 1, user = c.Count, minstack = c.Min(), maxstack = c.Max() };
+            }).ToArray());
+        }
+
+        public TourPrizeInfo PrizeList(Tournament source)
+        {
+            return Of(source, (t, r) => Prize(t, source, r));
         }
 
         /// <summary>Ends the running level (or break) now: the next one starts at the next tick.</summary>

@@ -103,17 +103,41 @@ namespace Game.Tests
         public void B4_TournamentDetailsShowTheTournamentAndEachTab()
         {
             EnterLobby();
+            // Another registered account at its table: the tournament runs on its server, the field filled with the server's players.
+            Tournament t = Server.Store.Tournaments.First(x => x.Title == "Tournament 30" && x.Paid == 1);
+            AddAccount("lobby2", "pw2", "Lobby2");
+            Assert.Equal(eErrorSymbol.SUCCESS, Server.Store.RegisterTournament("lobby2", t.Idx, DateTime.UtcNow));
+            Server.Execute("tourney start " + t.Idx + " 0");
+            GameServer tour = Server.Tournaments[0];
+            tour.Rules.HandSeconds = 1000;
+            using System.Net.Sockets.TcpClient table = new System.Net.Sockets.TcpClient("127.0.0.1", tour.Port);
+            LoginRequest login = GameServer.Make<LoginRequest>(5001);
+            login.UserTag = "lobby2";
+            login.Token = "pw2";
+            foreach (byte[] b in new[] { LobbyServer.ToBytes(login), LobbyServer.ToBytes(GameServer.Make<PacketBase>(5101)) })
+                table.GetStream().Write(b, 0, b.Length);
+            Assert.True(WaitFor(() => tour.Current?.Started == true, 10f));
+
             OpenTournament(3);
             Panel_TournamentRoomInfo info = EngineHost.Find<Panel_TournamentRoomInfo>();
             Assert.Contains("t_title [Text]: Tournament 30", Do("show Panel_TournamentRoomInfo"));
             PanelTab[] tabs = Get<PanelTab[]>(info, "tabs");
-            foreach (string tab in new[] { "Blind", "Register", "Table", "Prize", "Info" })
+            T[] Tab<T>(string tab, string view) where T : Component
             {
                 Do("click Panel_TournamentRoomInfo.OnClick" + tab);
                 int i = (int)Enum.Parse(typeof(Panel_TournamentRoomInfo.PanelType), tab);
-                Assert.Single(tabs, t => t.g_content.activeSelf);
-                Assert.True(tabs[i].g_content.activeSelf);
+                Assert.True(WaitFor(() => tabs[i].g_content.activeSelf, 10f));
+                Assert.Single(tabs, x => x.g_content.activeSelf);
+                return view == null ? null : Get<ScrollRect>(Get<object>(info, view), "rect").content.GetComponentsInChildren<T>(true);
             }
+            Assert.Equal(tour.Current.Rules.Levels.Count, Tab<BlindItemView>("Blind", "graphic_blind").Length);
+            RankEntry[] ranks = Tab<RankEntry>("Register", "graphic_register");
+            Assert.Equal(Enumerable.Range(1, tour.Current.Entrants.Count).Select(n => n.ToString()), ranks.Select(r => r.t_rank.text));
+            Assert.Contains(ranks, r => r.t_nick.text == "Lobby2");
+            TourTableItem[] tables = Tab<TourTableItem>("Table", "graphic_table");
+            Assert.Equal(tour.Current.Tables.Select(x => x.Count(e => e != null).ToString()), tables.Select(x => x.t_player.text));
+            Assert.Equal(new[] { "1", "2", "3" }, Tab<RankEntry>("Prize", "graphic_prize").Select(r => r.t_rank.text));
+            Tab<Component>("Info", null);
         }
 
         [Fact]

@@ -39,12 +39,15 @@ namespace ProtocolMessages
     };
 
     /// <summary>
-    /// Tournament prize list (6311); the prize panel reads it as a whole.
+    /// Tournament prize list (6311): the total prize and each paid place's prize, first place first (0 = not paid).
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class RankPrizeInfo
     {
         public GameProtocol.packet_header Header;
+        public long n64TotalPrize;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
+        public long[] n64Prize;
     };
 
     /// <summary>

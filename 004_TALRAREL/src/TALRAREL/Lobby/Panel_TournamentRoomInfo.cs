@@ -213,19 +213,19 @@ namespace TALRAREL.Lobby {
 		}
 		public void OnClickBlind() {
 			PanelAllReset();
-			tabs[(int)PanelType.Blind].Activate();
+			NetworkClient.HttpMsgQueue( TextRequestRunner.FetchTextFlag( roomIdx, mJoinInfo.paid==1?true:false, OnBlindInfo ) );
 		}
 		public void OnClickRegister() {
 			PanelAllReset();
-			tabs[(int)PanelType.Register].Activate();
+			NetworkClient.HttpMsgQueue( TextRequestRunner.FetchFlagText( roomIdx, mJoinInfo.paid==1?true:false, OnRegisterInfo ) );
 		}
 		public void OnClickTable() {
 			PanelAllReset();
-			tabs[(int)PanelType.Table].Activate();
+			NetworkClient.HttpMsgQueue( TextRequestRunner.FetchWithError( roomIdx, mJoinInfo.paid==1?true:false, OnTableInfo, OnTableError ) );
 		}
 		public void OnClickPrize() {
 			PanelAllReset();
-			tabs[(int)PanelType.Prize].Activate();
+			NetworkClient.HttpMsgQueue( TextRequestRunner.FetchStringFlag( roomIdx, mJoinInfo.paid==1?true:false, OnPrizeInfo ) );
 		}
 
 		/// <summary> 홈버튼 (닫기) </summary>
