@@ -104,6 +104,11 @@ public class Panel_GameList : MonoBehaviour
         GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateRoomInfoT2, GameType.Holdem, 1);
     }
 
+    public void OnClickSitAndGo()
+    {
+        GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateRoomInfoT2, GameType.SitAndGo, 1);
+    }
+
     public void OnClickCashOmaha()
     {
     }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using App.Resources;
@@ -46,8 +47,8 @@ namespace Game.Tests
                 Server.Store.Register(new Account { Id = Id, Password = Pw, Nick = Nick, Social = 4, Consent = true });
         }
 
-        /// <summary>The table argument that the lobby builds for this room.</summary>
-        protected string LobbyArgument(RoomConfig room)
+        /// <summary>The table argument that the lobby builds for this room (or for the room that join picks in the lobby).</summary>
+        protected string LobbyArgument(RoomConfig room, Action join = null)
         {
             AddAccount();
             Booted();
@@ -59,7 +60,8 @@ namespace Game.Tests
             File.Delete(launcher + ".arg");
             File.WriteAllText(launcher, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.arg\"\n");
             File.SetUnixFileMode(launcher, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
-            GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, room);
+            if (join != null) join();
+            else GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, room);
             Assert.True(WaitFor(() => File.Exists(launcher + ".arg"), 10f));
             return File.ReadAllText(launcher + ".arg");
         }

@@ -115,7 +115,14 @@ namespace Game.Tests
             r.HandSeconds = 0.2;
             r.LevelSeconds = 1;
             r.StartChips = 1000;
-            Master_Holdem h = Join(Server.SitAndGo, r);
+            Server.SitAndGo.Rules = r;
+            // The lobby's sit-and-go list, its row joined: the lobby launches the table.
+            Master_Holdem h = BootTable(LobbyArgument(null, () =>
+            {
+                Do("click Panel_GameList.OnClickSitAndGo");
+                Assert.True(WaitFor(() => Do("show Panel_RoomList").Contains("SitAndGo 1000"), 10f));
+                Do("click SitAndGoRoomItem#2.OnClickJoin");
+            }));
             Assert.True(WaitFor(() => h.Data.MySeat != null));
             Graphic_SitAndGoWin win = Popup<Graphic_SitAndGoWin>("graphic_win");
             Graphic_SitAndGoFail fail = Popup<Graphic_SitAndGoFail>("graphic_fail");
@@ -227,6 +234,34 @@ namespace Game.Tests
                 return nicks.Length == tour.Current.Alive.Count() && tour.Current.Alive.All(e => nicks.Count(l => l.Contains("'" + e.Nick + "'")) == 1);
             }, 300f));
         }
+        [Fact]
+        public void D2_InfoPopupRankAndPrizeTabsShowTheLobbysRunningTournament()
+        {
+            // Registered for the lobby's tournament, started now: the table enters as the lobby's start launches it.
+            AddAccount();
+            Tournament t = Server.Store.Tournaments.First(x => x.Title == "Tournament 30" && x.Paid == 1);
+            Assert.Equal(eErrorSymbol.SUCCESS, Server.Store.RegisterTournament(Id, t.Idx, DateTime.UtcNow));
+            Server.Execute("tourney start " + t.Idx + " 0");
+            GameServer tour = Server.Tournaments[0];
+            tour.Rules = Slow(new TourneyRules());
+            Master_Holdem h = JoinTable(new RoomConfig { Kind = GameType.Tornament, Name = t.Title, Port = tour.Port, BuyIn = t.BuyIn });
+            Assert.True(WaitFor(() => h.Data.MySeat != null && h.Data.RoomSettings.IsPaid));   // the game init of the paid event
+            h.Events.Dispatch(eHoldemEventType.OnClickMenu);
+            Do("click Graphic_MenuPanel.OnClickRoomInfo");
+            Graphic_TournamentInfoPopup info = EngineHost.Find<Graphic_TournamentInfoPopup>();
+            RankEntry[] Rows(string view)
+            {
+                object panel = typeof(Graphic_TournamentInfoPopup).GetField(view, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info);
+                return ((UnityEngine.UI.ScrollRect)panel.GetType().GetField("rect").GetValue(panel)).content.GetComponentsInChildren<RankEntry>(true);
+            }
+            Do("click Graphic_TournamentInfoPopup.OnClickRank");
+            Assert.True(WaitFor(() => Rows("graphic_register").Length == tour.Current.Entrants.Count, 300f));
+            RankEntry mine = Rows("graphic_register").Single(r => r.t_nick.text == Nick);
+            Assert.Equal(mine.t_rank.text, h.Data.RoomSettings._Ante_Reentry_Check.ToString());
+            Do("click Graphic_TournamentInfoPopup.OnClickPrize");
+            Assert.True(WaitFor(() => Rows("graphic_prize").Select(r => r.t_rank.text).SequenceEqual(new[] { "1", "2", "3" }), 300f));
+        }
+
         [Fact]
         public void SitAndGoInfoShowsTheFieldAndTheRanks()
         {
