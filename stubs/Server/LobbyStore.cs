@@ -45,7 +45,6 @@ namespace StandInServer
         /// <summary>Kept in whole seconds, as the list and the details send it, so the status and the time sent agree.</summary>
         public DateTime Start { get { return m_start; } set { m_start = value.AddTicks(-(value.Ticks % TimeSpan.TicksPerSecond)); } }
         public int LateRegSeconds;
-        public int BlindLevelMinutes;
         public int MinUsers;
         public int MaxUsers;
         public bool Finished;
@@ -118,7 +117,7 @@ namespace StandInServer
                     foreach (int paid in new[] { 1, 0 })
                         Tournaments.Add(new Tournament { Idx = (t++).ToString(), Title = "Tournament " + minutes, Paid = paid,
                             BuyIn = 10000, Fee = 1000, StartChip = 20000, RegStart = now.AddMinutes(-60), Start = now.AddMinutes(minutes), LateRegSeconds = 600,
-                            BlindLevelMinutes = 5, MinUsers = 2, MaxUsers = 100 });
+                            MinUsers = 2, MaxUsers = 100 });
             }
         }
 

@@ -139,14 +139,18 @@ namespace StandInServer
         {
             Tournament t = m_store.FindTournament(r.Field(StringTable.GetFirstKey()));
             if (t == null) return WebReply.Error(eErrorSymbol.NOTOURNAMENT);
+            Tuple<BlindLevel, TourneyRules> p = PlayedAt(t)?.Playing(t);
+            if (p == null) return WebReply.Error(eErrorSymbol.NOTOURNAMENT);
             lock (m_store.Lock)
                 return WebReply.Ok(JArray.FromObject(new[] { new TournamentRoomInfo
                 {
                     Idx = t.Idx, Port = TournamentPort(t), Title = t.Title, BuyIn = t.BuyIn.ToString(CultureInfo.InvariantCulture),
                     BuyInTicketName = "", PrizeTicketName = "", TotalPrize = (t.BuyIn * t.Entrants.Count).ToString(CultureInfo.InvariantCulture),
-                    breaktime = "5", breaktimerest = "55", blindleveltime = t.BlindLevelMinutes, startchip = t.StartChip, speed = 1,
+                    breaktime = ((int)p.Item2.BreakSeconds / 60).ToString(CultureInfo.InvariantCulture),
+                    breaktimerest = ((int)(p.Item2.BreakAfterLevel * p.Item2.LevelSeconds) / 60).ToString(CultureInfo.InvariantCulture),
+                    blindleveltime = (int)p.Item2.LevelSeconds, startchip = t.StartChip, speed = 1,
                     StartTime = Time(t.Start), RegStartTime = Time(t.RegStart), usercount = t.Entrants.Count, isjoin = t.Entrants.Contains(a.UserIdx) ? 1 : 0,
-                    minuser = t.MinUsers, maxuser = t.MaxUsers, BuyIn_Fee = t.Fee, blindlevel = 1, SmallBlind = 50, BigBlind = 100,
+                    minuser = t.MinUsers, maxuser = t.MaxUsers, BuyIn_Fee = t.Fee, blindlevel = p.Item1.No, SmallBlind = p.Item1.Small, BigBlind = p.Item1.Big, Ante = p.Item1.Ante,
                     statusview = t.Status(DateTime.UtcNow), paid = t.Paid, addsign = t.LateRegSeconds
                 } }));
         }

@@ -1065,6 +1065,12 @@ namespace StandInServer
             lock (m_gate) return Current != null && Current.Source == source ? f(Current, Current.Rules) : f(null, Rules);
         }
 
+        /// <summary>The level the event plays now (its first before the start) and the rules it plays.</summary>
+        public Tuple<BlindLevel, TourneyRules> Playing(Tournament source)
+        {
+            return Of(source, (t, r) => Tuple.Create(t == null ? r.Levels[0] : t.Lv, r));
+        }
+
         public BlindInfo[] BlindList(Tournament source)
         {
             return Of(source, (t, r) => r.Levels.Select(l => new BlindInfo { LEVEL = l.No, SmallBlind = l.Small, BigBlind = l.Big, Ante = l.Ante,
