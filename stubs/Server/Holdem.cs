@@ -81,6 +81,8 @@ namespace StandInServer
 
         public List<HoldemTable> Tables() { lock (m_tables) return m_tables.ToList(); }
 
+        public int Port { get { return m_options.Holdem; } }
+
         /// <summary>The user index at a table position of the table where the user sits (Web: the stats chart), or -1.</summary>
         public int PlayerAt(int userIdx, int position)
         {
@@ -169,7 +171,8 @@ namespace StandInServer
                         if (c.Account == null) return;
                         RoomInfo r = h.nType == 5102 ? LobbyServer.FromBytes<RoomInfo>(p, 0) : null;
                         RoomMakeInfo m = h.nType == 5101 ? LobbyServer.FromBytes<RoomMakeInfo>(p, 0) : null;
-                        HoldemTable table = FindTable(r != null ? r.StakeLevel : m.StakeLevel, (r != null ? r.IsPaid : m.IsPaid) != 0,
+                        HoldemTable table = r == null ? null : Tables().FirstOrDefault(x => x.No == r.RoomNo && x.Find(c.Account.UserIdx) != null);  // a kept seat (B6)
+                        table = table ?? FindTable(r != null ? r.StakeLevel : m.StakeLevel, (r != null ? r.IsPaid : m.IsPaid) != 0,
                             r != null ? r.ChannelNo : m.ChannelNo, r != null ? r.PrevRoomNo : -1, h.nType == 5101);
                         if (table != null) table.Enter(c);
                         RoomIntoResponse reply = new RoomIntoResponse { Result = table == null ? -1 : 0,

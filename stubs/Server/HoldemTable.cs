@@ -99,7 +99,24 @@ namespace StandInServer
             {
                 c.Table = this;
                 if (!m_conns.Contains(c)) m_conns.Add(c);
+                Player held = Mine(c);
+                if (held != null) { held.Conn = c; Listed(held, 0); }    // back at the seat it kept (B6)
             }
+        }
+
+        /// <summary>The account's entry for this table in its connection list (B6): in it while seated, disconn 1 once the
+        /// table's connection dropped; out of it when the seat is left (disconn -1).</summary>
+        private void Listed(Player p, int disconn)
+        {
+            m_store.Update(p.Conn.Account.Id, a =>
+            {
+                a.Tables.RemoveAll(x => x.gamekind == Room.GameKind && x.room == No);
+                if (disconn >= 0)
+                    a.Tables.Add(new ConnListData { gamekind = Room.GameKind, Paid = Room.Paid, room = No, disconn = disconn, maxPlayer = Room.MaxPlayers,
+                        smallblind = Room.SmallBlind, bigblind = Room.BigBlind, minMoney = Room.MinBuyIn, maxMoney = Room.MaxBuyIn, buyin = Room.MinBuyIn,
+                        ante = Room.Ante, gameport = m_server.Port, isgame = 1, Title = Room.Title, roomNum = No });
+                return true;
+            });
         }
 
         private Player Mine(HoldemServer.Conn c) { return c.Account == null ? null : Seats.FirstOrDefault(p => p != null && p.UserIdx == c.Account.UserIdx); }
@@ -128,14 +145,21 @@ namespace StandInServer
         }
 
         /// <summary>The user leaves the table (5103, or the connection closed): folded if in the hand, the stack goes
-        /// back to the account, the others see the seat emptied.</summary>
+        /// back to the account, the others see the seat emptied. A dropped connection keeps a bought-in seat for the
+        /// user to come back to (B6).</summary>
         public void Leave(HoldemServer.Conn c, bool reply)
         {
             lock (m_gate)
             {
                 Player p = Mine(c);
-                if (p != null)
+                if (p != null && !reply && !p.Booked && p.Conn == c)
                 {
+                    Listed(p, 1);
+                    Log(p.Nick + " dropped, the seat is kept");
+                }
+                else if (p != null && p.Conn == c)
+                {
+                    Listed(p, -1);
                     if (p.InHand && !p.Folded) { p.Folded = true; p.Action = new Tally { Count = 0 }; }
                     CashOut(p);
                     Seats[p.Seat] = null;
@@ -226,6 +250,7 @@ namespace StandInServer
                                 me.Booked = false;
                                 me.Stack = r.Amount;
                                 me.Start = r.Amount;
+                                Listed(me, 0);
                             }
                             else Seats[me.Seat] = null;
                             Log(me.Nick + " buys in " + r.Amount + " at seat " + r.SeatNo + " -> " + result);

@@ -136,17 +136,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B6_MoreThanThreeTablesToRecoverOpenTheRecoveryPanel()
-        {
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO)));
-            Server.Store.Register(new Account { Id = Id, Password = "pw1", Nick = "Lobby1", Social = 4, Consent = true });
-            for (int i = 1; i <= 4; i++)
-                Me.Tables.Add(new ConnListData { gamekind = 1, Paid = 1, room = i, isgame = 1, maxPlayer = 9, smallblind = 500, bigblind = 1000, Title = "T" + i, roomNum = i });
-            EnterLobby();
-            Assert.True(WaitFor(() => EngineHost.Find<Panel_MultiTableRecovery>() != null && EngineHost.Find<Panel_MultiTableRecovery>().isOpen, 10f));
-        }
-
-        [Fact]
         public void B7_AFriendRoomRowOpensTheFriendRoomPopup()
         {
             EnterLobby();

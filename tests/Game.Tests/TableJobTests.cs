@@ -14,6 +14,16 @@ namespace Game.Tests
     public class TableJobTests : TableTest
     {
         [Fact]
+        public void B6_ASeatKeptAfterTheProgramEndedIsRejoinedByItselfAtTheNextLogin()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            BootTable(null);
+            table = BootTable(LobbyArgument(null));
+            Assert.True(WaitFor(() => table.Data.MySeat != null && table.Data.MySeat.TableMoney > 0, T));
+            Assert.Equal(Server.Options.Money - CashRoom().MaxMoney, Server.Store.Find(Id).Money);
+        }
+
+        [Fact]
         public void C1_JoinFromTheLobbyAndBuyInMovesTheMoneyToTheTable()
         {
             RoomConfig room = CashRoom();

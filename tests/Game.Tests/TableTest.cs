@@ -46,34 +46,34 @@ namespace Game.Tests
                 Server.Store.Register(new Account { Id = Id, Password = Pw, Nick = Nick, Social = 4, Consent = true });
         }
 
-        /// <summary>The table argument that the lobby builds for this room.</summary>
+        /// <summary>The table argument that the lobby builds for this room (none: the one it relaunches by itself).</summary>
         protected string LobbyArgument(RoomConfig room)
         {
             AddAccount();
             Booted();
-            Do("type Graphic_LoginContent.id " + Id);
-            Do("type Graphic_LoginContent.pw " + Pw);
-            Do("click Graphic_LoginContent.OnClickPreStartCheck");
-            Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
             string launcher = Application.dataPath + StringTable.GetString8446() + Application.productName;
             File.Delete(launcher + ".arg");
             File.WriteAllText(launcher, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.arg\"\n");
             File.SetUnixFileMode(launcher, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
-            GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, room);
+            Do("type Graphic_LoginContent.id " + Id);
+            Do("type Graphic_LoginContent.pw " + Pw);
+            Do("click Graphic_LoginContent.OnClickPreStartCheck");
+            Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
+            if (room != null) GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, room);
             Assert.True(WaitFor(() => File.Exists(launcher + ".arg"), 10f));
             return File.ReadAllText(launcher + ".arg");
         }
 
-        /// <summary>Starts the program afresh with the table argument and waits for its table.</summary>
+        /// <summary>Starts the program afresh with the table argument and waits for its table (none: for the title).</summary>
         protected static Master_Holdem BootTable(string argument)
         {
             ConnectionManager.Close();
             EngineHost.Reset();
             ResetStatics();
-            Master_TableBoot.Argument = Master_TableBoot.Find(new[] { argument });
+            Master_TableBoot.Argument = argument == null ? null : Master_TableBoot.Find(new[] { argument });
             Program.RegisterScenes();
             SceneManager.LoadScene(SceneLoader.GetSceneKey(SCENE.LOAD));
-            Assert.True(WaitFor(() => InScene(SCENE.TABLE)));
+            Assert.True(WaitFor(() => InScene(argument == null ? SCENE.INTRO : SCENE.TABLE)));
             return EngineHost.Find<Master_Holdem>();
         }
 
