@@ -2,7 +2,8 @@
 // (Master_Holdem), its pools, sprites and panels, and the TCP class of the game type the table argument names. The
 // lobby starts a table as a new process at Application.dataPath + <hidden key> + Application.productName: the start,
 // as the engine host, puts a launcher there that runs this program again with the arguments it gets, reading its
-// console commands from the named pipe table.in and writing its output to table.out, both beside the launcher.
+// console commands from its own named pipe (table.in, table2.in... for tables running at once) and writing its
+// output beside it (table.out, table2.out...), both beside the launcher.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -103,9 +104,12 @@ public static partial class Program
     private static void WriteLauncher()
     {
         string path = Application.dataPath + StringTable.GetString8446() + Application.productName;
-        File.WriteAllText(path, "#!/bin/sh\n# The table process the lobby launches: Start with the table argument, commands from the pipe table.in,\n"
-            + "# output to table.out.\ndir=\"" + AppContext.BaseDirectory + "\"\n[ -p \"$dir/table.in\" ] || mkfifo \"$dir/table.in\"\n"
-            + "exec dotnet \"$dir/Start.dll\" \"$@\" <> \"$dir/table.in\" > \"$dir/table.out\" 2>&1\n");
+        File.WriteAllText(path, "#!/bin/sh\n# The table process the lobby launches: Start with the table argument, commands from its own pipe, output\n"
+            + "# to its own file: table.in / table.out for the first table running, table2.in / table2.out for the next...\n"
+            + "dir=\"" + AppContext.BaseDirectory + "\"\nn=\"\"; i=1\n"
+            + "while [ -f \"$dir/table$n.pid\" ] && kill -0 \"$(cat \"$dir/table$n.pid\")\" 2>/dev/null; do i=$((i+1)); n=$i; done\n"
+            + "echo $$ > \"$dir/table$n.pid\"\n[ -p \"$dir/table$n.in\" ] || mkfifo \"$dir/table$n.in\"\n"
+            + "exec dotnet \"$dir/Start.dll\" \"$@\" <> \"$dir/table$n.in\" > \"$dir/table$n.out\" 2>&1\n");
         File.SetUnixFileMode(path, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
     }
 }
