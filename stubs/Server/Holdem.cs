@@ -172,11 +172,14 @@ namespace StandInServer
                         RoomInfo r = h.nType == 5102 ? LobbyServer.FromBytes<RoomInfo>(p, 0) : null;
                         RoomMakeInfo m = h.nType == 5101 ? LobbyServer.FromBytes<RoomMakeInfo>(p, 0) : null;
                         HoldemTable table = r == null ? null : Tables().FirstOrDefault(x => x.No == r.RoomNo && x.Find(c.Account.UserIdx) != null);  // a kept seat (B6)
-                        table = table ?? FindTable(r != null ? r.StakeLevel : m.StakeLevel, (r != null ? r.IsPaid : m.IsPaid) != 0,
-                            r != null ? r.ChannelNo : m.ChannelNo, r != null ? r.PrevRoomNo : -1, h.nType == 5101);
+                        bool friend = r != null ? r.FriendRoomNo > 0 : m.IsFriend != 0;      // a friend room: joined by its number, or made (B7)
+                        if (friend && r != null) table = table ?? Tables().FirstOrDefault(x => x.FriendNo == r.FriendRoomNo);
+                        else table = table ?? FindTable(r != null ? r.StakeLevel : m.StakeLevel, (r != null ? r.IsPaid : m.IsPaid) != 0,
+                            r != null ? r.ChannelNo : m.ChannelNo, r != null ? r.PrevRoomNo : -1, h.nType == 5101, friend);
                         if (table != null) table.Enter(c);
                         RoomIntoResponse reply = new RoomIntoResponse { Result = table == null ? -1 : 0,
-                            Room = new RoomRecord { RoomNo = table == null ? 0 : table.No, BigBlind = table == null ? 0 : table.Room.BigBlind } };
+                            Room = new RoomRecord { RoomNo = table == null ? 0 : table.No, BigBlind = table == null ? 0 : table.Room.BigBlind, FriendGame = (byte)(friend ? 1 : 0) } };
+                        if (friend) m_log("[holdem] friend room " + (r != null ? r.FriendRoomNo + (table == null ? ": no such room" : " joined") : (table == null ? "not made" : table.FriendNo + " made")));
                         m_log("[holdem] " + h.nType + " room stake " + (r != null ? r.StakeLevel : m.StakeLevel) + " -> table " + reply.Room.RoomNo);
                         if (h.nType == 5101) Send(c, Header(new RoomMakeResponse { Result = reply.Result, Room = reply.Room }, 6101));
                         else Send(c, Header(reply, 6102));
@@ -189,13 +192,14 @@ namespace StandInServer
         }
 
         /// <summary>A table of the lobby's room with these blinds and money kind (and channel when one matches), with a
-        /// free seat; a new one when there is none, when asked to make one, or to move away from the previous one.</summary>
-        private HoldemTable FindTable(long bigBlind, bool paid, int channel, int previous, bool make)
+        /// free seat; a new one when there is none, when asked to make one, or to move away from the previous one. A new
+        /// table of the friend room row gets its five-digit number.</summary>
+        private HoldemTable FindTable(long bigBlind, bool paid, int channel, int previous, bool make, bool friend)
         {
             Room room;
             lock (m_store.Lock)
             {
-                List<Room> rooms = m_store.Rooms.Where(x => x.GameKind == (int)GameType.Holdem && x.Paid == (paid ? 1 : 0) && x.BigBlind == bigBlind).ToList();
+                List<Room> rooms = m_store.Rooms.Where(x => x.GameKind == (int)GameType.Holdem && x.Paid == (paid ? 1 : 0) && x.BigBlind == bigBlind && x.Friend == friend).ToList();
                 room = rooms.FirstOrDefault(x => x.Channel == channel) ?? rooms.FirstOrDefault();
             }
             if (room == null) return null;
@@ -205,6 +209,7 @@ namespace StandInServer
                 if (t == null)
                 {
                     t = new HoldemTable(this, m_store, m_log, room, m_nextTable++);
+                    if (friend) t.FriendNo = 10000 + Random.Next(90000);
                     m_tables.Add(t);
                     t.Start();
                 }

@@ -37,6 +37,7 @@ namespace StandInServer
 
         public readonly Room Room;
         public readonly int No;
+        public int FriendNo;                        // a friend room's number, joined by it (0 for the public tables)
         public readonly Player[] Seats = new Player[MAX_SEAT];
         private readonly List<HoldemServer.Conn> m_conns = new List<HoldemServer.Conn>();
         private readonly HoldemServer m_server;

@@ -32,7 +32,7 @@ namespace StandInServer
                     lock (Store.Lock)
                         foreach (Room r in Store.Rooms)
                             o.WriteLine(r.Idx + "  kind=" + r.GameKind + " paid=" + r.Paid + " channel=" + r.Channel + " " + r.SmallBlind + "/" + r.BigBlind
-                                + " buyin " + r.MinBuyIn + "-" + r.MaxBuyIn + " seated " + r.Seated + "/" + r.MaxPlayers + (r.Friend ? " friend #" + r.RoomNo : ""));
+                                + " buyin " + r.MinBuyIn + "-" + r.MaxBuyIn + " seated " + r.Seated + "/" + r.MaxPlayers + (r.Friend ? " friend rooms " + string.Join(",", Holdem.Tables().Where(x => x.Room == r).Select(x => x.FriendNo)) : ""));
                     return true;
                 case "tournaments":
                     lock (Store.Lock)

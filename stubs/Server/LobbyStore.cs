@@ -109,8 +109,12 @@ namespace StandInServer
                             Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = channel,
                                 Title = "Holdem " + bb, SmallBlind = bb / 2, BigBlind = bb, MinBuyIn = bb * 40, MaxBuyIn = bb * 200, MaxPlayers = 9 });
                         }
-                Rooms.Add(new Room { Idx = idx, GameKind = (int)GameType.SitAndGo, Paid = 1, Channel = 1, Title = "SitAndGo 1000",
+                Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.SitAndGo, Paid = 1, Channel = 1, Title = "SitAndGo 1000",
                     SmallBlind = 50, BigBlind = 100, MinBuyIn = 1000, MaxBuyIn = 1000, MaxPlayers = 6 });
+                // A friend room row in each money kind's cash list: its rooms are made and joined by number (B7).
+                foreach (int paid in new[] { 1, 0 })
+                    Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = 1, Title = "Friends 1000", SmallBlind = 500,
+                        BigBlind = 1000, MinBuyIn = 40000, MaxBuyIn = 200000, MaxPlayers = 6, Friend = true });
                 int t = 1;
                 foreach (int minutes in new[] { 10, 30, 120 })
                     foreach (int paid in new[] { 1, 0 })

@@ -135,20 +135,6 @@ namespace Game.Tests
             Assert.Equal(1000000, Me.Money);
         }
 
-        [Fact]
-        public void B7_AFriendRoomRowOpensTheFriendRoomPopup()
-        {
-            EnterLobby();
-            lock (Server.Store.Lock)
-                Server.Store.Rooms.Add(new Room { Idx = 99, GameKind = 1, Paid = 1, Channel = 1, Title = "Friends", SmallBlind = 500, BigBlind = 1000,
-                    MinBuyIn = 40000, MaxBuyIn = 200000, MaxPlayers = 6, Friend = true, RoomNo = 77 });
-            Do("click Panel_GameList.OnClickCashHoldem");
-            Assert.True(WaitFor(() => Do("show Panel_RoomList").Contains("Friends"), 10f));
-            GameRoomItem row = EngineHost.AllObjects.Where(go => go.name == "roomInfo[0](Clone)").Select(go => go.GetComponent<GameRoomItem>()).First(r => r.IsFriendRoomAlt());
-            row.OnClickJoin();
-            Assert.True(EngineHost.Find<Panel_FriendRoom>().isOpen);
-        }
-
         // ---- B8-B13: shop, item shop, purchase, safe, pads, points ----
 
         [Fact]

@@ -4,6 +4,7 @@ using StandInServer;
 using TALRAREL.Data;
 using TALRAREL.Holdem;
 using TALRAREL.Event;
+using TALRAREL.Lobby;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,6 +22,34 @@ namespace Game.Tests
             table = BootTable(LobbyArgument(null));
             Assert.True(WaitFor(() => table.Data.MySeat != null && table.Data.MySeat.TableMoney > 0, T));
             Assert.Equal(Server.Options.Money - CashRoom().MaxMoney, Server.Store.Find(Id).Money);
+        }
+
+        /// <summary>From the lobby's friend room row: its popup, then what the user does there.</summary>
+        private string FriendRoom(params string[] commands)
+        {
+            return LobbyArgument(null, () =>
+            {
+                Do("click Panel_GameList.OnClickCashHoldem");
+                Assert.True(WaitFor(() => EngineHost.AllObjects.Any(go => go.GetComponent<GameRoomItem>() != null && go.GetComponent<GameRoomItem>().IsFriendRoomAlt()), 10f));
+                EngineHost.AllObjects.Select(go => go.GetComponent<GameRoomItem>()).First(r => r != null && r.IsFriendRoomAlt()).OnClickJoin();
+                Assert.True(EngineHost.Find<Panel_FriendRoom>().isOpen);
+                foreach (string c in commands) Do(c);
+            });
+        }
+
+        [Fact]
+        public void B7_AFriendRoomMadeFromItsRowIsJoinedByItsNumberAndAWrongNumberIsRefused()
+        {
+            Master_Holdem table = BootTable(FriendRoom("click Panel_FriendRoom.OnClickRoomMake"));
+            Assert.True(WaitFor(() => table.Data.RoomSettings.RoomNo > 0, T));
+            int no = table.Data.RoomSettings.RoomNo, number = Server.Holdem.Tables().First(t => t.No == no).FriendNo;
+            BootTable(null);
+            string join = "click Panel_FriendRoom.OnClickRoomJoinPage,type Panel_FriendRoom.field ,click Panel_FriendRoom.OnClickRoomMove";
+            table = BootTable(FriendRoom(join.Replace("field ", "field " + number).Split(',')));
+            Assert.True(WaitFor(() => table.Data.RoomSettings.RoomNo == no, T));
+            BootTable(null);
+            BootTable(FriendRoom(join.Replace("field ", "field " + (number == 99999 ? 10000 : number + 1)).Split(',')));
+            Assert.True(WaitFor(() => Do("show MessageDialog").Contains(PopupMessages.RoomUnavailable), T));
         }
 
         [Fact]

@@ -46,8 +46,9 @@ namespace Game.Tests
                 Server.Store.Register(new Account { Id = Id, Password = Pw, Nick = Nick, Social = 4, Consent = true });
         }
 
-        /// <summary>The table argument that the lobby builds for this room (none: the one it relaunches by itself).</summary>
-        protected string LobbyArgument(RoomConfig room)
+        /// <summary>The table argument that the lobby builds for this room (none: the one it relaunches by itself, or
+        /// launches for what the user does there).</summary>
+        protected string LobbyArgument(RoomConfig room, System.Action inLobby = null)
         {
             AddAccount();
             Booted();
@@ -60,6 +61,7 @@ namespace Game.Tests
             Do("click Graphic_LoginContent.OnClickPreStartCheck");
             Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
             if (room != null) GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, room);
+            inLobby?.Invoke();
             Assert.True(WaitFor(() => File.Exists(launcher + ".arg"), 10f));
             return File.ReadAllText(launcher + ".arg");
         }

@@ -56,6 +56,7 @@ namespace TALRAREL.Lobby
             {
                 Kind = GameType.Holdem,
                 Endpoint = Global_Data.FindServerByType(ServerType.Holdem),
+                Port = data.Port,
                 IsClosed = data.UserMaxCount == 6,
                 Name = StringTable.GetGameRoomTitle(),
                 BigBlind = data.BigBlind,
@@ -106,6 +107,7 @@ namespace TALRAREL.Lobby
                 {
                     Kind = GameType.Holdem,
                     Endpoint = Global_Data.FindServerByType(ServerType.Holdem),
+                    Port = data.Port,
                     IsClosed = data.UserMaxCount == 6,
                     Name = data.Title,
                     BigBlind = data.BigBlind,
