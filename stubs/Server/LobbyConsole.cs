@@ -15,6 +15,7 @@ namespace StandInServer
   coupon CODE AMOUNT         a coupon code worth AMOUNT money, redeemable once per account
   gift ID MONEY              a gift in the account's inbox
   gem ID N                   set an account's gems (item shop)
+  points ID RAKE SHOP        credit rake-back points and shop points (my points)
   games ID N                 games played today (mission progress: goals 1, 3, 5, 10; weekly times 7)
   notice TEXT                a notice (banner list, ticker)
   dw ID ok|no                close the account's oldest open deposit/withdraw request (ok: a deposit is credited;
@@ -52,6 +53,12 @@ namespace StandInServer
                     bool found = w[0] == "gift" ? Store.AddGift(w[1], n)
                         : Store.Update(w[1], a => { if (w[0] == "gem") a.Gem = (int)n; else a.MissionGames = (int)n; return true; });
                     o.WriteLine(found ? w[0] + " " + w[1] + " " + n : "no account " + w[1]);
+                    return true;
+                case "points":
+                    long shop = 0;
+                    if (w.Length != 4 || !num || !long.TryParse(w[3], NumberStyles.Integer, CultureInfo.InvariantCulture, out shop) || shop < 0) { o.WriteLine("usage: points ID RAKE SHOP"); return true; }
+                    string points = Store.Update(w[1], a => { a.RakePoint += n; a.ShopPoint += shop; return "points " + w[1] + " rake " + a.RakePoint + " shop " + a.ShopPoint; });
+                    o.WriteLine(points ?? "no account " + w[1]);
                     return true;
                 case "notice":
                     Store.AddNotice(string.Join(" ", w.Skip(1)));

@@ -244,7 +244,7 @@ namespace Game.Tests
         public void B13_MyPointsTurnRakebackIntoGold()
         {
             EnterLobby();
-            Server.Store.Update(Id, a => a.RakePoint = 500);
+            Server.Execute("points " + Id + " 500 0");
             Do("click Graphic_LobbyUserInfo.OnClickAvatar");
             Do("click Panel_Profile_BRALAVIK.OnClickMyPoint");
             EngineHost.Run(1f);
