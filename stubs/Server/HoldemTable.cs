@@ -25,6 +25,7 @@ namespace StandInServer
             public long Total;                      // bet in this hand
             public int[] Cards;
             public bool InHand, Folded, AllIn, Acted, Away, LeftSeat, Booked, Gone;
+            public bool WaitBB;                     // not dealt in until the big blind reaches the seat (C4)
             public long AutoRebuy;
             public int AddOns;
             public long Start;                      // stack when the hand began
@@ -293,9 +294,14 @@ namespace StandInServer
                             if (me != null && m_turn == me.Seat) me.Action = new Tally { Count = r.Count, Total = r.Total };
                             break;
                         }
-                    case 5213:
-                        m_server.Send(c, HoldemServer.Header(new BlindStandByResponse { Result = 0 }, 6213));
-                        break;
+                    case 5213: // wait for the big blind (1) or join now (0): 0 answers that the seat waits
+                        {
+                            BigBlindStandByRequest r = LobbyServer.FromBytes<BigBlindStandByRequest>(p, 0);
+                            if (me != null) me.WaitBB = r.StandBy == 1;
+                            Log(c.Account.Nick + (me == null ? " has no seat to wait at" : me.WaitBB ? " waits for the big blind" : " joins now"));
+                            m_server.Send(c, HoldemServer.Header(new BlindStandByResponse { Result = me != null && me.WaitBB ? 0 : -1 }, 6213));
+                            break;
+                        }
                     case 5221: // back at the table
                         if (me == null) break;
                         me.Away = false;
@@ -388,8 +394,15 @@ namespace StandInServer
                 foreach (Player b in Seats.Where(x => x != null && x.Bot && x.Stack < Room.BigBlind)) b.Stack = Room.MaxBuyIn / 2;
                 players = Seats.Where(x => x != null && !x.Booked && !x.Away && !x.LeftSeat && x.Stack >= Room.BigBlind).ToList();
                 if (!Seats.Any(x => x != null && !x.Bot && !x.Booked) || players.Count < 2 || m_conns.Count == 0) return;
+                if (players.Count(x => !x.WaitBB) >= 2)
+                {
+                    // The blinds as PlayHand places them with every seat in: a waiting seat is dealt in when it is the big blind.
+                    Player d = Next(players, m_dealer), small = players.Count == 2 ? d : Next(players, d.Seat), big = Next(players, small.Seat);
+                    players.RemoveAll(x => x.WaitBB && x != big);
+                }
+                foreach (Player p in players) p.WaitBB = false;
                 foreach (Player p in Seats.Where(x => x != null && !x.Bot && !players.Contains(x)))
-                    Log(p.Nick + " is not dealt in:" + (p.Booked ? " booked" : "") + (p.Away ? " away" : "") + (p.LeftSeat ? " sitting out" : "") + (p.Stack < Room.BigBlind ? " no chips" : ""));
+                    Log(p.Nick + " is not dealt in:" + (p.Booked ? " booked" : "") + (p.Away ? " away" : "") + (p.LeftSeat ? " sitting out" : "") + (p.Stack < Room.BigBlind ? " no chips" : "") + (p.WaitBB ? " waiting for the big blind" : ""));
             }
             try { PlayHand(players); }
             finally

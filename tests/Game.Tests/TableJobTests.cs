@@ -102,9 +102,11 @@ namespace Game.Tests
         [Fact]
         public void C4_WaitForTheBigBlindSitOutAndReturn()
         {
-            Master_Holdem table = Seated(CashRoom());
-            Do("click Graphic_ActionPanel.OnClickBigBlindWait true");
-            Assert.True(WaitFor(() => table.Data.BigBlindStandBy, T));
+            // Seated first after the server's players, the seat would deal first; waiting, it is dealt in as the big blind.
+            Master_Holdem table = Seated(CashRoom(), 0, "click Graphic_ActionPanel.OnClickBigBlindWait true");
+            Assert.True(table.Data.BigBlindStandBy);
+            MyTurn(table);
+            Assert.Equal(table.Data.RoomSettings.BigBlind, table.Data.MySeat.BetAmount);
             Do("click Panel_HoldemUp.OnClickMenu");
             Do("click Graphic_MenuPanel.OnClickLeftSeat true");
             Assert.True(WaitFor(() => table.Data.MySeat.Status == PlayerStatus.LeftSeat, T));

@@ -84,8 +84,9 @@ namespace Game.Tests
             return BootTable(LobbyArgument(room));
         }
 
-        /// <summary>Joins the room's table, clicks the first free seat and takes the buy-in the popup offers.</summary>
-        protected Master_Holdem Seated(RoomConfig room, long buyIn = 0)
+        /// <summary>Joins the room's table, clicks the first free seat and takes the buy-in the popup offers (after a
+        /// command given).</summary>
+        protected Master_Holdem Seated(RoomConfig room, long buyIn = 0, string beforeBuyIn = null)
         {
             Server.Holdem.Pace = 60;
             Master_Holdem table = JoinTable(room);
@@ -94,6 +95,8 @@ namespace Game.Tests
             Assert.True(WaitFor(() => Do("show Graphic_BuyInPopup").Contains("sl_buyin"), T));
             if (buyIn > 0)
                 Do("type Graphic_BuyInPopup.sl_buyin " + buyIn);
+            if (beforeBuyIn != null)
+                Do(beforeBuyIn);
             Do("click Graphic_BuyInPopup.OnClickOK");
             Assert.True(WaitFor(() => table.Data.MySeat != null && table.Data.MySeat.TableMoney > 0, T));
             return table;
