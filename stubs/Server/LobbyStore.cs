@@ -111,10 +111,15 @@ namespace StandInServer
                         }
                 Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.SitAndGo, Paid = 1, Channel = 1, Title = "SitAndGo 1000",
                     SmallBlind = 50, BigBlind = 100, MinBuyIn = 1000, MaxBuyIn = 1000, MaxPlayers = 6 });
-                // A friend room row in each money kind's cash list: its rooms are made and joined by number (B7).
+                // In each money kind's cash list: a friend room row, whose rooms are made and joined by number (B7), and a room
+                // of two seats, heads-up against one of the server's players, where all-in insurance comes (C8).
                 foreach (int paid in new[] { 1, 0 })
+                {
                     Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = 1, Title = "Friends 1000", SmallBlind = 500,
                         BigBlind = 1000, MinBuyIn = 40000, MaxBuyIn = 200000, MaxPlayers = 6, Friend = true });
+                    Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = 1, Title = "HeadsUp 7000", SmallBlind = 3500,
+                        BigBlind = 7000, MinBuyIn = 20000, MaxBuyIn = 100000, MaxPlayers = 2 });
+                }
                 int t = 1;
                 foreach (int minutes in new[] { 10, 30, 120 })
                     foreach (int paid in new[] { 1, 0 })

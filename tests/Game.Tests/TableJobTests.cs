@@ -163,11 +163,10 @@ namespace Game.Tests
         [Fact]
         public void C8_AllInHeadsUpTheLeaderInsuresAgainstTheOutsAndPaysThePremium()
         {
-            // A table for two (the user and one of the server's players) and a deck where the user leads after the flop
-            // against six outs that do not come.
-            Room room = new Room { Idx = 99, GameKind = (int)GameType.Holdem, Paid = 1, Channel = 1, Title = "HeadsUp", SmallBlind = 500,
-                BigBlind = 1000 * 7, MinBuyIn = 20000, MaxBuyIn = 100000, MaxPlayers = 2 };
-            lock (Server.Store.Lock) Server.Store.Rooms.Add(room);
+            // The lobby's table for two (the user and one of the server's players) and a deck where the user leads after
+            // the flop against six outs that do not come.
+            Room room;
+            lock (Server.Store.Lock) room = Server.Store.Rooms.First(x => x.MaxPlayers == 2 && x.Paid == 1);
             Server.Holdem.Random = new System.Random(3);
             Master_Holdem table = Seated(Room(room, Server.Options.Holdem), room.MinBuyIn);
             MyTurn(table);
