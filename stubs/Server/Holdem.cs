@@ -83,6 +83,17 @@ namespace StandInServer
 
         public int Port { get { return m_options.Holdem; } }
 
+        /// <summary>The jackpot (console "jackpot AMOUNT"). The tables tell of it (6923, header only, as TCP_Holdem reads it)
+        /// when a player enters and when it changes; a royal flush shown down (6928) or four of a kind or better beaten
+        /// at the showdown (6924) wins it.</summary>
+        public long Jackpot { get; private set; }
+
+        public void SetJackpot(long amount)
+        {
+            Jackpot = amount;
+            if (amount > 0) foreach (HoldemTable t in Tables()) t.TellJackpot(null);
+        }
+
         /// <summary>The user index at a table position of the table where the user sits (Web: the stats chart), or -1.</summary>
         public int PlayerAt(int userIdx, int position)
         {

@@ -206,9 +206,10 @@ namespace StandInServer
                 Player me = Mine(c);
                 switch (type)
                 {
-                    case 5105: // ready: the table as it stands, and the user's money of today
+                    case 5105: // ready: the table as it stands, the user's money of today and the jackpot
                         m_server.Send(c, GameInit());
                         SendTodayMoney(c);
+                        if (m_server.Jackpot > 0) TellJackpot(c);
                         break;
                     case 5103:
                         Leave(c, true);
@@ -357,6 +358,14 @@ namespace StandInServer
             double odds = payout / HoldemServer.InsuranceOdds[selected];
             double rest = selected >= total ? 0 : odds / HoldemServer.InsuranceOdds[total - selected];
             return (long)(odds + rest);
+        }
+
+        /// <summary>The jackpot notice to one player, or to the table (null).</summary>
+        public void TellJackpot(HoldemServer.Conn c)
+        {
+            lock (m_gate)
+                if (c != null) m_server.Send(c, HoldemServer.Header(new JackpotNotice(), 6923));
+                else Broadcast(HoldemServer.Header(new JackpotNotice(), 6923));
         }
 
         private void SendTodayMoney(HoldemServer.Conn c)
@@ -811,6 +820,17 @@ namespace StandInServer
                         Broadcast(HoldemServer.Header(new OpenCardResponse { UserIdx = p.UserIdx, Cards = p.Cards.Select(x => (byte)x).ToArray() }, 6227));
                     Broadcast(HoldemServer.Header(new ShowdownResponse { Pots = potAmounts, Cards = m_board.ToArray(), HandRanks = ranks, MaxRank = ranks.Max(), Round = 5,
                         Winners = Per(i => place[i] > 0 ? 1 : 0), Results = Per(i => Seats[i] != null && won.ContainsKey(Seats[i]) ? won[Seats[i]] : 0) }, 6212));
+                }
+                Player royal = showdown ? live.FirstOrDefault(p => Evaluate(p).Hand == Hand.RoyalFlush) : null;
+                Player beaten = showdown ? live.FirstOrDefault(p => Evaluate(p).Hand >= Hand.FourOfAKind && !(won.TryGetValue(p, out long v) && v > 0)) : null;
+                if (m_server.Jackpot > 0 && (royal ?? beaten) != null)
+                {
+                    Player winner = royal ?? beaten;
+                    Log(winner.Nick + " wins the " + (royal != null ? "royal flush" : "bad beat") + " jackpot " + m_server.Jackpot);
+                    if (!winner.Bot) m_store.Update(winner.Conn.Account.Id, a => a.Money += m_server.Jackpot);
+                    if (royal != null) Broadcast(HoldemServer.Header(new RoyalFlushJackpotNotice(), 6928));
+                    else Broadcast(HoldemServer.Header(new BadBeatJackpotNotice(), 6924));
+                    m_server.SetJackpot(0);
                 }
                 foreach (KeyValuePair<Player, long> w in won) w.Key.Stack += w.Value;
                 foreach (Player p in players)

@@ -15,6 +15,7 @@ namespace StandInServer
   coupon CODE AMOUNT         a coupon code worth AMOUNT money, redeemable once per account
   gift ID MONEY              a gift in the account's inbox
   gem ID N                   set an account's gems (item shop)
+  jackpot [AMOUNT]           the Hold'em tables' jackpot (shown at the tables; won by a royal flush or a beaten quads)
   points ID RAKE SHOP        credit rake-back points and shop points (my points)
   games ID N                 games played today (mission progress: goals 1, 3, 5, 10; weekly times 7)
   notice TEXT                a notice (banner list, ticker)
@@ -59,6 +60,11 @@ namespace StandInServer
                     if (w.Length != 4 || !num || !long.TryParse(w[3], NumberStyles.Integer, CultureInfo.InvariantCulture, out shop) || shop < 0) { o.WriteLine("usage: points ID RAKE SHOP"); return true; }
                     string points = Store.Update(w[1], a => { a.RakePoint += n; a.ShopPoint += shop; return "points " + w[1] + " rake " + a.RakePoint + " shop " + a.ShopPoint; });
                     o.WriteLine(points ?? "no account " + w[1]);
+                    return true;
+                case "jackpot":
+                    if (w.Length == 2 && long.TryParse(w[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out long jackpot) && jackpot >= 0) Holdem.SetJackpot(jackpot);
+                    else if (w.Length != 1) { o.WriteLine("usage: jackpot [AMOUNT]"); return true; }
+                    o.WriteLine("jackpot " + Holdem.Jackpot);
                     return true;
                 case "notice":
                     Store.AddNotice(string.Join(" ", w.Skip(1)));

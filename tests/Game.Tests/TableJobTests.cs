@@ -209,9 +209,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void C11_TableSettingsAndTheOwnSeatsStatsChartAfterAHand()
+        public void C11_TableSettingsTheJackpotAndTheOwnSeatsStatsChartAfterAHand()
         {
+            Server.Execute("jackpot 500000");
             Master_Holdem table = Seated(CashRoom());
+            Animator jackpot = (Animator)typeof(Panel_Jackpot).GetField("ani_jackpot", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(EngineHost.Find<Panel_Jackpot>());
+            Assert.True(jackpot.GetBool("Show"));
             Do("click Panel_HoldemUp.OnClickMenu");
             Do("click Graphic_MenuPanel.OnClickSetting");
             Assert.Contains("Graphic_SettingPopup", Do("show Graphic_SettingPopup"));
