@@ -45,6 +45,9 @@ namespace StandInServer
                 Tournaments.Add(g);
                 Options.Tournament[i] = g.Start(Options.Tournament[i]);
             }
+            Func<int, int, int> holdem = Web.PlayerAt;     // the stats chart finds seats at these tables too (E2)
+            Web.PlayerAt = (user, position) => new[] { holdem }.Concat(Tournaments.Select(g => (Func<int, int, int>)g.PlayerAt)).Append(SitAndGo.PlayerAt)
+                .Select(f => f(user, position)).FirstOrDefault(x => x >= 0, -1);
         }
 
         private void StopGames()
@@ -676,6 +679,7 @@ namespace StandInServer
             List<Entrant> live = t.Tables[table].Where(e => e != null && e.Chips > 0 && !e.PendingRebuy).ToList();
             if (live.Count < 2) return;
             Dictionary<Entrant, long> put = new Dictionary<Entrant, long>();
+            Dictionary<Entrant, long> before = live.ToDictionary(e => e, e => e.Chips);
             foreach (Entrant e in live)
             {
                 long a = Math.Min(e.Chips, t.Lv.Ante);
@@ -700,6 +704,35 @@ namespace StandInServer
             }
             foreach (Entrant e in live.Where(x => x.Chips == 0 && x != mainWinner)) e.KnockedOutByHand = mainWinner;
             t.Dealers[table] = (t.Dealers[table] + 1) % R.Seats;
+            foreach (Entrant e in live) Record(e, e.Chips - before[e] + put[e], SitAndGo ? 3 : 2);
+        }
+
+        /// <summary>A dealt-in player's hand in his statistics of this table's chart tab (2 tournament, 3 sit-and-go; paid):
+        /// what he won (nothing is a loss); every player goes in preflop, a call.</summary>
+        private void Record(Entrant e, long won, int tab)
+        {
+            m_store.UpdateStats(e.UserIdx, tab, 1, s =>
+            {
+                s.Nick = e.Nick;
+                s.GameHand++;
+                if (won > 0) s.WinGame++; else s.LoseGame++;
+                s.MaxWinMoney = Math.Max(s.MaxWinMoney, won);
+                s.PreFlopTotal++;
+                s.PreFlopBeting++;
+                s.CallCnt++;
+            });
+        }
+
+        /// <summary>The user index at a table position (as the client shows the table to the player, from his own seat)
+        /// of the table where the user sits in this server's event, or -1.</summary>
+        public int PlayerAt(int userIdx, int position)
+        {
+            lock (m_gate)
+            {
+                Entrant me = Current == null || Current.Done ? null : Current.Alive.FirstOrDefault(x => x.UserIdx == userIdx && x.Table >= 0 && x.Seat >= 0);
+                Entrant e = me == null ? null : Current.Tables[me.Table][(me.Seat + position) % R.Seats];
+                return e == null ? -1 : e.UserIdx;
+            }
         }
 
         private static List<Entrant> Winners(List<Entrant> eligible, Dictionary<Entrant, List<int>> hole, List<int> board)

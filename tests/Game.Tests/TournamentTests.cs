@@ -109,6 +109,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void E2_TheOwnSeatsChartAtATournamentTableShowsItsTournamentHands()
+        {
+            TourneyRules r = new TourneyRules();
+            r.HandSeconds = 0.2;
+            Master_Holdem h = Join(Server.Tournaments[0], r);
+            Assert.True(WaitFor(() => h.Data.MySeat != null && h.Data.MySeat.TableMoney != r.StartChips, T));
+            Do("click Graphic_HoldemUser.OnClickProfile");
+            Graphic_GameChart chart = EngineHost.Find<Graphic_GameChart>();
+            Assert.True(WaitFor(() => chart.holdemContent.gameObject.activeSelf, T));
+            Assert.Equal(StringTable.GetString268(), chart.holdemContent.t_hand.text);
+            Do("click Graphic_GameChart.OnClickTornamentTab");
+            Assert.True(WaitFor(() => chart.tornamentContent.gameObject.activeSelf, T));
+            Assert.NotEqual(StringTable.GetString268(), chart.tornamentContent.t_hand.text);
+        }
+
+        [Fact]
         public void D3_PlaysASitAndGoToItsResult()
         {
             TourneyRules r = TourneyRules.SitAndGo();
