@@ -54,7 +54,7 @@ namespace Game.Tests
         {
             EnterLobby();
             Do("click Panel_GameList.OnClickCashHoldem");
-            Assert.True(WaitFor(() => EngineHost.AllObjects.Count(go => go.name == "roomInfo[0](Clone)" && go.activeInHierarchy) == 6, 10f));
+            Assert.True(WaitFor(() => EngineHost.AllObjects.Count(go => go.name == "roomInfo[0](Clone)" && go.activeInHierarchy) == 8, 10f));
             string shown = Do("show Panel_RoomList");
             foreach (Room r in Server.Store.Rooms.Where(r => r.GameKind == (int)GameType.Holdem && r.Paid == 1))
                 Assert.Contains("t_title [Text]: " + r.Title, shown);
