@@ -364,8 +364,11 @@ namespace StandInServer
         public void TellJackpot(HoldemServer.Conn c)
         {
             lock (m_gate)
+            {
+                Log("jackpot " + m_server.Jackpot + " told to " + (c != null ? c.Account.Nick : m_conns.Count + " player(s)"));
                 if (c != null) m_server.Send(c, HoldemServer.Header(new JackpotNotice(), 6923));
                 else Broadcast(HoldemServer.Header(new JackpotNotice(), 6923));
+            }
         }
 
         private void SendTodayMoney(HoldemServer.Conn c)
