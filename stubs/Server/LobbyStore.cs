@@ -26,7 +26,7 @@ namespace StandInServer
         public int MaxPlayers;
         public int Seated;              // the Hold'em server keeps it up to date
         public bool Friend;             // a friend room, made from the lobby with a number
-        public int RoomNo;              // friend room number (0 for the public rooms)
+        public int RoomNo;              // 0: the rooms made from a friend row carry their own numbers (HoldemTable.FriendNo)
     }
 
     /// <summary>A tournament of the list (times in UTC, as the client reads them). Entrants are user indexes.
