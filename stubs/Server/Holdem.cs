@@ -81,6 +81,19 @@ namespace StandInServer
 
         public List<HoldemTable> Tables() { lock (m_tables) return m_tables.ToList(); }
 
+        public int Port { get { return m_options.Holdem; } }
+
+        /// <summary>The jackpot (console "jackpot AMOUNT"). The tables tell of it (6923, header only, as TCP_Holdem reads it)
+        /// when a player enters and when it changes; a royal flush shown down (6928) or four of a kind or better beaten
+        /// at the showdown (6924) wins it.</summary>
+        public long Jackpot { get; private set; }
+
+        public void SetJackpot(long amount)
+        {
+            Jackpot = amount;
+            if (amount > 0) foreach (HoldemTable t in Tables()) t.TellJackpot(null);
+        }
+
         /// <summary>The user index at a table position of the table where the user sits (Web: the stats chart), or -1.</summary>
         public int PlayerAt(int userIdx, int position)
         {
@@ -169,11 +182,15 @@ namespace StandInServer
                         if (c.Account == null) return;
                         RoomInfo r = h.nType == 5102 ? LobbyServer.FromBytes<RoomInfo>(p, 0) : null;
                         RoomMakeInfo m = h.nType == 5101 ? LobbyServer.FromBytes<RoomMakeInfo>(p, 0) : null;
-                        HoldemTable table = FindTable(r != null ? r.StakeLevel : m.StakeLevel, (r != null ? r.IsPaid : m.IsPaid) != 0,
-                            r != null ? r.ChannelNo : m.ChannelNo, r != null ? r.PrevRoomNo : -1, h.nType == 5101);
+                        HoldemTable table = r == null ? null : Tables().FirstOrDefault(x => x.No == r.RoomNo && x.Find(c.Account.UserIdx) != null);  // a kept seat (B6)
+                        bool friend = r != null ? r.FriendRoomNo > 0 : m.IsFriend != 0;      // a friend room: joined by its number, or made (B7)
+                        if (friend && r != null) table = table ?? Tables().FirstOrDefault(x => x.FriendNo == r.FriendRoomNo);
+                        else table = table ?? FindTable(r != null ? r.StakeLevel : m.StakeLevel, (r != null ? r.IsPaid : m.IsPaid) != 0,
+                            r != null ? r.ChannelNo : m.ChannelNo, r != null ? r.PrevRoomNo : -1, h.nType == 5101, friend);
                         if (table != null) table.Enter(c);
                         RoomIntoResponse reply = new RoomIntoResponse { Result = table == null ? -1 : 0,
-                            Room = new RoomRecord { RoomNo = table == null ? 0 : table.No, BigBlind = table == null ? 0 : table.Room.BigBlind } };
+                            Room = new RoomRecord { RoomNo = table == null ? 0 : table.No, BigBlind = table == null ? 0 : table.Room.BigBlind, FriendGame = (byte)(friend ? 1 : 0) } };
+                        if (friend) m_log("[holdem] friend room " + (r != null ? r.FriendRoomNo + (table == null ? ": no such room" : " joined") : (table == null ? "not made" : table.FriendNo + " made")));
                         m_log("[holdem] " + h.nType + " room stake " + (r != null ? r.StakeLevel : m.StakeLevel) + " -> table " + reply.Room.RoomNo);
                         if (h.nType == 5101) Send(c, Header(new RoomMakeResponse { Result = reply.Result, Room = reply.Room }, 6101));
                         else Send(c, Header(reply, 6102));
@@ -186,13 +203,14 @@ namespace StandInServer
         }
 
         /// <summary>A table of the lobby's room with these blinds and money kind (and channel when one matches), with a
-        /// free seat; a new one when there is none, when asked to make one, or to move away from the previous one.</summary>
-        private HoldemTable FindTable(long bigBlind, bool paid, int channel, int previous, bool make)
+        /// free seat; a new one when there is none, when asked to make one, or to move away from the previous one. A new
+        /// table of the friend room row gets its five-digit number.</summary>
+        private HoldemTable FindTable(long bigBlind, bool paid, int channel, int previous, bool make, bool friend)
         {
             Room room;
             lock (m_store.Lock)
             {
-                List<Room> rooms = m_store.Rooms.Where(x => x.GameKind == (int)GameType.Holdem && x.Paid == (paid ? 1 : 0) && x.BigBlind == bigBlind).ToList();
+                List<Room> rooms = m_store.Rooms.Where(x => x.GameKind == (int)GameType.Holdem && x.Paid == (paid ? 1 : 0) && x.BigBlind == bigBlind && x.Friend == friend).ToList();
                 room = rooms.FirstOrDefault(x => x.Channel == channel) ?? rooms.FirstOrDefault();
             }
             if (room == null) return null;
@@ -202,6 +220,7 @@ namespace StandInServer
                 if (t == null)
                 {
                     t = new HoldemTable(this, m_store, m_log, room, m_nextTable++);
+                    if (friend) t.FriendNo = 10000 + Random.Next(90000);
                     m_tables.Add(t);
                     t.Start();
                 }

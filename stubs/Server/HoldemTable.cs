@@ -25,6 +25,7 @@ namespace StandInServer
             public long Total;                      // bet in this hand
             public int[] Cards;
             public bool InHand, Folded, AllIn, Acted, Away, LeftSeat, Booked, Gone;
+            public bool WaitBB;                     // not dealt in until the big blind reaches the seat (C4)
             public long AutoRebuy;
             public int AddOns;
             public long Start;                      // stack when the hand began
@@ -37,6 +38,7 @@ namespace StandInServer
 
         public readonly Room Room;
         public readonly int No;
+        public int FriendNo;                        // a friend room's number, joined by it (0 for the public tables)
         public readonly Player[] Seats = new Player[MAX_SEAT];
         private readonly List<HoldemServer.Conn> m_conns = new List<HoldemServer.Conn>();
         private readonly HoldemServer m_server;
@@ -99,7 +101,24 @@ namespace StandInServer
             {
                 c.Table = this;
                 if (!m_conns.Contains(c)) m_conns.Add(c);
+                Player held = Mine(c);
+                if (held != null) { held.Conn = c; Listed(held, 0); }    // back at the seat it kept (B6)
             }
+        }
+
+        /// <summary>The account's entry for this table in its connection list (B6): in it while seated, disconn 1 once the
+        /// table's connection dropped; out of it when the seat is left (disconn -1).</summary>
+        private void Listed(Player p, int disconn)
+        {
+            m_store.Update(p.Conn.Account.Id, a =>
+            {
+                a.Tables.RemoveAll(x => x.gamekind == Room.GameKind && x.room == No);
+                if (disconn >= 0)
+                    a.Tables.Add(new ConnListData { gamekind = Room.GameKind, Paid = Room.Paid, room = No, disconn = disconn, maxPlayer = Room.MaxPlayers,
+                        smallblind = Room.SmallBlind, bigblind = Room.BigBlind, minMoney = Room.MinBuyIn, maxMoney = Room.MaxBuyIn, buyin = Room.MinBuyIn,
+                        ante = Room.Ante, gameport = m_server.Port, isgame = 1, Title = Room.Title, roomNum = No });
+                return true;
+            });
         }
 
         private Player Mine(HoldemServer.Conn c) { return c.Account == null ? null : Seats.FirstOrDefault(p => p != null && p.UserIdx == c.Account.UserIdx); }
@@ -128,14 +147,21 @@ namespace StandInServer
         }
 
         /// <summary>The user leaves the table (5103, or the connection closed): folded if in the hand, the stack goes
-        /// back to the account, the others see the seat emptied.</summary>
+        /// back to the account, the others see the seat emptied. A dropped connection keeps a bought-in seat for the
+        /// user to come back to (B6).</summary>
         public void Leave(HoldemServer.Conn c, bool reply)
         {
             lock (m_gate)
             {
                 Player p = Mine(c);
-                if (p != null)
+                if (p != null && !reply && !p.Booked && p.Conn == c)
                 {
+                    Listed(p, 1);
+                    Log(p.Nick + " dropped, the seat is kept");
+                }
+                else if (p != null && p.Conn == c)
+                {
+                    Listed(p, -1);
                     if (p.InHand && !p.Folded) { p.Folded = true; p.Action = new Tally { Count = 0 }; }
                     CashOut(p);
                     Seats[p.Seat] = null;
@@ -180,9 +206,10 @@ namespace StandInServer
                 Player me = Mine(c);
                 switch (type)
                 {
-                    case 5105: // ready: the table as it stands, and the user's money of today
+                    case 5105: // ready: the table as it stands, the user's money of today and the jackpot
                         m_server.Send(c, GameInit());
                         SendTodayMoney(c);
+                        if (m_server.Jackpot > 0) TellJackpot(c);
                         break;
                     case 5103:
                         Leave(c, true);
@@ -226,6 +253,7 @@ namespace StandInServer
                                 me.Booked = false;
                                 me.Stack = r.Amount;
                                 me.Start = r.Amount;
+                                Listed(me, 0);
                             }
                             else Seats[me.Seat] = null;
                             Log(me.Nick + " buys in " + r.Amount + " at seat " + r.SeatNo + " -> " + result);
@@ -267,9 +295,14 @@ namespace StandInServer
                             if (me != null && m_turn == me.Seat) me.Action = new Tally { Count = r.Count, Total = r.Total };
                             break;
                         }
-                    case 5213:
-                        m_server.Send(c, HoldemServer.Header(new BlindStandByResponse { Result = 0 }, 6213));
-                        break;
+                    case 5213: // wait for the big blind (1) or join now (0): 0 answers that the seat waits
+                        {
+                            BigBlindStandByRequest r = LobbyServer.FromBytes<BigBlindStandByRequest>(p, 0);
+                            if (me != null) me.WaitBB = r.StandBy == 1;
+                            Log(c.Account.Nick + (me == null ? " has no seat to wait at" : me.WaitBB ? " waits for the big blind" : " joins now"));
+                            m_server.Send(c, HoldemServer.Header(new BlindStandByResponse { Result = me != null && me.WaitBB ? 0 : -1 }, 6213));
+                            break;
+                        }
                     case 5221: // back at the table
                         if (me == null) break;
                         me.Away = false;
@@ -327,6 +360,17 @@ namespace StandInServer
             return (long)(odds + rest);
         }
 
+        /// <summary>The jackpot notice to one player, or to the table (null).</summary>
+        public void TellJackpot(HoldemServer.Conn c)
+        {
+            lock (m_gate)
+            {
+                Log("jackpot " + m_server.Jackpot + " told to " + (c != null ? c.Account.Nick : m_conns.Count + " player(s)"));
+                if (c != null) m_server.Send(c, HoldemServer.Header(new JackpotNotice(), 6923));
+                else Broadcast(HoldemServer.Header(new JackpotNotice(), 6923));
+            }
+        }
+
         private void SendTodayMoney(HoldemServer.Conn c)
         {
             Account a = m_store.Find(c.Account.Id);
@@ -362,8 +406,15 @@ namespace StandInServer
                 foreach (Player b in Seats.Where(x => x != null && x.Bot && x.Stack < Room.BigBlind)) b.Stack = Room.MaxBuyIn / 2;
                 players = Seats.Where(x => x != null && !x.Booked && !x.Away && !x.LeftSeat && x.Stack >= Room.BigBlind).ToList();
                 if (!Seats.Any(x => x != null && !x.Bot && !x.Booked) || players.Count < 2 || m_conns.Count == 0) return;
+                if (players.Count(x => !x.WaitBB) >= 2)
+                {
+                    // The blinds as PlayHand places them with every seat in: a waiting seat is dealt in when it is the big blind.
+                    Player d = Next(players, m_dealer), small = players.Count == 2 ? d : Next(players, d.Seat), big = Next(players, small.Seat);
+                    players.RemoveAll(x => x.WaitBB && x != big);
+                }
+                foreach (Player p in players) p.WaitBB = false;
                 foreach (Player p in Seats.Where(x => x != null && !x.Bot && !players.Contains(x)))
-                    Log(p.Nick + " is not dealt in:" + (p.Booked ? " booked" : "") + (p.Away ? " away" : "") + (p.LeftSeat ? " sitting out" : "") + (p.Stack < Room.BigBlind ? " no chips" : ""));
+                    Log(p.Nick + " is not dealt in:" + (p.Booked ? " booked" : "") + (p.Away ? " away" : "") + (p.LeftSeat ? " sitting out" : "") + (p.Stack < Room.BigBlind ? " no chips" : "") + (p.WaitBB ? " waiting for the big blind" : ""));
             }
             try { PlayHand(players); }
             finally
@@ -772,6 +823,17 @@ namespace StandInServer
                         Broadcast(HoldemServer.Header(new OpenCardResponse { UserIdx = p.UserIdx, Cards = p.Cards.Select(x => (byte)x).ToArray() }, 6227));
                     Broadcast(HoldemServer.Header(new ShowdownResponse { Pots = potAmounts, Cards = m_board.ToArray(), HandRanks = ranks, MaxRank = ranks.Max(), Round = 5,
                         Winners = Per(i => place[i] > 0 ? 1 : 0), Results = Per(i => Seats[i] != null && won.ContainsKey(Seats[i]) ? won[Seats[i]] : 0) }, 6212));
+                }
+                Player royal = showdown ? live.FirstOrDefault(p => Evaluate(p).Hand == Hand.RoyalFlush) : null;
+                Player beaten = showdown ? live.FirstOrDefault(p => Evaluate(p).Hand >= Hand.FourOfAKind && !(won.TryGetValue(p, out long v) && v > 0)) : null;
+                if (m_server.Jackpot > 0 && (royal ?? beaten) != null)
+                {
+                    Player winner = royal ?? beaten;
+                    Log(winner.Nick + " wins the " + (royal != null ? "royal flush" : "bad beat") + " jackpot " + m_server.Jackpot);
+                    if (!winner.Bot) m_store.Update(winner.Conn.Account.Id, a => a.Money += m_server.Jackpot);
+                    if (royal != null) Broadcast(HoldemServer.Header(new RoyalFlushJackpotNotice(), 6928));
+                    else Broadcast(HoldemServer.Header(new BadBeatJackpotNotice(), 6924));
+                    m_server.SetJackpot(0);
                 }
                 foreach (KeyValuePair<Player, long> w in won) w.Key.Stack += w.Value;
                 foreach (Player p in players)

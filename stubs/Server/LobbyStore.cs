@@ -26,7 +26,7 @@ namespace StandInServer
         public int MaxPlayers;
         public int Seated;              // the Hold'em server keeps it up to date
         public bool Friend;             // a friend room, made from the lobby with a number
-        public int RoomNo;              // friend room number (0 for the public rooms)
+        public int RoomNo;              // 0: the rooms made from a friend row carry their own numbers (HoldemTable.FriendNo)
     }
 
     /// <summary>A tournament of the list (times in UTC, as the client reads them). Entrants are user indexes.
@@ -110,8 +110,17 @@ namespace StandInServer
                             Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = channel,
                                 Title = "Holdem " + bb, SmallBlind = bb / 2, BigBlind = bb, MinBuyIn = bb * 40, MaxBuyIn = bb * 200, MaxPlayers = 9 });
                         }
-                Rooms.Add(new Room { Idx = idx, GameKind = (int)GameType.SitAndGo, Paid = 1, Channel = 1, Title = "SitAndGo 1000",
+                Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.SitAndGo, Paid = 1, Channel = 1, Title = "SitAndGo 1000",
                     SmallBlind = 50, BigBlind = 100, MinBuyIn = 1000, MaxBuyIn = 1000, MaxPlayers = 6 });
+                // In each money kind's cash list: a friend room row, whose rooms are made and joined by number (B7), and a room
+                // of two seats, heads-up against one of the server's players, where all-in insurance comes (C8).
+                foreach (int paid in new[] { 1, 0 })
+                {
+                    Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = 1, Title = "Friends 1000", SmallBlind = 500,
+                        BigBlind = 1000, MinBuyIn = 40000, MaxBuyIn = 200000, MaxPlayers = 6, Friend = true });
+                    Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = 1, Title = "HeadsUp 7000", SmallBlind = 3500,
+                        BigBlind = 7000, MinBuyIn = 20000, MaxBuyIn = 100000, MaxPlayers = 2 });
+                }
                 int t = 1;
                 foreach (int minutes in new[] { 10, 30, 120 })
                     foreach (int paid in new[] { 1, 0 })

@@ -54,7 +54,7 @@ namespace Game.Tests
         {
             EnterLobby();
             Do("click Panel_GameList.OnClickCashHoldem");
-            Assert.True(WaitFor(() => EngineHost.AllObjects.Count(go => go.name == "roomInfo[0](Clone)" && go.activeInHierarchy) == 6, 10f));
+            Assert.True(WaitFor(() => EngineHost.AllObjects.Count(go => go.name == "roomInfo[0](Clone)" && go.activeInHierarchy) == 8, 10f));
             string shown = Do("show Panel_RoomList");
             foreach (Room r in Server.Store.Rooms.Where(r => r.GameKind == (int)GameType.Holdem && r.Paid == 1))
                 Assert.Contains("t_title [Text]: " + r.Title, shown);
@@ -157,31 +157,6 @@ namespace Game.Tests
             Do("click Panel_TournamentRoomInfo.OnClickRoomInto");
             Assert.True(WaitFor(() => t.Entrants.Count == 0, 10f));
             Assert.Equal(1000000, Me.Money);
-        }
-
-        [Fact]
-        public void B6_MoreThanThreeTablesToRecoverOpenTheRecoveryPanel()
-        {
-            Assert.True(WaitFor(() => InScene(SCENE.INTRO)));
-            Server.Store.Register(new Account { Id = Id, Password = "pw1", Nick = "Lobby1", Social = 4, Consent = true });
-            for (int i = 1; i <= 4; i++)
-                Me.Tables.Add(new ConnListData { gamekind = 1, Paid = 1, room = i, isgame = 1, maxPlayer = 9, smallblind = 500, bigblind = 1000, Title = "T" + i, roomNum = i });
-            EnterLobby();
-            Assert.True(WaitFor(() => EngineHost.Find<Panel_MultiTableRecovery>() != null && EngineHost.Find<Panel_MultiTableRecovery>().isOpen, 10f));
-        }
-
-        [Fact]
-        public void B7_AFriendRoomRowOpensTheFriendRoomPopup()
-        {
-            EnterLobby();
-            lock (Server.Store.Lock)
-                Server.Store.Rooms.Add(new Room { Idx = 99, GameKind = 1, Paid = 1, Channel = 1, Title = "Friends", SmallBlind = 500, BigBlind = 1000,
-                    MinBuyIn = 40000, MaxBuyIn = 200000, MaxPlayers = 6, Friend = true, RoomNo = 77 });
-            Do("click Panel_GameList.OnClickCashHoldem");
-            Assert.True(WaitFor(() => Do("show Panel_RoomList").Contains("Friends"), 10f));
-            GameRoomItem row = EngineHost.AllObjects.Where(go => go.name == "roomInfo[0](Clone)").Select(go => go.GetComponent<GameRoomItem>()).First(r => r.IsFriendRoomAlt());
-            row.OnClickJoin();
-            Assert.True(EngineHost.Find<Panel_FriendRoom>().isOpen);
         }
 
         // ---- B8-B13: shop, item shop, purchase, safe, pads, points ----
@@ -300,7 +275,7 @@ namespace Game.Tests
         public void B13_MyPointsTurnRakebackIntoGold()
         {
             EnterLobby();
-            Server.Store.Update(Id, a => a.RakePoint = 500);
+            Server.Execute("points " + Id + " 500 0");
             Do("click Graphic_LobbyUserInfo.OnClickAvatar");
             Do("click Panel_Profile_BRALAVIK.OnClickMyPoint");
             EngineHost.Run(1f);

@@ -4,6 +4,7 @@ using StandInServer;
 using TALRAREL.Data;
 using TALRAREL.Holdem;
 using TALRAREL.Event;
+using TALRAREL.Lobby;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,6 +14,44 @@ namespace Game.Tests
     /// <summary>Jobs C1-C11: a cash table launched from the lobby, against the Hold'em server stand-in.</summary>
     public class TableJobTests : TableTest
     {
+        [Fact]
+        public void B6_ASeatKeptAfterTheProgramEndedIsRejoinedByItselfAtTheNextLogin()
+        {
+            Master_Holdem table = Seated(CashRoom());
+            BootTable(null);
+            table = BootTable(LobbyArgument(null));
+            Assert.True(WaitFor(() => table.Data.MySeat != null && table.Data.MySeat.TableMoney > 0, T));
+            Assert.Equal(Server.Options.Money - CashRoom().MaxMoney, Server.Store.Find(Id).Money);
+        }
+
+        /// <summary>From the lobby's friend room row: its popup, then what the user does there.</summary>
+        private string FriendRoom(params string[] commands)
+        {
+            return LobbyArgument(null, () =>
+            {
+                Do("click Panel_GameList.OnClickCashHoldem");
+                Assert.True(WaitFor(() => EngineHost.AllObjects.Any(go => go.GetComponent<GameRoomItem>() != null && go.GetComponent<GameRoomItem>().IsFriendRoomAlt()), 10f));
+                EngineHost.AllObjects.Select(go => go.GetComponent<GameRoomItem>()).First(r => r != null && r.IsFriendRoomAlt()).OnClickJoin();
+                Assert.True(EngineHost.Find<Panel_FriendRoom>().isOpen);
+                foreach (string c in commands) Do(c);
+            });
+        }
+
+        [Fact]
+        public void B7_AFriendRoomMadeFromItsRowIsJoinedByItsNumberAndAWrongNumberIsRefused()
+        {
+            Master_Holdem table = BootTable(FriendRoom("click Panel_FriendRoom.OnClickRoomMake"));
+            Assert.True(WaitFor(() => table.Data.RoomSettings.RoomNo > 0, T));
+            int no = table.Data.RoomSettings.RoomNo, number = Server.Holdem.Tables().First(t => t.No == no).FriendNo;
+            BootTable(null);
+            string join = "click Panel_FriendRoom.OnClickRoomJoinPage,type Panel_FriendRoom.field ,click Panel_FriendRoom.OnClickRoomMove";
+            table = BootTable(FriendRoom(join.Replace("field ", "field " + number).Split(',')));
+            Assert.True(WaitFor(() => table.Data.RoomSettings.RoomNo == no, T));
+            BootTable(null);
+            BootTable(FriendRoom(join.Replace("field ", "field " + (number == 99999 ? 10000 : number + 1)).Split(',')));
+            Assert.True(WaitFor(() => Do("show MessageDialog").Contains(PopupMessages.RoomUnavailable), T));
+        }
+
         [Fact]
         public void C1_JoinFromTheLobbyAndBuyInMovesTheMoneyToTheTable()
         {
@@ -66,9 +105,11 @@ namespace Game.Tests
         [Fact]
         public void C4_WaitForTheBigBlindSitOutAndReturn()
         {
-            Master_Holdem table = Seated(CashRoom());
-            Do("click Graphic_ActionPanel.OnClickBigBlindWait true");
-            Assert.True(WaitFor(() => table.Data.BigBlindStandBy, T));
+            // Seated first after the server's players, the seat would deal first; waiting, it is dealt in as the big blind.
+            Master_Holdem table = Seated(CashRoom(), 0, "click Graphic_ActionPanel.OnClickBigBlindWait true");
+            Assert.True(table.Data.BigBlindStandBy);
+            MyTurn(table);
+            Assert.Equal(table.Data.RoomSettings.BigBlind, table.Data.MySeat.BetAmount);
             Do("click Panel_HoldemUp.OnClickMenu");
             Do("click Graphic_MenuPanel.OnClickLeftSeat true");
             Assert.True(WaitFor(() => table.Data.MySeat.Status == PlayerStatus.LeftSeat, T));
@@ -125,11 +166,10 @@ namespace Game.Tests
         [Fact]
         public void C8_AllInHeadsUpTheLeaderInsuresAgainstTheOutsAndPaysThePremium()
         {
-            // A table for two (the user and one of the server's players) and a deck where the user leads after the flop
-            // against six outs that do not come.
-            Room room = new Room { Idx = 99, GameKind = (int)GameType.Holdem, Paid = 1, Channel = 1, Title = "HeadsUp", SmallBlind = 500,
-                BigBlind = 1000 * 7, MinBuyIn = 20000, MaxBuyIn = 100000, MaxPlayers = 2 };
-            lock (Server.Store.Lock) Server.Store.Rooms.Add(room);
+            // The lobby's table for two (the user and one of the server's players) and a deck where the user leads after
+            // the flop against six outs that do not come.
+            Room room;
+            lock (Server.Store.Lock) room = Server.Store.Rooms.First(x => x.MaxPlayers == 2 && x.Paid == 1);
             Server.Holdem.Random = new System.Random(3);
             Master_Holdem table = Seated(Room(room, Server.Options.Holdem), room.MinBuyIn);
             MyTurn(table);
@@ -171,9 +211,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void C11_TableSettingsAndTheOwnSeatsStatsChartAfterAHand()
+        public void C11_TableSettingsTheJackpotAndTheOwnSeatsStatsChartAfterAHand()
         {
+            Server.Execute("jackpot 500000");
             Master_Holdem table = Seated(CashRoom());
+            Animator jackpot = (Animator)typeof(Panel_Jackpot).GetField("ani_jackpot", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(EngineHost.Find<Panel_Jackpot>());
+            Assert.True(jackpot.GetBool("Show"));
             Do("click Panel_HoldemUp.OnClickMenu");
             Do("click Graphic_MenuPanel.OnClickSetting");
             Assert.Contains("Graphic_SettingPopup", Do("show Graphic_SettingPopup"));

@@ -47,35 +47,36 @@ namespace Game.Tests
                 Server.Store.Register(new Account { Id = Id, Password = Pw, Nick = Nick, Social = 4, Consent = true });
         }
 
-        /// <summary>The table argument that the lobby builds for this room (or for the room that join picks in the lobby).</summary>
-        protected string LobbyArgument(RoomConfig room, Action join = null)
+        /// <summary>The table argument that the lobby builds for this room (none: the one it relaunches by itself, or
+        /// launches for what the user does there).</summary>
+        protected string LobbyArgument(RoomConfig room, System.Action inLobby = null)
         {
             AddAccount();
             Booted();
-            Do("type Graphic_LoginContent.id " + Id);
-            Do("type Graphic_LoginContent.pw " + Pw);
-            Do("click Graphic_LoginContent.OnClickPreStartCheck");
-            Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
             string launcher = Application.dataPath + StringTable.GetString8446() + Application.productName;
             File.Delete(launcher + ".arg");
             File.WriteAllText(launcher, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.arg\"\n");
             File.SetUnixFileMode(launcher, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
-            if (join != null) join();
-            else GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, room);
+            Do("type Graphic_LoginContent.id " + Id);
+            Do("type Graphic_LoginContent.pw " + Pw);
+            Do("click Graphic_LoginContent.OnClickPreStartCheck");
+            Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
+            if (room != null) GlobalEventSystem.Instance.Dispatch<RoomConfig>(eEventType.Holdem_JoinT1, room);
+            inLobby?.Invoke();
             Assert.True(WaitFor(() => File.Exists(launcher + ".arg"), 10f));
             return File.ReadAllText(launcher + ".arg");
         }
 
-        /// <summary>Starts the program afresh with the table argument and waits for its table.</summary>
+        /// <summary>Starts the program afresh with the table argument and waits for its table (none: for the title).</summary>
         protected static Master_Holdem BootTable(string argument)
         {
             ConnectionManager.Close();
             EngineHost.Reset();
             ResetStatics();
-            Master_TableBoot.Argument = Master_TableBoot.Find(new[] { argument });
+            Master_TableBoot.Argument = argument == null ? null : Master_TableBoot.Find(new[] { argument });
             Program.RegisterScenes();
             SceneManager.LoadScene(SceneLoader.GetSceneKey(SCENE.LOAD));
-            Assert.True(WaitFor(() => InScene(SCENE.TABLE)));
+            Assert.True(WaitFor(() => InScene(argument == null ? SCENE.INTRO : SCENE.TABLE)));
             return EngineHost.Find<Master_Holdem>();
         }
 
@@ -84,8 +85,9 @@ namespace Game.Tests
             return BootTable(LobbyArgument(room));
         }
 
-        /// <summary>Joins the room's table, clicks the first free seat and takes the buy-in the popup offers.</summary>
-        protected Master_Holdem Seated(RoomConfig room, long buyIn = 0)
+        /// <summary>Joins the room's table, clicks the first free seat and takes the buy-in the popup offers (after a
+        /// command given).</summary>
+        protected Master_Holdem Seated(RoomConfig room, long buyIn = 0, string beforeBuyIn = null)
         {
             Server.Holdem.Pace = 60;
             Master_Holdem table = JoinTable(room);
@@ -94,6 +96,8 @@ namespace Game.Tests
             Assert.True(WaitFor(() => Do("show Graphic_BuyInPopup").Contains("sl_buyin"), T));
             if (buyIn > 0)
                 Do("type Graphic_BuyInPopup.sl_buyin " + buyIn);
+            if (beforeBuyIn != null)
+                Do(beforeBuyIn);
             Do("click Graphic_BuyInPopup.OnClickOK");
             Assert.True(WaitFor(() => table.Data.MySeat != null && table.Data.MySeat.TableMoney > 0, T));
             return table;
