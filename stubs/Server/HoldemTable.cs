@@ -190,10 +190,11 @@ namespace StandInServer
             lock (m_store.Lock) Room.Seated = Seats.Count(s => s != null && !s.Bot);
         }
 
-        /// <summary>Buy-in rules: within the room's limits, within the account's money and the daily loss limit.</summary>
+        /// <summary>Buy-in rules: within the room's limits (a friend room has no maximum, as the client's buy-in popup
+        /// takes it), within the account's money and the daily loss limit.</summary>
         public static int BuyInResult(Room room, long amount, long money, long todayLimit, long todayLoss)
         {
-            if (amount < room.MinBuyIn || amount > room.MaxBuyIn) return -1;
+            if (amount < room.MinBuyIn || (amount > room.MaxBuyIn && !room.Friend)) return -1;
             if (amount > money) return -5;
             if (amount > todayLimit - todayLoss) return -7;
             return 0;
