@@ -117,7 +117,7 @@ namespace StandInServer
                 foreach (int paid in new[] { 1, 0 })
                 {
                     Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = 1, Title = "Friends 1000", SmallBlind = 500,
-                        BigBlind = 1000, MinBuyIn = 40000, MaxBuyIn = 200000, MaxPlayers = 6, Friend = true });
+                        BigBlind = 1000, MinBuyIn = 40000, MaxBuyIn = 200000, MaxPlayers = 9, Friend = true });
                     Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = 1, Title = "HeadsUp 7000", SmallBlind = 3500,
                         BigBlind = 7000, MinBuyIn = 20000, MaxBuyIn = 100000, MaxPlayers = 2 });
                 }

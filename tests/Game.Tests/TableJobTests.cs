@@ -38,7 +38,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B7_AFriendRoomMadeFromItsRowIsJoinedByItsNumberAndAWrongNumberIsRefused()
+        public void B7_AFriendRoomMadeFromItsRowIsJoinedByItsNumberPlayedAndAWrongNumberIsRefused()
         {
             Master_Holdem table = BootTable(FriendRoom("click Panel_FriendRoom.OnClickRoomMake"));
             Assert.True(WaitFor(() => table.Data.RoomSettings.RoomNo > 0, T));
@@ -47,6 +47,7 @@ namespace Game.Tests
             string join = "click Panel_FriendRoom.OnClickRoomJoinPage,type Panel_FriendRoom.field ,click Panel_FriendRoom.OnClickRoomMove";
             table = BootTable(FriendRoom(join.Replace("field ", "field " + number).Split(',')));
             Assert.True(WaitFor(() => table.Data.RoomSettings.RoomNo == no, T));
+            BuyIn(table);       // the popup offers the whole balance: a friend room has no maximum
             BootTable(null);
             BootTable(FriendRoom(join.Replace("field ", "field " + (number == 99999 ? 10000 : number + 1)).Split(',')));
             Assert.True(WaitFor(() => Do("show MessageDialog").Contains(PopupMessages.RoomUnavailable), T));

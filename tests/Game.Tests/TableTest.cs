@@ -90,7 +90,11 @@ namespace Game.Tests
         protected Master_Holdem Seated(RoomConfig room, long buyIn = 0, string beforeBuyIn = null)
         {
             Server.Holdem.Pace = 60;
-            Master_Holdem table = JoinTable(room);
+            return BuyIn(JoinTable(room), buyIn, beforeBuyIn);
+        }
+
+        protected Master_Holdem BuyIn(Master_Holdem table, long buyIn = 0, string beforeBuyIn = null)
+        {
             Assert.True(WaitFor(() => table.Data.Seats != null));
             Do("click Graphic_HoldemUser.OnClickJoin");
             Assert.True(WaitFor(() => Do("show Graphic_BuyInPopup").Contains("sl_buyin"), T));
