@@ -46,7 +46,7 @@ namespace StandInServer
         private readonly Action<string> m_log;
         private readonly object m_gate = new object();
         private volatile bool m_stopped;
-        private int m_dealer = -1, m_hand, m_turn = -1, m_street;
+        private int m_dealer = -1, m_big = -1, m_hand, m_turn = -1, m_street;
         private long m_bet, m_pot;
         private readonly List<int> m_board = new List<int>();
         private List<int> m_deck;
@@ -409,8 +409,9 @@ namespace StandInServer
                 if (!Seats.Any(x => x != null && !x.Bot && !x.Booked) || players.Count < 2 || m_conns.Count == 0) return;
                 if (players.Count(x => !x.WaitBB) >= 2)
                 {
-                    // The blinds as PlayHand places them with every seat in: a waiting seat is dealt in when it is the big blind.
-                    Player d = Next(players, m_dealer), small = players.Count == 2 ? d : Next(players, d.Seat), big = Next(players, small.Seat);
+                    // The big blind moves a seat a hand among every seat in, a waiting one too: a waiting seat is dealt in when
+                    // it is the big blind.
+                    Player big = Next(players, m_big);
                     players.RemoveAll(x => x.WaitBB && x != big);
                 }
                 foreach (Player p in players) p.WaitBB = false;
@@ -435,6 +436,11 @@ namespace StandInServer
             return players.OrderBy(p => (p.Seat - seat - 1 + MAX_SEAT) % MAX_SEAT).First();
         }
 
+        private Player Previous(List<Player> players, int seat)
+        {
+            return players.OrderBy(p => (seat - p.Seat - 1 + MAX_SEAT) % MAX_SEAT).First();
+        }
+
         private void PlayHand(List<Player> players)
         {
             Player sb, bb;
@@ -457,9 +463,10 @@ namespace StandInServer
                     p.Start = p.Stack;
                     p.Cards = new[] { Draw(), Draw() };
                 }
-                m_dealer = Next(players, m_dealer).Seat;
-                sb = players.Count == 2 ? players.First(p => p.Seat == m_dealer) : Next(players, m_dealer);
-                bb = Next(players, sb.Seat);
+                bb = Next(players, m_big);      // the blinds and the button follow the big blind
+                m_big = bb.Seat;
+                sb = Previous(players, bb.Seat);
+                m_dealer = players.Count == 2 ? sb.Seat : Previous(players, sb.Seat).Seat;
                 Log("hand " + m_hand + ": dealer seat " + m_dealer + ", " + string.Join(", ", players.Select(p => p.Nick + " " + p.Stack)));
                 Broadcast(GameInit());
                 Broadcast(HoldemServer.Header(new GameStartResponse { GameNo = m_hand, Statuses = Per(i => Status(Seats[i])) }, 6202));

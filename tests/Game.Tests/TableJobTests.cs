@@ -45,12 +45,12 @@ namespace Game.Tests
             int no = table.Data.RoomSettings.RoomNo, number = Server.Holdem.Tables().First(t => t.No == no).FriendNo;
             BootTable(null);
             string join = "click Panel_FriendRoom.OnClickRoomJoinPage,type Panel_FriendRoom.field ,click Panel_FriendRoom.OnClickRoomMove";
+            BootTable(FriendRoom(join.Replace("field ", "field " + (number == 99999 ? 10000 : number + 1)).Split(',')));
+            Assert.True(WaitFor(() => Do("show MessageDialog").Contains(PopupMessages.RoomUnavailable), T));
+            BootTable(null);
             table = BootTable(FriendRoom(join.Replace("field ", "field " + number).Split(',')));
             Assert.True(WaitFor(() => table.Data.RoomSettings.RoomNo == no, T));
             BuyIn(table);       // the popup offers the whole balance: a friend room has no maximum
-            BootTable(null);
-            BootTable(FriendRoom(join.Replace("field ", "field " + (number == 99999 ? 10000 : number + 1)).Split(',')));
-            Assert.True(WaitFor(() => Do("show MessageDialog").Contains(PopupMessages.RoomUnavailable), T));
         }
 
         [Fact]
