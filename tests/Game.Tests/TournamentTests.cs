@@ -250,6 +250,7 @@ namespace Game.Tests
                 return nicks.Length == tour.Current.Alive.Count() && tour.Current.Alive.All(e => nicks.Count(l => l.Contains("'" + e.Nick + "'")) == 1);
             }, 300f));
         }
+
         [Fact]
         public void D2_InfoPopupRankAndPrizeTabsShowTheLobbysRunningTournament()
         {
