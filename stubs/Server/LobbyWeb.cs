@@ -164,7 +164,8 @@ namespace StandInServer
             r.TryInt(StringTable.GetSecondKey(), out int paid);
             Tournament t;
             lock (m_store.Lock) t = m_store.Tournaments.FirstOrDefault(x => x.Idx == key) ?? m_store.Tournaments.FirstOrDefault(x => x.Title == key && x.Paid == paid);
-            object o = t == null || PlayedAt(t) == null ? null : tab(PlayedAt(t), t);
+            GameServer g = t == null ? null : PlayedAt(t);
+            object o = g == null ? null : tab(g, t);
             return o == null ? WebReply.Error(eErrorSymbol.NOTOURNAMENT) : WebReply.Ok(JToken.FromObject(o));
         }
 

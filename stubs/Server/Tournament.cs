@@ -1078,12 +1078,18 @@ namespace StandInServer
             return g;
         }
 
+        /// <summary>The chips of each player seated at table i.</summary>
+        private static List<long> Stacks(Tourney t, int i)
+        {
+            return t.Tables[i].Where(x => x != null).Select(x => x.Chips).ToList();
+        }
+
         private TourTableMessage TourTables(Tourney t)
         {
             TourTableMessage m = Make<TourTableMessage>(6312);
             for (int i = 0; i < t.Tables.Count && i < m.jsonVirutalInfo.Length; i++)
             {
-                List<long> c = t.Tables[i].Where(x => x != null).Select(x => x.Chips).ToList();
+                List<long> c = Stacks(t, i);
                 m.jsonVirutalInfo[i] = new sttable { RoomNo = i + 1, PlayerNum = c.Count, MaxChip = c.Count > 0 ? c.Max() : 0, MinChip = c.Count > 0 ? c.Min() : 0 };
             }
             return m;
@@ -1132,7 +1138,7 @@ namespace StandInServer
         {
             return Of(source, (t, r) => t == null ? null : Enumerable.Range(0, t.Tables.Count).Where(i => Count(t, i) > 0).Select(i =>
             {
-                List<long> c = t.Tables[i].Where(x => x != null).Select(x => x.Chips).ToList();
+                List<long> c = Stacks(t, i);
                 return new TourTableInfo { roomno = i + 1, user = c.Count, minstack = c.Min(), maxstack = c.Max() };
             }).ToArray());
         }
