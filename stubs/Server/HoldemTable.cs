@@ -845,7 +845,7 @@ namespace StandInServer
                 }
                 foreach (KeyValuePair<Player, long> w in won) w.Key.Stack += w.Value;
                 foreach (Player p in players)
-                    Record(p, won.TryGetValue(p, out long x) ? x : 0);
+                    Record(p, won.TryGetValue(p, out long x) ? x : 0, showdown && live.Contains(p));
                 if (m_insured != null) m_insured.Stack = Math.Max(0, m_insured.Stack + m_insurance);
                 m_insured = null;
                 Log("winners: " + string.Join(", ", won.Where(x => x.Value > 0).Select(x => x.Key.Nick + " " + x.Value)) + (showdown ? " (showdown)" : ""));
@@ -864,8 +864,8 @@ namespace StandInServer
         }
 
         /// <summary>A dealt-in player's hand in his Hold'em statistics (the chart's tab 1, of the room's money kind): what
-        /// he won (nothing is a loss), and his actions and fold of the hand.</summary>
-        private void Record(Player p, long won)
+        /// he won (nothing is a loss), his actions and fold of the hand, and the hand he showed down.</summary>
+        private void Record(Player p, long won, bool shown)
         {
             m_store.UpdateStats(p.UserIdx, 1, Room.Paid, s =>
             {
@@ -876,6 +876,7 @@ namespace StandInServer
                 s.PreFlopTotal++;
                 if (p.PutInPreflop) s.PreFlopBeting++;
                 s.FoldCnt += p.Acts[0]; s.CheckCnt += p.Acts[1]; s.CallCnt += p.Acts[2]; s.RaiseCnt += p.Acts[3];
+                if (shown) Store.ShowDown(s, Evaluate(p).Hand);
                 if (!p.Folded) return;
                 switch (p.FoldStreet)
                 {

@@ -31,6 +31,13 @@ namespace StandInServer
             return p;
         }
 
+        /// <summary>The raw hand value, in PokerEvaluator.PHandJokbo's order, that the chart's reader
+        /// (HoldemUtility.GetBlindLevelLabel) folds onto that hand's label slot.</summary>
+        private static readonly int[] ChartHands = { 1, 2, 3, 4, 5, 8, 9, 10, 11, 13 };
+
+        /// <summary>A hand shown down: the record keeps the best hand its player has shown.</summary>
+        public static void ShowDown(ProfileData s, PokerEvaluator.PHandJokbo hand) { s.BestJokbo = Math.Max(s.BestJokbo, ChartHands[(int)hand]); }
+
         private Account FindByIdxLocked(int userIdx) { return m_byId.Values.FirstOrDefault(a => a.UserIdx == userIdx); }
 
         public JArray StatsReply(int userIdx, int tab, int auto)

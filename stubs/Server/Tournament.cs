@@ -705,12 +705,12 @@ namespace StandInServer
             }
             foreach (Entrant e in live.Where(x => x.Chips == 0 && x != mainWinner)) e.KnockedOutByHand = mainWinner;
             t.Dealers[table] = (t.Dealers[table] + 1) % R.Seats;
-            foreach (Entrant e in live) Record(e, e.Chips - before[e] + put[e], SitAndGo ? 3 : 2);
+            foreach (Entrant e in live) Record(e, e.Chips - before[e] + put[e], SitAndGo ? 3 : 2, PokerEvaluator.EvaluateHand(hole[e], board).Hand);
         }
 
         /// <summary>A dealt-in player's hand in his statistics of this table's chart tab (2 tournament, 3 sit-and-go; paid):
-        /// what he won (nothing is a loss); every player goes in preflop, a call.</summary>
-        private void Record(Entrant e, long won, int tab)
+        /// what he won (nothing is a loss) and the hand he showed down; every player goes in preflop, a call.</summary>
+        private void Record(Entrant e, long won, int tab, PokerEvaluator.PHandJokbo shown)
         {
             m_store.UpdateStats(e.UserIdx, tab, 1, s =>
             {
@@ -721,6 +721,7 @@ namespace StandInServer
                 s.PreFlopTotal++;
                 s.PreFlopBeting++;
                 s.CallCnt++;
+                Store.ShowDown(s, shown);
             });
         }
 

@@ -234,6 +234,12 @@ namespace Game.Tests
             Assert.True(mine.GameHand >= 1 && mine.FoldCnt >= 1 && mine.PreFlopFold >= 1);
             Assert.Equal(HoldemUtility.FormatChipAmount(mine.GameHand, false), chart.holdemContent.t_hand.text);
             Assert.Equal(StringTable.GetString275(), chart.holdemContent.t_foldRate.text);
+            Assert.Equal(StringTable.GetString268(), chart.holdemContent.t_bestHand.text);
+
+            // A server player's seat: his record keeps the best hand he showed down.
+            PlayerSeat bot = table.Data.Seats.First(s => s.UserIdx >= HoldemServer.BotIdx);
+            Do("click Graphic_HoldemUser#" + bot.TablePosition + ".OnClickProfile");
+            Assert.True(WaitFor(() => chart.holdemContent.t_bestHand.text != StringTable.GetString268(), T));
 
             // No hands on the tournament tab: placeholders, and the bet chart hidden.
             Do("click Graphic_GameChart.OnClickTornamentTab");

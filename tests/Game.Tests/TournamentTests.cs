@@ -122,6 +122,7 @@ namespace Game.Tests
             Do("click Graphic_GameChart.OnClickTornamentTab");
             Assert.True(WaitFor(() => chart.tornamentContent.gameObject.activeSelf, T));
             Assert.NotEqual(StringTable.GetString268(), chart.tornamentContent.t_hand.text);
+            Assert.NotEqual(StringTable.GetString268(), chart.tornamentContent.t_bestHand.text);
         }
 
         [Fact]
