@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not the real engine): rendering/audio/animation components kept as plain state.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -47,21 +48,28 @@ namespace UnityEngine
         public void ConsoleInput(string text) { }
     }
 
-    /// <summary>No animation controller: parameters are stored so that they can be read back.</summary>
-    public class Animator : Behaviour
+    /// <summary>No animation controller: parameters are stored so that they can be read back; `show` prints them.</summary>
+    public class Animator : Behaviour, IConsoleControl
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1f;
-        public void SetTrigger(string name) { parameters[name] = true; }
+        public void SetTrigger(string name) { parameters[name] = "trigger"; }
         public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool b && b; }
+        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (Equals(v, true) || Equals(v, "trigger")); }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int i ? i : 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float f ? f : 0f; }
         public void Play(string stateName) { }
         public void Rebind() { }
+
+        public string ConsoleText
+        {
+            get { return parameters.Count == 0 ? "no parameters set" : string.Join(", ", parameters.Select(p => p.Key + " " + p.Value)); }
+        }
+
+        public void ConsoleInput(string text) { }
     }
 
     public class Camera : Behaviour
