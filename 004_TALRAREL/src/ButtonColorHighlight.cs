@@ -15,7 +15,7 @@ public class ButtonColorHighlight : MonoBehaviour, IPointerDownHandler, IPointer
     [SerializeReference]
     private Color normalColor;
 
-    [SerializeReference]
+    [SerializeField]
     private Color pressedColor;
 
     private bool isPressed;
