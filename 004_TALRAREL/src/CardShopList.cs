@@ -8,7 +8,7 @@ public class CardShopList : MonoBehaviour
      List<CardShopItem> cards = new List<CardShopItem>();
     /// <summary>
     /// Rows are pooled: existing rows are rebound and new ones are made only when the list grows.
-    /// Extra rows from a longer earlier list stay visible with their old data.
+    /// Extra rows from a longer earlier list are hidden.
     /// </summary>
     public void RefreshCardList(TALRAREL.Data.CardShopData[] datas)
     {
@@ -27,7 +27,12 @@ public class CardShopList : MonoBehaviour
                 cards.Add(item);
             }
             item.BindCardData(datas[i]);
+            item.gameObject.SetActive(true);
 
+        }
+        for (int i = datas.Length; i < cards.Count; i++)
+        {
+            cards[i].gameObject.SetActive(false);
         }
 
     }
