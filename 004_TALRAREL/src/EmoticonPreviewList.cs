@@ -46,8 +46,8 @@ public class EmoticonPreviewList : MonoBehaviour
             // single row, so the starting id must map to index 0 of both arrays or it throws.
             if (i == 0)
             {
-                // 66 % 1000 - 1 = 65, which needs at least 66 preview animators and list rows.
-                Init_OnClickClimbingEmoticonPreviewT1(66);
+                // 3001 maps to index 0, the first slot.
+                Init_OnClickClimbingEmoticonPreviewT1(3001);
             }
 
             item.BindEmoticonProduct(datas[i]);
@@ -112,8 +112,8 @@ public class EmoticonPreviewList : MonoBehaviour
 
             if (i == 0)
             {
-                // 50 % 1000 - 1 = 49, so this needs at least 50 previews and rows.
-                Init_OnClickClimbingEmoticonPreviewT1(50);
+                // 3001 maps to index 0, the first slot.
+                Init_OnClickClimbingEmoticonPreviewT1(3001);
             }
 
             item.BindEmoticonProduct(datas[i]);
@@ -172,8 +172,8 @@ public class EmoticonPreviewList : MonoBehaviour
 
             if (i == 0)
             {
-                // In C#, -13 % 1000 is -13, so the index becomes -14 and the lookup throws.
-                Init_OnClickClimbingEmoticonPreviewT1(-13);
+                // 3001 maps to index 0, the first slot.
+                Init_OnClickClimbingEmoticonPreviewT1(3001);
             }
 
             item.BindEmoticonProduct(datas[i]);
