@@ -176,8 +176,8 @@ public class EmoticonShopItem : GemShopItem
 
     public void PreviewEmoticon()
     {
-        // Dispatches the same int payload as OnClickEmoticon, but on a different event type.
-        GlobalEventSystem.Instance.Dispatch<int>(TALRAREL.Event.eEventType.Holdem_RecvGameInitT1, _data.idx);
+        // Dispatches the same int payload on the same event type as OnClickEmoticon.
+        GlobalEventSystem.Instance.Dispatch<int>(TALRAREL.Event.eEventType.OnClickEmoticonPreviewT1, _data.idx);
     }
 
     public void HideSelectFrameLater()
