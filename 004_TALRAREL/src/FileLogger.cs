@@ -75,8 +75,10 @@ public class FileLogger : MonoBehaviour
         }
         catch (Exception e)
         {
-            // This LogError fires the callback again and tries the write a second time.
+            // The callback is detached around this LogError so the write is not tried again.
+            Application.logMessageReceived -= LogCallback;
             UnityEngine.Debug.LogError("Failed to write log to file: " + e.Message);
+            Application.logMessageReceived += LogCallback;
         }
     }
     private string GetLogFileName()
