@@ -332,9 +332,11 @@ public class Global_UtilManager : MonoBehaviour
             StopCoroutine(logoutRoutine);
             logoutRoutine = null;
         }
-        // This also ends tournament countdowns and pending ReLogin waits, while tournamentList and
-        // reloginStatusList keep their entries.
+        // This also ends tournament countdowns and pending ReLogin waits, so tournamentList and
+        // reloginStatusList are cleared to let them be registered again.
         StopAllCoroutines();
+        tournamentList.Clear();
+        reloginStatusList.Clear();
     }
 
     private IEnumerator ReLogin(RoomConfig _value)
