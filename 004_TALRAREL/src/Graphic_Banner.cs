@@ -185,7 +185,7 @@ public class Graphic_Banner : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
             // Without looping, the strip cannot be pulled past either end.
             if (eventData.delta.x > 0 && content.anchoredPosition.x <= 0)
                 return;
-            if (eventData.delta.x < 0 && content.anchoredPosition.x >= childWidth * (content.transform.childCount - 1))
+            if (eventData.delta.x < 0 && content.anchoredPosition.x <= -childWidth * (content.transform.childCount - 1))
                 return;
         }
 
