@@ -176,6 +176,8 @@ public class Graphic_Insurance : Panel_Animation
         var odds = _cardOdds_TYPE[selectedCardCount];
         t_Odds.text = odds.ToString();
 
+        SetInteractableCards();
+
         t_myBetMoney.text = HoldemUtility.FormatChipAmount(data.InsuranceBetInfoBettedMoney, false);
 
         SetSlider();
