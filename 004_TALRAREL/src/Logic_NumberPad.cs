@@ -69,7 +69,7 @@ public class Logic_NumberPad : Logic_KeyPad
         if (str != StringTable.GetString127())
         {
             // Throws on any non-numeric text other than the reset value.
-            t_inputNumber.text = string.Format(StringTable.GetString158(), long.Parse(str));
+            t_inputNumber.text = string.Format(StringTable.GetString158(), long.Parse(str.Replace(StringTable.GetString317(), StringTable.GetString127())));
         }
         else
         {
