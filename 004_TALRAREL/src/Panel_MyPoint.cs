@@ -68,7 +68,7 @@ public class Panel_MyPoint : Panel_Animation
     /// </summary>
     public void GetMyPoint(bool isGold)
     {
-        if (rakeback_gold < 1)
+        if ((isGold ? rakeback_gold : rakeback_coin) < 1)
         {
             var text = StringTable.GetString359();
             GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(text, null, null, null));
