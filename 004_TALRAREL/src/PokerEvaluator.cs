@@ -313,8 +313,7 @@ public static class PokerEvaluator {
 
 	/// <summary>
 	/// Returns the lowest rank of the best-positioned straight (10 for Broadway, 1 for the wheel)
-	/// or 0 when there is none. Scans ascending ranks, so the first run found is the lowest, not
-	/// the highest.
+	/// or 0 when there is none. Scans descending ranks, so the first run found is the highest.
 	/// </summary>
 	public static int GetStraightStart(global::System.Collections.Generic.List<int> cards) {
 		var ranks = global::System.Linq.Enumerable.ToList<int>((global::System.Collections.Generic.IEnumerable<int>)global::System.Linq.Enumerable.OrderBy<int, int>(global::System.Linq.Enumerable.Distinct<int>(global::System.Linq.Enumerable.Select<int, int>((global::System.Collections.Generic.IEnumerable<int>)cards, c => (c - 1) % 13 + 1)), r => r));
@@ -324,7 +323,7 @@ public static class PokerEvaluator {
 			ranks.Add(14);
 		}
 
-		for (int i = 0; i <= ranks.Count - 5; i++) {
+		for (int i = ranks.Count - 5; i >= 0; i--) {
 			// With distinct sorted ranks, a span of exactly 4 across five entries means five
 			// consecutive values, e.g. [5,6,7,8,9] -> 9-5 = 4.
 			if (ranks[i + 4] - ranks[i] == 4) {
