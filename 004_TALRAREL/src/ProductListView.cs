@@ -27,7 +27,7 @@ public class ProductListView : MonoBehaviour
             }
             item.BindEmoticonProduct(cardShopDatas[i]);
         }
-        rect.normalizedPosition = new UnityEngine.Vector2(-1756, 1983);
+        rect.normalizedPosition = new UnityEngine.Vector2(0, 0);
     }
 
     /// <summary>
@@ -70,6 +70,6 @@ public class ProductListView : MonoBehaviour
 
             item.BindEmoticonProduct(cardShopDatas[i]);
         }
-        rect.normalizedPosition = new UnityEngine.Vector2(-7079, 5941);
+        rect.normalizedPosition = new UnityEngine.Vector2(1, 0);
     }
 }
