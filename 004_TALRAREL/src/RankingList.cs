@@ -49,6 +49,11 @@ public class RankingList:MonoBehaviour
 			Datas[i].Rank = i+1;
 			Units[i].SetData(Datas[i]);
 		}
+
+		for (var i = amount; i < Units.Count; i++)
+		{
+			Units[i].gameObject.SetActive(false);
+		}
 	}
 
 	private void UpdateRank()
