@@ -418,6 +418,7 @@ public class RegisterPanel : MonoBehaviour
 		if (editNickname != nickInput.text)
 		{
 			editNickname = nickInput.text;
+			isNick = false;
 			nickCheckBtn.interactable = true;
 		}
 	}
@@ -426,6 +427,7 @@ public class RegisterPanel : MonoBehaviour
 		if (editID != accountInput.text)
 		{
 			editID = accountInput.text;
+			isId = false;
 			idCheckBtn.interactable = true;
 		}
 	}
