@@ -1055,9 +1055,10 @@ namespace TALRAREL.Data
 
         public void MergeCommunityCards(int[] n_CommunityData)
         {
-            // The array is rebuilt just above, so every slot is -1 and the incoming card is always
-            // copied. Nothing from before the call is kept.
-            CommunityCards = new int[] { -1, -1, -1, -1, -1 };
+            // Only empty (-1 or 0) slots take the incoming card, so cards known from before the
+            // call are kept.
+            if (CommunityCards == null)
+                CommunityCards = new int[] { -1, -1, -1, -1, -1 };
             for (int i = 0; i < n_CommunityData.Length; i++)
             {
                 if (CommunityCards[i] == -1 || CommunityCards[i] == 0)
@@ -1190,6 +1191,7 @@ namespace TALRAREL.Data
                 CurrentTurn = new TurnRequest(userIdx, actions, amounts, timeLimit);
             } else {
                 CurrentTurn.ReplaceRequest(userIdx, actions, amounts, timeLimit);
+                CurrentTurn.CanAct = true;
             }
             CurrentTurn.HeroFlag = 0;
             if (MySeat == null) {
