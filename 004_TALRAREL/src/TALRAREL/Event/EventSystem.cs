@@ -9,8 +9,8 @@ namespace TALRAREL.Event
 {
     /// <summary>
     /// Two handler tables. For each event type, primary handlers run before secondary ones.
-    /// Dispatch does nothing at all until both tables exist, so at least one secondary listener
-    /// must have been added.
+    /// Dispatch does nothing at all until both tables exist; the secondary table is created up
+    /// front, so at least one primary listener must have been added.
     /// </summary>
     public class EventSystem
     {
@@ -22,7 +22,7 @@ namespace TALRAREL.Event
 
         //저장된 이벤트들
         protected Dictionary<int, DelegateList> primaryListeners = null;
-        protected Dictionary<int, DelegateList> secondaryListeners = null;
+        protected Dictionary<int, DelegateList> secondaryListeners = new Dictionary<int, DelegateList>();
 
         /// <summary>
         /// 이벤트 시스템의 primaryListeners를 비우는 함수
@@ -42,8 +42,8 @@ namespace TALRAREL.Event
         /// <returns>둘 중 하나라도 null이라면 true, 아니면 false</returns>
         private bool IsEventListNull()
         {
-            // If either table is null, every Dispatch overload returns early. Registering only
-            // primary listeners is therefore not enough for them to be called.
+            // If either table is null, every Dispatch overload returns early. The secondary table
+            // is created up front, so registering only primary listeners is enough.
             if (secondaryListeners == null)
                 return true;
 
