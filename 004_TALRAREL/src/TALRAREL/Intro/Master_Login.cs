@@ -32,7 +32,7 @@ namespace TALRAREL.Intro
         public Graphic_LoginContent loginContent;
 
 
-        [SerializeReference] private GameObject g_wait;
+        [SerializeField] private GameObject g_wait;
         public IEnumerator DownloadNotice()
         {
            
