@@ -44,12 +44,15 @@ namespace TALRAREL.Intro
 		public void OnClickLoginTab(string s = "")
 		{
 			RegisterContentDisable();
+			t_regis.color = Color.gray;
 			t_login.color = Color.white;
 			loginContent.Active(s);
 		}
 		public void OnClickRegisterTab()
 		{
             RegisterContentDisable();
+			loginContent.gameObject.SetActive(false);
+			t_login.color = Color.gray;
 			t_regis.color = Color.white;
 			regisContent.Active();
 		}
