@@ -486,7 +486,10 @@ namespace TALRAREL.Lobby
                     }
                 }
                 if (offsetIndex == -1)
+                {
+                    isChangingTable = false;
                     yield break;
+                }
                 holdemRoomList[offsetIndex].HideTable(data.Enabled);
                 holdemRoomList[data.Index].SetPanelsOffscreen(data.Enabled);
                 holdemRoomList[data.Index].ShowTable();
