@@ -187,9 +187,8 @@ namespace TALRAREL.Lobby
 			{
 				GlobalEventSystem.Instance.Dispatch(eEventType.ShowRecvSuccess);
 			}
-			// A weekly claim raises RefreshDailyMission, which reloads the daily panel, not this
-			// one.
-			GlobalEventSystem.Instance.Dispatch(eEventType.RefreshDailyMission);
+			// A weekly claim raises RefreshWeeklyMission, which reloads this panel.
+			GlobalEventSystem.Instance.Dispatch(eEventType.RefreshWeeklyMission);
 			GlobalEventSystem.Instance.Dispatch(eEventType.Lobby_UpdateUserInfo);
 		}
 	}
