@@ -40,7 +40,7 @@ namespace TALRAREL.Lobby
                     refreshTime -= 10f;
                     if (base.gameObject.activeSelf)
                     {
-                        NetworkClient.SendHttpT2(RequestFactory.Game_UnopenGameRoomList(GameType.Holdem, 0, new OnResponseSuccess(this.SBRecivePaidInfo)));
+                        NetworkClient.SendHttpT2(RequestFactory.Game_UnopenGameRoomList(GameType.Holdem, 1, new OnResponseSuccess(this.SBRecivePaidInfo)));
                     }
                 }
                 yield return null;
@@ -146,7 +146,7 @@ namespace TALRAREL.Lobby
             }
             // Entries are pooled per slot in graphics and reused across responses. New ones are
             // only instantiated when the response holds more rooms than the pool. Surplus entries
-            // from a longer earlier response are neither rebound nor hidden here.
+            // from a longer earlier response are hidden here.
             for (int i = 0; i < array.Length; i++)
             {
                 if (list.Count <= i)
@@ -156,8 +156,13 @@ namespace TALRAREL.Lobby
                 }
                 else
                 {
+                    list[i].gameObject.SetActive(true);
                     list[i].BindRoom(array[i]);
                 }
+            }
+            for (int n = array.Length; n < list.Count; n++)
+            {
+                list[n].gameObject.SetActive(false);
             }
             if (num == 4)
             {
@@ -177,7 +182,7 @@ namespace TALRAREL.Lobby
             // Paid 1 compares buy-ins against the high jackpot threshold and any other Paid value
             // against the low one; the whole batch is judged by the first entry's Paid flag.
             long num2 = (array[0].Paid == 1) ? Global_Data.ServerInfo.JackpotHigh : Global_Data.ServerInfo.JackpotLow;
-            for (int k = 0; k < list.Count; k++)
+            for (int k = 0; k < array.Length; k++)
             {
                 // Walks the entries in order and calls ResetRoom on the last entry whose buy-in is
                 // still within the threshold, unless that entry is a friend room. With buy-ins
@@ -190,7 +195,7 @@ namespace TALRAREL.Lobby
                     // from marking a later entry.
                     return;
                 }
-                if (k == list.Count - 1)
+                if (k == array.Length - 1)
                 {
                     list[k].ResetRoom();
                     return;
@@ -463,7 +468,7 @@ namespace TALRAREL.Lobby
         /// </summary>
         private Dictionary<int, List<GameRoomItem>> graphics = new Dictionary<int, List<GameRoomItem>>();
 
-        [SerializeReference]
+        [SerializeField]
         private ToggleGroup roomNumToggleGroup;
     }
 }
