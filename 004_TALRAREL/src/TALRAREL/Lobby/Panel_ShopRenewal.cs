@@ -484,9 +484,10 @@ namespace TALRAREL.Lobby
                 GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(StringTable.GetNoAmountMessage(), null, null, null));
                 return;
             }
-            // int.Parse throws on text like the below-minimum message from OnEndEditTouchModifyD,
-            // so that text ends the click with an exception.
-            int touchNow = int.Parse(_DTouchLimit.text);
+            // Text that isn't a number, like the below-minimum message from OnEndEditTouchModifyD,
+            // ends the click without a request.
+            if (!int.TryParse(_DTouchLimit.text, out int touchNow))
+                return;
             if (touchNow < 10000)
                 return;
 
@@ -557,7 +558,8 @@ namespace TALRAREL.Lobby
             // The 1-second wait comes before the balance check, so the request uses Money as it
             // stands at that moment.
             yield return _delayTouchPossible;
-            int money = int.Parse(_chargeWNum.text);
+            // Text that isn't a number leaves money at 0, so the check below hides the overlay.
+            int.TryParse(_chargeWNum.text, out int money);
             // Checked again against live Money because the balance may have changed since the
             // buttons were pressed.
             if (Global_Data.ServerInfo.Money < money || money < 10000)
