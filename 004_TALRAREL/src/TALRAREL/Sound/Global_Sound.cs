@@ -457,6 +457,10 @@ namespace TALRAREL.Sound
 
                 if(loopCnt > hpePlayer.Length)  //재생하지 못하고 끝까지 간 경우 
                 {
+                    if (willFade && willLoop)
+                    {
+                        duckOff();
+                    }
                     return new Data_SoundID(-1, false, null);
                 }
             }
