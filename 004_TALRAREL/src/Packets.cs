@@ -784,8 +784,7 @@ public class LoginRequest
 };
 
 /// <summary>
-/// Room join request of the Hold'em table (5102). 40 bytes, the same size as
-/// ServerData2.RoomIntoRequest, whose nSize the tournament table takes from this type.
+/// Room join request of the Hold'em table (5102). 40 bytes.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 1)]
 public class RoomInfo
@@ -802,8 +801,7 @@ public class RoomInfo
 };
 
 /// <summary>
-/// Room create request of the Hold'em table (5101), RoomNo -1. 33 bytes, the same size as
-/// ServerData2.RoomMakeRequest, whose nSize the tournament table takes from this type.
+/// Room create request of the Hold'em table (5101), RoomNo -1. 33 bytes.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Pack = 1)]
 public class RoomMakeInfo

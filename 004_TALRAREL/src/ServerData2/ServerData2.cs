@@ -7,8 +7,7 @@ namespace ServerData2
 {
     /// <summary>
     /// Room join request (5102) of the sit-and-go and tournament tables. Sit-and-go fills
-    /// RoomIdx/SubIdx/IsAuto/TournamentIdx (-1), the tournament RoomNo/BuyIn/SeatNo (-1). 40 bytes,
-    /// the size of the global RoomInfo that the tournament table declares in nSize.
+    /// RoomIdx/SubIdx/IsAuto/TournamentIdx (-1), the tournament RoomNo/BuyIn/SeatNo (-1). 40 bytes.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class RoomIntoRequest
@@ -25,8 +24,7 @@ namespace ServerData2
 
     /// <summary>
     /// Booking request (5101). Sit-and-go fills TournamentIdx (-1)/SubIdx/IsAuto, the tournament
-    /// SeatNo (-1)/BuyIn. 33 bytes, the size of the global RoomMakeInfo that the tournament table
-    /// declares in nSize; SubIdx is 8 bytes and SeatNo 1 to reach it.
+    /// SeatNo (-1)/BuyIn. 33 bytes: SubIdx is 8 bytes and SeatNo 1.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class RoomMakeRequest

@@ -193,7 +193,7 @@ namespace TALRAREL.Tcp
 
             RoomIntoRequest sendData = new RoomIntoRequest();
 
-            sendData.Header.nSize = Marshal.SizeOf(typeof(RoomInfo));
+            sendData.Header.nSize = Marshal.SizeOf(typeof(RoomIntoRequest));
             sendData.Header.nType = 5102;
 
             sendData.RoomNo = MasterHoldem.Data.TableRules.RoomNo;
@@ -209,7 +209,7 @@ namespace TALRAREL.Tcp
 
             RoomMakeRequest sendData = new RoomMakeRequest();
 
-            sendData.Header.nSize = Marshal.SizeOf(typeof(RoomMakeInfo));
+            sendData.Header.nSize = Marshal.SizeOf(typeof(RoomMakeRequest));
             sendData.Header.nType = 5101;
 
             sendData.SeatNo = -1; //아무 자리나 넣어주세요
