@@ -45,16 +45,16 @@ public class RankRow : MonoBehaviour
 {
 	private RankData data;
 	
-	[SerializeReference]
+	[SerializeField]
 	private TextMeshProUGUI positionold;
 	
-	[SerializeReference]
+	[SerializeField]
 	private TextMeshProUGUI _nick;
 	
-	[SerializeReference]
+	[SerializeField]
 	private TextMeshProUGUI _money;
 	
-	[SerializeReference]
+	[SerializeField]
 	private TextMeshProUGUI _p;
 
 	public void SetData(RankData data)
