@@ -12,7 +12,7 @@ public class ButtonColorHighlight : MonoBehaviour, IPointerDownHandler, IPointer
 
     private Image buttonImage;
 
-    [SerializeReference]
+    [SerializeField]
     private Color normalColor;
 
     [SerializeField]

@@ -19,9 +19,9 @@ using UnityEngine.UI;
 /// </summary>
 public partial class MessageDialog
 {
-    [SerializeReference] private Button cancelButton;
-    [SerializeReference] private GameObject toastRoot;
-    [SerializeReference] private Text toastText;
+    [SerializeField] private Button cancelButton;
+    [SerializeField] private GameObject toastRoot;
+    [SerializeField] private Text toastText;
     [SerializeField] private float noButtonTime = 2f;
     [SerializeField] private float toastTime = 2f;
 

@@ -4,10 +4,10 @@ using UnityEngine.Events;
 
 public partial class MessageDialog : MonoBehaviour
 {
-    [SerializeReference] private Text titleText;
-    [SerializeReference] private Text infoText;
-    [SerializeReference] private Text buttonText;
-    [SerializeReference] private Button button;
+    [SerializeField] private Text titleText;
+    [SerializeField] private Text infoText;
+    [SerializeField] private Text buttonText;
+    [SerializeField] private Button button;
 
     private UnityAction onButtonClicked;
 

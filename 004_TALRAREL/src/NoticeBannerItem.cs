@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class NoticeBannerItem : MonoBehaviour
 {
-    [SerializeReference] private Image _iamge;
+    [SerializeField] private Image _iamge;
     private NoticeData _currentData;
 
     /// <summary>

@@ -12,12 +12,12 @@ using DG.Tweening;
 /// </summary>
 public class NoticeBannerList : MonoBehaviour
 {
-    [SerializeReference] private SimpleScrollSnap _simpleScrollSnap;
-    [SerializeReference] private Button _leftRotateBtn;
+    [SerializeField] private SimpleScrollSnap _simpleScrollSnap;
+    [SerializeField] private Button _leftRotateBtn;
 
-    [SerializeReference] private NoticeBannerItem _dayNotice;
-    [SerializeReference] private Transform _dayNoiceGrop;
-    [SerializeReference] private List<NoticeBannerItem> _dayNoticeList = new List<NoticeBannerItem>();
+    [SerializeField] private NoticeBannerItem _dayNotice;
+    [SerializeField] private Transform _dayNoiceGrop;
+    [SerializeField] private List<NoticeBannerItem> _dayNoticeList = new List<NoticeBannerItem>();
 
     void Start()
     {

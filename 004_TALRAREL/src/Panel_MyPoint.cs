@@ -21,13 +21,13 @@ public class Panel_MyPoint : Panel_Animation
     private Text t_GoldRakeback;
 
 
-    [SerializeReference]
+    [SerializeField]
     private GameObject myShopPoint;
 
-    [SerializeReference]
+    [SerializeField]
     private Text t_ShopPoint;
 
-    [SerializeReference]
+    [SerializeField]
     private Panel_Profile_BRALAVIK panelProfile;
 
     /// <summary>

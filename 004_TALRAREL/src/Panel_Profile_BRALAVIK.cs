@@ -22,16 +22,16 @@ public class Panel_Profile_BRALAVIK : Panel_Profile
     [SerializeField]
     private PanelTab panel_handhistory;
 
-    [SerializeReference]
+    [SerializeField]
     private Image profileInChat;
 
-    [SerializeReference]
+    [SerializeField]
     private Text nickName;
 
-    [SerializeReference]
+    [SerializeField]
     private Text goldBalance;
 
-    [SerializeReference]
+    [SerializeField]
     private Text coinBalance;
 
 

@@ -9,13 +9,13 @@ public class RankingList:MonoBehaviour
 {
 	private List<RankData> Datas = new List<RankData>();
 	
-	[SerializeReference]
+	[SerializeField]
 	private RankRow config;
 	
-	[SerializeReference]
+	[SerializeField]
 	private List<RankRow> Units = new List<RankRow>();
 	
-	[SerializeReference]
+	[SerializeField]
 	private Transform tfRoot;
 	
 	private void Start()

@@ -13,18 +13,18 @@ using Newtonsoft.Json.Linq;
 
 public class RegisterPanel : MonoBehaviour
 {
-	[SerializeReference] private InputField accountInput; //아이디
-	[SerializeReference] private InputField nickInput; //닉네임
-	[SerializeReference] private InputField pwInput; //비밀번호
-	[SerializeReference] private InputField pwcInput;//비밀번호확인
-	[SerializeReference] private InputField phoneInput;//전화번호
-	[SerializeReference] private InputField referralInput;//추천인
-	[SerializeReference] private InputField bankNameInput;//예금주
-	[SerializeReference] private InputField bankNumberInput;//계좌번호
-	[SerializeReference] private InputField recommender_nickInput;//추천인 닉네임
-	[SerializeReference] private Dropdown bankDropdown;//은행 드롭다운 값
-	[SerializeReference] private Button idCheckBtn; //id중복체크버튼
-	[SerializeReference] private Button nickCheckBtn;//닉네임중복체크버튼
+	[SerializeField] private InputField accountInput; //아이디
+	[SerializeField] private InputField nickInput; //닉네임
+	[SerializeField] private InputField pwInput; //비밀번호
+	[SerializeField] private InputField pwcInput;//비밀번호확인
+	[SerializeField] private InputField phoneInput;//전화번호
+	[SerializeField] private InputField referralInput;//추천인
+	[SerializeField] private InputField bankNameInput;//예금주
+	[SerializeField] private InputField bankNumberInput;//계좌번호
+	[SerializeField] private InputField recommender_nickInput;//추천인 닉네임
+	[SerializeField] private Dropdown bankDropdown;//은행 드롭다운 값
+	[SerializeField] private Button idCheckBtn; //id중복체크버튼
+	[SerializeField] private Button nickCheckBtn;//닉네임중복체크버튼
 	bool isId = false;
 	bool isNick = false;
 	string bankSelect = StringTable.GetString127(); //은행에 저장되는 값

@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class RotatingNoticeTicker : MonoBehaviour
 {
-    [SerializeReference]
+    [SerializeField]
     private TextMeshProUGUI noticeText;
 
     private int messageIndex;

@@ -74,7 +74,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The game's own fields: the serialized ones (public or [SerializeField]/[SerializeReference], not readonly or
+        /// The game's own fields: the serialized ones (public or [SerializeField], not readonly or
         /// [NonSerialized]). The stand-in's own components (UI...): every instance field below the core base classes,
         /// since they hold what the engine would serialize.
         /// </summary>
@@ -83,7 +83,7 @@ namespace UnityEngine
             if (f.IsStatic || f.IsLiteral) return false;
             if (f.DeclaringType.Assembly == Engine.StandInAssembly) return !f.IsDefined(typeof(NonSerializedAttribute), false);
             if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
-            return f.IsPublic || f.IsDefined(typeof(SerializeField), true) || f.IsDefined(typeof(SerializeReference), true);
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
 
         internal static bool IsCoreType(Type t)

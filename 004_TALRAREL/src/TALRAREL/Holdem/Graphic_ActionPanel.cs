@@ -104,7 +104,7 @@ namespace TALRAREL.Holdem
         public Graphic_ShowCard[] graphic_ShowCard;
         public GameObject g_returnGame;
 
-        [SerializeReference]
+        [SerializeField]
         private GameObject[] potSliders; 
 
         private const float potTime = 0.05f;

@@ -83,9 +83,9 @@ namespace TALRAREL.Holdem
         private Graphic_JackpotWinning graphic_jackpotWinning;
         [SerializeField]
         private Graphic_SeatLeftPopup graphic_seatleft;
-        [SerializeReference]
+        [SerializeField]
         private Button btn_Forecheck;
-        [SerializeReference]
+        [SerializeField]
         private Button btn_AutoFold;
         private Coroutine endcard_Coroutine;
         private Coroutine showdown_CoRoutine;

@@ -20,8 +20,8 @@ namespace TALRAREL.Intro
         public TMP_InputField IdInput { get { return id; } set { id = value; } }
         [SerializeField] private TMP_InputField pw;
         public TMP_InputField PwInput { get { return pw; } set { pw = value; } }
-        [SerializeReference] private GameObject g_SNSLockImage;
-        [SerializeReference] private Toggle maintainIDToggle;
+        [SerializeField] private GameObject g_SNSLockImage;
+        [SerializeField] private Toggle maintainIDToggle;
         [SerializeField]
         private Toggle autoLoginToggle;
 

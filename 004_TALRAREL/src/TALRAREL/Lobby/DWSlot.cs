@@ -10,8 +10,8 @@ namespace TALRAREL.Lobby
     /// </summary>
     public class DWSlot : MonoBehaviour
     {
-        [SerializeReference] Text _type;                            // 입금/출금
-        [SerializeReference] Text _state;                           // 처리 상태
+        [SerializeField] Text _type;                            // 입금/출금
+        [SerializeField] Text _state;                           // 처리 상태
 
         public void SetData(DWData data)
         {

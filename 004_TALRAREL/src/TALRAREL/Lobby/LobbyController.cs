@@ -26,13 +26,13 @@ public class LobbyController : MonoBehaviour
 
     public GameObject gameSelectObject;
 
-    [SerializeReference] private GameObject[] lobbyPrefabs;
-    [SerializeReference] private Transform lobbyPrefabRoot;
-    [SerializeReference] private GameObject overlayObject;
-    [SerializeReference] private GameObject panelObjectA;
-    [SerializeReference] private GameObject panelObjectB;
-    [SerializeReference] private GameObject panelObjectC;
-    [SerializeReference] private GameObject panelObjectD;
+    [SerializeField] private GameObject[] lobbyPrefabs;
+    [SerializeField] private Transform lobbyPrefabRoot;
+    [SerializeField] private GameObject overlayObject;
+    [SerializeField] private GameObject panelObjectA;
+    [SerializeField] private GameObject panelObjectB;
+    [SerializeField] private GameObject panelObjectC;
+    [SerializeField] private GameObject panelObjectD;
     public static bool HasSentinelAlpha()
     {
         // True only when the alpha was set to exactly 7634. No assignment here produces that

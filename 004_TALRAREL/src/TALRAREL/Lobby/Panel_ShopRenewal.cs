@@ -21,42 +21,42 @@ namespace TALRAREL.Lobby
     public class Panel_ShopRenewal : Panel_Animation
     {
         #region D Grid
-        [SerializeReference] GameObject _d;                         // 입금 그리드 오브젝트
-        [SerializeReference] GameObject _w;                         // 출금 그리드 오브젝트
-        [SerializeReference] GameObject _list;                      // 입출금 리스트 그리드 오브젝트
-        [SerializeReference] Toggle _toggleBtnD;                    // 입금 토글 버튼
+        [SerializeField] GameObject _d;                         // 입금 그리드 오브젝트
+        [SerializeField] GameObject _w;                         // 출금 그리드 오브젝트
+        [SerializeField] GameObject _list;                      // 입출금 리스트 그리드 오브젝트
+        [SerializeField] Toggle _toggleBtnD;                    // 입금 토글 버튼
         BankInfo _bankInfoData = new BankInfo();                    // 은행 계좌 정보
         // 충전 정보
         long _moneyD = 0;                                           // 입금액
-        [SerializeReference] InputField _bankName;                  // 관리 계좌 정보
-        [SerializeReference] InputField _accNum;                    // 관리 계좌 정보
-        [SerializeReference] InputField _accName;                   // 관리 계좌 정보
-        [SerializeReference] InputField _DTouchLimit;               // 입금액 입력
-        [SerializeReference] InputField _diamondLimit;              // 다이아 보유량 텍스트
-        [SerializeReference] Button _chargeDBtn;                    // 충전하기 버튼
-        [SerializeReference] UnityEngine.UI.Text _chargeBtnText;    // 충전하기 버튼 텍스트
+        [SerializeField] InputField _bankName;                  // 관리 계좌 정보
+        [SerializeField] InputField _accNum;                    // 관리 계좌 정보
+        [SerializeField] InputField _accName;                   // 관리 계좌 정보
+        [SerializeField] InputField _DTouchLimit;               // 입금액 입력
+        [SerializeField] InputField _diamondLimit;              // 다이아 보유량 텍스트
+        [SerializeField] Button _chargeDBtn;                    // 충전하기 버튼
+        [SerializeField] UnityEngine.UI.Text _chargeBtnText;    // 충전하기 버튼 텍스트
         #endregion
 
         #region W Grid
-        [SerializeReference] InputField _bankNameW;                 // 은행 계좌 정보
-        [SerializeReference] InputField _accNumW;                   // 은행 계좌 정보
-        [SerializeReference] InputField _accNameW;                  // 은행 계좌 정보
+        [SerializeField] InputField _bankNameW;                 // 은행 계좌 정보
+        [SerializeField] InputField _accNumW;                   // 은행 계좌 정보
+        [SerializeField] InputField _accNameW;                  // 은행 계좌 정보
         // 출금 정보
         long _wITouchLimit = 0;                                     // 출금 가능 한도
-        [SerializeReference] InputField _chargeWNum;                // 출금액 금액(상시)
-        [SerializeReference] InputField _diamondLimitW;             // 출금 가능 다이아 한도(상시)
-        [SerializeReference] InputFieldStatus _possibleAmount;      // 출금 가능 금액 표시
-        [SerializeReference] Dropdown _bankDropdown;                // 은행 선택 드롭다운
+        [SerializeField] InputField _chargeWNum;                // 출금액 금액(상시)
+        [SerializeField] InputField _diamondLimitW;             // 출금 가능 다이아 한도(상시)
+        [SerializeField] InputFieldStatus _possibleAmount;      // 출금 가능 금액 표시
+        [SerializeField] Dropdown _bankDropdown;                // 은행 선택 드롭다운
         string _selectedBankName;                                   // 선택된 은행 이름
 
         long _moneyW = 0;                                           // 출금액
         #endregion
 
         #region Record
-        [SerializeReference] DWSlot _gridPrefab;
-        [SerializeReference] Transform _recordGrid;
+        [SerializeField] DWSlot _gridPrefab;
+        [SerializeField] Transform _recordGrid;
         List<DWData> _recordDataList = new List<DWData>();
-        [SerializeReference] List<DWSlot> _gridList = new List<DWSlot>();
+        [SerializeField] List<DWSlot> _gridList = new List<DWSlot>();
         #endregion
 
         /// <summary>
