@@ -51,9 +51,14 @@ public class EmoticonPreviewList : MonoBehaviour
             }
 
             item.BindEmoticonProduct(datas[i]);
+            item.gameObject.SetActive(true);
             
 
            
+        }
+        for (int i = datas.Length; i < emoticons.Count; i++)
+        {
+            emoticons[i].gameObject.SetActive(false);
         }
 
     }
@@ -117,9 +122,14 @@ public class EmoticonPreviewList : MonoBehaviour
             }
 
             item.BindEmoticonProduct(datas[i]);
+            item.gameObject.SetActive(true);
 
 
 
+        }
+        for (int i = datas.Length; i < emoticons.Count; i++)
+        {
+            emoticons[i].gameObject.SetActive(false);
         }
 
     }
@@ -147,9 +157,14 @@ public class EmoticonPreviewList : MonoBehaviour
             }
 
             item.BindEmoticonProduct(datas[i]);
+            item.gameObject.SetActive(true);
 
 
 
+        }
+        for (int i = datas.Length; i < emoticons.Count; i++)
+        {
+            emoticons[i].gameObject.SetActive(false);
         }
 
     }
@@ -177,10 +192,15 @@ public class EmoticonPreviewList : MonoBehaviour
             }
 
             item.BindEmoticonProduct(datas[i]);
+            item.gameObject.SetActive(true);
             
 
            
 
+        }
+        for (int i = datas.Length; i < emoticons.Count; i++)
+        {
+            emoticons[i].gameObject.SetActive(false);
         }
 
     }

@@ -26,6 +26,11 @@ public class ProductListView : MonoBehaviour
               _badbeat.Add(item);
             }
             item.BindEmoticonProduct(cardShopDatas[i]);
+            item.gameObject.SetActive(true);
+        }
+        for (int i = cardShopDatas.Length; i < _badbeat.Count; i++)
+        {
+            _badbeat[i].gameObject.SetActive(false);
         }
         rect.normalizedPosition = new UnityEngine.Vector2(0, 0);
     }
@@ -47,6 +52,11 @@ public class ProductListView : MonoBehaviour
               _badbeat.Add(item);
             }
             item.BindEmoticonProduct(cardShopDatas[i]);
+            item.gameObject.SetActive(true);
+        }
+        for (int i = cardShopDatas.Length; i < _badbeat.Count; i++)
+        {
+            _badbeat[i].gameObject.SetActive(false);
         }
         rect.normalizedPosition = new UnityEngine.Vector2(0, 0);
     }
@@ -69,6 +79,11 @@ public class ProductListView : MonoBehaviour
             }
 
             item.BindEmoticonProduct(cardShopDatas[i]);
+            item.gameObject.SetActive(true);
+        }
+        for (int i = cardShopDatas.Length; i < _badbeat.Count; i++)
+        {
+            _badbeat[i].gameObject.SetActive(false);
         }
         rect.normalizedPosition = new UnityEngine.Vector2(1, 0);
     }
