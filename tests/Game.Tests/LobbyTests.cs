@@ -171,7 +171,17 @@ namespace Game.Tests
             Do("click Panel_ShopRenewal.OnClickDGo");
             Assert.True(WaitFor(() => DialogShows(StringTable.GetDepositDoneMessage()), 10f));
             CloseDialog();
+            // Below the minimum the field shows a message instead of a number: the deposit sends nothing, and the
+            // withdrawal is refused with the lobby's overlay taken down again.
+            Do("type Panel_ShopRenewal._DTouchLimit 9999");
+            Do("click Panel_ShopRenewal.OnClickDGo");
+            Assert.DoesNotContain(Logs, l => l.Contains(nameof(FormatException)));
             Do("click Panel_ShopRenewal.OnClickToggleW on");
+            Do("type Panel_ShopRenewal._chargeWNum 5000");
+            Do("click Panel_ShopRenewal.OnClickWGo");
+            Assert.True(WaitFor(() => DialogShows(StringTable.GetWithdrawLimitMessage()), 10f));
+            Assert.False(Get<GameObject>(LobbyController.GetInstance(), "overlayObject").activeSelf);
+            CloseDialog();
             Do("click Panel_ShopRenewal.OnClickWPrice 2");
             Do("click Panel_ShopRenewal.OnClickWGo");
             Assert.True(WaitFor(() => DialogShows(StringTable.GetWithdrawDoneMessage()), 10f));
