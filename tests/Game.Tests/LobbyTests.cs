@@ -310,6 +310,15 @@ namespace Game.Tests
             done.OnClickRecv();
             Assert.True(WaitFor(() => DialogShows(((int)eErrorSymbol.ALREADYUSE).ToString()), 10f));
             Assert.Equal(1000, Me.Gold);
+            // Claiming the weekly ones reloads the weekly list, which then counts the claimed mission.
+            CloseDialog();
+            Server.Execute("games " + Id + " 7");
+            Do("click Panel_Mission.OnClickWeeklyTab");
+            Text progress = Get<Text>(EngineHost.Find<Graphic_MissionWeeklyContent>(), "t_progress");
+            Assert.True(WaitFor(() => progress.text.EndsWith(" 0 / 4"), 10f));
+            Do("click Graphic_MissionWeeklyContent.OnClickRecvAll");
+            Assert.True(WaitFor(() => progress.text.EndsWith(" 1 / 4"), 10f));
+            Assert.Equal(2000, Me.Gold);
         }
 
         [Fact]
