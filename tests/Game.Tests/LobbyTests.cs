@@ -58,6 +58,12 @@ namespace Game.Tests
             string shown = Do("show Panel_RoomList");
             foreach (Room r in Server.Store.Rooms.Where(r => r.GameKind == (int)GameType.Holdem && r.Paid == 1))
                 Assert.Contains("t_title [Text]: " + r.Title, shown);
+            // Every 10 s the paid list's player counts are fetched again.
+            Room first = Server.Store.Rooms.First(r => r.GameKind == (int)GameType.Holdem && r.Paid == 1);
+            GameRoomItem row = EngineHost.AllObjects.First(go => go.name == "roomInfo[0](Clone)").GetComponent<GameRoomItem>();
+            lock (Server.Store.Lock) first.Seated = 2;
+            EngineHost.Run(11f);
+            Assert.True(WaitFor(() => row.t_person.text == "2" + StringTable.GetString278() + first.MaxPlayers, 10f));
         }
 
         [Fact]
