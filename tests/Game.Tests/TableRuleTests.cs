@@ -59,6 +59,10 @@ namespace Game.Tests
             data.SetBettingInfo(7, 300, 700, 300);
             Assert.Equal(new[] { 1, 0, 1, 2 }, data.CurrentTurn.AllowedActions);
             Assert.Equal(300, data.CurrentTurn.AllowedAmounts[2]);
+            // After the own blind, the next player's turn lets the own seat choose its action ahead again.
+            data.SetTurnRequestFlag(7, false);
+            data.SetBettingInfo(8, 300, 700, 5000);
+            Assert.True(data.CurrentTurn.CanAct);
         }
 
         [Fact]
