@@ -1,4 +1,4 @@
-// The debug scene (jobs E3-E4), chosen by the option --debug. No scene the code names holds the debug tools, so the
+// The debug scene, chosen by the option --debug. No scene the code names holds the debug tools, so the
 // start registers one of its own, DEBUG: the server pick and login bots (DebugTest, its bot prefab
 // LoginLogoutDebugTest), the log request runner (NetworkTestRunner), the request runner their routines use
 // (NetworkClient) and the debug log window (Interface_DebugWindow). DebugTest.LoadStartScene loads the game's start

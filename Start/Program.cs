@@ -1,4 +1,4 @@
-// The start: does the engine host's part (PLAN.md "The start and the scenes") and no more. It registers the
+// The start: does the engine host's part and no more. It registers the
 // scenes by the names the code loads, each with its root components (the stand-in builds the rest of a scene
 // from their serialized fields), sizes the arrays the scenes index, loads LOAD and runs the frame loop with
 // the console player.
@@ -42,7 +42,7 @@ public static partial class Program
         {
             typeof(LobbyController), typeof(LobbyMenu), typeof(Graphic_LobbyUserInfo), typeof(Panel_GameList),
             typeof(Panel_RoomList), typeof(Global_HoldemRoom), typeof(SoundLibrary_Lobby),
-            // The panels the lobby's menus, lists and events open (jobs B2-B26).
+            // The panels the lobby's menus, lists and events open.
             typeof(Panel_TournamentRoomInfo), typeof(Panel_TournamentRegisterPopup),
             typeof(Panel_TournamentRegisterSuccessFail), typeof(Graphic_ReentryLobbyPopup), typeof(Panel_MultiTableRecovery),
             typeof(Panel_FriendRoom), typeof(Graphic_FriendInvitePopup), typeof(Panel_ShopRenewal), typeof(GemShopList),

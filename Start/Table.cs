@@ -1,4 +1,4 @@
-// The table scene and the table process (PLAN.md "The start and the scenes"). TABLE holds the table boot, the table
+// The table scene and the table process. TABLE holds the table boot, the table
 // (Master_Holdem), its pools, sprites and panels, and the TCP class of the game type the table argument names. The
 // lobby starts a table as a new process at Application.dataPath + <hidden key> + Application.productName: the start,
 // as the engine host, puts a launcher there that runs this program again with the arguments it gets, reading its

@@ -182,8 +182,8 @@ namespace StandInServer
                         if (c.Account == null) return;
                         RoomInfo r = h.nType == 5102 ? LobbyServer.FromBytes<RoomInfo>(p, 0) : null;
                         RoomMakeInfo m = h.nType == 5101 ? LobbyServer.FromBytes<RoomMakeInfo>(p, 0) : null;
-                        HoldemTable table = r == null ? null : Tables().FirstOrDefault(x => x.No == r.RoomNo && x.Find(c.Account.UserIdx) != null);  // a kept seat (B6)
-                        bool friend = r != null ? r.FriendRoomNo > 0 : m.IsFriend != 0;      // a friend room: joined by its number, or made (B7)
+                        HoldemTable table = r == null ? null : Tables().FirstOrDefault(x => x.No == r.RoomNo && x.Find(c.Account.UserIdx) != null);  // a kept seat
+                        bool friend = r != null ? r.FriendRoomNo > 0 : m.IsFriend != 0;      // a friend room: joined by its number, or made
                         if (friend && r != null) table = table ?? Tables().FirstOrDefault(x => x.FriendNo == r.FriendRoomNo);
                         else table = table ?? FindTable(r != null ? r.StakeLevel : m.StakeLevel, (r != null ? r.IsPaid : m.IsPaid) != 0,
                             r != null ? r.ChannelNo : m.ChannelNo, r != null ? r.PrevRoomNo : -1, h.nType == 5101, friend);

@@ -25,7 +25,7 @@ namespace StandInServer
             public long Total;                      // bet in this hand
             public int[] Cards;
             public bool InHand, Folded, AllIn, Acted, Away, LeftSeat, Booked, Gone;
-            public bool WaitBB;                     // not dealt in until the big blind reaches the seat (C4)
+            public bool WaitBB;                     // not dealt in until the big blind reaches the seat
             public long AutoRebuy;
             public int AddOns;
             public long Start;                      // stack when the hand began
@@ -102,11 +102,11 @@ namespace StandInServer
                 c.Table = this;
                 if (!m_conns.Contains(c)) m_conns.Add(c);
                 Player held = Mine(c);
-                if (held != null) { held.Conn = c; Listed(held, 0); }    // back at the seat it kept (B6)
+                if (held != null) { held.Conn = c; Listed(held, 0); }    // back at the seat it kept
             }
         }
 
-        /// <summary>The account's entry for this table in its connection list (B6): in it while seated, disconn 1 once the
+        /// <summary>The account's entry for this table in its connection list: in it while seated, disconn 1 once the
         /// table's connection dropped; out of it when the seat is left (disconn -1).</summary>
         private void Listed(Player p, int disconn)
         {
@@ -148,7 +148,7 @@ namespace StandInServer
 
         /// <summary>The user leaves the table (5103, or the connection closed): folded if in the hand, the stack goes
         /// back to the account, the others see the seat emptied. A dropped connection keeps a bought-in seat for the
-        /// user to come back to (B6).</summary>
+        /// user to come back to.</summary>
         public void Leave(HoldemServer.Conn c, bool reply)
         {
             lock (m_gate)

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (not the real servers): console commands of the lobby jobs (help lists them).
+// Stand-in for the game's servers (not the real servers): console commands of the lobby (help lists them).
 using System;
 using System.Globalization;
 using System.IO;

@@ -112,8 +112,8 @@ namespace StandInServer
                         }
                 Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.SitAndGo, Paid = 1, Channel = 1, Title = "SitAndGo 1000",
                     SmallBlind = 50, BigBlind = 100, MinBuyIn = 1000, MaxBuyIn = 1000, MaxPlayers = 6 });
-                // In each money kind's cash list: a friend room row, whose rooms are made and joined by number (B7), and a room
-                // of two seats, heads-up against one of the server's players, where all-in insurance comes (C8).
+                // In each money kind's cash list: a friend room row, whose rooms are made and joined by number, and a room
+                // of two seats, heads-up against one of the server's players, where all-in insurance comes.
                 foreach (int paid in new[] { 1, 0 })
                 {
                     Rooms.Add(new Room { Idx = idx++, GameKind = (int)GameType.Holdem, Paid = paid, Channel = 1, Title = "Friends 1000", SmallBlind = 500,

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (not the real servers): the web API routes of the lobby jobs (B1-B26), each
+// Stand-in for the game's servers (not the real servers): the web API routes of the lobby, each
 // computed from the store (LobbyStore.cs) and the request. Routes, keys and reply classes are the ones the client's
 // RequestFactory, HistoryRequests and TextRequestRunner use; replies that change a balance are the account's new
 // UserMoneyUpdateData, as the client's RequestFactory applies them.

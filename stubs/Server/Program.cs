@@ -92,7 +92,7 @@ console commands (stdin):
                 }
             }
             if (Ver == null) Ver = MinVer;
-            // The client runs decimal.Parse on both (PLAN: invariant culture); accept only digits with one decimal point.
+            // The client runs decimal.Parse on both (invariant culture); accept only digits with one decimal point.
             if (!decimal.TryParse(MinVer, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out decimal min)) return "--minver is not a decimal: " + MinVer;
             if (!decimal.TryParse(Ver, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out decimal ver)) return "--ver is not a decimal: " + Ver;
             if (ver < min) return "--ver is below --minver";

@@ -46,7 +46,7 @@ namespace StandInServer
                 Options.Tournament[i] = g.Start(Options.Tournament[i]);
             }
             Web.PlayedAt = t => Tournaments.Count == 0 ? null : Tournaments[(int.Parse(t.Idx) - 1) % Tournaments.Count];
-            Func<int, int, int> holdem = Web.PlayerAt;     // the stats chart finds seats at these tables too (E2)
+            Func<int, int, int> holdem = Web.PlayerAt;     // the stats chart finds seats at these tables too
             Web.PlayerAt = (user, position) => new[] { holdem }.Concat(Tournaments.Select(g => (Func<int, int, int>)g.PlayerAt)).Append(SitAndGo.PlayerAt)
                 .Select(f => f(user, position)).FirstOrDefault(x => x >= 0, -1);
         }

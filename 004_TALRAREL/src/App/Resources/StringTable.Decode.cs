@@ -1,4 +1,4 @@
-// The missing core of the string table (PLAN.md, "Hidden strings"): the packed data is not in the tree, so
+// The missing core of the string table: the packed data is not in the tree, so
 // DecodeString reads nothing and returns an opaque key made from the index alone; no string is decoded here.
 namespace App.Resources
 {
