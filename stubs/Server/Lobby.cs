@@ -1,6 +1,6 @@
 // Stand-in for the game's servers (not the real servers): the TCP lobby server on the Lobby port of the server list.
 //
-// Framing as the client has it (004_TALRAREL/src/TALRAREL/Tcp/TCPBase.cs, TCP_Lobby.cs): every packet is one of the
+// Framing as the client has it (src/TALRAREL/Tcp/TCPBase.cs, TCP_Lobby.cs): every packet is one of the
 // GameProtocol structs, [StructLayout(Sequential, Pack = 1)], beginning with packet_header {int nSize; int nType};
 // nSize = Marshal.SizeOf(the struct), header included. The same structs and Marshal calls are used here, so both
 // sides agree on sizes and string fields (ByValTStr) by construction.
