@@ -38,7 +38,7 @@ public static partial class Program
             RectTransform content = avatars == null ? null : (RectTransform)Field(avatars, "content");
             for (int i = 0; content != null && i < Count<AvatarType>(); i++)
             {
-                gq item = new GameObject("avatar" + i).AddComponent<gq>();
+                AvatarItem item = new GameObject("avatar" + i).AddComponent<AvatarItem>();
                 item.transform.SetParent(content);
                 item.b_select = new GameObject("b_select").AddComponent<Button>();
                 item.g_selectcheck = new GameObject("g_selectcheck");

@@ -64,7 +64,7 @@ namespace AwesomeCharts
 			if (BarColors == null || BarColors.Count == 0)
 			{
 				// With no colours configured, every bar gets the same fallback colour.
-				return od.pgn;
+				return ChartDefaults.BarColor;
 			}
 			
 			// The index wraps around. With 3 colours, bar 4 takes colour 1. A negative i would

@@ -13,8 +13,8 @@ namespace AwesomeCharts
 	public class LineDataSet : DataSet<LineEntry>
 	{
 		[SerializeField] private float lineThickness = 3F;
-		[SerializeField] private Color lineColor = od.pgk;
-		[SerializeField] private Color fillColor = od.pgl;
+		[SerializeField] private Color lineColor = ChartDefaults.LineColor;
+		[SerializeField] private Color fillColor = ChartDefaults.FillColor;
 		[SerializeField] private Texture fillTexture;
 		[SerializeField] private bool useBezier;
 

@@ -430,7 +430,7 @@ namespace TALRAREL.Lobby
         /// <summary>
         /// 아바타 목록
         /// </summary>
-        private List<gq> avatarItems = new List<gq>();
+        private List<AvatarItem> avatarItems = new List<AvatarItem>();
 
 
         private int selectedAvatar;
@@ -463,7 +463,7 @@ namespace TALRAREL.Lobby
         {
             selectedAvatar = cur;
 
-            foreach (gq item in avatarItems)
+            foreach (AvatarItem item in avatarItems)
             {
                 if (item.g_selectcheck.activeSelf)
                 {
@@ -512,7 +512,7 @@ namespace TALRAREL.Lobby
                 // final value of index.
                 int indexAvata = index;
 
-                gq btn = item.GetComponent<gq>();
+                AvatarItem btn = item.GetComponent<AvatarItem>();
                 btn.b_select.image.sprite = Global_Sprite.GetAvatarSprite((AvatarType)index);
 
                 btn.b_select.onClick.AddListener(() => { SelectAvatar(indexAvata); });

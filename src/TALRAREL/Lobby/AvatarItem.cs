@@ -7,7 +7,7 @@ namespace TALRAREL.Lobby
     /// One avatar button of the avatar edit panel: the button that selects it, the check mark of
     /// the selected one and the remaining-time badge of an owned premium avatar.
     /// </summary>
-    public class gq : MonoBehaviour
+    public class AvatarItem : MonoBehaviour
     {
         public Button b_select;
         public GameObject g_selectcheck;
