@@ -93,8 +93,8 @@ public static partial class Program
                 if (popup.GetType() == typeof(Graphic_BuyInPopup))
                     ((Slider)Field(popup, "sl_buyin")).onValueChanged.AddListener(popup.BuyInSlider);
             // The seat's layout: its player texts under its player group, its empty-seat text under its empty group, so
-            // a seat emptied (ezg hides the player group, leaving the texts set) no longer shows its last player; its
-            // winner sprite under its winner group, which each new hand hides.
+            // a seat emptied (ShowEmptySeat hides the player group, leaving the texts set) no longer shows its last player;
+            // its winner sprite under its winner group, which each new hand hides.
             foreach (Graphic_HoldemUser seat in EngineHost.AllObjects.SelectMany(o => o.GetComponents<Graphic_HoldemUser>()).ToList())
                 foreach (string[] f in new[] { new[] { "g_player", "t_nick" }, new[] { "g_player", "t_money" }, new[] { "g_player", "i_avatar" }, new[] { "g_empty", "t_empty" }, new[] { "g_winner", "i_winner" } })
                     ((Component)Field(seat, f[1])).transform.SetParent(((GameObject)Field(seat, f[0])).transform);

@@ -12,7 +12,7 @@ namespace TALRAREL.Holdem
     /// <summary>
     /// One seat of the table as the player sees it: nick, avatar, money, the last action, the bet
     /// chips in front of the seat, the two hole cards, the turn timer, hand name and odds, winner
-    /// effects, emoticons and chat bubbles. Panel_HoldemUser drives it; ezf must run first, since
+    /// effects, emoticons and chat bubbles. Panel_HoldemUser drives it; BindSeat must run first, since
     /// it stores the master and the seat that the other calls read.
     /// </summary>
     public class Graphic_HoldemUser : MonoBehaviour
@@ -69,9 +69,9 @@ namespace TALRAREL.Holdem
         }
 
         /// <summary>
-        /// The seat this view shows, as the last ezf or ezg stored it.
+        /// The seat this view shows, as the last BindSeat or ShowEmptySeat stored it.
         /// </summary>
-        public PlayerSeat faz()
+        public PlayerSeat GetSeat()
         {
             return seat;
         }
@@ -81,7 +81,7 @@ namespace TALRAREL.Holdem
         /// isRefresh the cards the seat already holds are put back (a reseat in the middle of a
         /// hand); otherwise the hand's cards, bet, labels and effects are cleared.
         /// </summary>
-        public void ezf(int index, Master_Holdem _master, PlayerSeat _seat, bool isRefresh)
+        public void BindSeat(int index, Master_Holdem _master, PlayerSeat _seat, bool isRefresh)
         {
             master = _master;
             seatIndex = index;
@@ -89,14 +89,14 @@ namespace TALRAREL.Holdem
 
             ReleaseBetChips();
             ClearHandView();
-            ezl();
+            HideTurnTimer();
             g_winner.SetActive(false);
             g_insurance.SetActive(false);
             g_target.SetActive(false);
 
             if (_seat.UserIdx == 0 || _seat.Status == PlayerStatus.NoPlayer)
             {
-                ezg(index, _seat, _master.Data.MySeat, _master.Pool, _master.Data.RoomSettings.SmallBlind, App.Resources.StringTable.GetString127());
+                ShowEmptySeat(index, _seat, _master.Data.MySeat, _master.Pool, _master.Data.RoomSettings.SmallBlind, App.Resources.StringTable.GetString127());
                 return;
             }
 
@@ -105,7 +105,7 @@ namespace TALRAREL.Holdem
             t_nick.text = _seat.GetDisplayName();
             i_avatar.sprite = Global_Sprite.GetAvatarSprite(_seat.Avatar);
             UpdateUserMoney(_seat);
-            ezx(_seat);
+            UpdateUserState(_seat);
             ShowBetLabel(_seat);
 
             if (isRefresh)
@@ -140,13 +140,13 @@ namespace TALRAREL.Holdem
         /// Empty-seat layout: no player content, the given text, and the join button only while
         /// the local user has no seat at this table.
         /// </summary>
-        public void ezg(int index, PlayerSeat _seat, PlayerSeat mySeat, Pool_Holdem pool, long bigBlind, string emptyText)
+        public void ShowEmptySeat(int index, PlayerSeat _seat, PlayerSeat mySeat, Pool_Holdem pool, long bigBlind, string emptyText)
         {
             seatIndex = index;
             seat = _seat;
             ReleaseBetChips();
             ClearHandView();
-            ezl();
+            HideTurnTimer();
             g_player.SetActive(false);
             g_winner.SetActive(false);
             g_insurance.SetActive(false);
@@ -159,7 +159,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Start of a hand: last hand's labels and effects go, the state marks follow the status.
         /// </summary>
-        public void ezh(PlayerSeat _seat)
+        public void ClearLastHand(PlayerSeat _seat)
         {
             seat = _seat;
             t_handName.gameObject.SetActive(false);
@@ -170,14 +170,14 @@ namespace TALRAREL.Holdem
             {
                 return;
             }
-            ezx(_seat);
+            UpdateUserState(_seat);
         }
 
         /// <summary>
         /// After the bets went to the pot: the bet label and the action mark are cleared, except
         /// the marks of a folded or all-in seat, which stay for the rest of the hand.
         /// </summary>
-        public void ezj(PlayerSeat _seat)
+        public void ClearBetAndAction(PlayerSeat _seat)
         {
             t_bet.gameObject.SetActive(false);
             if (_seat.Status != PlayerStatus.Fold && _seat.Status != PlayerStatus.AllIn)
@@ -189,7 +189,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Shows the join button on an empty seat only while the local user is not seated.
         /// </summary>
-        public void ezk()
+        public void UpdateJoinButton()
         {
             bool isEmpty = seat == null || seat.UserIdx == 0 || seat.Status == PlayerStatus.NoPlayer;
             b_join.gameObject.SetActive(isEmpty && master != null && master.Data.MySeat == null);
@@ -198,7 +198,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Turn marker and timer off.
         /// </summary>
-        public void ezl()
+        public void HideTurnTimer()
         {
             g_turn.SetActive(false);
             i_timer.gameObject.SetActive(false);
@@ -209,7 +209,7 @@ namespace TALRAREL.Holdem
         /// Turn timer of the acting seat: ToCall holds the seconds left and MinRaise the full
         /// time, as the data's timer sets them; the ring shows the share left.
         /// </summary>
-        public void ezm(TurnInfo timer)
+        public void ShowTurnTimer(TurnInfo timer)
         {
             g_turn.SetActive(true);
             i_timer.gameObject.SetActive(true);
@@ -221,7 +221,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// This seat is to act.
         /// </summary>
-        public void ezp()
+        public void ShowTurnMarker()
         {
             g_turn.SetActive(true);
         }
@@ -229,7 +229,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// The turn runs short: the timer warning sounds, on the local seat only.
         /// </summary>
-        public void ezq()
+        public void PlayTimerSound()
         {
             if (IsMine(seat))
             {
@@ -240,7 +240,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Before the winners are shown: every winner effect and card highlight is cleared.
         /// </summary>
-        public void ezs()
+        public void ClearWinnerEffects()
         {
             g_winner.SetActive(false);
             foreach (Graphic_HoldemCard card in cardViews)
@@ -252,7 +252,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Winner effect: the win frames play once, the split frames when the pot is shared.
         /// </summary>
-        public IEnumerator ezt(PlayerSeat _seat, bool isSplit)
+        public IEnumerator PlayWinnerEffect(PlayerSeat _seat, bool isSplit)
         {
             Sprite[] frames = isSplit ? Sprite_Holdem.GetSplitWinSprites() : Sprite_Holdem.GetNormalWinSprites();
             g_winner.SetActive(true);
@@ -267,7 +267,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// The pot's chips have landed on the winner: the seat's bet area is emptied.
         /// </summary>
-        public void ezu()
+        public void ClearBetArea()
         {
             ReleaseBetChips();
             t_bet.gameObject.SetActive(false);
@@ -277,7 +277,7 @@ namespace TALRAREL.Holdem
         /// Plays an emoticon of this seat. Type 0 shows the emoticon image here; the bat (1) and
         /// poop (2) attacks fly from this seat to the target position, where the hit plays.
         /// </summary>
-        public void ezv(EmoticonData emoticon, Vector3 target)
+        public void PlayEmoticon(EmoticonData emoticon, Vector3 target)
         {
             if (emoticonRoutine != null)
             {
@@ -313,7 +313,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// State marks: away for a sitting-out or disconnected player, fold for a folded one.
         /// </summary>
-        public void ezx(PlayerSeat _seat)
+        public void UpdateUserState(PlayerSeat _seat)
         {
             g_away.SetActive(_seat.UserIdx != 0 && (_seat.IsSitOut || _seat.IsDisconnected || _seat.Status == PlayerStatus.LeftSeat));
             g_fold.SetActive(_seat.Status == PlayerStatus.Fold);
@@ -322,7 +322,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Hand name under the local seat's cards, once it holds cards.
         /// </summary>
-        public void ezy(PlayerSeat _seat, string handName)
+        public void ShowHandName(PlayerSeat _seat, string handName)
         {
             if (!HasCard(_seat, 0))
             {
@@ -336,7 +336,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Lights the hole cards that are part of the winning hand and shows the hand's name.
         /// </summary>
-        public IEnumerator ezz(PlayerSeat _seat, byte[] handCards, string handName)
+        public IEnumerator HighlightWinningCards(PlayerSeat _seat, byte[] handCards, string handName)
         {
             t_handName.text = handName;
             t_handName.gameObject.SetActive(true);
@@ -361,7 +361,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// After the reveal the odds and action marks make room for the card ranks.
         /// </summary>
-        public void faa()
+        public void HideActionMark()
         {
             i_action.gameObject.SetActive(false);
         }
@@ -369,7 +369,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Win and tie chances of the seat, in percent.
         /// </summary>
-        public void fab(int wins, int ties)
+        public void ShowOdds(int wins, int ties)
         {
             if (seat == null || seat.UserIdx == 0 || seat.Status == PlayerStatus.Fold)
             {
@@ -385,7 +385,7 @@ namespace TALRAREL.Holdem
         /// betting action) and puts chips for its bet in front of it. A seat with no user shows
         /// nothing. With isInstant the chips are placed without flying in.
         /// </summary>
-        public void fae(PlayerSeat _seat, int actionCode, long bigBlind, Pool_Holdem pool, bool isInstant)
+        public void ShowBetAction(PlayerSeat _seat, int actionCode, long bigBlind, Pool_Holdem pool, bool isInstant)
         {
             if (_seat.UserIdx == 0)
             {
@@ -412,9 +412,9 @@ namespace TALRAREL.Holdem
 
         /// <summary>
         /// Before the bets are collected: a seat with a bet but no chips shown (a refreshed seat)
-        /// gets its chips in front of it, so that fah has something to move.
+        /// gets its chips in front of it, so that CollectBetChips has something to move.
         /// </summary>
-        public void faf(PlayerSeat _seat, long bigBlind, Pool_Holdem pool, Vector3 potPos)
+        public void RestoreBetChips(PlayerSeat _seat, long bigBlind, Pool_Holdem pool, Vector3 potPos)
         {
             if (betChips.Count > 0 || _seat.BetAmount == 0)
             {
@@ -438,7 +438,7 @@ namespace TALRAREL.Holdem
         /// Showdown: the action marks go, except fold and all-in; at the end of the hand the turn
         /// marker goes as well.
         /// </summary>
-        public void fag(PlayerSeat _seat, bool isFinish)
+        public void ClearRoundAction(PlayerSeat _seat, bool isFinish)
         {
             if (_seat.Status != PlayerStatus.Fold && _seat.Status != PlayerStatus.AllIn)
             {
@@ -446,14 +446,14 @@ namespace TALRAREL.Holdem
             }
             if (isFinish)
             {
-                ezl();
+                HideTurnTimer();
             }
         }
 
         /// <summary>
         /// The bet chips fly to target over duration seconds and go back to the pool there.
         /// </summary>
-        public void fah(Vector3 target, float duration)
+        public void CollectBetChips(Vector3 target, float duration)
         {
             foreach (Graphic_HoldemChip chip in betChips)
             {
@@ -465,7 +465,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Where chips paid to this seat land.
         /// </summary>
-        public Vector3 faj()
+        public Vector3 GetChipPosition()
         {
             return tr_chipPos.position;
         }
@@ -476,7 +476,7 @@ namespace TALRAREL.Holdem
         /// down for the others. The local seat gets its hand name with the last card. Returns
         /// whether a card was dealt.
         /// </summary>
-        public bool fal(PlayerSeat _seat, PlayerSeat mySeat, int n, Pool_Holdem pool, string handName)
+        public bool DealHoleCard(PlayerSeat _seat, PlayerSeat mySeat, int n, Pool_Holdem pool, string handName)
         {
             if (_seat.UserIdx == 0 || _seat.Status == PlayerStatus.NoPlayer || _seat.Status >= PlayerStatus.Waiting)
             {
@@ -500,7 +500,7 @@ namespace TALRAREL.Holdem
 
             if (isMine && n == cardViews.Length - 1)
             {
-                ezy(_seat, handName);
+                ShowHandName(_seat, handName);
             }
             return true;
         }
@@ -508,7 +508,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// The local player is out of the betting (folded or all-in) when the cards are dealt.
         /// </summary>
-        public void fan()
+        public void UpdateFoldMark()
         {
             g_fold.SetActive(seat != null && seat.Status == PlayerStatus.Fold);
         }
@@ -517,7 +517,7 @@ namespace TALRAREL.Holdem
         /// Showdown reveal of another player's cards, when the seat is still in the hand and its
         /// cards are known. Returns whether any card was turned.
         /// </summary>
-        public bool fao(PlayerSeat _seat, Pool_Holdem pool)
+        public bool RevealOtherCards(PlayerSeat _seat, Pool_Holdem pool)
         {
             if (_seat.UserIdx == 0 || _seat.Status == PlayerStatus.Fold || IsMine(_seat))
             {
@@ -538,7 +538,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// The player chose to show the cards: every known card is turned face up.
         /// </summary>
-        public void fap(PlayerSeat _seat)
+        public void OpenCards(PlayerSeat _seat)
         {
             for (int i = 0; i < cardViews.Length; i++)
             {
@@ -552,7 +552,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Card style or back changed: the shown cards are drawn again.
         /// </summary>
-        public void faq(PlayerSeat _seat)
+        public void RefreshCardImages(PlayerSeat _seat)
         {
             for (int i = 0; i < cardViews.Length; i++)
             {
@@ -566,7 +566,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Money unit changed: money and bet are written again.
         /// </summary>
-        public void far(PlayerSeat _seat)
+        public void RefreshMoneyLabels(PlayerSeat _seat)
         {
             if (_seat.UserIdx == 0)
             {
@@ -579,12 +579,12 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Emoticon target choice: every other seated player gets the target button.
         /// </summary>
-        public void fas()
+        public void ShowEmoticonTarget()
         {
             g_target.SetActive(seat != null && seat.UserIdx != 0 && !IsMine(seat));
         }
 
-        public void fav(bool isInsured)
+        public void ShowInsuranceMark(bool isInsured)
         {
             g_insurance.SetActive(isInsured);
         }
@@ -592,7 +592,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Where the dealer marker sits for this seat.
         /// </summary>
-        public Vector3 faw()
+        public Vector3 GetDealerPosition()
         {
             return tr_dealerPos.position;
         }
@@ -600,7 +600,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Where emoticons aimed at this seat land.
         /// </summary>
-        public Vector3 fax()
+        public Vector3 GetAvatarPosition()
         {
             return i_avatar.transform.position;
         }
@@ -608,7 +608,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Chat bubble over the seat for three seconds; a new line replaces the shown one.
         /// </summary>
-        public void fay(string text)
+        public void ShowChatBubble(string text)
         {
             if (chatRoutine != null)
             {

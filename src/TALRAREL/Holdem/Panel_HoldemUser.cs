@@ -114,7 +114,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].faq(master.Data.Seats[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].RefreshCardImages(master.Data.Seats[a]);
             }
         }
 
@@ -122,7 +122,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].far(master.Data.Seats[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].RefreshMoneyLabels(master.Data.Seats[a]);
             }
         }
 
@@ -130,7 +130,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].fas();
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ShowEmoticonTarget();
             }
         }
 
@@ -138,7 +138,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].faq(master.Data.Seats[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].RefreshCardImages(master.Data.Seats[a]);
             }
         }
 
@@ -176,7 +176,7 @@ namespace TALRAREL.Holdem
             }
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezf(a, master, master.Data.Seats[a], false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].BindSeat(a, master, master.Data.Seats[a], false);
             }
             master.Events.Dispatch(eHoldemEventType.SendGameInit);
         }
@@ -185,7 +185,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezh(master.Data.Seats[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ClearLastHand(master.Data.Seats[a]);
             }
         }
 
@@ -222,7 +222,7 @@ namespace TALRAREL.Holdem
             }
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezf(a, master, master.Data.Seats[a], false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].BindSeat(a, master, master.Data.Seats[a], false);
             }
             RecvGameDealer(false);
         }
@@ -244,8 +244,8 @@ namespace TALRAREL.Holdem
             {
                 if (master.Data.Seats[c].UserIdx == 0)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[c].TablePosition].ezf(c, master, master.Data.Seats[c], true);
-                    graphic_HoldemUsers[master.Data.Seats[c].TablePosition].ezh(master.Data.Seats[c]);
+                    graphic_HoldemUsers[master.Data.Seats[c].TablePosition].BindSeat(c, master, master.Data.Seats[c], true);
+                    graphic_HoldemUsers[master.Data.Seats[c].TablePosition].ClearLastHand(master.Data.Seats[c]);
                 }
             }
         }
@@ -300,7 +300,7 @@ namespace TALRAREL.Holdem
             {
                 if (master.Data.PlayersByRank == null || master.Data.Seats[a].Status == PlayerStatus.NoPlayer)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezg(a, master.Data.Seats[a], master.Data.MySeat, master.Pool, master.Data.RoomSettings.SmallBlind, App.Resources.StringTable.GetString127());
+                    graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ShowEmptySeat(a, master.Data.Seats[a], master.Data.MySeat, master.Pool, master.Data.RoomSettings.SmallBlind, App.Resources.StringTable.GetString127());
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[a].ezk();
+                graphic_HoldemUsers[a].UpdateJoinButton();
             }
         }
 
@@ -327,7 +327,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezx(master.Data.Seats[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].UpdateUserState(master.Data.Seats[a]);
             }
         }
 
@@ -335,7 +335,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezx(master.Data.Seats[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].UpdateUserState(master.Data.Seats[a]);
             }
         }
 
@@ -359,10 +359,10 @@ namespace TALRAREL.Holdem
             i_dealer.gameObject.SetActive(true);
             if (isAni)
             {
-                i_dealer.transform.DOMove(graphic_HoldemUsers[master.Data.ActiveSeatPos].faw(), 0.2f).OnComplete(OnDealerMoveComplete);
+                i_dealer.transform.DOMove(graphic_HoldemUsers[master.Data.ActiveSeatPos].GetDealerPosition(), 0.2f).OnComplete(OnDealerMoveComplete);
                 return;
             }
-            i_dealer.rectTransform.position = graphic_HoldemUsers[master.Data.ActiveSeatPos].faw();
+            i_dealer.rectTransform.position = graphic_HoldemUsers[master.Data.ActiveSeatPos].GetDealerPosition();
         }
 
         /// <summary>
@@ -383,7 +383,7 @@ namespace TALRAREL.Holdem
             {
                 return;
             }
-            graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezp();
+            graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ShowTurnMarker();
         }
 
         /// <summary>
@@ -407,17 +407,17 @@ namespace TALRAREL.Holdem
             {
                 if (a == 6 && master.Data.Seats[b].IsDealer)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].ShowBetAction(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
                     continue;
                 }
                 if (a == 7 && master.Data.Seats[b].IsBigBlind)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].ShowBetAction(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
                     continue;
                 }
                 if (a == 8 && master.Data.Seats[b].IsDealerButton)
                 {
-                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].fae(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
+                    graphic_HoldemUsers[master.Data.Seats[b].TablePosition].ShowBetAction(master.Data.Seats[b], a, master.Data.RoomSettings.SmallBlind, master.Pool, false);
                     continue;
                 }
             }
@@ -454,7 +454,7 @@ namespace TALRAREL.Holdem
         {
             for (int a = 0; a < graphic_HoldemUsers.Length; a++)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].fae(master.Data.Seats[a], 10, master.Data.RoomSettings.SmallBlind, master.Pool, false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ShowBetAction(master.Data.Seats[a], 10, master.Data.RoomSettings.SmallBlind, master.Pool, false);
             }
             yield return waitChip;
             master.Events.Dispatch(eHoldemEventType.SendAnteBet);
@@ -471,7 +471,7 @@ namespace TALRAREL.Holdem
         /// Deals two rounds, one card per seat, going around from the seat that hoa returns for
         /// rfk. The index wraps by subtracting the count, so start + i stays below twice hlt. For
         /// example, with a count of 6 and a start of 4, the order is 4,5,0,1,2,3. The deal sound
-        /// and the 0.1 s pause happen only when fal reports a card was dealt.
+        /// and the 0.1 s pause happen only when DealHoleCard reports a card was dealt.
         /// </summary>
         private System.Collections.IEnumerator DealCardsRoutine()
         {
@@ -484,7 +484,7 @@ namespace TALRAREL.Holdem
                 {
                     num -= master.Data.TableRules.GetWaitCode();
                 }
-                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].fal(master.Data.Seats[num], master.Data.MySeat, 0, master.Pool, master.Data.GetStreetName()))
+                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].DealHoleCard(master.Data.Seats[num], master.Data.MySeat, 0, master.Pool, master.Data.GetStreetName()))
                 {
                     master.LocalSound.PlaySound(LOBBY_Sound.CardDeal);
                     yield return waitShort;
@@ -499,17 +499,17 @@ namespace TALRAREL.Holdem
                 {
                     num -= master.Data.TableRules.GetWaitCode();
                 }
-                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].fal(master.Data.Seats[num], master.Data.MySeat, 1, master.Pool, master.Data.GetStreetName()))
+                if (this.graphic_HoldemUsers[master.Data.Seats[num].TablePosition].DealHoleCard(master.Data.Seats[num], master.Data.MySeat, 1, master.Pool, master.Data.GetStreetName()))
                 {
                     master.LocalSound.PlaySound(LOBBY_Sound.CardDeal);
                     yield return waitShort;
                 }
                 i++;
             }
-            // A local player who is already folded or all-in gets fan once both rounds are dealt.
+            // A local player who is already folded or all-in gets UpdateFoldMark once both rounds are dealt.
             if (master.Data.MySeat != null && (master.Data.MySeat.Status == PlayerStatus.Fold || master.Data.MySeat.Status == PlayerStatus.AllIn))
             {
-                this.graphic_HoldemUsers[master.Data.MySeat.TablePosition].fan();
+                this.graphic_HoldemUsers[master.Data.MySeat.TablePosition].UpdateFoldMark();
                 yield return waitShort;
             }
             master.Events.Dispatch(eHoldemEventType.SendPreflop);
@@ -527,7 +527,7 @@ namespace TALRAREL.Holdem
                 master.Events.Dispatch(eHoldemEventType.SendRecvFlop);
                 return;
             }
-            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.GetStreetName());
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ShowHandName(master.Data.MySeat, master.Data.GetStreetName());
             master.Events.Dispatch(eHoldemEventType.SendRecvFlop);
         }
 
@@ -538,7 +538,7 @@ namespace TALRAREL.Holdem
                 master.Events.Dispatch(eHoldemEventType.SendTurn);
                 return;
             }
-            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.GetStreetName());
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ShowHandName(master.Data.MySeat, master.Data.GetStreetName());
             master.Events.Dispatch(eHoldemEventType.SendTurn);
         }
 
@@ -549,7 +549,7 @@ namespace TALRAREL.Holdem
                 master.Events.Dispatch(eHoldemEventType.SendRiver);
                 return;
             }
-            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ezy(master.Data.MySeat, master.Data.GetStreetName());
+            graphic_HoldemUsers[master.Data.MySeat.TablePosition].ShowHandName(master.Data.MySeat, master.Data.GetStreetName());
             master.Events.Dispatch(eHoldemEventType.SendRiver);
         }
 
@@ -561,11 +561,11 @@ namespace TALRAREL.Holdem
         {
             foreach (Graphic_HoldemUser graphic_HoldemUser in graphic_HoldemUsers)
             {
-                graphic_HoldemUser.ezl();
+                graphic_HoldemUser.HideTurnTimer();
             }
             if (!master.Data.ActingSeat.HasActed && master.Data.TurnDetail != null)
             {
-                graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezm(master.Data.TurnDetail);
+                graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ShowTurnTimer(master.Data.TurnDetail);
             }
         }
 
@@ -573,26 +573,26 @@ namespace TALRAREL.Holdem
         {
             foreach (Graphic_HoldemUser graphic_HoldemUser in graphic_HoldemUsers)
             {
-                graphic_HoldemUser.ezl();
+                graphic_HoldemUser.HideTurnTimer();
             }
             UpdateUserMoney();
             StartCoroutine(BettingResultRoutine());
         }
 
         /// <summary>
-        /// Action code 0 also runs fah toward rha over 0.12 s. Every code plays the chip action,
+        /// Action code 0 also runs CollectBetChips toward rha over 0.12 s. Every code plays the chip action,
         /// and SendBettingResult follows after 0.2 s.
         /// </summary>
         private System.Collections.IEnumerator BettingResultRoutine()
         {
             if (master.Data.ActingSeat.ActionCode == 0)
             {
-                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fae(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.SmallBlind, master.Pool, false);
-                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fah(master.Data.DealerOffset, 0.12f);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ShowBetAction(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.SmallBlind, master.Pool, false);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].CollectBetChips(master.Data.DealerOffset, 0.12f);
             }
             else
             {
-                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].fae(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.SmallBlind, master.Pool, false);
+                this.graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ShowBetAction(master.Data.ActingSeat, master.Data.ActingSeat.ActionCode, master.Data.RoomSettings.SmallBlind, master.Pool, false);
             }
             yield return waitChip;
             master.Events.Dispatch(eHoldemEventType.SendBettingResult);
@@ -605,16 +605,16 @@ namespace TALRAREL.Holdem
         }
 
         /// <summary>
-        /// Every seat runs faf and fah toward rha over 0.25 s, then ezj. The success event is
+        /// Every seat runs RestoreBetChips and CollectBetChips toward rha over 0.25 s, then ClearBetAndAction. The success event is
         /// raised after only 0.1 s, so it does not wait for the 0.25 s tween to end.
         /// </summary>
         private System.Collections.IEnumerator BettingReturnChipRoutine()
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faf(master.Data.Seats[i], master.Data.RoomSettings.SmallBlind, master.Pool, master.Data.DealerOffset);
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fah(master.Data.DealerOffset, 0.25f);
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezj(master.Data.Seats[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].RestoreBetChips(master.Data.Seats[i], master.Data.RoomSettings.SmallBlind, master.Pool, master.Data.DealerOffset);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].CollectBetChips(master.Data.DealerOffset, 0.25f);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ClearBetAndAction(master.Data.Seats[i]);
             }
             yield return waitPayout;
             master.Events.Dispatch(eHoldemEventType.RecvBettingPlay_ReturnChipSuccess);
@@ -630,9 +630,9 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faf(master.Data.Seats[i], master.Data.RoomSettings.SmallBlind, master.Pool, master.Data.DealerOffset);
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fah(master.Data.DealerOffset, 0.25f);
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezj(master.Data.Seats[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].RestoreBetChips(master.Data.Seats[i], master.Data.RoomSettings.SmallBlind, master.Pool, master.Data.DealerOffset);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].CollectBetChips(master.Data.DealerOffset, 0.25f);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ClearBetAndAction(master.Data.Seats[i]);
             }
             yield return waitPayout;
             master.Events.Dispatch(eHoldemEventType.RecvAntePlay_ReturnChipSuccess);
@@ -643,7 +643,7 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fag(master.Data.Seats[i], false);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ClearRoundAction(master.Data.Seats[i], false);
             }
         }
 
@@ -651,7 +651,7 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fag(master.Data.Seats[i], false);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ClearRoundAction(master.Data.Seats[i], false);
             }
         }
 
@@ -668,7 +668,7 @@ namespace TALRAREL.Holdem
             master.Data.RoundIndex = a;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fab(master.Data.OddsParts[i].wins, master.Data.OddsParts[i].ties);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ShowOdds(master.Data.OddsParts[i].wins, master.Data.OddsParts[i].ties);
             }
         }
 
@@ -686,7 +686,7 @@ namespace TALRAREL.Holdem
             bool flag = false;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                if (graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fao(master.Data.Seats[i], master.Pool))
+                if (graphic_HoldemUsers[master.Data.Seats[i].TablePosition].RevealOtherCards(master.Data.Seats[i], master.Pool))
                 {
                     flag = true;
                 }
@@ -702,24 +702,24 @@ namespace TALRAREL.Holdem
 
         /// <summary>
         /// Reveals all hands. When odds exist, it waits 1.2 s so they stay readable before card
-        /// ranks replace them. Then it starts winner effects for pot a. ezz is started only when
-        /// rgl is not zero. ezt is told whether the pot is split.
+        /// ranks replace them. Then it starts winner effects for pot a. HighlightWinningCards is started only when
+        /// rgl is not zero. PlayWinnerEffect is told whether the pot is split.
         /// </summary>
         private System.Collections.IEnumerator CardOpenRoutine(int a)
         {
             foreach (Graphic_HoldemUser graphic_HoldemUser in graphic_HoldemUsers)
             {
-                graphic_HoldemUser.ezs();
+                graphic_HoldemUser.ClearWinnerEffects();
             }
             bool flag = false;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fag(master.Data.Seats[i], true);
-                if (graphic_HoldemUsers[master.Data.Seats[i].TablePosition].fao(master.Data.Seats[i], master.Pool))
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ClearRoundAction(master.Data.Seats[i], true);
+                if (graphic_HoldemUsers[master.Data.Seats[i].TablePosition].RevealOtherCards(master.Data.Seats[i], master.Pool))
                 {
                     flag = true;
                 }
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].faa();
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].HideActionMark();
             }
             if (master.Data.OddsParts != null)
             {
@@ -727,7 +727,7 @@ namespace TALRAREL.Holdem
             }
             for (int j = 0; j < graphic_HoldemUsers.Length; j++)
             {
-                graphic_HoldemUsers[master.Data.Seats[j].TablePosition].ezy(master.Data.Seats[j], master.Data.GetStreetNameFor(master.Data.Seats[j].CardRank));
+                graphic_HoldemUsers[master.Data.Seats[j].TablePosition].ShowHandName(master.Data.Seats[j], master.Data.GetStreetNameFor(master.Data.Seats[j].CardRank));
             }
             if (flag)
             {
@@ -742,9 +742,9 @@ namespace TALRAREL.Holdem
                 {
                     if (master.Data.BetLevel != 0)
                     {
-                        StartCoroutine(this.graphic_HoldemUsers[list[k].TablePosition].ezz(list[k], list[k].HandCards, master.Data.GetStreetNameFor(list[k].CardRank)));
+                        StartCoroutine(this.graphic_HoldemUsers[list[k].TablePosition].HighlightWinningCards(list[k], list[k].HandCards, master.Data.GetStreetNameFor(list[k].CardRank)));
                     }
-                    StartCoroutine(this.graphic_HoldemUsers[list[k].TablePosition].ezt(list[k], list.Count > 1));
+                    StartCoroutine(this.graphic_HoldemUsers[list[k].TablePosition].PlayWinnerEffect(list[k], list.Count > 1));
                 }
             }
             yield break;
@@ -780,7 +780,7 @@ namespace TALRAREL.Holdem
                             for (int j = 0; j < list3.Count; j++)
                             {
                                 list3[j].setSortAm(j + 1);
-                                list3[j].MoveChip(master.Data.DealerOffset + new Vector3(0f, 0.02f * (float)j), graphic_HoldemUsers[list[i].TablePosition].faj() + new Vector3(0f, 0.02f * (float)j), true, 0.25f);
+                                list3[j].MoveChip(master.Data.DealerOffset + new Vector3(0f, 0.02f * (float)j), graphic_HoldemUsers[list[i].TablePosition].GetChipPosition() + new Vector3(0f, 0.02f * (float)j), true, 0.25f);
                             }
                             list2.AddRange(list3);
                         }
@@ -790,7 +790,7 @@ namespace TALRAREL.Holdem
                         yield return this.waitPayout;
                         for (int k = 0; k < list.Count; k++)
                         {
-                            graphic_HoldemUsers[list[k].TablePosition].ezu();
+                            graphic_HoldemUsers[list[k].TablePosition].ClearBetArea();
                         }
                         yield return waitChip;
                         for (int l = 0; l < list.Count; l++)
@@ -844,7 +844,7 @@ namespace TALRAREL.Holdem
 
         private void RecvCardOpen(int a)
         {
-            graphic_HoldemUsers[master.Data.Seats[a].TablePosition].fap(master.Data.Seats[a]);
+            graphic_HoldemUsers[master.Data.Seats[a].TablePosition].OpenCards(master.Data.Seats[a]);
         }
 
         private void RecvEmoticon()
@@ -856,7 +856,7 @@ namespace TALRAREL.Holdem
                     // If the emoticon target is not found, the effect aims at panel 0. The
                     // emoticon is then cleared so the next event does not play it again.
                     PlayerSeat seat = master.Data.FindSeat(master.Data.Seats[i].Emoticon.EmoticonTargetIndex, true);
-                    graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezv(master.Data.Seats[i].Emoticon, graphic_HoldemUsers[seat == null ? 0 : seat.TablePosition].fax());
+                    graphic_HoldemUsers[master.Data.Seats[i].TablePosition].PlayEmoticon(master.Data.Seats[i].Emoticon, graphic_HoldemUsers[seat == null ? 0 : seat.TablePosition].GetAvatarPosition());
                     master.Data.Seats[i].Emoticon = null;
                 }
             }
@@ -868,14 +868,14 @@ namespace TALRAREL.Holdem
             {
                 return;
             }
-            graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezm(master.Data.TurnDetail);
+            graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ShowTurnTimer(master.Data.TurnDetail);
         }
 
         private void OnTimerSoundPlayer()
         {
             if (master.Data.ActingSeat != null)
             {
-                graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].ezq();
+                graphic_HoldemUsers[master.Data.ActingSeat.TablePosition].PlayTimerSound();
             }
         }
 
@@ -883,8 +883,8 @@ namespace TALRAREL.Holdem
         {
             if (a != -1)
             {
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezf(a, master, master.Data.Seats[a], false);
-                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ezh(master.Data.Seats[a]);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].BindSeat(a, master, master.Data.Seats[a], false);
+                graphic_HoldemUsers[master.Data.Seats[a].TablePosition].ClearLastHand(master.Data.Seats[a]);
             }
         }
 
@@ -904,8 +904,8 @@ namespace TALRAREL.Holdem
             master.Data.DealerChanged = false;
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezf(i, master, master.Data.Seats[i], true);
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezh(master.Data.Seats[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].BindSeat(i, master, master.Data.Seats[i], true);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ClearLastHand(master.Data.Seats[i]);
             }
             RecvGameDealer(false);
             if (master.Data.PlayersByRank != null)
@@ -922,7 +922,7 @@ namespace TALRAREL.Holdem
         {
             for (int i = 0; i < graphic_HoldemUsers.Length; i++)
             {
-                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].ezx(master.Data.Seats[i]);
+                graphic_HoldemUsers[master.Data.Seats[i].TablePosition].UpdateUserState(master.Data.Seats[i]);
             }
         }
 
@@ -943,7 +943,7 @@ namespace TALRAREL.Holdem
         /// </summary>
         private void RecvInsuranceResult(InsuranceResult a)
         {
-            graphic_HoldemUsers[master.Data.Seats.ToList<PlayerSeat>().Find((PlayerSeat seat) => seat.UserIdx == a.nws).TablePosition].fav(a.nwt == 1);
+            graphic_HoldemUsers[master.Data.Seats.ToList<PlayerSeat>().Find((PlayerSeat seat) => seat.UserIdx == a.nws).TablePosition].ShowInsuranceMark(a.nwt == 1);
         }
 
         public void OnPlayerMessage(ChatMessage a)
@@ -953,7 +953,7 @@ namespace TALRAREL.Holdem
             {
                 return;
             }
-            graphic_HoldemUser.fay(a.Text);
+            graphic_HoldemUser.ShowChatBubble(a.Text);
         }
 
         /// <summary>
@@ -966,7 +966,7 @@ namespace TALRAREL.Holdem
             int num = graphic_HoldemUsers.Length;
             while (i < num)
             {
-                if (graphic_HoldemUsers[i].faz().GetNick() == a)
+                if (graphic_HoldemUsers[i].GetSeat().GetNick() == a)
                 {
                     return graphic_HoldemUsers[i];
                 }
