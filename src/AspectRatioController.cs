@@ -10,16 +10,16 @@ public static class AspectRatioController
     /// <summary>
     /// Sets the window back to 16:9 at its current height, keeping the full-screen state.
     /// </summary>
-    public static void bua()
+    public static void Apply()
     {
         Screen.SetResolution(TargetWidth(), Screen.height, Screen.fullScreen);
     }
 
     /// <summary>
-    /// Same size as bua, but windowed: used when a turn needs the player, so a table hidden
+    /// Same size as Apply, but windowed: used when a turn needs the player, so a table hidden
     /// behind a full-screen window comes back into view.
     /// </summary>
-    public static void bub()
+    public static void ApplyWindowed()
     {
         Screen.SetResolution(TargetWidth(), Screen.height, false);
     }

@@ -204,12 +204,12 @@ public static class CardSolver
             totalWiCard = northCards.Concat(candidateCards).ToList();
         // Each card is cast to byte, which relies on the indices staying within 0-51.
         int 
-            myMin = ChecksumCalculator.eks(myCards.Concat(totalWiCard).Select(g => (byte)g).ToArray());
+            myMin = ChecksumCalculator.BestHandRank(myCards.Concat(totalWiCard).Select(g => (byte)g).ToArray());
         int 
             almostWinCard = MaxHandRank;
         foreach (List<int> disturb in disturbCards)
         {
-            int value = ChecksumCalculator.eks(disturb.Concat(totalWiCard).Select(p => (byte)p).ToArray());
+            int value = ChecksumCalculator.BestHandRank(disturb.Concat(totalWiCard).Select(p => (byte)p).ToArray());
             if (value < almostWinCard)
             {
                 almostWinCard = value;
@@ -277,14 +277,14 @@ public static class CardSolver
         // Opponents are compared on the same shared cards. The strictly-lower rule matches
         // CountWinningOutcome, so ties return false.
         byte[] myBytes = myCards.Concat(northCards).Select(e => (byte)e).ToArray();
-        int myValue = ChecksumCalculator.eks(myBytes);
+        int myValue = ChecksumCalculator.BestHandRank(myBytes);
         Debug.Log(string.Format(StringTable.GetString443(), string.Join(StringTable.GetString317(), myBytes), myValue));
         int minValue = MaxHandRank;
         int index = 0;
         foreach (List<int> disturb in disturbCards)
         {
             byte[] disturbBytes = disturb.Concat(northCards).Select(k => (byte)k).ToArray();
-            int value = ChecksumCalculator.eks(disturbBytes);
+            int value = ChecksumCalculator.BestHandRank(disturbBytes);
             Debug.Log(string.Format(StringTable.GetString444(), index, string.Join(StringTable.GetString317(), disturbBytes), value));
             if (value < minValue)
             {

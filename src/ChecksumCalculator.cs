@@ -23,7 +23,7 @@ public static class ChecksumCalculator
     /// </summary>
     private static readonly Dictionary<long, int> rankByStrength = BuildScale();
 
-    public static int eks(byte[] cards)
+    public static int BestHandRank(byte[] cards)
     {
         int n = cards.Length;
         long best = -1;

@@ -291,7 +291,7 @@ public static class ConnectionManager
         switch (type)
         {
             case eServerMsgType.UpdateMoney:
-                NetworkClient.Run(RequestFactory.gic());
+                NetworkClient.Run(RequestFactory.GetUserInfoData());
                 break;
             case eServerMsgType.UpdateSetting:
                 {

@@ -60,7 +60,7 @@ public class Global_UtilManager : MonoBehaviour
             // because a response can arrive after another registration for the same Idx.
             if(tournamentList.ContainsKey(enMessage.Idx)==false)
             {
-                NetworkClient.frv(TextRequestRunner.FetchWithCallback(enMessage.Idx, enMessage.paid == 1 ? true : false, new OnResponseSuccess(OnTournamentRoomInfo), null));
+                NetworkClient.Run(TextRequestRunner.FetchWithCallback(enMessage.Idx, enMessage.paid == 1 ? true : false, new OnResponseSuccess(OnTournamentRoomInfo), null));
             }
         });
         
@@ -95,7 +95,7 @@ public class Global_UtilManager : MonoBehaviour
                         view.Hide();
                         IsActiveWebView = false;
                         GlobalEventSystem.Instance.Dispatch<BlockEnum>(eEventType.DestroyBlockT1, BlockEnum.WebView);
-                        NetworkClient.frv(NetworkRoutines.LobbyLoginSuccessRoutine());
+                        NetworkClient.Run(NetworkRoutines.LobbyLoginSuccessRoutine());
                     }
                 };
 
@@ -127,8 +127,8 @@ public class Global_UtilManager : MonoBehaviour
         () =>
         {
             // Both list requests share one handler, and each response registers its own rooms.
-            NetworkClient.frv(RequestFactory.gkc(0, new OnResponseSuccess(NotifyTournamentSuccessResult)));
-            NetworkClient.frv(RequestFactory.gkc(1, new OnResponseSuccess(NotifyTournamentSuccessResult)));
+            NetworkClient.Run(RequestFactory.Tournament_UnopenGameRoomList(0, new OnResponseSuccess(NotifyTournamentSuccessResult)));
+            NetworkClient.Run(RequestFactory.Tournament_UnopenGameRoomList(1, new OnResponseSuccess(NotifyTournamentSuccessResult)));
         });
     }
 
@@ -162,7 +162,7 @@ public class Global_UtilManager : MonoBehaviour
     {
         if(tournamentList.ContainsKey(tournamentCode)==false)
         {
-            NetworkClient.frv(TextRequestRunner.FetchWithCallback(tournamentCode, _paid, new OnResponseSuccess(OnTournamentRoomInfo), null));
+            NetworkClient.Run(TextRequestRunner.FetchWithCallback(tournamentCode, _paid, new OnResponseSuccess(OnTournamentRoomInfo), null));
         }
     }
 
@@ -193,7 +193,7 @@ public class Global_UtilManager : MonoBehaviour
                     StopCoroutine(tournamentRoomData[0].timerRoutine);
                     tournamentList.Remove(tournamentRoomData[0].Idx);
                 }
-                NetworkClient.frv(RequestFactory.gid());
+                NetworkClient.Run(RequestFactory.GetUserInfoData());
                 GlobalEventSystem.Instance.Dispatch(eEventType.UpdateTournamentList);
             }
         },
@@ -228,7 +228,7 @@ public class Global_UtilManager : MonoBehaviour
 
             // At zero the room is fetched again, and OnTournamentRegisterResult makes the join
             // decision with the returned counts.
-            NetworkClient.frv(TextRequestRunner.FetchWithCallback(tournamentRoomData[0].Idx, tournamentRoomData[0].paid == 1 ? true : false, new OnResponseSuccess(OnTournamentRegisterResult), null));
+            NetworkClient.Run(TextRequestRunner.FetchWithCallback(tournamentRoomData[0].Idx, tournamentRoomData[0].paid == 1 ? true : false, new OnResponseSuccess(OnTournamentRegisterResult), null));
         }
         );
         if(tournamentRoomData[0].timerRoutine ==null)
@@ -254,7 +254,7 @@ public class Global_UtilManager : MonoBehaviour
         // The local countdown and the entry are dropped whether or not the join went ahead. The
         // refresh that follows can register the tournament again.
         TryJoinTournament(time, tournamentRoomData[0]);
-        NetworkClient.frv(RequestFactory.gid());
+        NetworkClient.Run(RequestFactory.GetUserInfoData());
         if(tournamentList.ContainsKey(tournamentRoomData[0].Idx))
         {
             TournamentRoomInfo roomInfo;

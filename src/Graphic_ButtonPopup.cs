@@ -47,17 +47,9 @@ public class Graphic_ButtonPopup : Graphic_PopUp
     }
 
     /// <summary>
-    /// Shows the popup (the buy-in popup calls this once its data is ready).
-    /// </summary>
-    protected void cag()
-    {
-        Show();
-    }
-
-    /// <summary>
     /// Toggles the popup; tpo then tells whether it is open.
     /// </summary>
-    protected void cah()
+    protected void TogglePopup()
     {
         if (isOpen)
             Hide();
@@ -97,26 +89,26 @@ public class Graphic_ButtonPopup : Graphic_PopUp
     protected override void OnOpened()
     {
         ShowSound();
-        bzl();
+        PlayOpenSound();
     }
 
     protected override void OnClosed()
     {
-        bzm();
+        PlayCloseSound();
     }
 
     /// <summary>
-    /// Sound hooks: ShowSound and bzl play when the popup opens, bzm when it closes.
+    /// Sound hooks: ShowSound and PlayOpenSound play when the popup opens, PlayCloseSound when it closes.
     /// </summary>
     protected virtual void ShowSound()
     {
     }
 
-    protected virtual void bzl()
+    protected virtual void PlayOpenSound()
     {
     }
 
-    protected virtual void bzm()
+    protected virtual void PlayCloseSound()
     {
     }
 }

@@ -5,7 +5,7 @@ using TALRAREL.Network;
 
 /// <summary>
 /// Request routines of the table: hand history, barcode state and the friend search of the invite
-/// popup. Like RequestFactory, each POSTs to the API server entry through NetworkClient.frw.
+/// popup. Like RequestFactory, each POSTs to the API server entry through NetworkClient.Send.
 /// </summary>
 public class HistoryRequests
 {
@@ -17,7 +17,7 @@ public class HistoryRequests
         RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetHistoryListPath()))
             .AddIntField(StringTable.GetTableIdxKey(), tableIdx).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ public class HistoryRequests
         RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetHistoryDetailPath()))
             .AddStringField(StringTable.GetHistoryIdxKey(), idx).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class HistoryRequests
         RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetBarcodeInfoPath()))
             .AddStringField(StringTable.GetBarcodeKey(), bno).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 
     /// <summary>
@@ -51,6 +51,6 @@ public class HistoryRequests
         RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.GetInviteFindPath()))
             .AddStringField(StringTable.GetInviteNickKey(), nick).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 }

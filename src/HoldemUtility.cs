@@ -71,7 +71,7 @@ public class HoldemUtility {
     public static void NoOpTaggedLogC(string tag, string message, bool force = false) {
     }
 
-    public static void RefreshAspectRatio() => AspectRatioController.bua();
+    public static void RefreshAspectRatio() => AspectRatioController.Apply();
 
     public static List<Graphic_HoldemChip> BuildChipListThousands(long chipCount, long totalCount,
                                                                   Pool_Holdem chipPool, bool isSingleOnly = false) {
@@ -83,7 +83,7 @@ public class HoldemUtility {
         // Any amount from 1 to 999 is shown as a single Chip100 chip, whatever its size.
         if (chipCount < 1000) {
             var chip = chipPool.GetChip().GetComponent<Graphic_HoldemChip>();
-            chip.eww(Sprite_Holdem.GetChipSprite(ChipType.Chip100));
+            chip.SetSprite(Sprite_Holdem.GetChipSprite(ChipType.Chip100));
             result.Add(chip);
             return result;
         }
@@ -110,7 +110,7 @@ public class HoldemUtility {
                 int max = isSingleOnly ? 1 : (int)digitChips[chipTypeIndex];
                 while (loop < max) {
                     var chip = chipPool.GetChip().GetComponent<Graphic_HoldemChip>();
-                    chip.eww(Sprite_Holdem.GetChipSprite((ChipType)chipTypeIndex));
+                    chip.SetSprite(Sprite_Holdem.GetChipSprite((ChipType)chipTypeIndex));
                     result.Add(chip);
                     loop++;
                 }
@@ -291,7 +291,7 @@ public class HoldemUtility {
         NoticeUtil.ShowNotice(StringTable.GetString171() + tag + StringTable.GetString172() + message, true);
     }
 
-    public static void ReapplyAspectRatio() => AspectRatioController.bua();
+    public static void ReapplyAspectRatio() => AspectRatioController.Apply();
 
     public static void LogTaggedEvent(string tag, string message) {
         NoticeUtil.ShowNotice(StringTable.GetString173() + tag + StringTable.GetString174() + message, true);

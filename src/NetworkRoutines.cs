@@ -18,7 +18,7 @@ public class NetworkRoutines{
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mka()))
 			.AddStringField(StringTable.mkb(), token).AsPost();
 			
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -26,7 +26,7 @@ public class NetworkRoutines{
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkc()))
 			.AddStringField(StringTable.lpj(), memberID).AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -35,7 +35,7 @@ public class NetworkRoutines{
 			.AddIntField(StringTable.mke(), chipCount)
 			.AddStringField(StringTable.mkf(), memberID).AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -43,7 +43,7 @@ public class NetworkRoutines{
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkg()))
 			.AddStringField(StringTable.mkh(), memberID).AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -51,7 +51,7 @@ public class NetworkRoutines{
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mki()))
 			.AddStringField(StringTable.mfl(), token).AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -62,7 +62,7 @@ public class NetworkRoutines{
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mld()))
 			.AddStringField(StringTable.mkh(), memberID).AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -76,7 +76,7 @@ public class NetworkRoutines{
 			.AddIntField(StringTable.miz(), push ? 1 : 0)
 			.AddIntField(StringTable.mja(), latePush ? 1 : 0).AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, null);
+		yield return NetworkClient.Send(cReq, cb, null);
 	}
 	
 	
@@ -84,7 +84,7 @@ public class NetworkRoutines{
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mlf()))
 			.AddIntField(StringTable.mfn(), cnt).AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -100,7 +100,7 @@ public class NetworkRoutines{
 			.AddIntField(StringTable.mja(), latePush ? 1 : 0)
 			.AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -125,7 +125,7 @@ public class NetworkRoutines{
 			.AddIntField(StringTable.mlc(), age)
 			.AsPost();
 		
-		yield return NetworkClient.frw(cReq, cb, cbError);
+		yield return NetworkClient.Send(cReq, cb, cbError);
 	}
 	
 	
@@ -134,7 +134,7 @@ public class NetworkRoutines{
 			.AsPost();
 
 		// Pings pass no error handler. Only successful responses update the token.
-		yield return NetworkClient.frw(cReq, HandlePingResponse, null);
+		yield return NetworkClient.Send(cReq, HandlePingResponse, null);
 	}
 	
 	
@@ -142,7 +142,7 @@ public class NetworkRoutines{
 		RequestBuilder cReq = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mko()))
 			.AsPost();
 
-		yield return NetworkClient.frw(cReq, HandleMaintenanceResponse, null);
+		yield return NetworkClient.Send(cReq, HandleMaintenanceResponse, null);
 	}
 	
 	
@@ -151,7 +151,7 @@ public class NetworkRoutines{
 			.AddStringField(StringTable.mkr(), Global_Data.rbe).AsPost();
 
 		// The lobby login reply is not read. IgnoreResponse only fills the success slot.
-		yield return NetworkClient.frw(cReq, IgnoreResponse, null);
+		yield return NetworkClient.Send(cReq, IgnoreResponse, null);
 	}
 	
 	
@@ -168,7 +168,7 @@ public class NetworkRoutines{
 	/// Starts the verification request with the stored rck value as the member field.
 	/// </summary>
 	public static void RequestVerification(){
-		NetworkClient.frv(SendTokenOnlyRoutine(Global_Data.ServerInfo.Tag, HandleVerificationResult, HandleRequestError));
+		NetworkClient.Run(SendTokenOnlyRoutine(Global_Data.ServerInfo.Tag, HandleVerificationResult, HandleRequestError));
 	}
 	
 	public static IEnumerator InitializeRoutine(Action onComplete){
@@ -191,7 +191,7 @@ public class NetworkRoutines{
 			.AddStringField(StringTable.mkn(), Application.version)
 			.AsPost();
 
-		yield return NetworkClient.frw(request, ApplyServerList, null);
+		yield return NetworkClient.Send(request, ApplyServerList, null);
 		
 		// This dispatch and onComplete run once the request coroutine has finished. They do not
 		// depend on ApplyServerList having run.
@@ -214,7 +214,7 @@ public class NetworkRoutines{
 		RequestBuilder request = new RequestBuilder(Global_Data.FindServerByType(ServerType.API).BuildFileUrl(StringTable.mkj()))
 			.AsPost();
 
-		yield return NetworkClient.frw(request, HandleVersionCheck, null);
+		yield return NetworkClient.Send(request, HandleVersionCheck, null);
 	}
 	
 	/// <summary>

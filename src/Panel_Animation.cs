@@ -8,7 +8,7 @@ using UnityEngine.Events;
 /// start while it is closed (the insurance panels): closing hides it through its CanvasGroup (alpha 0,
 /// no raycasts), opening fades it in. Awake closes the panel, so every panel starts closed and the
 /// first toggle opens it. The many opening names (Show, Open, OnShow, Show_Execute, PlayPanelAnim,
-/// Commonsetting, Callback, cbb) all end in OnOpen, so an OnOpen override sees every opening.
+/// Commonsetting, Callback) all end in OnOpen, so an OnOpen override sees every opening.
 /// </summary>
 public class Panel_Animation : MonoBehaviour
 {
@@ -118,8 +118,6 @@ public class Panel_Animation : MonoBehaviour
     /// Opens the panel when the data it waited for has arrived.
     /// </summary>
     protected void Callback() { Show(); }
-
-    protected void cbb() { Show(); }
 
     /// <summary>
     /// Toggles, so callers check IsOn afterwards to see whether it opened.

@@ -10,7 +10,7 @@ using UnityEngine.Events;
 /// <summary>
 /// Request routines of the lobby, shop, mission, inbox and table screens. Each one POSTs a form to
 /// the API server entry (path built with BuildFileUrl, as NetworkRoutines does) and hands the reply
-/// to the callback, through NetworkClient.frw; nothing is sent until the routine runs. Routines
+/// to the callback, through NetworkClient.Send; nothing is sent until the routine runs. Routines
 /// without a callback apply the reply themselves: the ones that change the player's balance get the
 /// new balance back (UserMoneyUpdateData) and refresh the lobby's user info.
 /// </summary>
@@ -27,28 +27,26 @@ public class RequestFactory
     /// <summary>
     /// Fetches the player's balance and avatar and shows them in the lobby.
     /// </summary>
-    public static IEnumerator gic()
+    public static IEnumerator GetUserInfoData()
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetUserInfoPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyUserInfo, null);
+        yield return NetworkClient.Send(cReq, ApplyUserInfo, null);
     }
 
-    public static IEnumerator gid() { return gic(); }
-    public static IEnumerator GetMyInfo() { return gic(); }
-    public static IEnumerator DoReqUserMoneyUpdate() { return gic(); }
-    public static IEnumerator GetUserInfoData() { return gic(); }
-    public static IEnumerator CreateUserInfoRequest() { return gic(); }
+    public static IEnumerator GetMyInfo() { return GetUserInfoData(); }
+    public static IEnumerator DoReqUserMoneyUpdate() { return GetUserInfoData(); }
+    public static IEnumerator CreateUserInfoRequest() { return GetUserInfoData(); }
 
     /// <summary>
     /// Lobby refresh after a shop registration or a reconnect with nothing to rejoin; the reply is
     /// the player's balance.
     /// </summary>
-    public static IEnumerator gib()
+    public static IEnumerator LobbyRefresh()
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetLobbyRefreshPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyUserInfo, null);
+        yield return NetworkClient.Send(cReq, ApplyUserInfo, null);
     }
 
     /// <summary>
@@ -78,27 +76,24 @@ public class RequestFactory
     #endregion
 
     #region 로비 / 방 목록
-    public static IEnumerator ghz(OnResponseSuccess cb)
+    public static IEnumerator ConnList(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetConnListPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
-
-    public static IEnumerator ConnList(OnResponseSuccess cb) { return ghz(cb); }
 
     /// <summary>
     /// Tournament rooms of one money kind (paid 1 or 0).
     /// </summary>
-    public static IEnumerator gkc(int paid, OnResponseSuccess cb)
+    public static IEnumerator Tournament_UnopenGameRoomList(int paid, OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetTournamentRoomListPath())
             .AddIntField(StringTable.GetPaidKey(), paid).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
-    public static IEnumerator Tournament_UnopenGameRoomList(int paid, OnResponseSuccess cb) { return gkc(paid, cb); }
 
     public static IEnumerator Game_UnopenGameRoomList(GameType gameType, int paid, OnResponseSuccess cb)
     {
@@ -106,34 +101,34 @@ public class RequestFactory
             .AddIntField(StringTable.GetGameKindKey(), (int)gameType)
             .AddIntField(StringTable.GetPaidKey(), paid).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     public static IEnumerator Baccarat_GetResultData(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetBaccaratResultPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
     /// The reply is an array whose first element carries the UTKN token.
     /// </summary>
-    public static IEnumerator gkx(OnResponseSuccess cb, OnResponseError cbError)
+    public static IEnumerator GetUserToken(OnResponseSuccess cb, OnResponseError cbError)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetUserTokenPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 
-    public static IEnumerator gie(int gameId, int roomId, int seatId, OnResponseSuccess cb)
+    public static IEnumerator RequestSeat(int gameId, int roomId, int seatId, OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetSeatRequestPath())
             .AddIntField(StringTable.GetGameIdKey(), gameId)
             .AddIntField(StringTable.GetRoomIdKey(), roomId)
             .AddIntField(StringTable.GetSeatIdKey(), seatId).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -143,7 +138,7 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetGameEnterReportPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, IgnoreResponse, null);
+        yield return NetworkClient.Send(cReq, IgnoreResponse, null);
     }
 
     /// <summary>
@@ -153,31 +148,31 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetSitAndGoResultReportPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, IgnoreResponse, null);
+        yield return NetworkClient.Send(cReq, IgnoreResponse, null);
     }
     #endregion
 
     #region 아바타 / 닉네임
-    public static IEnumerator gjg(OnResponseSuccess cb)
+    public static IEnumerator EmoticonBoxList(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetEmoticonBoxListPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
-    public static IEnumerator gjh(int avatar, OnResponseSuccess cb)
+    public static IEnumerator UpdateAvatar(int avatar, OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetAvatarUpdatePath())
             .AddIntField(StringTable.GetAvatarKey(), avatar).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     public static IEnumerator GetNickData(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetNickDataPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -188,7 +183,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetSetNickPath())
             .AddStringField(StringTable.GetNickKey(), nick).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 
     /// <summary>
@@ -199,7 +194,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetUpdateNickPath())
             .AddStringField(StringTable.GetNickKey(), nick).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 
     public static IEnumerator Req_GetGameChart(int tab, int autoIdx, int hudIdx, OnResponseSuccess cb)
@@ -209,7 +204,7 @@ public class RequestFactory
             .AddIntField(StringTable.GetChartAutoKey(), autoIdx)
             .AddIntField(StringTable.GetChartUserKey(), hudIdx).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
     #endregion
 
@@ -223,7 +218,7 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetServerTimePath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyServerTime, null);
+        yield return NetworkClient.Send(cReq, ApplyServerTime, null);
     }
 
     private static void ApplyServerTime(JToken arg)
@@ -242,28 +237,28 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetDailyMissionListPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     public static IEnumerator WeeklyMissionList(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetWeeklyMissionListPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     public static IEnumerator DailyMissionRecvAll(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetDailyMissionRecvAllPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     public static IEnumerator WeeklyMissionRecvAll(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetWeeklyMissionRecvAllPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -276,7 +271,7 @@ public class RequestFactory
             .AddIntField(StringTable.GetMissionIdxKey(), idx)
             .AddIntField(StringTable.GetMissionWeeklyKey(), weekly ? 1 : 0).AsPost();
 
-        yield return NetworkClient.frw(cReq, (JToken arg) =>
+        yield return NetworkClient.Send(cReq, (JToken arg) =>
         {
             ApplyUserInfo(arg);
             GlobalEventSystem.Instance.Dispatch(weekly ? eEventType.RefreshWeeklyMission : eEventType.RefreshDailyMission);
@@ -287,7 +282,7 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetMissionAlarmPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
     #endregion
 
@@ -297,7 +292,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetCouponPath())
             .AddStringField(StringTable.GetCouponCodeKey(), code).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -307,7 +302,7 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetAttendanceStatusPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, (JToken arg) =>
+        yield return NetworkClient.Send(cReq, (JToken arg) =>
         {
             GlobalEventSystem.Instance.Dispatch(eEventType.OnUpdateAttendance);
         }, null);
@@ -322,21 +317,21 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetMailboxListPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, ThenRun(cb, done), null);
+        yield return NetworkClient.Send(cReq, ThenRun(cb, done), null);
     }
 
     public static IEnumerator cs_ticket_list(OnResponseSuccess cb, UnityAction done)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetTicketListPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, ThenRun(cb, done), null);
+        yield return NetworkClient.Send(cReq, ThenRun(cb, done), null);
     }
 
     public static IEnumerator cs_emoticon_list(OnResponseSuccess cb, UnityAction done)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetEmoticonListPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, ThenRun(cb, done), null);
+        yield return NetworkClient.Send(cReq, ThenRun(cb, done), null);
     }
 
     /// <summary>
@@ -347,14 +342,14 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetInboxReceivePath())
             .AddIntField(StringTable.GetInboxIdxKey(), idx).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyUserInfoAndRefreshInbox, null);
+        yield return NetworkClient.Send(cReq, ApplyUserInfoAndRefreshInbox, null);
     }
 
     public static IEnumerator cs_mailbox_receive_all()
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetMailboxReceiveAllPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyUserInfoAndRefreshInbox, null);
+        yield return NetworkClient.Send(cReq, ApplyUserInfoAndRefreshInbox, null);
     }
 
     /// <summary>
@@ -365,7 +360,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetSelectCardPath())
             .AddIntField(StringTable.GetCardIdxKey(), idx).AsPost();
 
-        yield return NetworkClient.frw(cReq, (JToken arg) =>
+        yield return NetworkClient.Send(cReq, (JToken arg) =>
         {
             GlobalEventSystem.Instance.Dispatch(eEventType.RefreshInbox);
         }, null);
@@ -393,14 +388,14 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetDailyNoticePath())
             .AddIntField(StringTable.GetNoticeKindKey(), kind).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     public static IEnumerator EventNoticeGet(OnResponseSuccess cb, OnResponseError cbError)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetEventNoticePath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
     #endregion
 
@@ -413,7 +408,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetBuyEmoticonPath())
             .AddIntField(StringTable.GetShopIdxKey(), idx).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyPurchase, null);
+        yield return NetworkClient.Send(cReq, ApplyPurchase, null);
     }
 
     public static IEnumerator DoReqBuyEmoticonSlot(int idx)
@@ -421,7 +416,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetBuyEmoticonSlotPath())
             .AddIntField(StringTable.GetShopIdxKey(), idx).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyPurchase, null);
+        yield return NetworkClient.Send(cReq, ApplyPurchase, null);
     }
 
     public static IEnumerator DoReqBuyCardShopData(int idx)
@@ -429,7 +424,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetBuyCardPath())
             .AddIntField(StringTable.GetShopIdxKey(), idx).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyPurchase, null);
+        yield return NetworkClient.Send(cReq, ApplyPurchase, null);
     }
 
     private static void ApplyPurchase(JToken arg)
@@ -448,7 +443,7 @@ public class RequestFactory
             .AddIntField(StringTable.GetShopIdxKey(), productIdx)
             .AddStringField(StringTable.GetReceiptKey(), receipt).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 
     /// <summary>
@@ -458,14 +453,14 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetPostPurchasePath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, ApplyUserInfo, null);
+        yield return NetworkClient.Send(cReq, ApplyUserInfo, null);
     }
 
     public static IEnumerator MyPointRakebackGet(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetMyPointPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -476,14 +471,14 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetMyPointConvertPath())
             .AddIntField(StringTable.GetPointTypeKey(), pointType).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     public static IEnumerator ShopPointGet(OnResponseSuccess cb)
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetShopPointPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -494,7 +489,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetShopPointConvertPath())
             .AddIntField(StringTable.GetPointTypeKey(), pointType).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
     #endregion
 
@@ -504,7 +499,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetBankInfoPath())
             .AddIntField(StringTable.GetUserIdxKey(), userIdx).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 
     public static IEnumerator GetAccountManage(int userIdx, OnResponseSuccess cb, OnResponseError cbError)
@@ -512,7 +507,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetAccountManagePath())
             .AddIntField(StringTable.GetUserIdxKey(), userIdx).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 
     public static IEnumerator GetDWList(int userIdx, int request, int count, int page, OnResponseSuccess cb, OnResponseError cbError)
@@ -523,7 +518,7 @@ public class RequestFactory
             .AddIntField(StringTable.GetDWCountKey(), count)
             .AddIntField(StringTable.GetDWPageKey(), page).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
 
     /// <summary>
@@ -539,7 +534,7 @@ public class RequestFactory
             .AddIntField(StringTable.GetDWKindKey(), kind)
             .AddStringField(StringTable.GetMoneyKey(), money).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
     #endregion
 
@@ -548,7 +543,7 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetLimitLossPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -559,7 +554,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetLimitLossSetPath())
             .AddStringField(StringTable.GetLimitAmountKey(), amount).AsPost();
 
-        yield return NetworkClient.frw(cReq, ThenRun(cb, done), null);
+        yield return NetworkClient.Send(cReq, ThenRun(cb, done), null);
     }
 
     /// <summary>
@@ -571,7 +566,7 @@ public class RequestFactory
             .AddStringField(StringTable.GetLimitAmountKey(), amount)
             .AddIntField(StringTable.GetLimitHoursKey(), hours).AsPost();
 
-        yield return NetworkClient.frw(cReq, ThenRun(cb, done), null);
+        yield return NetworkClient.Send(cReq, ThenRun(cb, done), null);
     }
 
     public static IEnumerator SetLimitGameDate(string date, OnResponseSuccess cb)
@@ -579,7 +574,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetLimitGameDatePath())
             .AddStringField(StringTable.GetLimitDateKey(), date).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     public static IEnumerator cs_entercash_limit_change(string amount, OnResponseSuccess cb)
@@ -587,7 +582,7 @@ public class RequestFactory
         RequestBuilder cReq = ApiRequest(StringTable.GetEnterCashLimitPath())
             .AddStringField(StringTable.GetLimitAmountKey(), amount).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
     #endregion
 
@@ -596,7 +591,7 @@ public class RequestFactory
     {
         RequestBuilder cReq = ApiRequest(StringTable.GetSafeLogsPath()).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, null);
+        yield return NetworkClient.Send(cReq, cb, null);
     }
 
     /// <summary>
@@ -610,7 +605,7 @@ public class RequestFactory
             .AddStringField(StringTable.GetSafeGoldKey(), gold.ToString())
             .AddStringField(StringTable.GetSafeMemoKey(), memo).AsPost();
 
-        yield return NetworkClient.frw(cReq, cb, cbError);
+        yield return NetworkClient.Send(cReq, cb, cbError);
     }
     #endregion
 }

@@ -80,7 +80,7 @@ public class SceneLoader : MonoBehaviour
     {
         currentScene = nextSceneEnum;
         currentSceneName = GetSceneKey(nextSceneEnum);
-        TALRAREL.Network.NetworkClient.sa.fre();
+        TALRAREL.Network.NetworkClient.sa.ClearHandlers();
         GlobalEventSystem.Instance.Reset();
         // For LOBBY_HOLDEM the loaded name comes from its own string table entry rather than
         // GetSceneKey, so CurrentSceneName can differ from the scene actually loaded.
@@ -97,7 +97,7 @@ public class SceneLoader : MonoBehaviour
     {
         currentScene = nextSceneEnum;
         currentSceneName = GetSceneKey(nextSceneEnum);
-        TALRAREL.Network.NetworkClient.sa.fre();
+        TALRAREL.Network.NetworkClient.sa.ClearHandlers();
         GlobalEventSystem.Instance.Reset();
         if (nextSceneEnum == SCENE.LOBBY_HOLDEM)
             HoldemUtility.LoadSceneByName(StringTable.GetString203());
@@ -112,7 +112,7 @@ public class SceneLoader : MonoBehaviour
     {
         currentScene = nextSceneEnum;
         currentSceneName = GetSceneKey(nextSceneEnum);
-        TALRAREL.Network.NetworkClient.sa.fre();
+        TALRAREL.Network.NetworkClient.sa.ClearHandlers();
         GlobalEventSystem.Instance.Reset();
         if (nextSceneEnum == SCENE.LOBBY_HOLDEM)
             HoldemUtility.LoadSceneByName(StringTable.GetString205());
@@ -168,7 +168,7 @@ public class SceneLoader : MonoBehaviour
     {
         currentScene = nextSceneEnum;
         currentSceneName = GetSceneKey(nextSceneEnum);
-        TALRAREL.Network.NetworkClient.sa.fre();
+        TALRAREL.Network.NetworkClient.sa.ClearHandlers();
         GlobalEventSystem.Instance.Reset();
         if (nextSceneEnum == SCENE.LOBBY_HOLDEM)
             HoldemUtility.LoadSceneByName(StringTable.GetString207());
@@ -183,7 +183,7 @@ public class SceneLoader : MonoBehaviour
     {
         currentScene = nextSceneEnum;
         currentSceneName = GetSceneKey(nextSceneEnum);
-        TALRAREL.Network.NetworkClient.sa.fre();
+        TALRAREL.Network.NetworkClient.sa.ClearHandlers();
         GlobalEventSystem.Instance.Reset();
         if (nextSceneEnum == SCENE.LOBBY_HOLDEM)
             HoldemUtility.LoadSceneByName(StringTable.GetString208());

@@ -31,15 +31,15 @@ namespace StandInServer
         private void AddLobbyRoutes()
         {
             Add(StringTable.GetGameRoomListPath, "RequestFactory.Game_UnopenGameRoomList (rooms)", r => Session(r, a => RoomList(r)));
-            Add(StringTable.GetTournamentRoomListPath, "RequestFactory.gkc (tournaments)", r => Session(r, a => TournamentList(r, a)));
+            Add(StringTable.GetTournamentRoomListPath, "RequestFactory.Tournament_UnopenGameRoomList (tournaments)", r => Session(r, a => TournamentList(r, a)));
             Add(StringTable.GetCallbackPath, "TextRequestRunner.FetchWithCallback (tournament detail)", r => Session(r, a => TournamentDetail(r, a)));
             Add(StringTable.GetTextFlagPath, "TextRequestRunner.FetchTextFlag (tournament blinds)", r => Session(r, a => TournamentTab(r, (g, t) => g.BlindList(t))));
             Add(StringTable.GetFlagTextPath, "TextRequestRunner.FetchFlagText (tournament entrants, ranks)", r => Session(r, a => TournamentTab(r, (g, t) => g.Registered(t))));
             Add(StringTable.GetErrorPath, "TextRequestRunner.FetchWithError (tournament tables)", r => Session(r, a => TournamentTab(r, (g, t) => g.TableList(t))));
             Add(StringTable.GetStringFlagPath, "TextRequestRunner.FetchStringFlag (tournament prizes)", r => Session(r, a => TournamentTab(r, (g, t) => g.PrizeList(t))));
-            Add(StringTable.GetConnListPath, "RequestFactory.ghz (ConnList)", r => Session(r, a => WebReply.Ok(JArray.FromObject(m_store.Update(a.Id, x => x.Tables.ToList())))));
+            Add(StringTable.GetConnListPath, "RequestFactory.ConnList (ConnList)", r => Session(r, a => WebReply.Ok(JArray.FromObject(m_store.Update(a.Id, x => x.Tables.ToList())))));
             Add(StringTable.GetBaccaratResultPath, "RequestFactory.Baccarat_GetResultData", r => Session(r, a => WebReply.Ok(new JArray())));
-            Add(StringTable.GetSeatRequestPath, "RequestFactory.gie (seat)", r => Session(r, a => WebReply.Ok()));
+            Add(StringTable.GetSeatRequestPath, "RequestFactory.RequestSeat (seat)", r => Session(r, a => WebReply.Ok()));
             Add(StringTable.GetServerTimePath, "RequestFactory.GetServerTime", r => WebReply.Ok(JObject.FromObject(new TimeData { time = DateTime.Now })));
             Add(StringTable.GetDailyMissionListPath, "RequestFactory.DailyMissionList", r => Session(r, a => Missions(a, false)));
             Add(StringTable.GetWeeklyMissionListPath, "RequestFactory.WeeklyMissionList", r => Session(r, a => Missions(a, true)));
@@ -52,14 +52,14 @@ namespace StandInServer
             Add(StringTable.GetMailboxListPath, "RequestFactory.cs_mailbox_list", r => Session(r, a => Inbox(a)));
             Add(StringTable.GetTicketListPath, "RequestFactory.cs_ticket_list", r => Session(r, a => WebReply.Ok(JObject.FromObject(new InBoxData { List = new InboxInnerData[0] }))));
             Add(StringTable.GetEmoticonListPath, "RequestFactory.cs_emoticon_list", r => Session(r, a => Owned(a)));
-            Add(StringTable.GetEmoticonBoxListPath, "RequestFactory.gjg (premium avatars owned: none here)", r => Session(r, a => WebReply.Ok(JObject.FromObject(new EmoticonBoxData { List = new EmoticonBoxInnerData[0] }))));
+            Add(StringTable.GetEmoticonBoxListPath, "RequestFactory.EmoticonBoxList (premium avatars owned: none here)", r => Session(r, a => WebReply.Ok(JObject.FromObject(new EmoticonBoxData { List = new EmoticonBoxInnerData[0] }))));
             Add(StringTable.GetInboxReceivePath, "RequestFactory.DoReqActiveInbox", r => Session(r, a => Receive(a, r.TryInt(StringTable.GetInboxIdxKey(), out int i) ? i : -1)));
             Add(StringTable.GetMailboxReceiveAllPath, "RequestFactory.cs_mailbox_receive_all", r => Session(r, a => Receive(a, 0)));
             Add(StringTable.GetSelectCardPath, "RequestFactory.DoReqReqSelectCaseCardParam", r => Session(r, a => SelectCard(r, a)));
             Add(StringTable.GetBuyCardPath, "RequestFactory.DoReqBuyCardShopData", r => Session(r, a => Buy(r, a, x => x.Cards)));
             Add(StringTable.GetBuyEmoticonPath, "RequestFactory.DoReqBuyEmoticon", r => Session(r, a => Buy(r, a, x => x.Emoticons)));
             Add(StringTable.GetBuyEmoticonSlotPath, "RequestFactory.DoReqBuyEmoticonSlot", r => Session(r, a => Buy(r, a, null)));
-            Add(StringTable.GetAvatarUpdatePath, "RequestFactory.gjh (avatar)", r => Session(r, a => Avatar(r, a)));
+            Add(StringTable.GetAvatarUpdatePath, "RequestFactory.UpdateAvatar (avatar)", r => Session(r, a => Avatar(r, a)));
             Add(StringTable.GetPurchaseVerifyPath, "RequestFactory.CreatePurchaseVerifyRequest", r => Session(r, a => PurchaseVerify(r, a)));
             Add(StringTable.GetPostPurchasePath, "RequestFactory.CreatePostPurchaseRequest", r => Session(r, a => Balance(a)));
             Add(StringTable.GetMyPointPath, "RequestFactory.MyPointRakebackGet", r => Session(r, a => MyPoints(a)));

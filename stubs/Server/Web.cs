@@ -97,9 +97,9 @@ namespace StandInServer
             Add(StringTable.GetUpdateNickPath, "RequestFactory.UpdateUserNick (first nickname)", r => NickUpdate(r, true));
             Add(StringTable.GetSetNickPath, "RequestFactory.SetNicknameData (nickname change)", r => NickUpdate(r, false));
             Add(StringTable.GetNickDataPath, "RequestFactory.GetNickData", NickInfo);
-            Add(StringTable.GetUserInfoPath, "RequestFactory.gic (user info)", UserMoney);
-            Add(StringTable.GetLobbyRefreshPath, "RequestFactory.gib (lobby refresh)", UserMoney);
-            Add(StringTable.GetUserTokenPath, "RequestFactory.gkx (user token)", UserToken);
+            Add(StringTable.GetUserInfoPath, "RequestFactory.GetUserInfoData (user info)", UserMoney);
+            Add(StringTable.GetLobbyRefreshPath, "RequestFactory.LobbyRefresh (lobby refresh)", UserMoney);
+            Add(StringTable.GetUserTokenPath, "RequestFactory.GetUserToken (user token)", UserToken);
             AddLobbyRoutes();
             AddStatsRoutes();
         }
@@ -474,14 +474,14 @@ namespace StandInServer
             return Session(req, a => WebReply.Ok(JArray.FromObject(new[] { new NickData { Nick = a.Nick ?? "", FreeCnt = 1, GemPrice = 0 } })));
         }
 
-        /// <summary>gic/gib: the account's balance as UserMoneyUpdateData{Money, Gold, Gem, Avata}.</summary>
+        /// <summary>GetUserInfoData/LobbyRefresh: the account's balance as UserMoneyUpdateData{Money, Gold, Gem, Avata}.</summary>
         private WebReply UserMoney(WebRequestData req)
         {
             return Session(req, a => WebReply.Ok(m_store.Update(a.Id, acc =>
                 JObject.FromObject(new UserMoneyUpdateData { Money = acc.Money, Gold = acc.Gold, Gem = acc.Gem, Avata = acc.Avatar }))));
         }
 
-        /// <summary>gkx: [{"UTKN": token}] (LobbyController.OnAuthToken reads element 0's UTKN; an empty array throws there).</summary>
+        /// <summary>GetUserToken: [{"UTKN": token}] (LobbyController.OnAuthToken reads element 0's UTKN; an empty array throws there).</summary>
         private WebReply UserToken(WebRequestData req)
         {
             return Session(req, a => WebReply.Ok(new JArray { new JObject { ["UTKN"] = NewToken() } }));

@@ -153,7 +153,7 @@ namespace TALRAREL.Holdem
             HoldemManager.Events.AddListener<bool>(eHoldemEventType.OnUpdateConfirmBtnT1, EventOnUpdateConfirmBtn);
             HoldemManager.Events.AddListener<long>(eHoldemEventType.OnUpdateBetMoneyT1, EventOnUpdateBetMoney);
             
-            this.graphic_calculator.evt(HoldemManager);
+            this.graphic_calculator.Initialize(HoldemManager);
 
             PotBtnInit();
         }
@@ -364,7 +364,7 @@ namespace TALRAREL.Holdem
 
             if (master.Data.CurrentTurn.HeroFlag == 1)
             {
-                AspectRatioController.bub();
+                AspectRatioController.ApplyWindowed();
             }
             
             long 콜할머니 = master.Data.CurrentTurn.AllowedAmounts[2];
@@ -1309,7 +1309,7 @@ namespace TALRAREL.Holdem
             // indicators.
             sl_bet.minValue = min_bet_money;
             sl_bet.maxValue = max_bet_money;
-            graphic_calculator.evw(min_bet_money);
+            graphic_calculator.SetMinValue(min_bet_money);
             // Every opening of the raise panel starts the slider at the minimum bet.
             sl_bet.value = sl_bet.minValue;
 

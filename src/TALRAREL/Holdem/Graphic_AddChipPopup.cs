@@ -53,7 +53,7 @@ namespace TALRAREL.Holdem
 					t_title.text = holdemMaster.Data.RoomSettings.IsPaid ? LOCALIZATION.TOPUPSTACK : LOCALIZATION.TOPUPSTACK;
 				}
 				
-				cah();
+				TogglePopup();
 				if (tpo)
 				{
 					sl_slider.minValue = 0;

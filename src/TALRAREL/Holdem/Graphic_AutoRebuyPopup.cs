@@ -44,7 +44,7 @@ namespace TALRAREL.Holdem
              Hide(null);
          }
 
-		protected override void bzl()
+		protected override void PlayOpenSound()
 		{
 			holdemMaster.LocalSound.PlaySound(LOBBY_Sound.BuyInPopupShow, false);
 		}

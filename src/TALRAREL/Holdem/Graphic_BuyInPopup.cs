@@ -65,7 +65,7 @@ namespace TALRAREL.Holdem
 
 		protected void RefreshAll()
 		{
-			cag();
+			OnAfterShow();
 			RefreshBuyInRange();
 			RefreshTexts();
 		}
@@ -111,7 +111,7 @@ namespace TALRAREL.Holdem
 			{
 				//금액 최신화
 				holdemMaster.Events.Dispatch(eHoldemEventType.SendTodayMoney);
-				cag();
+				OnAfterShow();
 				// selectBuyinValue is still the previous value here; OnClickOK builds a new record
 				// and reuses only SeatNo from this one.
 				seatOnRequest = new BetRecord(Global_Data.ServerInfo.UserIdx, a, selectBuyinValue, 0, 10);
@@ -613,12 +613,12 @@ namespace TALRAREL.Holdem
 			base.OnClickCLOSE();
 		}
 
-		protected override void bzl()
+		protected override void PlayOpenSound()
 		{
 			holdemMaster.LocalSound.PlaySound(LOBBY_Sound.BuyInPopupShow, false);
 		}
 
-		protected override void bzm()
+		protected override void PlayCloseSound()
 		{
 		}
 	}

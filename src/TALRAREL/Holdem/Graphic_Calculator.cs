@@ -18,7 +18,7 @@ namespace TALRAREL.Holdem
         private long minValue;
         private long value;
 
-        public void evt(Master_Holdem _master)
+        public void Initialize(Master_Holdem _master)
         {
             master = _master;
         }
@@ -26,7 +26,7 @@ namespace TALRAREL.Holdem
         /// <summary>
         /// Minimum raise of the turn now shown.
         /// </summary>
-        public void evw(long min)
+        public void SetMinValue(long min)
         {
             minValue = min;
         }

@@ -22,7 +22,7 @@ namespace TALRAREL.Holdem
             gameObject.SetActive(false);
         }
 
-        public void eww(Sprite sprite)
+        public void SetSprite(Sprite sprite)
         {
             i_chip.sprite = sprite;
         }

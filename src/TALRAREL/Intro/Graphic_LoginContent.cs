@@ -103,7 +103,7 @@ namespace TALRAREL.Intro
             }
 
             SetLoadingVisible(true);
-            NetworkClient.frv(NetworkRoutines.ExchangeTokenRoutine(Global_Data.rae, delegate (JToken token)
+            NetworkClient.Run(NetworkRoutines.ExchangeTokenRoutine(Global_Data.rae, delegate (JToken token)
             {
                 // A null token or a non-array reply is not treated as an error: login goes ahead.
                 if (token == null) { OnClickLogin(); return; }
@@ -132,7 +132,7 @@ namespace TALRAREL.Intro
 
                 // When nothing matches, the lock stays visible; OnClickLogin does not hide it.
                 OnClickLogin(); return;
-            }, delegate (eErrorSymbol e) { SetLoadingVisible(false); UnityEngine.Debug.LogError(StringTable.lpn()); NetworkClient.frx(e); }));
+            }, delegate (eErrorSymbol e) { SetLoadingVisible(false); UnityEngine.Debug.LogError(StringTable.lpn()); NetworkClient.ShowWebErrorMsg(e); }));
         }
     }
 }

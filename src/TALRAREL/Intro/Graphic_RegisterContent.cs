@@ -119,7 +119,7 @@ namespace TALRAREL.Intro
 
             // Validity comes from the server reply, so isIdValid stays false until that request
             // returns.
-            NetworkClient.frv(NetworkRoutines.SendIdAndTokenRoutine(id.text, 4, delegate (JToken token) { i_idIcon.gameObject.SetActive(true); isIdValid = true; i_idIcon.sprite = s_checks[0]; }, delegate (eErrorSymbol e) { i_idIcon.gameObject.SetActive(true); isIdValid = false; i_idIcon.sprite = s_checks[1]; }));
+            NetworkClient.Run(NetworkRoutines.SendIdAndTokenRoutine(id.text, 4, delegate (JToken token) { i_idIcon.gameObject.SetActive(true); isIdValid = true; i_idIcon.sprite = s_checks[0]; }, delegate (eErrorSymbol e) { i_idIcon.gameObject.SetActive(true); isIdValid = false; i_idIcon.sprite = s_checks[1]; }));
         }
         public void OnEditEndPWCheck(string s)
         {
@@ -176,7 +176,7 @@ namespace TALRAREL.Intro
             if (!isPhoneValid && phone.text.Length > 0) { GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.mzu, null, null, null)); return; }
             if (!isIdValid) { return; }
 
-            NetworkClient.frv(NetworkRoutines.SignUpRoutine(id.text, pw.text, 4, phone.text, toggles[2].isOn, toggles[3].isOn, OnSignUpSuccess, delegate (eErrorSymbol e)
+            NetworkClient.Run(NetworkRoutines.SignUpRoutine(id.text, pw.text, 4, phone.text, toggles[2].isOn, toggles[3].isOn, OnSignUpSuccess, delegate (eErrorSymbol e)
             {
                 GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.mzo, null, null, null));
             }));

@@ -45,7 +45,7 @@ namespace TALRAREL.Intro
         }
         public void StartLoginFlow()
         {
-            NetworkClient.frv(NetworkRoutines.InitializeRoutine(OnProcessInfoLoaded));
+            NetworkClient.Run(NetworkRoutines.InitializeRoutine(OnProcessInfoLoaded));
         }
         private void OnProcessInfoLoaded()
         {
@@ -104,12 +104,12 @@ namespace TALRAREL.Intro
         {            
             i = 1;
             Global_Data.SavedIndex = i;
-            NetworkClient.frv(NetworkRoutines.InitializeRoutine(OnProcessInfoLoaded));
+            NetworkClient.Run(NetworkRoutines.InitializeRoutine(OnProcessInfoLoaded));
         }
 
         private void OnEventLoginRoutine()
         {
-            NetworkClient.frv(NetworkRoutines.CheckApiRoutine());
+            NetworkClient.Run(NetworkRoutines.CheckApiRoutine());
         }
         private void OnEventStart()
         {
@@ -117,7 +117,7 @@ namespace TALRAREL.Intro
 
             // Success here means the ID is not yet registered: social logins go to the terms panel
             // to sign up, company logins get a dialog.
-            NetworkClient.frv(NetworkRoutines.SendIdAndTokenRoutine(Global_Data.ServerInfo.Tag, (int)Global_Data.LoginSocialType, delegate (JToken token)
+            NetworkClient.Run(NetworkRoutines.SendIdAndTokenRoutine(Global_Data.ServerInfo.Tag, (int)Global_Data.LoginSocialType, delegate (JToken token)
             {
                 if (Global_Data.LoginSocialType != SocialType.Company) { GlobalEventSystem.Instance.Dispatch(eEventType.ShowAttermPanelT1, true); return; }
 
@@ -161,7 +161,7 @@ namespace TALRAREL.Intro
             else if (code.Equals(eErrorSymbol.MAINTENANCE))
             {
                 // 점검 팝업 나오게 하기.
-                NetworkClient.frv(NetworkRoutines.MaintenanceRoutine());
+                NetworkClient.Run(NetworkRoutines.MaintenanceRoutine());
             
             } else { GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(code.ToString() + StringTable.lpt(), null, null, null)); }
         }

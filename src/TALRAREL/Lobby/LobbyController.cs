@@ -41,7 +41,7 @@ public class LobbyController : MonoBehaviour
     }
     public void RequestJoinGame(int gameId, int roomId, int seatId)
     {
-        NetworkClient.frv(RequestFactory.gie(gameId, roomId, seatId, new OnResponseSuccess(OnJoinSuccess)));
+        NetworkClient.Run(RequestFactory.RequestSeat(gameId, roomId, seatId, new OnResponseSuccess(OnJoinSuccess)));
     }
 
     private void Awake()
@@ -105,7 +105,7 @@ public class LobbyController : MonoBehaviour
         // Connection recovery is only requested after a reconnect when no hold'em room process is
         // still running. Otherwise the running rooms are left as they are.
         if (Global_HoldemRoom.CountRunningProcesses() != 0) { return; }
-        NetworkClient.frv(RequestFactory.ghz(new OnResponseSuccess(OnReconnectConnList)));
+        NetworkClient.Run(RequestFactory.ConnList(new OnResponseSuccess(OnReconnectConnList)));
     }
 
     public void SetOverlayShown(bool active)
@@ -131,7 +131,7 @@ public class LobbyController : MonoBehaviour
 
     public void UserBlockCheck()
     {
-        NetworkClient.frv(NetworkRoutines.SendIdRoutine(Global_Data.ServerInfo.UserIdx,
+        NetworkClient.Run(NetworkRoutines.SendIdRoutine(Global_Data.ServerInfo.UserIdx,
             new OnResponseSuccess(OnUserBlockSuccess),
             new OnResponseError(OnUserBlockError)));
     }
@@ -179,13 +179,13 @@ public class LobbyController : MonoBehaviour
 
     private void RequestAuthToken()
     {
-        NetworkClient.frv(RequestFactory.gkx(new OnResponseSuccess(OnAuthToken),
+        NetworkClient.Run(RequestFactory.GetUserToken(new OnResponseSuccess(OnAuthToken),
                 new OnResponseError(OnProfileError)));
     }
 
     private void RequestLobbyRefresh()
     {
-        NetworkClient.frv(RequestFactory.gib());
+        NetworkClient.Run(RequestFactory.LobbyRefresh());
     }
     /// <summary>
     /// Like ShowLobby but without the BGM, ping or refresh events. The cancel button appears after
@@ -214,7 +214,7 @@ public class LobbyController : MonoBehaviour
 
     public void SendSeatRequest(int gameId, int roomId, int seatId)
     {
-        NetworkClient.frv(RequestFactory.gie(gameId, roomId, seatId, new OnResponseSuccess(OnJoinSuccess)));
+        NetworkClient.Run(RequestFactory.RequestSeat(gameId, roomId, seatId, new OnResponseSuccess(OnJoinSuccess)));
     }
     private void OnReconnectConnList(JToken args)
     {
@@ -226,7 +226,7 @@ public class LobbyController : MonoBehaviour
     }
     private void UpdateUserMoney()
     {
-        NetworkClient.frv(RequestFactory.gic());
+        NetworkClient.Run(RequestFactory.GetUserInfoData());
     }
 
     /// <summary>
@@ -256,8 +256,8 @@ public class LobbyController : MonoBehaviour
 
     private void RequestConnectionState()
     {
-        NetworkClient.frv(RequestFactory.ghz(new OnResponseSuccess(OnConnList)));
-        NetworkClient.frv(RequestFactory.gkc(0, new OnResponseSuccess(OnTourRoomList)));
+        NetworkClient.Run(RequestFactory.ConnList(new OnResponseSuccess(OnConnList)));
+        NetworkClient.Run(RequestFactory.Tournament_UnopenGameRoomList(0, new OnResponseSuccess(OnTourRoomList)));
     }
 
     void SpawnLobbyPrefabs()
@@ -364,26 +364,26 @@ public class LobbyController : MonoBehaviour
                 yield break;
             }
 
-            NetworkClient.frv(RequestFactory.gib());
+            NetworkClient.Run(RequestFactory.LobbyRefresh());
         }
     }
 
     public void RunUserBlockCheck()
     {
-        NetworkClient.frv(NetworkRoutines.SendIdRoutine(Global_Data.ServerInfo.UserIdx,
+        NetworkClient.Run(NetworkRoutines.SendIdRoutine(Global_Data.ServerInfo.UserIdx,
             new OnResponseSuccess(OnUserBlockSuccess),
             new OnResponseError(OnUserBlockError)));
     }
 
     public void SendSeatRequestAlt(int gameId, int roomId, int seatId)
     {
-        NetworkClient.frv(RequestFactory.gie(gameId, roomId, seatId, new OnResponseSuccess(OnJoinSuccess)));
+        NetworkClient.Run(RequestFactory.RequestSeat(gameId, roomId, seatId, new OnResponseSuccess(OnJoinSuccess)));
     }
 
     static void OnProfileError(eErrorSymbol error)
     {
         Debug.LogError(StringTable.mva());
-        NetworkClient.frx(error);
+        NetworkClient.ShowWebErrorMsg(error);
     }
 
     static void OnJoinSuccess(JToken args)
@@ -439,7 +439,7 @@ namespace TALRAREL.Lobby
         {
             base.Awake();
 
-            NetworkClient.sa.frf(eTREvent.CloseAvatarEditPopup, OnCloseAvatarEditPopup);
+            NetworkClient.sa.HandleEvent(eTREvent.CloseAvatarEditPopup, OnCloseAvatarEditPopup);
             GlobalEventSystem.Instance.AddPrimaryListener(eEventType.OnClickAvatarEdit, CallBackAvatarEditToggle);
         }
 
@@ -456,7 +456,7 @@ namespace TALRAREL.Lobby
             // The list is cleared before each reload because CallbackEmoticonBoxList adds one
             // entry per child every time it runs.
             avatarItems.Clear();
-            NetworkClient.frv(RequestFactory.gjg(new OnResponseSuccess(CallbackEmoticonBoxList)));
+            NetworkClient.Run(RequestFactory.EmoticonBoxList(new OnResponseSuccess(CallbackEmoticonBoxList)));
         }
 
         public void SelectAvatar(int cur)
@@ -478,7 +478,7 @@ namespace TALRAREL.Lobby
 
         public void OnClickOK()
         {
-            NetworkClient.frv(RequestFactory.gjh(selectedAvatar, new OnResponseSuccess(CallbackAvatarUpdate)));
+            NetworkClient.Run(RequestFactory.UpdateAvatar(selectedAvatar, new OnResponseSuccess(CallbackAvatarUpdate)));
         }
 
         void CallbackAvatarUpdate(JToken a)
@@ -549,7 +549,7 @@ namespace TALRAREL.Lobby
             }
 
             SelectAvatar(Global_Data.ServerInfo.Avatar);
-            cbb();
+            Callback();
         }
     }
 }

@@ -14,9 +14,9 @@ namespace TALRAREL.Network
 	/// <summary>
 	/// Runs the web request coroutines of the game. The boot creates one and keeps it with
 	/// DontDestroyOnLoad; Awake makes it <see cref="sa"/>, so every routine started here outlives
-	/// scene changes. The start methods (frv and the names its callers use) run a routine on it,
-	/// the send methods (frw and its names) are the routines that carry one request, and the error
-	/// methods (frx and its names) show the shared web error dialog.
+	/// scene changes. The start methods (Run and the names its callers use) run a routine on it,
+	/// the send methods (Send and its names) are the routines that carry one request, and the error
+	/// methods (ShowWebErrorMsg and its names) show the shared web error dialog.
 	/// <para>
 	/// Reply envelope. Every API reply body is one JSON object:
 	/// <c>{"code": &lt;int eErrorSymbol, 0 = SUCCESS&gt;, "data": &lt;payload, any JSON, may be null&gt;}</c>.
@@ -24,7 +24,7 @@ namespace TALRAREL.Network
 	/// JSON null); any other code calls the error callback with (eErrorSymbol)code. Local codes:
 	/// no answer → NETWORKERROR (-2), HTTP status of 400 or more → HTTPERROR (-1), a body that is
 	/// not such an object or has no integer "code" → JSONPARSEERROR (-3). A null error callback
-	/// means the default display (<see cref="frx"/>) runs.
+	/// means the default display (<see cref="ShowWebErrorMsg"/>) runs.
 	/// </para>
 	/// </summary>
 	public class NetworkClient : MonoBehaviour
@@ -64,20 +64,18 @@ namespace TALRAREL.Network
 		/// <summary>
 		/// Adds a handler for one event; several handlers of one event all run.
 		/// </summary>
-		public void frf(eTREvent evt, OnResponseSuccess handler)
+		public void HandleEvent(eTREvent evt, OnResponseSuccess handler)
 		{
 			OnResponseSuccess current;
 			handlers.TryGetValue(evt, out current);
 			handlers[evt] = current + handler;
 		}
 
-		public void HandleEvent(eTREvent evt, OnResponseSuccess handler) { frf(evt, handler); }
-
 		/// <summary>
 		/// Drops every handler. SceneLoader calls it before each scene change, so the handlers of
 		/// the old scene's panels do not outlive them.
 		/// </summary>
-		public void fre()
+		public void ClearHandlers()
 		{
 			handlers.Clear();
 		}
@@ -88,25 +86,24 @@ namespace TALRAREL.Network
 		/// Starts a request routine (RequestFactory, NetworkRoutines, TextRequestRunner, ImageCache...)
 		/// on the runner, fire and forget.
 		/// </summary>
-		public static Coroutine frv(IEnumerator routine)
+		public static Coroutine Run(IEnumerator routine)
 		{
 			return sa.StartCoroutine(routine);
 		}
 
-		public static Coroutine Send(IEnumerator routine) { return frv(routine); }
-		public static Coroutine Run(IEnumerator routine) { return frv(routine); }
-		public static Coroutine SendHttpT2(IEnumerator routine) { return frv(routine); }
-		public static Coroutine SendRequest(IEnumerator routine) { return frv(routine); }
-		public static Coroutine SendPost(IEnumerator routine) { return frv(routine); }
-		public static Coroutine SetRequest(IEnumerator routine) { return frv(routine); }
-		public static Coroutine HttpMsgQueue(IEnumerator routine) { return frv(routine); }
-		public static Coroutine HasReq(IEnumerator routine) { return frv(routine); }
-		public static Coroutine setData(IEnumerator routine) { return frv(routine); }
-		public static Coroutine SendPostRequest(IEnumerator routine) { return frv(routine); }
-		public static Coroutine RunRoutine(IEnumerator routine) { return frv(routine); }
+		public static Coroutine Send(IEnumerator routine) { return Run(routine); }
+		public static Coroutine SendHttpT2(IEnumerator routine) { return Run(routine); }
+		public static Coroutine SendRequest(IEnumerator routine) { return Run(routine); }
+		public static Coroutine SendPost(IEnumerator routine) { return Run(routine); }
+		public static Coroutine SetRequest(IEnumerator routine) { return Run(routine); }
+		public static Coroutine HttpMsgQueue(IEnumerator routine) { return Run(routine); }
+		public static Coroutine HasReq(IEnumerator routine) { return Run(routine); }
+		public static Coroutine setData(IEnumerator routine) { return Run(routine); }
+		public static Coroutine SendPostRequest(IEnumerator routine) { return Run(routine); }
+		public static Coroutine RunRoutine(IEnumerator routine) { return Run(routine); }
 		// Its one caller hands it a request routine that has never run (a fresh RequestFactory
 		// enumerator), so there is nothing to stop: it is sent like the others.
-		public static Coroutine StopResumeCoroutine(IEnumerator routine) { return frv(routine); }
+		public static Coroutine StopResumeCoroutine(IEnumerator routine) { return Run(routine); }
 		#endregion
 
 		#region Send one request
@@ -115,7 +112,7 @@ namespace TALRAREL.Network
 		/// token to cb on code 0, the error code to cbError otherwise (see the class comment for
 		/// the envelope and the local codes). Yielded by the routine that built the request.
 		/// </summary>
-		public static IEnumerator frw(RequestBuilder cReq, OnResponseSuccess cb, OnResponseError cbError)
+		public static IEnumerator Send(RequestBuilder cReq, OnResponseSuccess cb, OnResponseError cbError = null)
 		{
 			eErrorSymbol code;
 			JToken data = null;
@@ -143,17 +140,12 @@ namespace TALRAREL.Network
 				if (cbError != null)
 					cbError(code);
 				else
-					frx(code);
+					ShowWebErrorMsg(code);
 				yield break;
 			}
 
 			if (cb != null)
 				cb(data);
-		}
-
-		public static IEnumerator Send(RequestBuilder cReq, OnResponseSuccess cb, OnResponseError cbError = null)
-		{
-			return frw(cReq, cb, cbError);
 		}
 
 		/// <summary>
@@ -199,16 +191,15 @@ namespace TALRAREL.Network
 		/// <summary>
 		/// The default error display: a one-button dialog with the web error text and the code.
 		/// </summary>
-		public static void frx(eErrorSymbol code)
+		public static void ShowWebErrorMsg(eErrorSymbol code)
 		{
 			GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1,
 				new DialogOptions(StringTable.GetWebErrorMessage() + ((int)code).ToString(), null, null, null));
 		}
 
-		public static void HandleError(eErrorSymbol code) { frx(code); }
-		public static void ShowError(eErrorSymbol code) { frx(code); }
-		public static void ShowWebErrorMsg(eErrorSymbol code) { frx(code); }
-		public static void CallMG_ErrorWindow(eErrorSymbol code) { frx(code); }
+		public static void HandleError(eErrorSymbol code) { ShowWebErrorMsg(code); }
+		public static void ShowError(eErrorSymbol code) { ShowWebErrorMsg(code); }
+		public static void CallMG_ErrorWindow(eErrorSymbol code) { ShowWebErrorMsg(code); }
 		#endregion
 	}
 }
