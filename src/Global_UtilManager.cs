@@ -214,7 +214,7 @@ public class Global_UtilManager : MonoBehaviour
                 if(tournamentList[tournamentRoomData[0].Idx].isAlert == false)
                 {
                     tournamentList[tournamentRoomData[0].Idx].isAlert = true;
-                    GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.NoButtonT1, new DialogOptions(PopupMessages.nca,null,null,null));
+                    GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.NoButtonT1, new DialogOptions(PopupMessages.TournamentStartsSoon,null,null,null));
                 }
             }
         },
@@ -245,7 +245,7 @@ public class Global_UtilManager : MonoBehaviour
         // refresh.
         if(tournamentRoomData.Length != 1)
         {
-            GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.ncg, () => GlobalEventSystem.Instance.Dispatch(eEventType.CloseTournamentInfo), null, null));
+            GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.TournamentNotStarted, () => GlobalEventSystem.Instance.Dispatch(eEventType.CloseTournamentInfo), null, null));
             GlobalEventSystem.Instance.Dispatch(eEventType.UpdateTournamentList);
             return;
         }
@@ -282,7 +282,7 @@ public class Global_UtilManager : MonoBehaviour
             {
                 if(Global_Data.rcd == 3)
                 {
-                    GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.ncf, null, null, null));
+                    GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.TournamentJoinBlocked, null, null, null));
                 }
                 else
                 {
@@ -298,7 +298,7 @@ public class Global_UtilManager : MonoBehaviour
             {
                 // With too few players, a popup whose confirm closes the tournament info is shown
                 // and false is returned.
-                GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.ncg, () => GlobalEventSystem.Instance.Dispatch(eEventType.CloseTournamentInfo), null, null));
+                GlobalEventSystem.Instance.Dispatch<DialogOptions>(eEventType.OneButtonT1, new DialogOptions(PopupMessages.TournamentNotStarted, () => GlobalEventSystem.Instance.Dispatch(eEventType.CloseTournamentInfo), null, null));
                 isJoined = false;
             }
         }

@@ -47,7 +47,7 @@ public class Graphic_ButtonPopup : Graphic_PopUp
     }
 
     /// <summary>
-    /// Toggles the popup; tpo then tells whether it is open.
+    /// Toggles the popup; isOpen then tells whether it is open.
     /// </summary>
     protected void TogglePopup()
     {
@@ -56,8 +56,6 @@ public class Graphic_ButtonPopup : Graphic_PopUp
         else
             Show();
     }
-
-    protected bool tpo { get { return isOpen; } }
 
     public virtual void OnClickOK()
     {

@@ -205,7 +205,7 @@ public class NetworkRoutines{
 		// content is switched off instead.
 		if(Global_Data.FindServerByType(ServerType.API) == null){
 			GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1,
-				new DialogOptions(PopupMessages.mzr, null, null, null));
+				new DialogOptions(PopupMessages.NoApiServer, null, null, null));
 			
 			Master_Login.Instance.loginContent.SetLoadingVisible(false);
 			yield break;

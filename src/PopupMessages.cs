@@ -76,18 +76,18 @@ public static class PopupMessages
     public static string eText_Noti3 { get { return StringTable.Popup_eText_Noti3(); } }
     public static string e_msg_registerfull { get { return StringTable.Popup_e_msg_registerfull(); } }
     public static string gift_complete { get { return StringTable.Popup_gift_complete(); } }
-    public static string mzl { get { return StringTable.PopupSignUpSuccess(); } }
-    public static string mzo { get { return StringTable.PopupSignUpFailed(); } }
-    public static string mzr { get { return StringTable.PopupNoApiServer(); } }
-    public static string mzs { get { return StringTable.PopupPasswordNotConfirmed(); } }
-    public static string mzt { get { return StringTable.PopupInvalidPassword(); } }
+    public static string SignUpSuccess { get { return StringTable.PopupSignUpSuccess(); } }
+    public static string SignUpFailed { get { return StringTable.PopupSignUpFailed(); } }
+    public static string NoApiServer { get { return StringTable.PopupNoApiServer(); } }
+    public static string PasswordNotConfirmed { get { return StringTable.PopupPasswordNotConfirmed(); } }
+    public static string InvalidPassword { get { return StringTable.PopupInvalidPassword(); } }
     public static string mzu { get { return StringTable.PopupInvalidPhoneNumber(); } }
-    public static string nam { get { return StringTable.PopupGameServerLoginFailed(); } }
-    public static string nca { get { return StringTable.PopupTournamentStartsSoon(); } }
-    public static string ncf { get { return StringTable.PopupTournamentJoinBlocked(); } }
-    public static string ncg { get { return StringTable.PopupTournamentNotStarted(); } }
-    public static string ncu { get { return StringTable.PopupAccountNotRegistered(); } }
-    public static string ncv { get { return StringTable.PopupCloseTermsConfirm(); } }
+    public static string GameServerLoginFailed { get { return StringTable.PopupGameServerLoginFailed(); } }
+    public static string TournamentStartsSoon { get { return StringTable.PopupTournamentStartsSoon(); } }
+    public static string TournamentJoinBlocked { get { return StringTable.PopupTournamentJoinBlocked(); } }
+    public static string TournamentNotStarted { get { return StringTable.PopupTournamentNotStarted(); } }
+    public static string AccountNotRegistered { get { return StringTable.PopupAccountNotRegistered(); } }
+    public static string CloseTermsConfirm { get { return StringTable.PopupCloseTermsConfirm(); } }
     public static string store_available_gift { get { return StringTable.Popup_store_available_gift(); } }
     public static string wanning { get { return StringTable.Popup_wanning(); } }
 }

@@ -183,15 +183,15 @@ namespace Game.Tests
             string pattern = StringTable.lpp();                                    // the password pattern (hidden string)
             TypePassword(pattern.Substring(0, 1) + new string('1', 6), "");        // 7 characters
             Do("click Graphic_RegisterContent.OnClickFirstPage");
-            AssertDialog(PopupMessages.mzt);
+            AssertDialog(PopupMessages.InvalidPassword);
             Do("click MessageDialog.OnClickOk");
             TypePassword(pattern + new string('1', 16 - pattern.Length), "");      // 16 characters
             Do("click Graphic_RegisterContent.OnClickFirstPage");
-            AssertDialog(PopupMessages.mzt);
+            AssertDialog(PopupMessages.InvalidPassword);
             Do("click MessageDialog.OnClickOk");
             TypePassword(pattern + new string('1', 8 - pattern.Length), "");       // 8 characters: valid, so the
             Do("click Graphic_RegisterContent.OnClickFirstPage");                  // next check (confirmation) speaks
-            AssertDialog(PopupMessages.mzs);
+            AssertDialog(PopupMessages.PasswordNotConfirmed);
         }
 
         [Fact]

@@ -189,7 +189,7 @@ namespace Game.Tests
             Booted();
             AddAccount(Id, Pw, Nick);
             LogInByForm(Id, "wrong");
-            Assert.True(WaitFor(() => DialogShows(PopupMessages.nam)));
+            Assert.True(WaitFor(() => DialogShows(PopupMessages.GameServerLoginFailed)));
             Assert.True(InScene(SCENE.INTRO));
             Assert.False(Global_Data.AutoLogin);
         }

@@ -254,7 +254,7 @@ namespace TALRAREL.Data
 		/// <summary>
 		/// UTKN of the lobby token reply.
 		/// </summary>
-		public static string qzu;
+		public static string UserToken;
 		/// <summary>
 		/// Set when the user block check answers 1.
 		/// </summary>

@@ -54,7 +54,7 @@ namespace TALRAREL.Holdem
 				}
 				
 				TogglePopup();
-				if (tpo)
+				if (isOpen)
 				{
 					sl_slider.minValue = 0;
 					isAllIn = false;

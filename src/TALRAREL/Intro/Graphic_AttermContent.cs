@@ -79,6 +79,6 @@ namespace TALRAREL.Intro
                 else { NetworkClient.Run(NetworkRoutines.SendConsentRoutine(Global_Data.ServerInfo.Tag, (int)Global_Data.LoginSocialType, toggles[2].isOn, toggles[3].isOn, delegate (JToken token) { UnityEngine.Debug.LogError(StringTable.lpg()); GlobalEventSystem.Instance.Dispatch<object>(eEventType.Lobby_Login, Global_Data.FindServerByType(ServerType.Lobby)); GlobalEventSystem.Instance.Dispatch(eEventType.HideAttermPanel); })); }
             }
         }
-        public void OnClickClose() { GlobalEventSystem.Instance.Dispatch(eEventType.TwoButtonT1, new DialogOptions(PopupMessages.ncv, delegate { HoldemUtility.RefreshAspectRatio(); }, null, null)); }
+        public void OnClickClose() { GlobalEventSystem.Instance.Dispatch(eEventType.TwoButtonT1, new DialogOptions(PopupMessages.CloseTermsConfirm, delegate { HoldemUtility.RefreshAspectRatio(); }, null, null)); }
     }
 }

@@ -169,8 +169,8 @@ namespace TALRAREL.Intro
         /// </summary>
         public void OnClickFirstPage()
         {
-            if (!isPwValid) { GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.mzt, null, null, null)); return; }
-            if (!isPwConfirmed) { GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.mzs, null, null, null)); return; }
+            if (!isPwValid) { GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.InvalidPassword, null, null, null)); return; }
+            if (!isPwConfirmed) { GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.PasswordNotConfirmed, null, null, null)); return; }
             // An empty phone is allowed; any entered phone fails while isPhoneValid is never set
             // true.
             if (!isPhoneValid && phone.text.Length > 0) { GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.mzu, null, null, null)); return; }
@@ -178,13 +178,13 @@ namespace TALRAREL.Intro
 
             NetworkClient.Run(NetworkRoutines.SignUpRoutine(id.text, pw.text, 4, phone.text, toggles[2].isOn, toggles[3].isOn, OnSignUpSuccess, delegate (eErrorSymbol e)
             {
-                GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.mzo, null, null, null));
+                GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.SignUpFailed, null, null, null));
             }));
         }
         /// 보낸 request에 대한 실질적 반응
         public void OnSignUpSuccess(Newtonsoft.Json.Linq.JToken response)
         {
-            GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.mzl, DoAfterCreateFunc, null, null));
+            GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.SignUpSuccess, DoAfterCreateFunc, null, null));
         }
         /// <summary>
         /// Logs straight in with the credentials just registered once the success dialog is

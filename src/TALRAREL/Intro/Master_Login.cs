@@ -121,7 +121,7 @@ namespace TALRAREL.Intro
             {
                 if (Global_Data.LoginSocialType != SocialType.Company) { GlobalEventSystem.Instance.Dispatch(eEventType.ShowAttermPanelT1, true); return; }
 
-                GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.ncu, null, null, null));
+                GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.AccountNotRegistered, null, null, null));
 
             }, OnLoginError));
         }
@@ -143,7 +143,7 @@ namespace TALRAREL.Intro
         }
         private void OnEventGameserverLoginFailure()
         {
-            GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.nam, null, null, null));
+            GlobalEventSystem.Instance.Dispatch(eEventType.OneButtonT1, new DialogOptions(PopupMessages.GameServerLoginFailed, null, null, null));
             loginContent.SetLoadingVisible(false);
         }
         public void ReservedHook(string s, string s2)

@@ -29,7 +29,7 @@ namespace TALRAREL.Intro
         protected override void Hide_Execute()
         {
             if (isOpen && transform.GetSiblingIndex() == transform.parent.childCount - 1)
-                GlobalEventSystem.Instance.Dispatch(eEventType.TwoButtonT1, new DialogOptions(PopupMessages.ncv, delegate { HoldemUtility.RefreshAspectRatio(); }, null, null));
+                GlobalEventSystem.Instance.Dispatch(eEventType.TwoButtonT1, new DialogOptions(PopupMessages.CloseTermsConfirm, delegate { HoldemUtility.RefreshAspectRatio(); }, null, null));
         }
     }
 }

@@ -282,7 +282,7 @@ public class LobbyController : MonoBehaviour
     {
         // Expects an array whose first element has a UTKN field. Throws if the array is empty or
         // the field is absent.
-        Global_Data.qzu = JArray.Parse(args.ToString())[0]["UTKN"].ToString();
+        Global_Data.UserToken = JArray.Parse(args.ToString())[0]["UTKN"].ToString();
     }
 
     void Start()
