@@ -30,10 +30,7 @@ public class CardShopList : MonoBehaviour
             item.gameObject.SetActive(true);
 
         }
-        for (int i = datas.Length; i < cards.Count; i++)
-        {
-            cards[i].gameObject.SetActive(false);
-        }
+        TALRAREL.Data.Global_Data.Function.DeactivateComponents(cards, datas.Length);
 
     }
 }

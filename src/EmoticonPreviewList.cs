@@ -56,10 +56,7 @@ public class EmoticonPreviewList : MonoBehaviour
 
            
         }
-        for (int i = datas.Length; i < emoticons.Count; i++)
-        {
-            emoticons[i].gameObject.SetActive(false);
-        }
+        TALRAREL.Data.Global_Data.Function.DeactivateComponents(emoticons, datas.Length);
 
     }
 
@@ -127,10 +124,7 @@ public class EmoticonPreviewList : MonoBehaviour
 
 
         }
-        for (int i = datas.Length; i < emoticons.Count; i++)
-        {
-            emoticons[i].gameObject.SetActive(false);
-        }
+        TALRAREL.Data.Global_Data.Function.DeactivateComponents(emoticons, datas.Length);
 
     }
 
@@ -162,10 +156,7 @@ public class EmoticonPreviewList : MonoBehaviour
 
 
         }
-        for (int i = datas.Length; i < emoticons.Count; i++)
-        {
-            emoticons[i].gameObject.SetActive(false);
-        }
+        TALRAREL.Data.Global_Data.Function.DeactivateComponents(emoticons, datas.Length);
 
     }
 
@@ -198,10 +189,7 @@ public class EmoticonPreviewList : MonoBehaviour
            
 
         }
-        for (int i = datas.Length; i < emoticons.Count; i++)
-        {
-            emoticons[i].gameObject.SetActive(false);
-        }
+        TALRAREL.Data.Global_Data.Function.DeactivateComponents(emoticons, datas.Length);
 
     }
 }

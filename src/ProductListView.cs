@@ -28,10 +28,7 @@ public class ProductListView : MonoBehaviour
             item.BindEmoticonProduct(cardShopDatas[i]);
             item.gameObject.SetActive(true);
         }
-        for (int i = cardShopDatas.Length; i < _badbeat.Count; i++)
-        {
-            _badbeat[i].gameObject.SetActive(false);
-        }
+        Global_Data.Function.DeactivateComponents(_badbeat, cardShopDatas.Length);
         rect.normalizedPosition = new UnityEngine.Vector2(0, 0);
     }
 
@@ -54,10 +51,7 @@ public class ProductListView : MonoBehaviour
             item.BindEmoticonProduct(cardShopDatas[i]);
             item.gameObject.SetActive(true);
         }
-        for (int i = cardShopDatas.Length; i < _badbeat.Count; i++)
-        {
-            _badbeat[i].gameObject.SetActive(false);
-        }
+        Global_Data.Function.DeactivateComponents(_badbeat, cardShopDatas.Length);
         rect.normalizedPosition = new UnityEngine.Vector2(0, 0);
     }
 
@@ -81,10 +75,7 @@ public class ProductListView : MonoBehaviour
             item.BindEmoticonProduct(cardShopDatas[i]);
             item.gameObject.SetActive(true);
         }
-        for (int i = cardShopDatas.Length; i < _badbeat.Count; i++)
-        {
-            _badbeat[i].gameObject.SetActive(false);
-        }
+        Global_Data.Function.DeactivateComponents(_badbeat, cardShopDatas.Length);
         rect.normalizedPosition = new UnityEngine.Vector2(1, 0);
     }
 }

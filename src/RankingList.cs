@@ -26,12 +26,6 @@ public class RankingList:MonoBehaviour
 	private void CreateRank()
 	{
 		CheckingUnits();
-		
-		// An empty list hides every row, and the loop below then runs zero times.
-		if (Datas.Count < 1)
-		{
-			Function.DeactivateComponents(Units);
-		}
 
 		int amount = Datas.Count;
 		int count = Units.Count;
@@ -50,10 +44,8 @@ public class RankingList:MonoBehaviour
 			Units[i].SetData(Datas[i]);
 		}
 
-		for (var i = amount; i < Units.Count; i++)
-		{
-			Units[i].gameObject.SetActive(false);
-		}
+		// The rows past the list, all of them for an empty one, are hidden.
+		Function.DeactivateComponents(Units, amount);
 	}
 
 	private void UpdateRank()

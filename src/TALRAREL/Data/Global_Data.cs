@@ -1885,6 +1885,17 @@ namespace TALRAREL.Data
 			}
 
 			/// <summary>
+			/// Hides the components from index start on, the rows that a shorter list leaves over.
+			/// </summary>
+			public static void DeactivateComponents<T>(List<T> list_, int start) where T : Component
+			{
+				for (int i = start; i < list_.Count; i++)
+				{
+					list_[i].gameObject.SetActive(false);
+				}
+			}
+
+			/// <summary>
 			/// Returns default(T) when conversion throws. A null token throws from the call itself,
 			/// before the catch.
 			/// </summary>
