@@ -337,8 +337,9 @@ public class NetworkRoutines{
 		}
 		else if (localVersion < maxVersion)
 		{
+			// A supported but older client is offered the update; its second button goes on to log in.
 			GlobalEventSystem.Instance.Dispatch(eEventType.TwoButtonT1,
-				new DialogOptions(StringTable.mjw(), null, null, null));
+				new DialogOptions(StringTable.mjw(), null, () => GlobalEventSystem.Instance.Dispatch(eEventType.VersionLoadSuccess), null));
 			
 			Master_Login.Instance.loginContent.SetLoadingVisible(false);
 			return;

@@ -181,6 +181,14 @@ namespace Game.Tests
             Assert.True(WaitFor(() => DialogShows(StringTable.lpm() + "9996")));
             EngineHost.Run(2f);
             Assert.True(InScene(SCENE.INTRO));
+
+            // At or above the minimum but below the latest version, the update dialog's second button logs in.
+            Server.Store.Unblock(Global_Data.rae);
+            Server.Options.Ver = "1.5";
+            LogInByForm(Id, Pw);
+            Assert.True(WaitFor(() => DialogShows(StringTable.mjw())));
+            Do("click MessageDialog.OnClickCancel");
+            Assert.True(WaitFor(() => InScene(SCENE.LOBBY_HOLDEM)));
         }
 
         [Fact]
