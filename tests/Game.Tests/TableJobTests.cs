@@ -75,9 +75,19 @@ namespace Game.Tests
             Do("click Graphic_ActionPanel.OnChangeBetSlider " + raise);
             Do("click Graphic_ActionPanel.OnClickConfirm");
             Assert.True(WaitFor(() => ServerSeat().Total == raise, T));
+            // A raise chosen ahead in the others' turns opens the panel at the next turn, at that turn's limits.
+            Graphic_ActionPanel panel = EngineHost.Find<Graphic_ActionPanel>();
+            panel.notMyTurnNoBetGroup.transform.GetChild(2).GetComponent<Toggle>().isOn = true;
+            panel.notMyTurnYesBetGroup.transform.GetChild(3).GetComponent<Toggle>().isOn = true;
             for (int i = 0; i < 8 && WaitFor(() => Status(table, RoomStatusType.Finish) || (Status(table, RoomStatusType.MyTurn) && table.Data.IsMyTurn), T)
                 && !Status(table, RoomStatusType.Finish); i++)
             {
+                if (i == 0)
+                {
+                    Assert.True(WaitFor(() => panel.g_raisePanel.activeSelf, T));
+                    Assert.Equal(panel.sl_bet.minValue, panel.sl_bet.value);
+                    Assert.Equal(table.Data.CurrentTurn.AllowedAmounts[3] - table.Data.CurrentTurn.AllowedAmounts[2], panel.sl_bet.maxValue);
+                }
                 Do(table.Data.CurrentTurn.AllowedActions[1] == 1 ? "click Graphic_ActionPanel.OnClickCheck" : "click Graphic_ActionPanel.OnClickCall");
                 Assert.True(WaitFor(() => !table.Data.IsMyTurn, T));
             }

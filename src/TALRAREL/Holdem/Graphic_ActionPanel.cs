@@ -412,7 +412,7 @@ namespace TALRAREL.Holdem
                                                                                      });
                         break;
                     case BetType.Raise:
-                        g_raisePanel.SetActive(true);
+                        OnActiveRaisePanel();
                         break;
                 }
                 
@@ -1574,7 +1574,7 @@ namespace TALRAREL.Holdem
                 
                 // Above the maximum, the text and lastBet are both clamped to max_bet_money. Below
                 // the minimum, only the confirm button is disabled. In range, the text is
-                // reformatted but lastBet is not changed here.
+                // reformatted and lastBet takes the typed amount.
                 if (_num > max_bet_money)
                 {
                     inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(max_bet_money, master.Data.RoomSettings.BigBlind, false));
@@ -1591,6 +1591,7 @@ namespace TALRAREL.Holdem
                 {
                     EventOnUpdateConfirmBtn(true);
                     inputField.SetTextWithoutNotify(HoldemUtility.FormatAmountByModeD(_num, master.Data.RoomSettings.BigBlind, false));
+                    lastBet = _num;
                 }
 
                 return;
