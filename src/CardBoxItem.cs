@@ -64,9 +64,8 @@ public class CardBoxItem : MonoBehaviour
         }
         else if (data.RemainTime.Contains(StringTable.GetString343()))
         {
-            // The parsed date's full tick count becomes the countdown length, so the value counts
-            // from year one, not from now.
-            _timer = Global_UtilManager.Instance.StartTimerCoroutine(false, new System.TimeSpan(System.Convert.ToDateTime(data.RemainTime).Ticks), Remaintime, RemainTimer, null);
+            // The countdown runs from now to the parsed date.
+            _timer = Global_UtilManager.Instance.StartTimerCoroutine(false, new System.TimeSpan(System.Convert.ToDateTime(data.RemainTime).Ticks - System.DateTime.UtcNow.Ticks), Remaintime, RemainTimer, null);
         }
         else
         {

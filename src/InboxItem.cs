@@ -74,8 +74,8 @@ public class InboxItem : MonoBehaviour
 
         if (data.UseTime.Contains(StringTable.GetString343()))
         {
-            // Like the card box row, the countdown length is the parsed date's full tick count.
-            _timer = Global_UtilManager.Instance.StartTimerCoroutine(false,  new System.TimeSpan(System.Convert.ToDateTime(data.UseTime).Ticks), RemainTimer, Timetimer, null);
+            // Like the card box row, the countdown runs from now to the parsed date.
+            _timer = Global_UtilManager.Instance.StartTimerCoroutine(false,  new System.TimeSpan(System.Convert.ToDateTime(data.UseTime).Ticks - System.DateTime.UtcNow.Ticks), RemainTimer, Timetimer, null);
         }
         else
         {

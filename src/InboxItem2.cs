@@ -46,7 +46,7 @@ public class InboxItem2 : MonoBehaviour
         if (data.UseTime.Contains(StringTable.GetString343()))
         {
             // Convert.ToDateTime throws if the marked text does not parse.
-            endTimer = Global.Instance.StartTimerCoroutine(false, new System.TimeSpan(System.Convert.ToDateTime(data.UseTime).Ticks), TimerEvent_txt, TimerEvent_textmeshPro, null);
+            endTimer = Global.Instance.StartTimerCoroutine(false, new System.TimeSpan(System.Convert.ToDateTime(data.UseTime).Ticks - System.DateTime.UtcNow.Ticks), TimerEvent_txt, TimerEvent_textmeshPro, null);
         }
         else
         {
