@@ -289,10 +289,10 @@ namespace TALRAREL.Event
 
                 for (int i = listDele.Count - 1; i >= 0; i--) // 인덱스 밀림 방지 코드, 안전한 For문
                 {
-                    // Matches by user index rather than by delegate, so this removes every handler
-                    // for this type whose owner has the same user as func's owner. Both targets
-                    // must be Master_Holdem, or this dereferences null.
-                    if((listDele[i].Target as Master_Holdem).Data.RoomNumber == (func.Target as Master_Holdem).Data.RoomNumber) //같은 유저의 삭제 명령이면
+                    // Matches by room number rather than by delegate, so this removes every handler
+                    // for this type whose owner has the same room as func's owner. Handlers whose
+                    // target is not a Master_Holdem are kept, as in RemoveAllFor.
+                    if(listDele[i].Target is Master_Holdem old && func.Target is Master_Holdem owner && old.Data.RoomNumber == owner.Data.RoomNumber) //같은 유저의 삭제 명령이면
                         callbacks[_type].Remove(listDele[i]);
                 }
             }
